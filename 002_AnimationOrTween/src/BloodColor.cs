@@ -1,0 +1,5 @@
+public enum BloodColor
+{
+    Red,
+    Green
+}

@@ -1,0 +1,10 @@
+public enum CustomizeItemType
+{
+    Head,
+    Body,
+    Arm,
+    Foot,
+    Bag,
+    Weapon,
+    Item,
+}

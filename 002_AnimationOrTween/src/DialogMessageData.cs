@@ -1,0 +1,6 @@
+public class DialogMessageData:MessageBaseData
+{
+   public string StartString;
+
+   public int Num;
+}

@@ -1,0 +1,6 @@
+public enum EAimType
+{
+    NONE,
+    ANGLE,
+    LOOK_AT
+}

@@ -1,0 +1,8 @@
+public enum EFunnelActionType
+{
+    ESpawn,
+    ERespawn,
+    EOnhit,
+    EFire,
+    ESpawnTrackingRPG,
+}

@@ -1,0 +1,7 @@
+public enum EGraphNodeType
+{
+    CONDITION,
+    CONDITION_STATE,
+    CONDITION_MESSAGE,
+    NONE,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The level type of the enum.
+/// </summary>
+public enum ELevelType
+{
+    GAME,
+    MENU,
+}

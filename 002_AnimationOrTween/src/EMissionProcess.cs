@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum EMissionProcess{
+	NORMAL = 0,
+	SUCCESS,
+	FAIL
+}

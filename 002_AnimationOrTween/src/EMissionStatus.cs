@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum EMissionStatus{
+	UMCOMPLETED = 0,
+	HALF_COMPLETED,
+	COMPLETED
+}

@@ -1,0 +1,5 @@
+public enum ENextAction
+{
+	None = 0,
+	CoopDead = 1
+}

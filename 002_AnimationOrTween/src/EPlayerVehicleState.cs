@@ -1,0 +1,10 @@
+public enum EPlayerVehicleState
+{
+    NONE = 0,
+
+    // <<关尬机
+    CANNON,
+
+    // <<运输机
+    CARRIER,
+}

@@ -1,0 +1,5 @@
+public enum EProtectionItemType
+{ 
+    NONE = 0,
+    TANK = 1,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum EPvpSkillType{
+	PERK = 0,
+	KILL_STREAK,
+	MUTANT_SKILL,
+	PRESTIGE_SKILL
+}

@@ -1,0 +1,6 @@
+public enum ERegistResult
+{
+    SUCCESS = 0,
+    EXIST,
+    FAIL,
+}

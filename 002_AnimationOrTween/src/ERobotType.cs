@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ERobotType { 
+	PROTECTED_NPC = 0,
+	XIAOHUOBAN,
+	DEFENDER,
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class EStatisticType 
+{
+	public const int PerkNum = 0;
+	public const int AchivementNum = 1;
+	public const int FavoriteWeapon = 2;
+	public const int FavoriteEndlessMap = 3;
+	public const int FavoritePvPMode = 4;
+	public const int TotalMoney = 5;
+	public const int VoidMaterial = 6;
+	public const int MaxDamage = 7;
+	public const int MaxGS = 8;
+	public const int PVEDeath = 9;
+	public const int PVPDeath = 10;
+	public const int KillHumanEnemyNum = 11;
+	public const int CaptureFlagNum = 12;
+	public const int InPointNum = 13;
+	public const int FBNum = 14;
+	public const int MaxCombo = 15;
+	public const int WeaponAccuracy = 16;
+	public const int PvPWinRate = 17;
+	public const int VIPNum = 18;
+	public const int MostWonPVPMode = 19;
+	public const int KillLiteEnemyNum = 20;
+	public const int KillEliteEnemyNum = 21;
+	public const int KillBossNum = 22;
+	public const int MostCompletedMission = 23;
+	public const int TotalCompleteMisssionNum = 24;
+	public const int Boss1KillNum = 25;
+	public const int Boss2KillNum = 26;
+	public const int Boss3KillNum = 27;
+	public const int Boss4KillNum = 28;
+	public const int PotionUseNum = 29;
+	public const int AdmixtureUseNum = 30;
+	public const int MostUsePotion = 31;
+	public const int MostUseAdmixture = 32;
+	public const int MostUseWeapon = 33;
+	public const int PVEMaxCombo = 34;
+	public const int DoubleKill = 35;
+	public const int TripleKill = 36;
+	public const int AssaultWinNum = 37;
+	public const int ShotgunWinNum = 38;	
+	public const int RPGWinNum = 39;
+	public const int SwordWinNum = 40;
+	public const int SniperWinNum = 41;
+	public const int PistolWinNum = 42;
+	public const int MostComboWinNum = 43;
+	public const int FFAWinNum = 44;
+	public const int TDMWinNum = 45;
+	public const int CTFWinNum = 46;
+	public const int CTPWinNum = 47;
+	public const int C3PWinNum = 48;
+	public const int Damage = 49;
+	public const int Frequency = 50;
+}

@@ -1,0 +1,4 @@
+public class FireMessageData:MessageBaseData
+{
+   public float Time;
+}

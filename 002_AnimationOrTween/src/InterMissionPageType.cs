@@ -1,0 +1,10 @@
+/// <summary>
+/// Inter-mission pages Shop, Mission and Custom; PageCount equals three.
+/// </summary>
+public enum InterMissionPageType
+{
+	Shop,
+	Mission,
+	Custom,
+	PageCount
+}

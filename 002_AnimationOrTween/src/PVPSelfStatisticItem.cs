@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PVPSelfStatisticItem : MonoBehaviour
+{
+	public UILabel Title;
+	public UILabel Value;
+}

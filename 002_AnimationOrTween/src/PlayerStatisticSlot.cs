@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerStatisticSlot
+{
+	public string name;
+	public string series;
+	public string type;
+}

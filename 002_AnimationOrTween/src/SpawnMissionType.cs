@@ -1,0 +1,8 @@
+/// <summary>
+/// Spawn mission kinds: NORMAL at 0 and EVENT at 1.
+/// </summary>
+public enum SpawnMissionType
+{
+	NORMAL,
+	EVENT
+}

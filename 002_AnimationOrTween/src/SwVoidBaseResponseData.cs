@@ -1,0 +1,11 @@
+public class SwVoidBaseResponseData
+{
+	public SwVoidBaseResponseData()
+	{
+	}
+
+	public virtual void ReadData( BytesBuffer bb)
+	{
+	}
+
+}

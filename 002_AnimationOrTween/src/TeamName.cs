@@ -1,0 +1,9 @@
+/// <summary>
+/// Teams Blue 0 and Red 1; TeamCount equals two.
+/// </summary>
+public enum TeamName
+{
+	Blue,
+	Red,
+	TeamCount
+}

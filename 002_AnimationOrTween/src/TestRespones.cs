@@ -1,0 +1,31 @@
+/*
+ * Reads integers from the message body and does nothing when processed, for both normal and robot
+ * clients.
+ */
+using UnityEngine;
+
+class TestRespones : Response {
+    public int test1;
+    public int test2;
+    public int test3;
+    public int test4;
+    public int test5;
+
+    public TestRespones() {
+
+    }
+
+    public override void ReadData(byte[] data) {
+        BytesBuffer buffer = new BytesBuffer(data);
+        for(int i = 0; i < 5; ++i) {
+            test1 = buffer.ReadInt();            
+        }
+    }
+
+    public override void ProcessLogic() {
+    }
+
+    public override void ProcessRobotLogic(UIRobot robot) {
+    }
+
+}

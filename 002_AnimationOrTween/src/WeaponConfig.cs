@@ -1,0 +1,6 @@
+public class WeaponConfig
+{
+        public WeaponType mWeaponType;
+        public float mBulletSpeed;
+        public float mExplodeRadius;
+}
