@@ -8,11 +8,11 @@ public partial class AnimationUV2 : MonoBehaviour
         speed = 0.5f;
     }
 
-    public override void Start()
+    public virtual void Start()
     {
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         float num = renderer.material.mainTextureOffset.x + (speed * Time.deltaTime);
         Vector2 mainTextureOffset = renderer.material.mainTextureOffset;
@@ -34,7 +34,7 @@ public partial class AnimationUV2 : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

@@ -6,7 +6,6 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Common;
 using UnityEngine;
 
 public class ATVMiniSaw : VehicleWeapon

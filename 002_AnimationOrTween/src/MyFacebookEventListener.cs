@@ -2,7 +2,6 @@
  * An empty MonoBehaviour, so attaching it adds no behaviour.
  */
 using UnityEngine; 
-using IFacebook; 
 
 public class MyFacebookEventListener : MonoBehaviour { 
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Shared;
 public class MythFist : Fist
 {
 	public override WeaponType GetWeaponType()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Utility;
 
 public abstract class PvpSkill
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PDNetwork;
 
 public class ShieldScript : MonoBehaviour {
 

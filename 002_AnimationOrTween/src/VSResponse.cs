@@ -7,7 +7,6 @@
  * GlobalData.CreateRoomData or the online player's prestige.
  */
 using UnityEngine;
-using AssemblyCSharp;
 
 
 /// <summary>

@@ -1,0 +1,4 @@
+public partial class AnimationUV2
+{
+    public float speed;
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RuntimePlatform (Unity 4): the platform the player runs on.
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 21
+    }
+}

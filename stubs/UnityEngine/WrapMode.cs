@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.WrapMode (Unity 4): how an animation behaves past its end.
+namespace UnityEngine
+{
+    public enum WrapMode
+    {
+        Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8
+    }
+}
