@@ -8,6 +8,7 @@
  */
 using UnityEngine;
 using System.Collections;
+using MainMenu2DScript = MainMenuScript;
 
 public class AdsScript : MonoBehaviour
 {
@@ -405,8 +406,8 @@ public class AndroidConstant
 {
 	public enum Version
 	{
-		GooglePlay = 0,
-		Kindle = 1
+		GooglePlay = 0, UNITY = GooglePlay,
+		Kindle = 1, AMAZON = Kindle
 	}
 	
 	/// <summary>

@@ -8,6 +8,10 @@ public class BytesBuffer
 	protected int mLength;
 	protected int mOffset;
 
+	public BytesBuffer() : this(16)
+	{
+	}
+
 	public BytesBuffer(int capacity)
 	{
 		mBuffer = new byte[Math.Max(capacity, 16)];

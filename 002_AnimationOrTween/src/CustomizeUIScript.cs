@@ -143,7 +143,7 @@ public class CustomizeUIScript : MonoBehaviour, UIMsgListener {
                     avatars[i] = avatar[i];
                 }
                  
-                Weapon[] myWeapon = GameApp.GetInstance().GetUserState().GetBattleWeapons();
+                Weapon[] myWeapon = GameApp.GetInstance().GetUserState().GetBattleWeapons().ToArray();
                 
                 avatars[5]  = (short )myWeapon[0].GetGunID();
             

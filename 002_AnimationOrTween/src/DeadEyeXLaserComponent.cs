@@ -59,7 +59,7 @@ public class DeadEyeXLaserComponent : GameUnitStateComponent
 		
 		data.InnerState = 0;
 		
-		UpdateTargetPositionOnGround(gameUnit, 20.0f, isTargetRoof:true, recalculatePosition:true);
+		UpdateTargetPositionOnGround(gameUnit, 20.0f, true);
 	}
 	
 	public void Update(GameUnit gameUnit, GameUnitState state)
@@ -68,12 +68,12 @@ public class DeadEyeXLaserComponent : GameUnitStateComponent
 		
 		if (data.InnerState == 0)
 		{
-			UpdateTargetPositionOnGround(gameUnit, 20.0f, isTargetRoof:false, recalculatePosition:true);
+			UpdateTargetPositionOnGround(gameUnit, 20.0f, true);
 			
 			if (gameUnit.CurrentAnimTime >= DeadEyeParameter.X_RAY_CHECK_TIME.x)
 			{
 				gameUnit.PlaySound(AudioName.DEADEYE_LASER_LONG1);
-				UpdateTargetPositionOnGround(gameUnit, 20.0f, isTargetRoof:true, recalculatePosition:true);
+				UpdateTargetPositionOnGround(gameUnit, 20.0f, true);
 				
 				for (int i = 0; i < 2; i++)
 				{

@@ -3,8 +3,10 @@ using UnityEngine;
 public class DeviceCaps{
 	public enum Capbility{
 		Low = 0,
+		VeryLow = Low,
 		General,
 		Middle,	
+		Mid = Middle,
 		High
 	}
 	public static Capbility GetCapbility()

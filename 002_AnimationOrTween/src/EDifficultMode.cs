@@ -6,4 +6,5 @@ public enum EDifficultMode
     NORMAL,			//<<一般难度
     HEROIC,			//<<英雄难度
     DIFFICULTY_COUNT,
+    ROOKIE = NORMAL,
 }

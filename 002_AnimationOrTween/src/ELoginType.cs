@@ -1,5 +1,6 @@
 public enum ELoginType
 {
+	SUCCESS = 0,
 	SUCCESS_ACCOUNT = 0,
 	SUCCESS_ANONYMOUS = 1,
 	SUCCESS_BIND = 2

@@ -13,5 +13,6 @@ public enum ESpawnObjectType
 	MINE,
 	IMPACT_WAVE,
 	SLOW_BOMB,
-	HOOK
+	HOOK,
+	NORMAL_BOMB = BOMB
 }

@@ -12,5 +12,7 @@ public enum EUserLanguage
 	CHINESE_TRADITIONAL,
 	KOREAN,
 	JAPANESE,
-	RUSSIAN
+	RUSSIAN,
+	EUserLanguage_Count,
+	LANGUAGE_DEFAULT = DEFAULT
 }

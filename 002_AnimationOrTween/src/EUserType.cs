@@ -5,5 +5,6 @@ public enum EUserType
 {
 	USER = 0,
 	GUEST = 1,
-	ROBOT = 99
+	ROBOT = 99,
+	NORMAL = USER
 }

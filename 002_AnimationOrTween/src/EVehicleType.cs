@@ -11,5 +11,6 @@ public enum EVehicleType
 	UNCC_TURRET_FOR_MISSION,
 	LONG_SWORD,
 	LONG_SWORD_CANNON,
-	NUM
+	NUM,
+	ATV_BIG
 }

@@ -784,7 +784,7 @@ public abstract class Enemy : GameUnit
         if (mStateTag.ContainsKey(stateTag))
         {
             ChangeToConditionState(mStateTag[stateTag]);
-            SetState(mStateTag[stateTag].mState, false);
+            SetState(mStateTag[stateTag].mState as EnemyState, false);
             SetNextConditionState(mStateTag[stateTag]);
         }
         else

@@ -42,7 +42,7 @@ class EnemyStateResponse : Response
 			Vector3 enemyPosition	= new Vector3(m_x/10.0f, m_y/10.0f, m_z/10.0f);
             enemy.UpdatePosition(enemyPosition);
 			
-			if (stateId != EEnemyStateID.NONE)
+			if (stateId != EEnemyStateID.NO_STATE)
 			{
 				if (enemy.Hp > 0) {
 	                // Enemies that use condition states take the one-based entry from

@@ -60,7 +60,7 @@ public class EnemySyncResponse : Response
 		if (gameWorld == null)
 			return;
 		
-		if (gameWorld.State != GameWorldState.OPEN)
+		if (gameWorld.State != GameState.Playing)
 			return;
 
         // The received id is reduced by the first ENEMY_SPAWN_ID_OFFSET entry before it becomes

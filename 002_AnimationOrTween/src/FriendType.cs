@@ -7,5 +7,7 @@ public enum FriendType
 	Tellaren,
 	Facebook,
 	GameCenter,
-	Twitter
+	Twitter,
+	None = NA,
+	Normal = NA
 }

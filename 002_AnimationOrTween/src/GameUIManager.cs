@@ -52,7 +52,7 @@ public class GameUIManager : MonoBehaviour
 		// 隐藏
 		foreach (GameUIStatus status in mHiddenStatusList)
 		{
-			if (status != GameUIStatus.NONE)
+			if (status != GameUIStatus.None)
 			{
 				GameUI uiExsit = GetUI(mUiList, status);
 				if (uiExsit != null)
@@ -68,7 +68,7 @@ public class GameUIManager : MonoBehaviour
 		// 删除
 		foreach (GameUIStatus status in mRemovedStatusList)
 		{
-			if (status != GameUIStatus.NONE)
+			if (status != GameUIStatus.None)
 			{
 				GameUI uiExsit = GetUI(mUiList, status);
 				if (uiExsit != null)
@@ -85,7 +85,7 @@ public class GameUIManager : MonoBehaviour
 			GameUIStatus nextStatus = mNextStatusList[i];
 			GameUIBundle nextGameUIBundle = mNextGameUIBundleList[i];
 			GameUIListener nextGameUIListener = mNextGameUIListenerList[i];
-			if (mNextStatusList[0] != GameUIStatus.NONE)
+			if (mNextStatusList[0] != GameUIStatus.None)
 			{
 				GameUI uiExsit = GetUI(mUiList, nextStatus);
 				
@@ -274,7 +274,7 @@ public class GameUIManager : MonoBehaviour
 		// Easy difficulty; otherwise the call does nothing.
 		if (firstComplete || !skipDialog)
 		{
-			if (userState.GetSelectedDifficultMode() == GameWorld.DifficultyMode.Easy &&
+			if (userState.GetSelectedDifficultMode() == EDifficultMode.ROOKIE &&
 			    GameApp.GetInstance().GetGameMode().IsSingle())
 			{
 				GameUIBundle bunlde = new GameUIBundle();

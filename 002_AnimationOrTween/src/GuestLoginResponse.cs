@@ -3,6 +3,7 @@
  * the last sync moment, and sends whichever main menu is open to the multiplayer menu.
  */
 using UnityEngine;
+using MainMenu2DScript = MainMenuScript;
 
 public class GuestLoginResponse : Response {
     private int channelID;

@@ -27,7 +27,7 @@ public class ItemSpawnInRandomResponse : Response
     {
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
         // Packets that arrive outside the Gaming state are dropped, not queued.
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming)
+        if (gameWorld == null || gameWorld.State != GameState.Playing)
             return;
         if ((UnityEngine.Object)RandomPickUpManagerScript.instance != (UnityEngine.Object)null)
             RandomPickUpManagerScript.instance.SpawnItemWithPointPickUpID(this.m_sequenceID, this.pointID, this.pickupID, false);

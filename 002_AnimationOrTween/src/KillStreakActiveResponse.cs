@@ -19,7 +19,7 @@ public class KillStreakActiveResponse : Response
     public override void ProcessLogic()
     {
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming || gameWorld == null)
+        if (gameWorld == null || gameWorld.State != GameState.Playing || gameWorld == null)
             return;
         Player localPlayer = gameWorld.GetLocalPlayer();
         if (localPlayer == null)

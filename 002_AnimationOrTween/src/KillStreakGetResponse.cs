@@ -23,7 +23,7 @@ public class KillStreakGetResponse : Response
     public override void ProcessLogic()
     {
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming || gameWorld == null)
+        if (gameWorld == null || gameWorld.State != GameState.Playing || gameWorld == null)
             return;
         Player localPlayer = gameWorld.GetLocalPlayer();
         if (localPlayer == null)

@@ -25,7 +25,7 @@ internal class KillStreakUsedResponse : Response
     public override void ProcessLogic()
     {
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming)
+        if (gameWorld == null || gameWorld.State != GameState.Playing)
             return;
         if (GameApp.GetInstance().GetGameWorld().GetLocalPlayer().GetChannelID() == this.mChannelId)
         {

@@ -45,6 +45,9 @@ public class MainMenuScript : MonoBehaviour,UIMsgListener
 	public byte loadResult { get; set; }
 	public bool bIsRegist { get; set; }
 	public bool bNeedResetFriendTime { get; set; }
+	public bool bSendDownloadData { get; set; }
+	public bool bCanUploadData { get; set; }
+	public GameObject OptionButton { get { return OptionCollision; } }
 	private float mWaitToLoadDelay = 0.83f;
 	private float mWaitToLoadTime = 2.0f;//second
 	private string mLoadLevelName = string.Empty;
@@ -538,7 +541,7 @@ public class MainMenuScript : MonoBehaviour,UIMsgListener
         }
     }
 	
-    private void Login()
+    public void Login()
     {
         SwAccountLoginRequest accountRequest = new SwAccountLoginRequest(false);
         GameApp.GetInstance().GetWWWManager().SendRequest(accountRequest);
@@ -918,5 +921,22 @@ public class MainMenuScript : MonoBehaviour,UIMsgListener
             SwBackgroundLoginRequest loginRequest = new SwBackgroundLoginRequest();
             GameApp.GetInstance().GetWWWManager().SendRequest(loginRequest);
         }
+    }
+
+    public void OnButtonClick(GameObject go)
+    {
+        ClickGameObject(go);
+    }
+
+    public void GoMultiMenuForQuickRegist()
+    {
+        mMultiplayClicked = true;
+        mClickTime = Time.time;
+        AudioManager.GetInstance().PlaySound(AudioName.MENU_DOOR_OPEN);
+    }
+
+    public void SetInitAdTime(string step)
+    {
+        Debug.Log("Init ad " + step + ": " + Time.realtimeSinceStartup);
     }
 }

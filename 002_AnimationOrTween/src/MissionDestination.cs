@@ -116,7 +116,7 @@ public class MissionDestination : Mission
         instructObject = null;
         if (GameApp.GetInstance().GetUserState().GetSelectedStageIndexGeneral() == 0 &&
             GameApp.GetInstance().GetUserState().GetSelectedSubStageIndexGeneral() == 1 &&
-            GameApp.GetInstance().GetUserState().GetSelectedDifficultMode() == DifficultMode.EASY)
+            GameApp.GetInstance().GetUserState().GetSelectedDifficultMode() == EDifficultMode.ROOKIE)
         {
             Object effect = Resources.Load(EffectName.MISSION_INSTRUCTION);
 

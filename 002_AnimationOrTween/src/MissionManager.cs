@@ -1086,7 +1086,7 @@ public class MissionManager
             LevelStart();
         }
 
-        if (mIsLevelStarted && !mMainMissionFinished && GameApp.GetInstance().GetGameWorld().State == EGameState.RUNNING)
+        if (mIsLevelStarted && !mMainMissionFinished && GameApp.GetInstance().GetGameWorld().State == GameState.Playing)
         {
             //Mission refresh logic
             if (Time.time - LastRefreshTime > GetCurrentStageMission(0).mMissionRefreshInterval)
@@ -1367,7 +1367,7 @@ public class MissionManager
             }
         }
         
-        if(damageProperty.damageType == PlayerDamageType.EXPLOSION && damageProperty.wType == WeaponType.ROCKET)
+        if(damageProperty.damageType == PlayerDamageType.EXPLOSION && damageProperty.wType == WeaponType.RPG)
         {
             ExplosionKillEnemyAmount ++;
         }

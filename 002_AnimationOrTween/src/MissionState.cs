@@ -42,7 +42,7 @@ public class MissionState
 		mUnlockedStageId = 0;
 		mUnlockedSubStageId = 0;
 		
-		if(difficultMode == EDifficultMode.Normal)
+		if(difficultMode == EDifficultMode.NORMAL)
 		{
 			mUnlockedSubStageId = 1;
 		}

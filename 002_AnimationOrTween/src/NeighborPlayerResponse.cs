@@ -25,7 +25,7 @@ public class NeighborPlayerResponse : Response
     {
         Debug.Log((object)("Heal Player: " + (object)this.ID));
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming)
+        if (gameWorld == null || gameWorld.State != GameState.Playing)
             return;
         Player playerByUserId1 = gameWorld.GetPlayerByUserID(this.ID);
         Player playerByUserId2 = gameWorld.GetPlayerByUserID(this.OwnerID);

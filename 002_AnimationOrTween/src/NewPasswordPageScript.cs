@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using MainMenu2DScript = MainMenuScript;
 
 public class NewPasswordPageScript : MonoBehaviour
 {

@@ -22,7 +22,7 @@ internal class PickUpItemResponse : Response
     public override void ProcessLogic()
     {
         GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
-        if (gameWorld == null || gameWorld.State != GameWorldState.Gaming && GameApp.GetInstance().GetGameMode().IsVSMode())
+        if (gameWorld == null || gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
             return;
         GameApp.GetInstance().GetGameWorld().PlayerPickUpLoot((int)this.m_sequenceID, this.m_playerID);
     }

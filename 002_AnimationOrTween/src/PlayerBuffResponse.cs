@@ -26,7 +26,7 @@ class PlayerBuffResponse : Response
         }
         // In VS modes the message is ignored unless the world is playing; in other modes it is
         // applied in any world state.
-        if(world.State != EGameWorldState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
+        if(world.State != GameState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
              return;
         }
 

@@ -25,7 +25,7 @@ class PlayerChangeWeaponResponse : Response
             return;
         }
         // In VS modes the switch is ignored unless the world is playing.
-        if(gameWorld.State != EGameWorldState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
+        if(gameWorld.State != GameState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
              return;
         }
         RemotePlayer player = gameWorld.GetRemotePlayerByUserID(playerID);

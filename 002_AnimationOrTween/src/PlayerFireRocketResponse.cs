@@ -78,7 +78,7 @@ class PlayerFireRocketResponse : Response
         }
         // Unlike the other handlers, this one is skipped whenever the world is not playing, in
         // every mode.
-        if(world.State != EGameWorldState.Playing){
+        if(world.State != GameState.Playing){
              return;
         }
         // The default config is read only in the weaponId-not-zero branches below.

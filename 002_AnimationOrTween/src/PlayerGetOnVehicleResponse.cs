@@ -36,7 +36,7 @@ public class PlayerGetOnVehicleResponse : Response
         {
             return;
         }
-        if(world.State != EGameWorldState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
+        if(world.State != GameState.Playing &&GameApp.GetInstance().GetGameMode().IsVSMode()){
              return;
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MainMenu2DScript = MainMenuScript;
 
 public class QuickRegisterScript : MonoBehaviour
 {

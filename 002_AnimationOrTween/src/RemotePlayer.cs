@@ -11,7 +11,7 @@ public class RemotePlayer : Player
 	{
 		interpolation = new NetworkTransformInterpolation(this);
 		userState = new UserState();
-		GameUnitType = GameUnit.EGameUnitType.REMOTE_PLAYER;
+		GameUnitType = EGameUnitType.REMOTE_PLAYER;
 	}
 
 	public NetworkTransformInterpolation GetInterpolation()

@@ -108,7 +108,7 @@ public class Robot : Player
             entityObject.layer = PhysicsLayer.ROBOT;
             entityObject.tag = TagName.PLAYER_ROOT;
         }
-		else if(mRobotType == ERobotType.NPC)
+		else if(mRobotType == ERobotType.PROTECTED_NPC)
         {
             entityObject.name = "Protected_NPC";
             entityObject.layer = PhysicsLayer.ROBOT;
@@ -220,7 +220,7 @@ public class Robot : Player
     {
         if (mRobotType == ERobotType.XIAOHUOBAN)
         {
-            if (message == EConditionMessage.EFindNextPoint)
+            if (message == EConditionMessage.EMoveToNextPoint)
             {
                 mRunSpeed = UnityEngine.Random.Range(ROBOT_MOVE_SPEED.x, ROBOT_MOVE_SPEED.y);
                 mTargetPosition = ChooseNextPoint();
@@ -292,7 +292,7 @@ public class Robot : Player
             HandleMindMessage(message);
             return false;
         }
-		else if(mRobotType == ERobotType.NPC)
+		else if(mRobotType == ERobotType.PROTECTED_NPC)
         {
             if (message == EConditionMessage.EDefenseAttack)
             {
@@ -369,7 +369,7 @@ public class Robot : Player
         }
         else if (mRobotType == ERobotType.DEFENDER)
         {
-            if (message == EConditionMessage.EFindNextPoint)
+            if (message == EConditionMessage.EMoveToNextPoint)
             {
                 mRunSpeed = ROBOT_MOVE_SPEED.y;
                 mTargetPosition = ChooseNextPoint();
@@ -610,7 +610,7 @@ public class Robot : Player
     public override void Loop(float deltaTime)
     {
         base.Loop(deltaTime);
-        if (GameApp.GetInstance().GetGameWorld() == null || GameApp.GetInstance().GetGameWorld().State != EGameState.PLAYING)
+        if (GameApp.GetInstance().GetGameWorld() == null || GameApp.GetInstance().GetGameWorld().State != GameState.Playing)
         {
             return;
         }
@@ -686,7 +686,7 @@ public class Robot : Player
         GetWeapon().PlayIdleAnim();
         GetWeapon().StopSound();
         StopWalkSound();
-        if (mVehicleState != EVehicleState.NONE && mVehicle != null)
+        if (mVehicleState != EPlayerVehicleState.NONE && mVehicle != null)
         {
             mVehicle.StopAllSound();
         }

@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System;
+using MainMenu2DScript = MainMenuScript;
 
 public class RoleLoginResponse : Response {
     /// <summary>

@@ -41,7 +41,7 @@ public class SendPickUpInfoResponse : Response
 		}
 		// In versus modes, updates that arrive outside the play state are dropped; other modes
 		// spawn whatever the state.
-		if (gameWorld.State != LogicState.LOGIC_STATE_GAME_PLAY && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			return;
 		}

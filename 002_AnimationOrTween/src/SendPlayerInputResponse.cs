@@ -23,7 +23,7 @@ internal class SendPlayerInputResponse : Response
 		{
 			return;
 		}
-		if (gameWorld.State != LogicState.LOGIC_STATE_GAME_PLAY && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			return;
 		}

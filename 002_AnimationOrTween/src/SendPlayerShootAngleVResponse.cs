@@ -20,7 +20,7 @@ internal class SendPlayerShootAngleVResponse : Response
 		{
 			return;
 		}
-		if (gameWorld.State != LogicState.LOGIC_STATE_GAME_PLAY && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			return;
 		}

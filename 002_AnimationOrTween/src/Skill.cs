@@ -1,5 +1,10 @@
 public class Skill
 {
+	public enum ESkillID
+	{
+		IMPACT_WAVE = 24
+	}
+
 	public SkillsType skillType;
 	public float data;
 	

@@ -43,8 +43,8 @@ public class SkillGroup
         {
             // Reuses an AdvancedSkill that has neither an on nor an off trigger; if several match,
             // the last one in the list wins.
-            if (skill.GetOnTriggerType() == AdvancedSkill.ETriggerType.NULL
-                && skill.GetOffTriggerType() == AdvancedSkill.ETriggerType.NULL)
+            if (skill.GetOnTriggerType() == AdvancedSkill.EOnTriggerType.NULL
+                && skill.GetOffTriggerType() == AdvancedSkill.EOffTriggerType.NULL)
             {
                 baseSkill = skill;
             }

@@ -61,7 +61,7 @@ public class SpawnObjectResponse : Response
             return;
         }
 		// Effects that arrive outside battle are dropped.
-		if(world.State != EGameState.BATTLE) {
+		if(world.State != GameState.Playing) {
 			return;
 		}
 

@@ -598,7 +598,7 @@ public class SpecialSlasher: EnemySpecial
 		foreach(GameObject o in objects)
 		{
 			obj = o.GetComponent<SelfDestructionObject>();
-			if (SelfDestructionObjectType.ROCK == obj.type)
+			if (SelfDestructionObjectType.STONE == obj.type)
 			{
 				return obj;
 			}

@@ -447,7 +447,7 @@ public class StateAim : MonoBehaviour {
     }
     public void ChangeWeapon(string spriteName)
     {
-        if (player != null && player.GetWeapon().GetWeaponType() == WeaponType.ChargeDoublePistol && !player.IsBoss && player.mVehicleState == VehicleState.INVALID)
+        if (player != null && player.GetWeapon().GetWeaponType() == WeaponType.ChargeDoublePistol && !player.IsBoss && player.mVehicleState == EPlayerVehicleState.NONE)
         {
             CrossNightmareLCharge.gameObject.SetActive(true);
             CrossNightmareRCharge.gameObject.SetActive(true);
@@ -477,7 +477,7 @@ public class StateAim : MonoBehaviour {
             }
         }
         
-        if (player != null && player.mVehicleState == VehicleState.INVALID)
+        if (player != null && player.mVehicleState == EPlayerVehicleState.NONE)
         {
             if (player.GetWeapon().GetWeaponType() == WeaponType.AssaultRifle
             || player.GetWeapon().GetWeaponType() == WeaponType.MachineGun

@@ -1,3 +1,4 @@
+using MainMenu2DScript = MainMenuScript;
 public class SwAccountRegistRequest : SwLoginRequest
 {
 	protected string mSendEmail;

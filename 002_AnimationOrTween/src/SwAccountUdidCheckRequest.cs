@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using MainMenu2DScript = MainMenuScript;
 
 public class SwAccountUdidCheckRequest : SwLoginRequest
 {

@@ -43,7 +43,7 @@ public class SwVoidSpawnResponse : Response
 		}
         // In VS modes the message is ignored outside battle; in other modes it is processed in any
         // world state.
-        if (world.State != EGameState.BATTLE && GameApp.GetInstance().GetGameMode().IsVSMode()) {
+        if (world.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode()) {
             return;
         }
         // The owner ID is compared with the channel ID, not a user ID, and a match for any other

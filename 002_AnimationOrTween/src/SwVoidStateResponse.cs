@@ -35,7 +35,7 @@ public class SwVoidStateResponse : Response
         {
             return;
         }
-		if(world.State != EGameState.BATTLE && GameApp.GetInstance().GetGameMode().IsVSMode()) {
+		if(world.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode()) {
 			return;
 		}
 

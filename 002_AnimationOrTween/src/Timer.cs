@@ -38,7 +38,7 @@ public class Timer {
 	}
 	
 	
-	public void SetTimer(float interval, bool readyAtStart){
+	public void SetTimer(float interval, bool readyAtStart = false){
 		if ( readyAtStart ){
 			// Puts the last fire time far in the past, so the first Ready call already succeeds.
 			info.lastDoTime = -9999f;	

@@ -3,6 +3,7 @@
  * neither menu exists, the response is ignored.
  */
 using UnityEngine;
+using MainMenu2DScript = MainMenuScript;
 
 public class UploadDataResponse : Response {
     private bool mIsRegist;

@@ -317,7 +317,7 @@ internal class PlayerSpawnVehicleResponse : Response
 		
 		// In VS modes the message is ignored unless the world is in eWorking; outside VS modes it
 		// is processed in any world state.
-		if (gameWorld.State != GameWorld.EState.eWorking && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
 		    return;
 		
 		Player localPlayer = gameWorld.GetLocalPlayer();
@@ -375,7 +375,7 @@ internal class PlayerUseItemResponse : Response
         if (gameWorld == null) 
 			return;
 		
-		if (gameWorld.State != GameWorld.EState.eWorking && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (gameWorld.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode())
 		    return;
 		
 		Player localPlayer = gameWorld.GetLocalPlayer();

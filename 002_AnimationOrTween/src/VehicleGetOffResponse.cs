@@ -27,7 +27,7 @@ public class VehicleGetOffResponse : Response
 			return;
 		}
         // VS modes ignore the message outside battle.
-        if (world.State != EGameState.BATTLE && GameApp.GetInstance().GetGameMode().IsVSMode()) {
+        if (world.State != GameState.Playing && GameApp.GetInstance().GetGameMode().IsVSMode()) {
             return;
         }
         Player vehicleOwnerPlayer = world.GetPlayerByUserID(this.vehicleOwerId);

@@ -99,7 +99,7 @@ public class VehicleWeapon
         damage.wType = WeaponType.NoGun;
         damage.vehicleWeaponType = mWeaponType;
         damage.isVehicle = true;
-        if (mPlayer.mVehicleState == EPlayerVehicleState.EMPTY)
+        if (mPlayer.mVehicleState == EPlayerVehicleState.NONE)
         {
             damage.vehicleType = EVehicleType.NA;
         }

@@ -24,5 +24,6 @@ public enum WeaponType
 	SplitRPG,
 	MachineGun,
 	Myth370Fist,
-	ChargeDoublePistol
+	ChargeDoublePistol,
+	NONE
 }

@@ -10,6 +10,8 @@ namespace UnityEngine
         public float speed = 1f;
         public int layer;
         public string name;
+
+        public static implicit operator bool(AnimationState state) { return state != null; }
         public AnimationClip clip;
 
         public float length { get { return clip.length; } }

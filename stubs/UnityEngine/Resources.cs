@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity 4): data files under Resources/ load as TextAssets; art loads as a blank placeholder.
+// Stand-in for UnityEngine.Resources (Unity 4): data files under Resources/ load as TextAssets, .prefab files as their object tree; art loads as a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +22,9 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name) : null;
-            if (file != null && (t == null || t == typeof(TextAsset)))
+            if (file != null && file.EndsWith(".prefab") && (t == null || t == typeof(GameObject)))
+                o = PrefabFile.Read(name, file);
+            else if (file != null && (t == null || t == typeof(TextAsset)))
                 o = new TextAsset { nm = name, data = File.ReadAllBytes(file) };
             else if (t == null || t == typeof(GameObject))
                 o = new GameObject(name) { prefab = true, placeholder = true };

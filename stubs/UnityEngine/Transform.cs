@@ -84,6 +84,7 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
         public Vector3 InverseTransformDirection(Vector3 direction) { return Inv(rotation) * direction; }
 
         public Vector3 TransformPoint(Vector3 position)

@@ -1,0 +1,10 @@
+public enum AchievementVSMode
+{
+	FFA,
+	TDM,
+	CTF,
+	KOTH,
+	DOMINATION,
+	GIANT_BETRAYAL,
+	OTHER
+}

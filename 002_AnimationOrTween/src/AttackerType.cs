@@ -1,0 +1,8 @@
+public enum AttackerType
+{
+	PLAYER,
+	PLAYER_SPECIAL_SKILL,
+	SW_VOID,
+	PLAYER_BOSS,
+	VEHICLE
+}

@@ -1,0 +1,5 @@
+public enum AutoDestroyType
+{
+	DESTROY,
+	UNABLE
+}

@@ -1,0 +1,6 @@
+public class BattleSubHUD : GameSubUI
+{
+	protected override void OnCreate()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+public enum BodyType
+{
+	Head,
+	Body,
+	Arm,
+	Foot,
+	Bag,
+	Weapon,
+	Unequipable
+}

@@ -1,0 +1,4 @@
+public enum BossCoopActionType
+{
+	AbsorbOrb = 6
+}

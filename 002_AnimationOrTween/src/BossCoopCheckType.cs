@@ -1,0 +1,4 @@
+public enum BossCoopCheckType
+{
+	Crimsonqueen = 4
+}

@@ -1,0 +1,4 @@
+public class BossMindState
+{
+	public const EnemyBoss.MindState AVERAGE = EnemyBoss.MindState.RAGE1;
+}

@@ -1,0 +1,8 @@
+public class BossSkill
+{
+	public string MoveAudioName = string.Empty;
+
+	public BossSkill()
+	{
+	}
+}

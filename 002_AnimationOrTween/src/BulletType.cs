@@ -1,0 +1,5 @@
+public enum BulletType
+{
+	Ray,
+	Projectile
+}

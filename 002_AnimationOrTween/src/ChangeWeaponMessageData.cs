@@ -1,0 +1,4 @@
+public class ChangeWeaponMessageData:MessageBaseData
+{
+   public float[] Chances;
+}

@@ -1,0 +1,4 @@
+public enum EnemyCoopCmd
+{
+	Dead = 4
+}

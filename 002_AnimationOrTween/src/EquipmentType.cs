@@ -1,0 +1,9 @@
+public enum EquipmentType
+{
+	HEAD,
+	BODY,
+	ARM,
+	FOOT,
+	BAG,
+	WEAPON
+}

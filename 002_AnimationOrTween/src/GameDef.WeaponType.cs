@@ -1,0 +1,7 @@
+namespace GameDef
+{
+	public class WeaponType
+	{
+		public const global::WeaponType NoGun = global::WeaponType.NoGun;
+	}
+}

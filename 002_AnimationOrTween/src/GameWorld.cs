@@ -1,0 +1,854 @@
+/*
+ * The world of the level being played. The level to load next and its kind wait in the statics
+ * for the loading scene.
+ */
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class GameWorld
+{
+	public static string NextLevel = string.Empty;
+	public static ELevelType NextLevelType;
+
+	public GameWorld()
+	{
+	}
+
+	public static bool sCanSpawnEnemy = true;
+	public static GameUnit ResultTarget;
+	public static string RESULT_UI_PATH = "UI/Menu/ResultUI/Prefab/ResultUI";
+	public static string PLAYER_SPAWN_POINT = "PlayerSpawnPoint";
+	public static string LOADING_SCENE = "Loading";
+	public static float PICKUP_DISTANCE = 1.5f;
+
+	public VsModeLogic VsBattleLogic;
+	public BattleInfo BattleInfo = new BattleInfo();
+	public SwVoidGetRewardResponseData VoidRewardData;
+	public VSClock MissionClock;
+	public VSClock FlagClock;
+	public GameObject FlagObject;
+	public int FlagInPlayerID = -1;
+	public int LastFlagInPlayerID = -1;
+	public int TotalEnemyKilled;
+	public int DifficultyLevel;
+	public int BossTotalDamage;
+	public int BossTotalHp;
+	public int PlayerCountForBoss = 1;
+	public int EnemyID;
+	public int OnlineBossGold;
+	public int OnlineBossMithril;
+	public bool Exit;
+	public bool FirstChallenge;
+	public bool StartSpawnEnemy = true;
+	public Dictionary<int, TwinBlockInfo> twinBlockDic = new Dictionary<int, TwinBlockInfo>();
+
+	protected GameState mState = GameState.Playing;
+	protected bool mInited;
+	protected bool mResultOpened;
+	protected bool mFirstComplete;
+	protected LocalPlayer mLocalPlayer;
+	protected List<RemotePlayer> mRemotePlayers = new List<RemotePlayer>();
+	protected List<Robot> mRobots = new List<Robot>();
+	protected Hashtable mEnemies = new Hashtable();
+	protected List<ShieldScript> mShields = new List<ShieldScript>();
+	protected List<ProtectedItem> mProtectedItems = new List<ProtectedItem>();
+	protected List<RadarPoint> mRadarPoints = new List<RadarPoint>();
+	protected Dictionary<string, IndicationEffect> mIndications = new Dictionary<string, IndicationEffect>();
+	protected Dictionary<string, RadarTargetEffect> mRadarEffects = new Dictionary<string, RadarTargetEffect>();
+	protected Dictionary<string, DestructibleObjectScript> mDestructibles = new Dictionary<string, DestructibleObjectScript>();
+	protected List<ItemScript> mItems = new List<ItemScript>();
+	protected Dictionary<EEnemyStateID, EnemyState> mEnemyStates = new Dictionary<EEnemyStateID, EnemyState>();
+	protected List<string> mLootEffects = new List<string>();
+	protected ThirdPersonStandardCameraScript mCamera;
+	protected ObjectPool mDeadBodyPool;
+	protected ObjectPool mHitBloodPool;
+	protected BossCoop mBossCoop;
+	protected short mPickUpSequenceID;
+
+	public GameState State
+	{
+		get
+		{
+			return mState;
+		}
+	}
+
+	public void SetGameState(GameState gameState)
+	{
+		mState = gameState;
+		if ((gameState == GameState.GameOverUIWin || gameState == GameState.GameOverUILose) && !mResultOpened)
+		{
+			mResultOpened = true;
+			if (MissionClock != null)
+			{
+				MissionClock.StopAtEnd();
+			}
+			if (GameApp.GetInstance().GetGameMode().IsSingle())
+			{
+				OpenResultUI();
+			}
+		}
+	}
+
+	protected void OpenResultUI()
+	{
+		GameObject prefab = Resources.Load(RESULT_UI_PATH) as GameObject;
+		GameObject ui = prefab != null ? Object.Instantiate(prefab) as GameObject : new GameObject("ResultUI");
+		if (ui.GetComponentInChildren<ResultPageUI>() == null)
+		{
+			ui.AddComponent<ResultPageUI>();
+		}
+	}
+
+	public static void LoadLevel(string levelName, ELevelType eLevelType)
+	{
+		NextLevel = levelName;
+		NextLevelType = eLevelType;
+		Application.LoadLevel(LOADING_SCENE);
+	}
+
+	public void Init()
+	{
+		mInited = true;
+		mState = GameState.Playing;
+		sCanSpawnEnemy = true;
+		mEnemyStates[EEnemyStateID.IDLE] = Enemy.IDLE_STATE;
+		mEnemyStates[EEnemyStateID.ATTACK] = Enemy.ATTACK_STATE;
+		mEnemyStates[EEnemyStateID.CATCHING] = Enemy.CATCHING_STATE;
+		mEnemyStates[EEnemyStateID.BLACKHOLE] = Enemy.BLACK_HOLE_STATE;
+		mEnemyStates[EEnemyStateID.STUN] = Enemy.STUN_STATE;
+		mEnemyStates[EEnemyStateID.BOSS_RAGE] = EnemyBoss.BOSS_RAGE_STATE;
+		mLootEffects.Add(EffectName.CASH_LOOT);
+		mLootEffects.Add(EffectName.ENERGY_LOOT);
+		mLootEffects.Add(EffectName.HP_LOOT);
+
+		if (GameObject.Find("_EffectRoot") == null)
+		{
+			new GameObject("_EffectRoot").AddComponent<EffectPool>();
+		}
+		if (EnemySpawnScript.Instance == null)
+		{
+			new GameObject("_EnemySpawn").AddComponent<EnemySpawnScript>();
+		}
+		Camera camera = Camera.main;
+		if (camera == null)
+		{
+			GameObject cameraObject = new GameObject("Main Camera");
+			cameraObject.tag = "MainCamera";
+			camera = cameraObject.AddComponent<Camera>();
+		}
+		mCamera = camera.GetComponent<ThirdPersonStandardCameraScript>();
+		if (mCamera == null)
+		{
+			mCamera = camera.gameObject.AddComponent<ThirdPersonStandardCameraScript>();
+		}
+
+		mLocalPlayer = new LocalPlayer();
+		mLocalPlayer.Init();
+		GameObject spawnPoint = GameObject.Find(PLAYER_SPAWN_POINT);
+		if (spawnPoint != null)
+		{
+			mLocalPlayer.SetPosition(spawnPoint.transform.position);
+			mLocalPlayer.GetTransform().rotation = spawnPoint.transform.rotation;
+		}
+
+		if (!GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			if (!MissionManager.GetInstance().IsInited())
+			{
+				MissionManager.GetInstance().Init();
+			}
+			MissionManager.GetInstance().LevelInit();
+		}
+	}
+
+	public void Loop(float deltaTime)
+	{
+		if (!mInited)
+		{
+			Init();
+		}
+		if (mLocalPlayer != null)
+		{
+			mLocalPlayer.Loop(deltaTime);
+		}
+		foreach (RemotePlayer player in mRemotePlayers.ToArray())
+		{
+			player.Loop(deltaTime);
+		}
+		foreach (Robot robot in mRobots.ToArray())
+		{
+			if (robot.Destroyed)
+			{
+				mRobots.Remove(robot);
+			}
+			else
+			{
+				robot.Loop(deltaTime);
+			}
+		}
+		List<Enemy> enemies = new List<Enemy>();
+		foreach (Enemy enemy in mEnemies.Values)
+		{
+			enemies.Add(enemy);
+		}
+		foreach (Enemy enemy in enemies)
+		{
+			if (enemy.GetObject() != null)
+			{
+				enemy.DoLogic(deltaTime);
+			}
+		}
+		CheckPickUp();
+		if (VsBattleLogic != null)
+		{
+			VsBattleLogic.Update();
+		}
+		if (!GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			MissionManager.GetInstance().Update();
+		}
+	}
+
+	public void LateLoop(float deltaTime)
+	{
+	}
+
+	protected void CheckPickUp()
+	{
+		if (mLocalPlayer == null || !mLocalPlayer.InPlayingState())
+		{
+			return;
+		}
+		foreach (ItemScript item in mItems.ToArray())
+		{
+			if (item == null)
+			{
+				mItems.Remove(item);
+				continue;
+			}
+			if (!item.gameObject.activeSelf || (item.transform.position - mLocalPlayer.GetPosition()).sqrMagnitude > PICKUP_DISTANCE * PICKUP_DISTANCE)
+			{
+				continue;
+			}
+			mItems.Remove(item);
+			mLocalPlayer.OnPickUp(item.itemType, item.param1, item.param2);
+			if (item.pickUpPoint != null)
+			{
+				item.pickUpPoint.ItemPickUp();
+			}
+			item.gameObject.SetActive(false);
+		}
+	}
+
+	public LocalPlayer GetLocalPlayer()
+	{
+		return mLocalPlayer;
+	}
+
+	public List<RemotePlayer> GetRemotePlayers()
+	{
+		return mRemotePlayers;
+	}
+
+	public RemotePlayer GetRemotePlayerByUserID(int userID)
+	{
+		foreach (RemotePlayer player in mRemotePlayers)
+		{
+			if (player.GetChannelID() == userID)
+			{
+				return player;
+			}
+		}
+		return null;
+	}
+
+	public bool RemotePlayerExists(int playerID)
+	{
+		return GetRemotePlayerByUserID(playerID) != null;
+	}
+
+	public void RemoveRemotePlayer(int playerID)
+	{
+		RemotePlayer player = GetRemotePlayerByUserID(playerID);
+		if (player != null)
+		{
+			mRemotePlayers.Remove(player);
+			if (player.GetObject() != null)
+			{
+				Object.Destroy(player.GetObject());
+			}
+		}
+	}
+
+	public Player GetPlayerByUserID(int userID)
+	{
+		if (mLocalPlayer != null && mLocalPlayer.GetChannelID() == userID)
+		{
+			return mLocalPlayer;
+		}
+		return GetRemotePlayerByUserID(userID);
+	}
+
+	public Player GetPlayerBySeatID(byte seatID)
+	{
+		if (mLocalPlayer != null && mLocalPlayer.GetSeatID() == seatID)
+		{
+			return mLocalPlayer;
+		}
+		foreach (RemotePlayer player in mRemotePlayers)
+		{
+			if (player.GetSeatID() == seatID)
+			{
+				return player;
+			}
+		}
+		return null;
+	}
+
+	public int GetPlayingPlayerCount()
+	{
+		int count = mLocalPlayer != null && mLocalPlayer.InPlayingState() ? 1 : 0;
+		foreach (RemotePlayer player in mRemotePlayers)
+		{
+			if (player.InPlayingState())
+			{
+				count++;
+			}
+		}
+		return count;
+	}
+
+	public ThirdPersonStandardCameraScript GetCamera()
+	{
+		return mCamera;
+	}
+
+	public ObjectPool GetEffectPool(EffectPoolType type)
+	{
+		return EffectPool.GetInstance().GetEffectPool(type);
+	}
+
+	public ObjectPool GetDeadBodyPool(EnemyType enemyType)
+	{
+		if (mDeadBodyPool == null)
+		{
+			mDeadBodyPool = new ObjectPool();
+			mDeadBodyPool.Init("DeadBody", Resources.Load(EffectName.DEAD_BLOOD_GREEN) as GameObject, 1, 10.0f);
+		}
+		return mDeadBodyPool;
+	}
+
+	public ObjectPool GetHitBloodPool()
+	{
+		if (mHitBloodPool == null)
+		{
+			mHitBloodPool = new ObjectPool();
+			mHitBloodPool.Init("HitBlood", Resources.Load(EffectName.DEAD_BLOOD_RED) as GameObject, 1, 1.0f);
+		}
+		return mHitBloodPool;
+	}
+
+	public Hashtable GetEnemies()
+	{
+		return mEnemies;
+	}
+
+	public Enemy GetEnemyByID(string name)
+	{
+		return mEnemies[name] as Enemy;
+	}
+
+	public void AddEnemy(string name, Enemy enemy)
+	{
+		mEnemies[name] = enemy;
+	}
+
+	public EnemyState GetEnemyState(EEnemyStateID enemyStateId)
+	{
+		EnemyState state;
+		mEnemyStates.TryGetValue(enemyStateId, out state);
+		return state;
+	}
+
+	public bool CanSpawnEnemy()
+	{
+		return sCanSpawnEnemy;
+	}
+
+	public void ToggleSpawnEnemySwitch()
+	{
+		sCanSpawnEnemy = !sCanSpawnEnemy;
+	}
+
+	public Enemy SpawnEnemy(EnemyType enemyType, short enemyID, Vector3 position, bool elite, bool isBoss, int playerCount, int difficultyUp)
+	{
+		Enemy enemy = CreateEnemyByType(enemyType);
+		GameObject prefab = Resources.Load("Enemy/" + Global.QUALITY_LEVEL_1 + "/" + enemyType.ToString()) as GameObject;
+		GameObject go = prefab != null ? Object.Instantiate(prefab, position, Quaternion.identity) as GameObject : new GameObject(enemyType.ToString());
+		go.transform.position = position;
+		if (go.GetComponent<CharacterController>() == null)
+		{
+			go.AddComponent<CharacterController>();
+		}
+		if (go.GetComponent<Animation>() == null)
+		{
+			go.AddComponent<Animation>();
+		}
+		enemy.EnemyType = enemyType;
+		enemy.IsElite = elite;
+		enemy.Init(go);
+		enemy.EnemyID = enemyID;
+		go.name = "E_" + enemyID;
+		enemy.Name = go.name;
+		AddEnemy(go.name, enemy);
+		return enemy;
+	}
+
+	protected static Enemy CreateEnemyByType(EnemyType enemyType)
+	{
+		switch (enemyType)
+		{
+		case EnemyType.TANK:
+			return new Tank();
+		case EnemyType.MYTH370:
+			return new Myth370();
+		case EnemyType.DEMSTER:
+			return new Demster();
+		case EnemyType.SPECIAL_SLASHER:
+			return new SpecialSlasher();
+		case EnemyType.SLASHER:
+			return new Slasher();
+		case EnemyType.DEAD_EYE:
+			return new DeadEye();
+		case EnemyType.FROST_STONE:
+			return new FrostStone();
+		case EnemyType.CRIMSON_QUEEN:
+			return new CrimsonQueen();
+		}
+		return new Stalker();
+	}
+
+	public static EnemyBoss SpawnBoss(EnemyType bossType, int index, Vector3 position)
+	{
+		GameWorld world = GameApp.GetInstance().GetGameWorld();
+		EnemyBoss boss = world.SpawnEnemy(bossType, (short)(Global.ENEMY_SPAWN_ID_OFFSET[5] + index), position, false, true, world.PlayerCountForBoss, world.DifficultyLevel) as EnemyBoss;
+		if (boss != null)
+		{
+			world.BossTotalHp += boss.MaxHp;
+		}
+		return boss;
+	}
+
+	public static GameUnit FindEnemyTarget(GameUnit leader, bool checkAngle, float radius)
+	{
+		return FindEnemyTarget(leader.GetTransform(), checkAngle, radius, 360.0f, false);
+	}
+
+	public static GameUnit FindEnemyTarget(GameUnit leader, bool checkAngle, float radius, float angle)
+	{
+		return FindEnemyTarget(leader.GetTransform(), checkAngle, radius, angle, false);
+	}
+
+	public static GameUnit FindEnemyTarget(GameUnit leader, bool checkAngle, float radius, float angle, bool checkRay)
+	{
+		return FindEnemyTarget(leader.GetTransform(), checkAngle, radius, angle, checkRay);
+	}
+
+	public static GameUnit FindEnemyTarget(GameObject center, float radius, float angle)
+	{
+		return FindEnemyTarget(center.transform, true, radius, angle, false);
+	}
+
+	public static GameUnit FindEnemyTarget(GameObject center, float radius, float angle, bool checkRay)
+	{
+		return FindEnemyTarget(center.transform, true, radius, angle, checkRay);
+	}
+
+	protected static GameUnit FindEnemyTarget(Transform center, bool checkAngle, float radius, float angle, bool checkRay)
+	{
+		ResultTarget = null;
+		float minDistance = radius * radius;
+		foreach (Enemy enemy in GameApp.GetInstance().GetGameWorld().GetEnemies().Values)
+		{
+			if (!enemy.InPlayingState() || enemy.GetTransform() == null)
+			{
+				continue;
+			}
+			Vector3 offset = enemy.GetPosition() - center.position;
+			if (checkAngle && angle < 360.0f && Vector3.Angle(center.forward, offset) > angle * 0.5f)
+			{
+				continue;
+			}
+			if (checkRay && !enemy.UnitCanBeHitByRay(center.position + Vector3.up, radius))
+			{
+				continue;
+			}
+			if (offset.sqrMagnitude < minDistance)
+			{
+				minDistance = offset.sqrMagnitude;
+				ResultTarget = enemy;
+			}
+		}
+		return ResultTarget;
+	}
+
+	public static int GetRandomIndex(float[] chances)
+	{
+		float total = 0;
+		foreach (float chance in chances)
+		{
+			total += chance;
+		}
+		float value = Random.Range(0.0f, total);
+		for (int i = 0; i < chances.Length; i++)
+		{
+			if (value < chances[i])
+			{
+				return i;
+			}
+			value -= chances[i];
+		}
+		return chances.Length - 1;
+	}
+
+	public static T GetComponent<T>(GameObject obj) where T : Component
+	{
+		return obj.GetComponent<T>();
+	}
+
+	public static void TryCreatePickUp(LootType lootType, Vector3 pos, float param1, float param2, DynamicPickUpScript point)
+	{
+		GameWorld world = GameApp.GetInstance().GetGameWorld();
+		if (world != null && (GameApp.GetInstance().GetGameMode().IsSingle() || Lobby.GetInstance().IsMasterPlayer))
+		{
+			world.CreatePickUp(lootType, pos, param1, param2, world.mPickUpSequenceID++, point);
+		}
+	}
+
+	public GameObject CreatePickUp(LootType lootType, Vector3 position, float param1, float param2, int id, DynamicPickUpScript point)
+	{
+		GameObject prefab = Resources.Load("PickUp/" + lootType.ToString()) as GameObject;
+		GameObject go = prefab != null ? Object.Instantiate(prefab, position, Quaternion.identity) as GameObject : new GameObject("PickUp_" + lootType);
+		go.transform.position = position;
+		ItemScript item = go.GetComponent<ItemScript>();
+		if (item == null)
+		{
+			item = go.AddComponent<ItemScript>();
+		}
+		item.itemType = lootType;
+		item.param1 = param1;
+		item.param2 = param2;
+		item.sequenceID = (short)id;
+		item.pickUpPoint = point;
+		mItems.Add(item);
+		return go;
+	}
+
+	public List<ItemScript> GetItemList()
+	{
+		return mItems;
+	}
+
+	public ItemScript GetMoneyBySequenceID(short sequenceID)
+	{
+		foreach (ItemScript item in mItems)
+		{
+			if (item != null && item.sequenceID == sequenceID && item.itemType == LootType.MONEY)
+			{
+				return item;
+			}
+		}
+		return null;
+	}
+
+	public void PlayerPickUpLoot(int sequenceID, int playerID)
+	{
+		foreach (ItemScript item in mItems.ToArray())
+		{
+			if (item != null && item.sequenceID == sequenceID)
+			{
+				mItems.Remove(item);
+				Player player = GetPlayerByUserID(playerID);
+				if (player != null)
+				{
+					player.OnPickUp(item.itemType, item.param1, item.param2);
+				}
+				item.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public int GetLootEffectIndex(string effectName)
+	{
+		return mLootEffects.IndexOf(effectName);
+	}
+
+	public void SpawnLootEffect(int effectId, Vector3 position, Transform entityTransform)
+	{
+		if (effectId < 0 || effectId >= mLootEffects.Count)
+		{
+			return;
+		}
+		GameObject effect = Pool.sAllocate(mLootEffects[effectId], position);
+		effect.transform.parent = entityTransform;
+	}
+
+	public void CreateEnemyEffect(EEnemyEffectType type, Vector3 position, Quaternion rotation)
+	{
+		Pool.sAllocate("Enemy/Effect/" + type.ToString(), position, rotation * Vector3.forward);
+	}
+
+	public void PlayVFXOnPlayer(Player player, int skillID)
+	{
+	}
+
+	public void StopVFXOnPlayer(Player player, int skillID)
+	{
+	}
+
+	public void AddRadarPoint(string tag, string key, Transform transform)
+	{
+		AddRadarPoint(tag, key, transform, false);
+	}
+
+	public void AddRadarPoint(string tag, string key, Transform transform, bool needArrow)
+	{
+		RemoveRadarPointByKey(key);
+		RadarPoint point = new RadarPoint();
+		point.Tag = tag;
+		point.Key = key;
+		point.Transform = transform;
+		point.NeedArrow = needArrow;
+		mRadarPoints.Add(point);
+	}
+
+	public void RemoveRadarPointByKey(string key)
+	{
+		mRadarPoints.RemoveAll(delegate(RadarPoint p) { return p.Key == key; });
+	}
+
+	public void RemoveRadarPointByTransform(Transform transform)
+	{
+		mRadarPoints.RemoveAll(delegate(RadarPoint p) { return p.Transform == transform; });
+	}
+
+	public void RemoveAllRadarPoints()
+	{
+		mRadarPoints.Clear();
+	}
+
+	public List<RadarPoint> GetRadarPointList()
+	{
+		return mRadarPoints;
+	}
+
+	public void AddIndication(string key, IndicationEffect indicationEffect)
+	{
+		mIndications[key] = indicationEffect;
+	}
+
+	public void AddRadarEffect(string key, RadarTargetEffect radarTargetEffect)
+	{
+		mRadarEffects[key] = radarTargetEffect;
+	}
+
+	public List<ShieldScript> GetCurrentShields()
+	{
+		mShields.RemoveAll(delegate(ShieldScript s) { return s == null; });
+		return mShields;
+	}
+
+	public void AddProtectedItem(ProtectedItem protectedItem)
+	{
+		mProtectedItems.Add(protectedItem);
+	}
+
+	public List<ProtectedItem> GetProtectedItemList()
+	{
+		return mProtectedItems;
+	}
+
+	public GameUnit GetRandomProtectedItem()
+	{
+		if (mProtectedItems.Count == 0)
+		{
+			return null;
+		}
+		return mProtectedItems[Random.Range(0, mProtectedItems.Count)];
+	}
+
+	public void AddProtectedNPC(Robot robot)
+	{
+		if (!mRobots.Contains(robot))
+		{
+			mRobots.Add(robot);
+		}
+	}
+
+	public List<Robot> GetRobotList()
+	{
+		return mRobots;
+	}
+
+	public Robot GetRobotByName(string name)
+	{
+		foreach (Robot robot in mRobots)
+		{
+			if (robot.GetObject() != null && robot.GetObject().name == name)
+			{
+				return robot;
+			}
+		}
+		return null;
+	}
+
+	public Robot CreateRobot()
+	{
+		return CreateRobot(ERobotType.XIAOHUOBAN, mLocalPlayer.GetPosition() + mLocalPlayer.GetTransform().right * 2.0f, mLocalPlayer.GetTransform().rotation);
+	}
+
+	public Robot CreateRobot(OnlineFriend friend)
+	{
+		Robot robot = CreateRobot();
+		robot.Name = friend.GetName();
+		return robot;
+	}
+
+	public Robot CreateRobot(ERobotType type)
+	{
+		return CreateRobot(type, mLocalPlayer.GetPosition(), mLocalPlayer.GetTransform().rotation);
+	}
+
+	public Robot CreateRobot(ERobotType type, Vector3 position, Quaternion rotation)
+	{
+		Robot robot = new Robot(type);
+		robot.userState = GameApp.GetInstance().GetUserState();
+		robot.Init();
+		robot.SetPosition(position);
+		robot.GetTransform().rotation = rotation;
+		mRobots.Add(robot);
+		return robot;
+	}
+
+	public void AddDestructible(GameObject obj)
+	{
+		DestructibleObjectScript script = obj.GetComponent<DestructibleObjectScript>();
+		mDestructibles[obj.name] = script;
+	}
+
+	public void RemoveDestructible(string name)
+	{
+		mDestructibles.Remove(name);
+	}
+
+	public void ClearDestructibleDictionary()
+	{
+		mDestructibles.Clear();
+	}
+
+	public Dictionary<string, DestructibleObjectScript> GetDestructibleDic()
+	{
+		return mDestructibles;
+	}
+
+	public int GetDestructibleCount()
+	{
+		return mDestructibles.Count;
+	}
+
+	public void DisableNavMeshObstacle()
+	{
+		if (mLocalPlayer != null && mLocalPlayer.GetNavMeshObstacle() != null)
+		{
+			mLocalPlayer.GetNavMeshObstacle().enabled = false;
+		}
+	}
+
+	public Vehicle SpawnVehicle(EVehicleType type)
+	{
+		return SpawnVehicle(mLocalPlayer, type);
+	}
+
+	public Vehicle SpawnVehicle(Player player, EVehicleType type)
+	{
+		return null;
+	}
+
+	public Vehicle GenerateVirtualVehicle(EVehicleType type, GameObject obj)
+	{
+		return null;
+	}
+
+	public void SpawnLocalSwVoid()
+	{
+	}
+
+	public void TrySpawnSwVoid(Player player)
+	{
+	}
+
+	public BossCoop GetBossCoop()
+	{
+		return mBossCoop;
+	}
+
+	public void SetBoosCoop(BossCoop bossCoop)
+	{
+		mBossCoop = bossCoop;
+	}
+
+	public void StartMissionClock()
+	{
+		MissionClock = new VSClock(MissionManager.GetInstance().TimeLimitation);
+		MissionClock.Restart();
+	}
+
+	public void VSTimeStopResume()
+	{
+	}
+
+	public void OnMainMissionFinished()
+	{
+		sCanSpawnEnemy = false;
+		UserState userState = GameApp.GetInstance().GetUserState();
+		mFirstComplete = !userState.GetMissionStatus(userState.GetSelectedStageIndex(), userState.GetSelectedSubStageIndex(), 0, userState.GetSelectedDifficultMode());
+		if (EnemySpawnScript.Instance != null)
+		{
+			EnemySpawnScript.Instance.ClearEventEnemy();
+		}
+	}
+
+	public bool GetFirstComplete()
+	{
+		return mFirstComplete;
+	}
+
+	public void SubmitBattleScores()
+	{
+	}
+
+	public static void RefreshHeadFrame(UISprite headFrame)
+	{
+		RefreshHeadFrame(headFrame, GameApp.GetInstance().GetUserState().GetCurrentTilteFrameID(), 0);
+	}
+
+	public static void RefreshHeadFrame(UISprite headFrame, Player player)
+	{
+		if (player == null || player.GetUserState() == null)
+		{
+			RefreshHeadFrame(headFrame);
+			return;
+		}
+		RefreshHeadFrame(headFrame, player.GetUserState().GetCurrentTilteFrameID(), 0);
+	}
+
+	public static void RefreshHeadFrame(UISprite headFrame, int frameID, int prestige)
+	{
+		if (headFrame != null)
+		{
+			headFrame.spriteName = "head_frame_" + frameID;
+		}
+	}
+}

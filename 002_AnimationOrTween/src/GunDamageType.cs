@@ -1,0 +1,5 @@
+public enum GunDamageType
+{
+	BULLET,
+	BELLE
+}

@@ -1,0 +1,4 @@
+public enum HIT_ANIMATION_TYPE
+{
+	HEAL
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Joystick : MonoBehaviour
+{
+	public GameObject inner;
+}

@@ -1,0 +1,137 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class LocalPlayer : Player
+{
+	public bool InCutscene;
+	public bool InEnemyPoint;
+	public bool IsCoopRebirthTimerBlock;
+	public Transform InstructionObject;
+	public Transform InstructionTarget;
+	public CameraVibrateController CameraVibrateController = new CameraVibrateController();
+
+	protected Player mNeighborLongSwordRider;
+	protected int mRevengePlayerId = -1;
+
+	public LocalPlayer()
+	{
+		GameUnitType = EGameUnitType.LOCAL_PLAYER;
+	}
+
+	public override void Init()
+	{
+		userState = GameApp.GetInstance().GetUserState();
+		InitSkills();
+		base.Init();
+		entityObject.name = "LocalPlayer";
+		entityObject.layer = PhysicsLayer.PLAYER;
+		entityObject.tag = TagName.PLAYER_ROOT;
+		MaxHp += (int)playerSkill.GetSkill(SkillsType.HP_BOOTH);
+		Hp = MaxHp;
+		inputController.ResetSensitivity(userState.TouchInputSensitivity);
+	}
+
+	public override bool IsLocal()
+	{
+		return true;
+	}
+
+	public override void Loop(float deltaTime)
+	{
+		base.Loop(deltaTime);
+		inputController.ProcessInput(deltaTime, this);
+		if (IsBoss)
+		{
+			if (mBossState != null)
+			{
+				mBossState.Update(this);
+			}
+		}
+		else if (State != null)
+		{
+			State.NextState(this, deltaTime);
+		}
+		if (InPlayingState() && !IsInVehicleState() && State != Player.KNOCKED_STATE)
+		{
+			Vector3 move = inputController.inputInfo.moveDirection;
+			if (move != Vector3.zero && cc != null)
+			{
+				SimpleMoveWithGravity(entityTransform.TransformDirection(move) * Speed);
+			}
+		}
+		AngleV = Mathf.LerpAngle(AngleV, TargetAngleV, deltaTime * 10);
+	}
+
+	public bool CanJump()
+	{
+		return InPlayingState() && IsOnGround();
+	}
+
+	public Player GetNeighborLongSwordRider()
+	{
+		return mNeighborLongSwordRider;
+	}
+
+	public void SetNeighborLongSwordRider(Player rider)
+	{
+		mNeighborLongSwordRider = rider;
+	}
+
+	public int GetKillsByAllPlayers()
+	{
+		return mKillsByAllPlayers;
+	}
+
+	public int GetRevengePlayerId()
+	{
+		return mRevengePlayerId;
+	}
+
+	public void SetLastHitTarget(GameUnit enemy)
+	{
+		LastHitTarget = enemy;
+		LastHitTargetTime = Time.time;
+	}
+
+	public void SetBossMithril(int mithril)
+	{
+		mBossMithril = mithril;
+	}
+
+	public void SendRebirthRequest()
+	{
+		ReSpawnPVE();
+	}
+
+	public void SendOnlineRebirthRequest(int loadoutID)
+	{
+		ReSpawnPVE();
+	}
+
+	public void SendWaitVSRebirthRequest()
+	{
+		OnWaitVSRebirth((int)REBIRTH_WAIT_TIME);
+	}
+
+	public void OnQuitOnline()
+	{
+		if (GameApp.GetInstance().IsConnectedToServer())
+		{
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new LeaveRoomRequest());
+		}
+	}
+
+	public void OnCastBossSkill(int skillId)
+	{
+		BossSkillScore++;
+	}
+
+	public void TryCastBossActiveBuffer(int skillId)
+	{
+		OnCastBossActiveBuffer((short)skillId);
+	}
+
+	public void OnCastBossActiveBuffer(short skillId)
+	{
+	}
+}

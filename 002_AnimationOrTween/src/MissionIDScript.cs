@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MissionIDScript : MonoBehaviour
+{
+	public int id;
+}

@@ -1,0 +1,5 @@
+public enum MsgboxType
+{
+	NOT_ENOUGH_MITHRIL = (int)UIMsgEventId.MITHRIL_NOT_ENOUGH,
+	NOT_ENOUGH_MONEY = (int)UIMsgEventId.MONEY_NOT_ENOUGH
+}

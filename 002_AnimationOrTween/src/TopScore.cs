@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TopScore
+{
+	public byte seatID;
+	public int score;
+}

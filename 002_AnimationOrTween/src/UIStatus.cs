@@ -1,0 +1,4 @@
+public class UIStatus
+{
+	public const int STAGE = GamePhaseType.Battle;
+}

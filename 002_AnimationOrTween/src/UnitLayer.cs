@@ -1,0 +1,5 @@
+public class UnitLayer
+{
+	public const int UPPER = 0;
+	public const int BOTTOM = 1;
+}

@@ -1,0 +1,135 @@
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, empty lists and strings), a main camera, NGUI clicks and labels, and the quit.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class SceneBuilder
+{
+    public static readonly string[] BootScripts = { "PlayLogoAnimationScript", "AdsScript", "MithrilRewardsScript" };
+
+    public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+    {
+        { "MainMenu", new[] { "MainMenuScript", "ProgramsRunAtStartScript" } },
+        { "ShopAndCustomize2", new[] { "InterMissionScript" } },
+        { "MultiMenu", new[] { "LobbyScript" } },
+    };
+
+    public static readonly string[] LevelScripts = { "MainScript" };
+
+    public static void Boot()
+    {
+        EngineLoop.SceneBuilder = Build;
+        MakeCamera();
+        foreach (string script in BootScripts) AddRoot(script);
+    }
+
+    public static void Build(string level)
+    {
+        MakeCamera();
+        string[] scripts;
+        if (!Scenes.TryGetValue(level, out scripts)) scripts = LevelScripts;
+        foreach (string script in scripts) AddRoot(script);
+    }
+
+    static void MakeCamera()
+    {
+        GameObject cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+    }
+
+    public static Type FindScript(string name)
+    {
+        foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+        {
+            Type t = a.GetType(name);
+            if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t)) return t;
+        }
+        return null;
+    }
+
+    static void AddRoot(string script)
+    {
+        Type t = FindScript(script);
+        if (t == null)
+        {
+            Debug.LogError("Scene script " + script + " is not in the build");
+            return;
+        }
+        GameObject root = new GameObject(script);
+        root.SetActive(false);
+        Component c = root.AddComponent(t);
+        for (Type bt = t; bt != typeof(MonoBehaviour); bt = bt.BaseType)
+            foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && f.GetValue(c) == null)
+                {
+                    object blank = Blank(f.Name, f.FieldType);
+                    if (blank != null) f.SetValue(c, blank);
+                }
+        root.SetActive(true);
+    }
+
+    static object Blank(string name, Type t)
+    {
+        if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+        if (t == typeof(string)) return "";
+        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+        if (!typeof(UnityEngine.Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(t);
+        if (t == typeof(GameObject)) return BlankObject(name);
+        if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+        {
+            GameObject g = BlankObject(name);
+            return g.GetComponent(t) ?? g.AddComponent(t);
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(t) && !t.IsAbstract && typeof(Component) != t)
+        {
+            try
+            {
+                UnityEngine.Object o = (UnityEngine.Object)Activator.CreateInstance(t, true);
+                o.name = name;
+                return o;
+            }
+            catch (MissingMethodException)
+            {
+                return null;
+            }
+        }
+        return null;
+    }
+
+    public static void Quit()
+    {
+        List<GameObject> all = EngineLoop.SceneObjects();
+        foreach (GameObject g in all) g.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+        foreach (GameObject g in all) if (g != null && g.transform.parent == null) UnityEngine.Object.DestroyImmediate(g);
+    }
+
+    static GameObject BlankObject(string name)
+    {
+        GameObject g = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scene/" + name, typeof(GameObject)));
+        g.name = name;
+        return g;
+    }
+
+    public static GameObject Find(string name)
+    {
+        return EngineLoop.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+    }
+
+    public static bool Click(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null) return false;
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
+
+    public static List<string> Labels()
+    {
+        return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy)
+            .SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && l.text.Length > 0)
+            .Select(l => l.name + ": " + l.text).ToList();
+    }
+}

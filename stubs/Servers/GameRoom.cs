@@ -1,0 +1,35 @@
+// Stand-in game server's room: mode, map, win rule, difficulty, seats and master; written in the layout the client's RoomData reads.
+using System;
+
+public class GameRoom
+{
+    public short Id;
+    public byte Mode, Map, WinCondition, Diff;
+    public short WinValue;
+    public GameClient Master;
+    public GameClient[] Seats;
+    public bool Started;
+    public short PickUpSequence;
+
+    // Versus modes (free-for-all, team, flag, king of the hill, domination, giant betrayal) seat eight, co-op rooms four.
+    public GameRoom(short id, byte mode)
+    {
+        Id = id;
+        Mode = mode;
+        Seats = new GameClient[Array.IndexOf(new byte[] { 4, 5, 6, 7, 9, 12, 13 }, mode) >= 0 ? 8 : 4];
+    }
+
+    public int SeatOf(GameClient c) { return Array.IndexOf(Seats, c); }
+    public int FreeSeat() { return Array.IndexOf(Seats, null); }
+    public bool Empty { get { return Array.TrueForAll(Seats, s => s == null); } }
+
+    public void Write(ServerBuffer b)
+    {
+        b.Short(Id).Byte(Mode).Byte(Map).Byte(WinCondition).Short(WinValue).Byte(Diff).Int(Master.Channel).Bool(Started).Byte(Seats.Length);
+        foreach (GameClient s in Seats)
+        {
+            b.Bool(s != null);
+            if (s != null) b.Int(s.Channel).String(s.Player.Name).Int(s.Player.Exp).Byte(s.Player.Prestige);
+        }
+    }
+}

@@ -1,0 +1,353 @@
+// Stand-in for the game server: TCP on 127.0.0.1, the game's framing (short packet id, int body length, body; big-endian).
+// It keeps logged-in players, their saves, loadouts, money, daily rewards, quests and voids, and the rooms, and answers
+// each request from that state; inside a room it relays the in-match requests to the other players as the response with
+// the same id.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+public static class GameServer
+{
+    const short TEST = 1, LOGIN = 2, UPLOAD_DATA = 3, PLAYER_NAME = 9, TIME = 11, ROOM_TIME = 12, UPLOAD_LOADOUT = 14;
+    const short CREATE_ROOM = 20, JOIN_ROOM = 21, ROOM_DATA = 22, ROOM_LIST = 23, SEARCH_ROOM = 24, QUICK_JOIN = 25;
+    const short QUICK_JOIN_ADVANCED = 26, CHANGE_SEAT = 27, LEAVE_ROOM = 28, START_GAME = 29;
+    const short DAILY_LOGIN_REWARD = 40, DAILY_QUEST_FINAL = 41, QUEST_GOLD = 42, QUEST_INFO = 43, DAILY_REWARD_INFO = 44, ANNOUNCEMENT = 45;
+    const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
+    const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130;
+    public const int SUCCESS = 0, REFUSED = 1;
+    const int ANNOUNCEMENT_ID = 1;
+    const string RECORD_VERSION = "120";
+
+    // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
+    // the targeted ones start with the channel of the one player they are meant for.
+    static readonly HashSet<short> Relayed = new HashSet<short>(new short[] { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 }
+        .Concat(Enumerable.Range(180, 37).Select(i => (short)i)));
+    static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 153, 160, 169 };
+    static readonly HashSet<short> Targeted = new HashSet<short> { 131, 136, 151 };
+
+    static readonly object gate = new object();
+    static TcpListener listener;
+    static readonly List<GameClient> clients = new List<GameClient>();
+    static readonly Dictionary<int, GamePlayer> players = new Dictionary<int, GamePlayer>();
+    static readonly Dictionary<short, GameRoom> rooms = new Dictionary<short, GameRoom>();
+    static DateTime started;
+    static int nextChannel = 1001;
+    static short nextRoom = 1;
+    public static int Port;
+
+    public static void Start(int port)
+    {
+        listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Port = port;
+        started = DateTime.UtcNow;
+        TcpListener l = listener;
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient tcp = l.AcceptTcpClient();
+                    lock (gate) clients.Add(new GameClient(tcp, nextChannel++));
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+    }
+
+    public static void Stop()
+    {
+        lock (gate)
+        {
+            if (listener != null) listener.Stop();
+            foreach (GameClient c in clients.ToArray()) c.Tcp.Close();
+            clients.Clear();
+            players.Clear();
+            rooms.Clear();
+        }
+    }
+
+    public static void Drop(GameClient c)
+    {
+        lock (gate)
+        {
+            if (!clients.Remove(c)) return;
+            Leave(c);
+            c.Tcp.Close();
+        }
+    }
+
+    public static void Handle(GameClient c, short id, ServerBuffer body)
+    {
+        lock (gate)
+        {
+            try { Dispatch(c, id, body); }
+            catch (Exception e) { c.Send(SERVER_EXCEPTION, new ServerBuffer().LongString("packet " + id).LongString(e.Message)); }
+        }
+    }
+
+    static void Dispatch(GameClient c, short id, ServerBuffer body)
+    {
+        if (id == LOGIN) { Login(c, body); return; }
+        if (id == TEST) { c.Send(TEST, new ServerBuffer().Bytes(body.ReadBytes(body.Remaining))); return; }
+        if (id == TIME)
+        {
+            byte timeId = body.ReadByte();
+            c.Send(TIME, new ServerBuffer().Byte(timeId).Int((int)(DateTime.UtcNow - started).TotalMilliseconds).Long(body.ReadLong()));
+            return;
+        }
+        if (id == ROOM_TIME) { c.Send(ROOM_TIME, new ServerBuffer().Byte(body.ReadByte())); return; }
+        GamePlayer p = c.Player;
+        if (p == null) return;
+        DateTime today = DateTime.Today;
+        p.NewDay(today);
+        switch (id)
+        {
+            case UPLOAD_DATA:
+                p.Save = body.ReadBytes(body.Remaining - 1);
+                p.SaveNum = c.LoginSaveNum;
+                c.Send(UPLOAD_DATA, new ServerBuffer().Bool(body.ReadBool()));
+                break;
+            case PLAYER_NAME: p.Name = body.ReadString(); break;
+            case SYNC_MITHRIL: p.Mithril = body.ReadInt(); break;
+            case SYNC_CASH: p.Cash = body.ReadInt(); break;
+            case UPLOAD_LOADOUT:
+                p.Loadouts = body.ReadBytes(body.Remaining);
+                c.Send(UPLOAD_LOADOUT, new ServerBuffer().Bytes(p.Loadouts));
+                break;
+            case CREATE_ROOM:
+                Leave(c);
+                GameRoom room = new GameRoom(nextRoom++, body.ReadByte()) { Map = body.ReadByte(), WinCondition = body.ReadByte(), WinValue = body.ReadShort(), Diff = body.ReadByte(), Master = c };
+                rooms[room.Id] = room;
+                room.Seats[0] = c;
+                c.Room = room;
+                c.Send(CREATE_ROOM, new ServerBuffer().Bool(true).Short(room.Id).Byte(room.Mode).Byte(room.WinCondition).Short(room.WinValue).Byte(room.Diff));
+                PushRoom(room);
+                break;
+            case JOIN_ROOM: Join(c, Find(body.ReadShort())); break;
+            case ROOM_DATA:
+                GameRoom asked = Find(body.ReadShort());
+                c.Send(ROOM_DATA, asked == null ? new ServerBuffer().Bool(false) : RoomData(asked));
+                break;
+            case ROOM_LIST: SendList(c, r => true); break;
+            case SEARCH_ROOM:
+                string text = body.ReadString();
+                SendList(c, r => r.Id.ToString() == text || r.Master.Player.Name.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+                break;
+            case QUICK_JOIN: Join(c, rooms.Values.FirstOrDefault(r => !r.Started && r.FreeSeat() >= 0)); break;
+            case QUICK_JOIN_ADVANCED: QuickJoinAdvanced(c, body); break;
+            case CHANGE_SEAT:
+                byte seat = body.ReadByte();
+                bool moved = c.Room != null && seat < c.Room.Seats.Length && c.Room.Seats[seat] == null;
+                if (moved)
+                {
+                    c.Room.Seats[c.Room.SeatOf(c)] = null;
+                    c.Room.Seats[seat] = c;
+                }
+                c.Send(CHANGE_SEAT, new ServerBuffer().Byte(moved ? 1 : 0));
+                if (moved) PushRoom(c.Room);
+                break;
+            case LEAVE_ROOM:
+                if (body.ReadByte() == 0) { Leave(c); break; }
+                int kicked = body.ReadInt();
+                GameClient target = c.Room != null && c.Room.Master == c ? c.Room.Seats.FirstOrDefault(s => s != null && s.Channel == kicked) : null;
+                if (target == null) break;
+                Leave(target);
+                target.Send(LEAVE_ROOM, new ServerBuffer().Byte(1));
+                break;
+            case START_GAME:
+                if (c.Room == null || c.Room.Master != c) break;
+                c.Room.Started = true;
+                PushRoom(c.Room);
+                break;
+            case DAILY_LOGIN_REWARD:
+                if (p.RewardDay == today) { c.Send(DAILY_LOGIN_REWARD, new ServerBuffer().Int(REFUSED)); break; }
+                p.RewardDay = today;
+                c.Send(DAILY_LOGIN_REWARD, Reward(new ServerBuffer().Int(SUCCESS).Byte(p.LoginDays).Byte(1).Byte(1), p.LoginDays));
+                break;
+            case QUEST_GOLD:
+                GamePlayer.DailyQuest quest = p.Quests[body.ReadByte()];
+                if (quest.Done == 0 || quest.Received == 1) { c.Send(QUEST_GOLD, new ServerBuffer().Int(REFUSED)); break; }
+                quest.Received = 1;
+                ServerBuffer gold = new ServerBuffer().Int(SUCCESS).Int(quest.RewardPoint * 500);
+                quest.Write(gold);
+                c.Send(QUEST_GOLD, gold);
+                break;
+            case DAILY_QUEST_FINAL:
+                if (p.QuestFinalReceived || p.Quests.Any(q => q.Received == 0)) { c.Send(DAILY_QUEST_FINAL, new ServerBuffer().Int(REFUSED)); break; }
+                p.QuestFinalReceived = true;
+                c.Send(DAILY_QUEST_FINAL, new ServerBuffer().Int(SUCCESS).Byte(1).Byte(2).Short(0).Int(5));
+                break;
+            case QUEST_INFO:
+                GamePlayer.DailyQuest boss = p.Quests[body.ReadByte()];
+                if (boss.Type == 1 && boss.Done == 0 && boss.QuestId == body.ReadByte() && boss.IsHeroic == body.ReadByte()) Progress(c, boss, boss.Value);
+                break;
+            case VS_STATISTICS: Progress(c, p.Quests[2], body.ReadShort()); break;
+            case PLAYER_BUFF:
+                int buffCount = body.ReadByte();
+                int[] channels = Enumerable.Range(0, buffCount).Select(i => body.ReadInt()).ToArray();
+                int skill = body.ReadInt();
+                foreach (int ch in channels) ToOthers(c, PLAYER_BUFF, new ServerBuffer().Int(ch).Int(skill));
+                break;
+            case NEIGHBOR_PLAYER:
+                int neighbors = body.ReadByte();
+                for (int i = 0; i < neighbors; i++) ToOthers(c, NEIGHBOR_PLAYER, new ServerBuffer().Int(c.Channel).Int(body.ReadInt()));
+                break;
+            case ITEM_SPAWN:
+                if (c.Room == null) break;
+                ServerBuffer spawn = new ServerBuffer().Short(++c.Room.PickUpSequence).Byte(body.ReadByte()).Byte(body.ReadByte());
+                foreach (GameClient s in c.Room.Seats) if (s != null) s.Send(ITEM_SPAWN, spawn);
+                break;
+            default:
+                if (!GameVoids.Handle(c, p, id, body)) Relay(c, id, body);
+                break;
+        }
+    }
+
+    static void Login(GameClient c, ServerBuffer body)
+    {
+        int userId = body.ReadInt();
+        string name = body.ReadString();
+        body.ReadString();
+        byte userType = body.ReadByte();
+        bool isRegist = body.ReadBool();
+        int saveNum = body.ReadInt();
+        body.ReadString();
+        int lastAnnouncement = body.ReadInt();
+        GameClient old = clients.FirstOrDefault(o => o != c && o.Player != null && o.Player.UserId == userId);
+        if (old != null)
+        {
+            old.Send(LOGOUT, new ServerBuffer());
+            Leave(old);
+            old.Player = null;
+        }
+        GamePlayer p;
+        if (!players.TryGetValue(userId, out p)) players[userId] = p = new GamePlayer { UserId = userId, Name = "Player" + userId };
+        if (name.Length > 0) p.Name = name;
+        p.Registered |= isRegist;
+        p.NewDay(DateTime.Today);
+        c.Player = p;
+        c.LoginSaveNum = saveNum;
+        ServerBuffer reply = new ServerBuffer().Bool(true).Int(c.Channel).Bool(isRegist).Byte(userType).Bool(false).Bool(p.Voids.Count == 0).Bool(true)
+            .String(p.Name).Int(p.Exp).Byte(p.Prestige).Byte(p.Loadouts[0]).Byte(3).Byte(0).Bytes(p.Loadouts.Skip(1).ToArray());
+        if (userType == 0 || userType == 1)
+        {
+            bool download = p.Save != null && p.SaveNum > saveNum;
+            reply.Int(p.SaveNum).Bool(download).Bool(true);
+            if (download) reply.String(RECORD_VERSION).Bytes(p.Save);
+        }
+        c.Send(LOGIN, reply);
+        ServerBuffer info = new ServerBuffer().Byte(p.LoginDays).Byte(p.RewardDay == DateTime.Today ? 1 : 0).Byte(7);
+        for (int day = 1; day <= 7; day++) Reward(info, day);
+        info.Byte(p.Quests.Length);
+        foreach (GamePlayer.DailyQuest q in p.Quests) q.Write(info);
+        c.Send(DAILY_REWARD_INFO, info);
+        if (lastAnnouncement != ANNOUNCEMENT_ID) c.Send(ANNOUNCEMENT, new ServerBuffer().Int(ANNOUNCEMENT_ID).LongString("Welcome to the stand-in game server."));
+    }
+
+    // The login reward of a day of the week's streak: gold growing by the day, mithril on the seventh.
+    static ServerBuffer Reward(ServerBuffer b, int day)
+    {
+        return day < 7 ? b.Byte(1).Short(0).Int(1000 * day) : b.Byte(2).Short(0).Int(10);
+    }
+
+    static void Progress(GameClient c, GamePlayer.DailyQuest quest, int value)
+    {
+        if (quest.Done == 1) return;
+        quest.Got = Math.Min(quest.Value, quest.Got + value);
+        if (quest.Got >= quest.Value) quest.Done = 1;
+        ServerBuffer b = new ServerBuffer();
+        quest.Write(b);
+        c.Send(QUEST_INFO, b);
+    }
+
+    static GameRoom Find(short id)
+    {
+        GameRoom room;
+        return rooms.TryGetValue(id, out room) ? room : null;
+    }
+
+    static ServerBuffer RoomData(GameRoom room)
+    {
+        ServerBuffer b = new ServerBuffer().Bool(true);
+        room.Write(b);
+        return b;
+    }
+
+    static void PushRoom(GameRoom room)
+    {
+        foreach (GameClient s in room.Seats) if (s != null) s.Send(ROOM_DATA, RoomData(room));
+    }
+
+    static void SendList(GameClient c, Func<GameRoom, bool> match)
+    {
+        List<GameRoom> list = rooms.Values.Where(r => !r.Started && match(r)).Take(255).ToList();
+        ServerBuffer b = new ServerBuffer().Byte(list.Count);
+        foreach (GameRoom r in list) r.Write(b);
+        c.Send(ROOM_LIST, b);
+    }
+
+    static void Join(GameClient c, GameRoom room)
+    {
+        if (room == c.Room && room != null) { PushRoom(room); return; }
+        if (room == null || room.Started || room.FreeSeat() < 0) { c.Send(ROOM_DATA, new ServerBuffer().Bool(false)); return; }
+        Leave(c);
+        room.Seats[room.FreeSeat()] = c;
+        c.Room = room;
+        PushRoom(room);
+    }
+
+    static void QuickJoinAdvanced(GameClient c, ServerBuffer body)
+    {
+        byte onlineMode = body.ReadByte();
+        body.ReadBytes(3);
+        byte mode = body.ReadByte(), map = body.ReadByte(), winCondition = body.ReadByte();
+        short winValue = body.ReadShort();
+        body.ReadBytes(4);
+        byte randomCondition = body.ReadByte();
+        short randomValue = body.ReadShort();
+        byte diff = body.ReadByte();
+        GameRoom room = rooms.Values.FirstOrDefault(r => !r.Started && r.FreeSeat() >= 0 && r.Mode == mode && r.Diff == diff && (map == 0 || r.Map == map));
+        if (room != null) { Join(c, room); return; }
+        c.Send(QUICK_JOIN_ADVANCED, new ServerBuffer().Byte(mode).Byte(map).Byte(winCondition).Short(winValue).Byte(onlineMode).Byte(randomCondition).Short(randomValue).Byte(diff));
+    }
+
+    static void Leave(GameClient c)
+    {
+        GameRoom room = c.Room;
+        if (room == null) return;
+        room.Seats[room.SeatOf(c)] = null;
+        c.Room = null;
+        if (room.Empty) { rooms.Remove(room.Id); return; }
+        if (room.Started) foreach (GameClient s in room.Seats) if (s != null) s.Send(PLAYER_LEAVE_GAME, new ServerBuffer().Int(c.Channel));
+        if (room.Master == c)
+        {
+            room.Master = room.Seats.First(s => s != null);
+            foreach (GameClient s in room.Seats) if (s != null) s.Send(SET_MASTER, new ServerBuffer().Int(room.Master.Channel));
+        }
+        PushRoom(room);
+    }
+
+    static void ToOthers(GameClient c, short id, ServerBuffer b)
+    {
+        if (c.Room == null) return;
+        foreach (GameClient s in c.Room.Seats) if (s != null && s != c) s.Send(id, b);
+    }
+
+    static void Relay(GameClient c, short id, ServerBuffer body)
+    {
+        if (c.Room == null) return;
+        if (Targeted.Contains(id))
+        {
+            int to = body.ReadInt();
+            GameClient target = c.Room.Seats.FirstOrDefault(s => s != null && s.Channel == to);
+            if (target != null) target.Send(id, new ServerBuffer().Bytes(body.ReadBytes(body.Remaining)));
+        }
+        else if (FromSender.Contains(id)) ToOthers(c, id, new ServerBuffer().Int(c.Channel).Bytes(body.ReadBytes(body.Remaining)));
+        else if (Relayed.Contains(id)) ToOthers(c, id, new ServerBuffer().Bytes(body.ReadBytes(body.Remaining)));
+    }
+}

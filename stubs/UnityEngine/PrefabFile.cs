@@ -1,0 +1,89 @@
+// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree, its script components and their field values.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+
+namespace UnityEngine
+{
+    internal static class PrefabFile
+    {
+        internal static GameObject Read(string name, string file)
+        {
+            JsonObject json = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+            List<(Component c, JsonObject fields)> pending = new List<(Component, JsonObject)>();
+            GameObject root = Build(name, json, null, pending);
+            foreach (var p in pending)
+                foreach (var kv in p.fields)
+                {
+                    FieldInfo f = p.c.GetType().GetField(kv.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f == null) { Debug.LogError("Prefab " + name + ": " + p.c.GetType().Name + " has no field " + kv.Key); continue; }
+                    f.SetValue(p.c, Value(kv.Value, f.FieldType, root));
+                }
+            return root;
+        }
+
+        static GameObject Build(string name, JsonObject json, Transform parent, List<(Component, JsonObject)> pending)
+        {
+            GameObject g = new GameObject(name) { placeholder = true, prefab = parent == null };
+            if (parent != null) g.transform.SetParent(parent, false);
+            if (json["active"] != null) g.active = (bool)json["active"];
+            if (json["components"] is JsonObject comps)
+                foreach (var kv in comps)
+                {
+                    Type t = EngineLoop.FindType(kv.Key);
+                    if (t == null) { Debug.LogError("Prefab " + name + ": no component named " + kv.Key); continue; }
+                    Component c = g.GetComponent(t) ?? g.AddRaw(t);
+                    if (kv.Value is JsonObject fields) pending.Add((c, fields));
+                }
+            if (json["children"] is JsonObject kids)
+                foreach (var kv in kids) Build(kv.Key, kv.Value.AsObject(), g.transform, pending);
+            return g;
+        }
+
+        static object Value(JsonNode node, Type t, GameObject root)
+        {
+            if (node == null) return null;
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                string path = node.ToString();
+                Transform found = path == "" || path == "." ? root.transform : root.transform.Find(path);
+                if (found == null) { Debug.LogError("Prefab " + root.name + ": no object at " + path); return null; }
+                return t == typeof(GameObject) ? found.gameObject : (object)found.gameObject.GetComponent(t);
+            }
+            if (t == typeof(string)) return node.ToString();
+            if (t.IsEnum) return Enum.Parse(t, node.ToString());
+            if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(node.ToString(), t, CultureInfo.InvariantCulture);
+            if (t.IsArray)
+            {
+                JsonArray a = node.AsArray();
+                Array arr = Array.CreateInstance(t.GetElementType(), a.Count);
+                for (int i = 0; i < a.Count; i++) arr.SetValue(Value(a[i], t.GetElementType(), root), i);
+                return arr;
+            }
+            if (typeof(IList).IsAssignableFrom(t) && t.IsGenericType)
+            {
+                IList list = (IList)Activator.CreateInstance(t);
+                foreach (JsonNode e in node.AsArray()) list.Add(Value(e, t.GetGenericArguments()[0], root));
+                return list;
+            }
+            object o = t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
+            if (node is JsonArray)
+            {
+                FieldInfo only = t.GetFields(BindingFlags.Instance | BindingFlags.Public)[0];
+                only.SetValue(o, Value(node, only.FieldType, root));
+                return o;
+            }
+            foreach (var kv in node.AsObject())
+            {
+                FieldInfo f = t.GetField(kv.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) f.SetValue(o, Value(kv.Value, f.FieldType, root));
+            }
+            return o;
+        }
+    }
+}

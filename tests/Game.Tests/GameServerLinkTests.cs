@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// A match's master sending the match clock, as a client of the room would; the server relays it to the others as SendVSTimeResponse.
+public class MatchClockRequest : Request
+{
+    int mHundredths;
+
+    public MatchClockRequest(int hundredths)
+    {
+        requestID = OnlinePacketID.S_SEND_VS_TIME;
+        mHundredths = hundredths;
+    }
+
+    public override BytesBuffer GetBody()
+    {
+        BytesBuffer buffer = new BytesBuffer(4);
+        buffer.AddInt(mHundredths);
+        return buffer;
+    }
+}
+
+public class GameServerLinkTests
+{
+    static byte[] Packet(short id, BytesBuffer body)
+    {
+        byte[] data = body.GetBytes();
+        BytesBuffer packet = new BytesBuffer();
+        packet.AddShort(id);
+        packet.AddInt(data.Length);
+        packet.AddBytes(data);
+        return packet.GetBytes();
+    }
+
+    static byte[] SetMaster(int channel)
+    {
+        BytesBuffer body = new BytesBuffer();
+        body.AddInt(channel);
+        return Packet(OnlinePacketID.S_SET_MASTER_PLAYER, body);
+    }
+
+    // A raw socket stands in for the server, so the test decides how the bytes arrive.
+    static NetworkManager Connect(out NetworkStream server)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        NetworkManager network = new NetworkManager("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+        server = listener.AcceptTcpClient().GetStream();
+        listener.Stop();
+        return network;
+    }
+
+    [Fact]
+    public void APacketSplitAcrossReadsIsHandledOnceWhole()
+    {
+        EngineLoop.Reset();
+        Lobby.GetInstance().MasterChannelID = 0;
+        NetworkStream server;
+        NetworkManager network = Connect(out server);
+        byte[] packet = SetMaster(4242);
+
+        server.Write(packet, 0, 4);
+        Thread.Sleep(100);
+        network.ProcessReceivedPackets();
+        Assert.Equal(0, Lobby.GetInstance().MasterChannelID);
+
+        server.Write(packet, 4, packet.Length - 4);
+        GameServerLink.Pump(network, () => Lobby.GetInstance().MasterChannelID == 4242);
+        network.CloseConnection();
+    }
+
+    [Fact]
+    public void TwoPacketsInOneReadAreBothHandledInOrder()
+    {
+        EngineLoop.Reset();
+        Lobby.GetInstance().RoomList = new List<RoomData>();
+        NetworkStream server;
+        NetworkManager network = Connect(out server);
+        BytesBuffer noRooms = new BytesBuffer();
+        noRooms.AddByte(0);
+        byte[] both = SetMaster(7).Concat(Packet(OnlinePacketID.C_GET_ROOM_LIST, noRooms)).ToArray();
+        List<RoomData> before = Lobby.GetInstance().RoomList;
+
+        server.Write(both, 0, both.Length);
+
+        GameServerLink.Pump(network, () => Lobby.GetInstance().RoomList != before);
+        Assert.Equal(7, Lobby.GetInstance().MasterChannelID);
+        Assert.Empty(Lobby.GetInstance().RoomList);
+        network.CloseConnection();
+    }
+
+    [Fact]
+    public void APacketIdWithNoResponseIsSkippedAndTheNextOneHandled()
+    {
+        EngineLoop.Reset();
+        NetworkStream server;
+        NetworkManager network = Connect(out server);
+        BytesBuffer junk = new BytesBuffer();
+        junk.AddInt(1);
+        junk.AddInt(2);
+        byte[] both = Packet(999, junk).Concat(SetMaster(31)).ToArray();
+
+        server.Write(both, 0, both.Length);
+
+        GameServerLink.Pump(network, () => Lobby.GetInstance().MasterChannelID == 31);
+        Assert.Null(ResponseFactory.CreateResponse(999));
+        network.CloseConnection();
+    }
+
+    [Fact]
+    public void EveryResponseClassIsReachableByItsPacketId()
+    {
+        HashSet<Type> reachable = new HashSet<Type>();
+        for (int id = 0; id < 1000; id++)
+        {
+            Response response = ResponseFactory.CreateResponse((short)id);
+            if (response != null) reachable.Add(response.GetType());
+        }
+
+        Type[] all = typeof(Response).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Response)) && !t.IsAbstract).ToArray();
+        Assert.NotEmpty(all);
+        Assert.Empty(all.Where(t => !reachable.Contains(t)).Select(t => t.Name));
+    }
+
+    [Fact]
+    public void ARelayedInMatchPacketReachesTheOtherPlayerAsItsResponse()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice = GameServerLink.Online(port, 1, "Alice");
+        int aliceChannel = Lobby.GetInstance().GetChannelID();
+        alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_FFA, 1, 1, 10, EDifficultMode.NORMAL));
+        GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
+        short roomID = Lobby.GetInstance().GetCurrentRoomID();
+        NetworkManager bob = GameServerLink.Online(port, 2, "Bob");
+        int bobChannel = Lobby.GetInstance().GetChannelID();
+        bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
+        GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));
+        VSClock clock = Lobby.GetInstance().GetVSClock();
+        clock.SetCurrentTime(0f);
+
+        alice.SendRequest(new MatchClockRequest(1234));
+        GameServerLink.Pump(bob, () => clock.GetCurrentTime() > 0f);
+
+        Assert.Equal(12.34f, clock.GetCurrentTime(), 3);
+        alice.CloseConnection();
+        bob.CloseConnection();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void ClosingTheConnectionStopsSendingAndReceiving()
+    {
+        EngineLoop.Reset();
+        NetworkStream server;
+        NetworkManager network = Connect(out server);
+        Assert.True(network.IsConnected());
+
+        network.CloseConnection();
+        network.SendRequest(new StartGameRequest());
+
+        Assert.False(network.IsConnected());
+        Assert.Null(network.conn);
+    }
+
+    [Fact]
+    public void NoServerMeansNotConnectedAndRequestsAreDropped()
+    {
+        EngineLoop.Reset();
+        NetworkManager network = new NetworkManager("127.0.0.1", GameServerLink.FreePort());
+
+        network.SendRequest(new StartGameRequest());
+
+        Assert.False(network.IsConnected());
+        Assert.Null(network.conn);
+    }
+}

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class J12RoomTests
+{
+    [Fact]
+    public void ASecondClientJoinsAVSRoomAndEachSeesTheOther()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice = GameServerLink.Online(port, 1201, "Alice");
+        int aliceChannel = Lobby.GetInstance().GetChannelID();
+        alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 1, 20, EDifficultMode.NORMAL));
+        GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
+        short roomID = Lobby.GetInstance().GetCurrentRoomID();
+
+        NetworkManager bob = GameServerLink.Online(port, 1202, "Bob");
+        int bobChannel = Lobby.GetInstance().GetChannelID();
+        bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
+        GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));
+
+        Assert.True(GameServerLink.Seated(aliceChannel));
+        Assert.Equal(roomID, Lobby.GetInstance().GetCurrentRoomID());
+        Assert.Equal(aliceChannel, Lobby.GetInstance().MasterChannelID);
+        Assert.False(Lobby.GetInstance().IsMasterPlayer);
+        Assert.Equal(Mode.VS_TDM, GameApp.GetInstance().GetGameMode().ModePlay);
+        Assert.Equal(20, Lobby.GetInstance().WinValue);
+
+        Lobby.GetInstance().SetChannelID(aliceChannel);
+        Lobby.GetInstance().CurrentRoom = null;
+        GameServerLink.Pump(alice, () => GameServerLink.Seated(bobChannel));
+        Assert.True(Lobby.GetInstance().IsMasterPlayer);
+        alice.CloseConnection();
+        bob.CloseConnection();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void JoiningARoomThatIsNotThereIsRefused()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager bob = GameServerLink.Online(port, 1203, "Bob");
+        List<RoomData> before = Lobby.GetInstance().RoomList;
+
+        bob.SendRequest(new JoinRoomRequest(77, 0, 0));
+        bob.SendRequest(new GetRoomListRequest(1, 0));
+        GameServerLink.Pump(bob, () => Lobby.GetInstance().RoomList != before);
+
+        Assert.Null(Lobby.GetInstance().CurrentRoom);
+        Assert.Equal(-1, Lobby.GetInstance().GetCurrentRoomID());
+        bob.CloseConnection();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void WhenTheMasterLeavesTheOtherPlayerBecomesMaster()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice = GameServerLink.Online(port, 1204, "Alice");
+        int aliceChannel = Lobby.GetInstance().GetChannelID();
+        alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_FFA, 1, 1, 10, EDifficultMode.NORMAL));
+        GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
+        short roomID = Lobby.GetInstance().GetCurrentRoomID();
+        NetworkManager bob = GameServerLink.Online(port, 1205, "Bob");
+        int bobChannel = Lobby.GetInstance().GetChannelID();
+        bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
+        GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));
+
+        alice.SendRequest(new LeaveRoomRequest());
+        GameServerLink.Pump(bob, () => !GameServerLink.Seated(aliceChannel));
+
+        Assert.True(Lobby.GetInstance().IsMasterPlayer);
+        Assert.Equal(bobChannel, Lobby.GetInstance().MasterChannelID);
+        alice.CloseConnection();
+        bob.CloseConnection();
+        GameServer.Stop();
+    }
+}
