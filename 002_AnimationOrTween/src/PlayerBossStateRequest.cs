@@ -8,10 +8,10 @@ public class PlayerBossStateRequest : Request
 {
 	protected byte mStateID;
 
-	public PlayerBossStateRequest(GameUnitState state) : base()
+	public PlayerBossStateRequest(PlayerBossState state) : base()
 	{
 		requestID = OnlinePacketID.C_PLAYER_BOSS_STATE;
-		mStateID = ((PlayerBossState)state).ID;
+		mStateID = state.ID;
 	}
 
 	public override BytesBuffer GetBody()

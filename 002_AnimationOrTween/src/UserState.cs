@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 public class UserState
 {
@@ -142,13 +143,14 @@ public class UserState
 
 	public void Init()
 	{
+		UserState fresh = new UserState();
+		foreach (FieldInfo field in typeof(UserState).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			field.SetValue(this, field.GetValue(fresh));
+		}
 		mSaveIdentity = Guid.NewGuid().ToString("N");
-		mSaveNum = 0;
 		SetCash(INIT_CASH);
 		SetMithril(INIT_MITHRIL);
-		mCustomizeData = new OnlineCustomizeData();
-		mCurrentCustomize = mCustomizeData;
-		mCustomizeColorData = new CustomizeColorData();
 		InitEquipments();
 		foreach (Weapon weapon in mWeapons.Values)
 		{
@@ -161,20 +163,9 @@ public class UserState
 				armor.Level = armor.GetArmorID() == mCustomizeData.mAvatarIdArray[part] ? 1 : 0;
 			}
 		}
-		foreach (Item item in mItems.Values)
-		{
-			item.SetCount(0);
-		}
 		mNormalMissionState.Init();
 		mHeroicMissionState.Init();
-		mUnlockedDifficultMode = EDifficultMode.NORMAL;
-		mSelectedDifficultMode = EDifficultMode.NORMAL;
-		mSelectedStageIndex = 0;
-		mSelectedSubStageIndex = 1;
 		mGraphicQuality.Init();
-		mTutorials = new bool[TUTORIAL_NUM];
-		mPlayTimesAfterIgnoreRating = 0;
-		mTotalPlayTime = 0;
 		mPlayTimeMark = Time.realtimeSinceStartup;
 		mLanguage = GetSystemLanguage();
 		UnlockEquipsByLevel();
@@ -316,7 +307,7 @@ public class UserState
 
 	public void AddCash(int cashCount)
 	{
-		SetCash((int)Mathf.Clamp((long)GetCash() + cashCount, 0, Global.MAX_CASH));
+		SetCash((int)Math.Max(0, Math.Min((long)GetCash() + cashCount, (long)Global.MAX_CASH)));
 	}
 
 	public void AddMithril(int mithrilCount)
