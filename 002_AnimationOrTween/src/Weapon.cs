@@ -28,6 +28,7 @@ public class Weapon
 	public float damage;
 	public float attackFrenquency;
 	public float attackFrenquencyInit;
+	public int mSkillType;
 
 	public Weapon()
 	{
