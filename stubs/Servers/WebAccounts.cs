@@ -1,5 +1,5 @@
 // The stand-in account server's paths (/Sw2/SwAccount*, SwModifyPasswordRequest, SwGetServerTime, SwFirstIapSuccess,
-// SwBackgroundLogin): registration, binding and login with the checks of e-mail, name and password; the login hands out the
+// SwBackgroundLogin, SwHandlerException): registration, binding and login with the checks of e-mail, name and password; the login hands out the
 // game server stand-in's loopback address and port, and this server's port for the void and friend servers.
 using System;
 using System.Collections.Generic;
@@ -109,6 +109,10 @@ public static class WebAccounts
                 return true;
             case "SwModifyPasswordRequest":
                 reply.Int(user == null ? WebServer.NOT_VERIFIED : user.Registered ? WebServer.SUCCESS : WebServer.EMAIL_INVALID);
+                return true;
+            case "SwHandlerException":
+                Console.WriteLine("game server exception reported by user " + WebServer.Text(q, "userid") + ": " + WebServer.Text(q, "exception"));
+                reply.Int(WebServer.SUCCESS);
                 return true;
             case "SwFirstIapSuccess":
             case "SwBackgroundLogin":

@@ -29,9 +29,9 @@ public static class WebServer
         { "SwVoidAddSlot", "userId slotCount" }, { "SwVoidGetRandomDrop", "userId voidId difficultMode stageId subStageId" },
         { "SwVoidGetReward", "userId voidId totalKill difficultMode stageId subStageId isWin" }, { "SwVoidIapChest", "userId chestLevel" },
         { "SwFriendGet", "userId loginTime" }, { "SwFriendAdd", "userId friendId" }, { "SwFriendAccept", "userId friendId" },
-        { "SwFriendIgnore", "userId friendId" }, { "SwFriendRemove", "userId friendId" }, { "SwFriendRename", "userId userName" }
+        { "SwFriendIgnore", "userId friendId" }, { "SwFriendRemove", "userId friendId" }, { "SwFriendRename", "userId userName" }, { "SwHandlerException", "userid exception" }
     };
-    static readonly HashSet<string> Base64Fields = new HashSet<string> { "email", "pwd", "udid", "mac", "ver", "device", "os", "platform", "nickname", "userName", "loginTime" };
+    static readonly HashSet<string> Base64Fields = new HashSet<string> { "email", "pwd", "udid", "mac", "ver", "device", "os", "platform", "nickname", "userName", "loginTime", "userid", "exception" };
     static readonly Dictionary<string, byte[]> Adverts = new Dictionary<string, byte[]>
     {
         { "ad001", new byte[] { 1, 8 } }, { "ad002", new byte[] { 1, 3 } }, { "ad003", new byte[] { 1, 2 } }, { "ad004", new byte[] { 1, 1 } },
