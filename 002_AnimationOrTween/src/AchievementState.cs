@@ -173,6 +173,12 @@ public class AchievementState
 		return count;
 	}
 
+	public void AddEnemyKills(Enemy enemy)
+	{
+		mBattleKills++;
+		AddCounter(EAchievementType.ENEMY_KILLS, 1);
+	}
+
 	public void AddCombatKills()
 	{
 		AddCounter(EAchievementType.COMBAT_KILLS, 1);

@@ -205,8 +205,8 @@ public class Record100 : IRecordset
 			bb.AddByte((byte)weapon.GunID);
 			bb.AddByte((byte)weapon.Level);
 		}
-		List<Armor>[] armors = us.GetArmor();
-		bb.AddByte((byte)armors.Length);
+		List<List<Armor>> armors = us.GetArmor();
+		bb.AddByte((byte)armors.Count);
 		foreach (List<Armor> part in armors)
 		{
 			bb.AddByte((byte)part.Count);

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class UIRobot
+public partial class UIRobot
 {
 	public enum RobotState
 	{

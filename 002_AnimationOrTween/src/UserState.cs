@@ -21,7 +21,7 @@ public class UserState
 	protected float mEnegy;
 
 	protected Dictionary<int, Weapon> mWeapons;
-	protected List<Armor>[] mArmors;
+	protected List<List<Armor>> mArmors;
 	protected Dictionary<int, Item> mItems;
 	protected List<Rank> mRankList = new List<Rank>();
 	protected Dictionary<int, LevelConfig> mLevelConfigs = new Dictionary<int, LevelConfig>();
@@ -156,7 +156,7 @@ public class UserState
 		{
 			weapon.Level = weapon.GunID == mCustomizeData.mWeaponIdArray[0] ? 1 : 0;
 		}
-		for (int part = 0; part < mArmors.Length; part++)
+		for (int part = 0; part < mArmors.Count; part++)
 		{
 			foreach (Armor armor in mArmors[part])
 			{
@@ -203,17 +203,17 @@ public class UserState
 			weapon.LoadConfig(0);
 			mWeapons[weapon.GunID] = weapon;
 		}
-		mArmors = new List<Armor>[Global.AVATAR_PART_NUM];
-		for (int part = 0; part < mArmors.Length; part++)
+		mArmors = new List<List<Armor>>();
+		for (int part = 0; part < Global.AVATAR_PART_NUM; part++)
 		{
-			mArmors[part] = new List<Armor>();
+			mArmors.Add(new List<Armor>());
 		}
 		table = GameDataManager.GetInstance().GetGameDataTable(DataFileName.EQUIPMENT, DataSheetName.EQUIPMENT);
 		for (int i = 0; i < table.Count - 1; i++)
 		{
 			Armor armor = new Armor(i);
 			armor.LoadConfig(0);
-			if ((int)armor.GetArmorType() < mArmors.Length)
+			if ((int)armor.GetArmorType() < mArmors.Count)
 			{
 				mArmors[(int)armor.GetArmorType()].Add(armor);
 			}
@@ -418,7 +418,7 @@ public class UserState
 		return mWeapons;
 	}
 
-	public List<Armor>[] GetArmor()
+	public List<List<Armor>> GetArmor()
 	{
 		if (mArmors == null)
 		{
@@ -429,7 +429,7 @@ public class UserState
 
 	public Armor GetArmor(int partType, int id)
 	{
-		if (partType < 0 || partType >= GetArmor().Length)
+		if (partType < 0 || partType >= GetArmor().Count)
 		{
 			return null;
 		}
@@ -1597,6 +1597,11 @@ public class UserState
 	public void SetFriendServerPort(int receiveFriendServerPort)
 	{
 		mFriendServerPort = receiveFriendServerPort;
+	}
+
+	public void GetServerTime()
+	{
+		GameApp.GetInstance().GetWWWManager().SendRequest(new SwGetServerTimeRequest());
 	}
 
 	public DateTime GetSyncRecordTime()

@@ -225,6 +225,75 @@ public class Weapon
 		return mBuyVersion;
 	}
 
+	public SkillsType AccType
+	{
+		get { return GetWeaponSkillType(true); }
+	}
+
+	public SkillsType BoothType
+	{
+		get { return GetWeaponSkillType(false); }
+	}
+
+	protected SkillsType GetWeaponSkillType(bool acc)
+	{
+		switch (GetWeaponType())
+		{
+			case WeaponType.AssaultRifle:
+			case WeaponType.MachineGun:
+			case WeaponType.LaserRifle:
+				return acc ? SkillsType.ASSAULT_ACC : SkillsType.ASSAULT_BOOTH;
+			case WeaponType.ShotGun:
+			case WeaponType.LaserShotGun:
+				return acc ? SkillsType.SHOTGUN_ACC : SkillsType.SHOTGUN_BOOTH;
+			case WeaponType.RPG:
+			case WeaponType.TwinRPG:
+			case WeaponType.TrackingRPG:
+			case WeaponType.SplitRPG:
+				return acc ? SkillsType.RPG_ACC : SkillsType.RPG_BOOTH;
+			case WeaponType.BowSword:
+			case WeaponType.Sword:
+			case WeaponType.Fist:
+			case WeaponType.QuadrupleFist:
+			case WeaponType.Myth370Fist:
+				return acc ? SkillsType.SWORD_ACC : SkillsType.SWORD_BOOTH;
+			case WeaponType.Sniper:
+			case WeaponType.UltraSniper:
+			case WeaponType.RailGun:
+				return acc ? SkillsType.SNIPER_ACC : SkillsType.SNIPER_BOOTH;
+			case WeaponType.DoublePistol:
+			case WeaponType.ChargeDoublePistol:
+				return acc ? SkillsType.PISTOL_ACC : SkillsType.PISTOL_BOOTH;
+		}
+		return SkillsType.NONE;
+	}
+
+	protected SkillsType GetDamageSkillType()
+	{
+		switch (mDamageType)
+		{
+			case PlayerDamageType.BULLET:
+				return SkillsType.BULLET_DAMAGE;
+			case PlayerDamageType.ENERGY:
+				return SkillsType.ENERGY_DAMAGE;
+			case PlayerDamageType.EXPLOSION:
+				return SkillsType.EXPLOSION_DAMAGE;
+			case PlayerDamageType.MELEE:
+				return SkillsType.MELEE_DAMAGE;
+		}
+		return SkillsType.NONE;
+	}
+
+	public float GetFinalDamageInUI(PlayerSkill playerSkill)
+	{
+		return SimpleDamage() * (1 + playerSkill.GetSkill(SkillsType.ALL_DAMAGE) + playerSkill.GetSkill(GetDamageSkillType()) + playerSkill.GetSkill(BoothType));
+	}
+
+	public float GetFinalDamageInUI(TempPlayerSkill playerSkill)
+	{
+		return SimpleDamage() * (1 + playerSkill.GetSkill(SkillsType.ALL_DAMAGE) + playerSkill.GetSkill(GetDamageSkillType()) + playerSkill.GetSkill(BoothType));
+	}
+
 	protected Player player;
 	protected float lastAttackTime;
 

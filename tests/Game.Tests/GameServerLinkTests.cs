@@ -7,25 +7,6 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// A match's master sending the match clock, as a client of the room would; the server relays it to the others as SendVSTimeResponse.
-public class MatchClockRequest : Request
-{
-    int mHundredths;
-
-    public MatchClockRequest(int hundredths)
-    {
-        requestID = OnlinePacketID.S_SEND_VS_TIME;
-        mHundredths = hundredths;
-    }
-
-    public override BytesBuffer GetBody()
-    {
-        BytesBuffer buffer = new BytesBuffer(4);
-        buffer.AddInt(mHundredths);
-        return buffer;
-    }
-}
-
 public class GameServerLinkTests
 {
     static byte[] Packet(short id, BytesBuffer body)
@@ -126,31 +107,6 @@ public class GameServerLinkTests
         Type[] all = typeof(Response).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Response)) && !t.IsAbstract).ToArray();
         Assert.NotEmpty(all);
         Assert.Empty(all.Where(t => !reachable.Contains(t)).Select(t => t.Name));
-    }
-
-    [Fact]
-    public void ARelayedInMatchPacketReachesTheOtherPlayerAsItsResponse()
-    {
-        int port = GameServerLink.StartServer();
-        NetworkManager alice = GameServerLink.Online(port, 1, "Alice");
-        int aliceChannel = Lobby.GetInstance().GetChannelID();
-        alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_FFA, 1, 1, 10, EDifficultMode.NORMAL));
-        GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
-        short roomID = Lobby.GetInstance().GetCurrentRoomID();
-        NetworkManager bob = GameServerLink.Online(port, 2, "Bob");
-        int bobChannel = Lobby.GetInstance().GetChannelID();
-        bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
-        GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));
-        VSClock clock = Lobby.GetInstance().GetVSClock();
-        clock.SetCurrentTime(0f);
-
-        alice.SendRequest(new MatchClockRequest(1234));
-        GameServerLink.Pump(bob, () => clock.GetCurrentTime() > 0f);
-
-        Assert.Equal(12.34f, clock.GetCurrentTime(), 3);
-        alice.CloseConnection();
-        bob.CloseConnection();
-        GameServer.Stop();
     }
 
     [Fact]

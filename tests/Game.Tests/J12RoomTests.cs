@@ -8,13 +8,13 @@ public class J12RoomTests
     public void ASecondClientJoinsAVSRoomAndEachSeesTheOther()
     {
         int port = GameServerLink.StartServer();
-        NetworkManager alice = GameServerLink.Online(port, 1201, "Alice");
+        NetworkManager alice = GameServerLogin.Online(port, 1201, "Alice");
         int aliceChannel = Lobby.GetInstance().GetChannelID();
         alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 1, 20, EDifficultMode.NORMAL));
         GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
         short roomID = Lobby.GetInstance().GetCurrentRoomID();
 
-        NetworkManager bob = GameServerLink.Online(port, 1202, "Bob");
+        NetworkManager bob = GameServerLogin.Online(port, 1202, "Bob");
         int bobChannel = Lobby.GetInstance().GetChannelID();
         bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
         GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));
@@ -39,7 +39,7 @@ public class J12RoomTests
     public void JoiningARoomThatIsNotThereIsRefused()
     {
         int port = GameServerLink.StartServer();
-        NetworkManager bob = GameServerLink.Online(port, 1203, "Bob");
+        NetworkManager bob = GameServerLogin.Online(port, 1203, "Bob");
         List<RoomData> before = Lobby.GetInstance().RoomList;
 
         bob.SendRequest(new JoinRoomRequest(77, 0, 0));
@@ -56,12 +56,12 @@ public class J12RoomTests
     public void WhenTheMasterLeavesTheOtherPlayerBecomesMaster()
     {
         int port = GameServerLink.StartServer();
-        NetworkManager alice = GameServerLink.Online(port, 1204, "Alice");
+        NetworkManager alice = GameServerLogin.Online(port, 1204, "Alice");
         int aliceChannel = Lobby.GetInstance().GetChannelID();
         alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_FFA, 1, 1, 10, EDifficultMode.NORMAL));
         GameServerLink.Pump(alice, () => GameServerLink.Seated(aliceChannel));
         short roomID = Lobby.GetInstance().GetCurrentRoomID();
-        NetworkManager bob = GameServerLink.Online(port, 1205, "Bob");
+        NetworkManager bob = GameServerLogin.Online(port, 1205, "Bob");
         int bobChannel = Lobby.GetInstance().GetChannelID();
         bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
         GameServerLink.Pump(bob, () => GameServerLink.Seated(bobChannel));

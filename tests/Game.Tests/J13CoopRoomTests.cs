@@ -8,7 +8,7 @@ public class J13CoopRoomTests
     {
         int port = GameServerLink.StartServer();
         Lobby.GetInstance().IsMasterPlayer = false;
-        NetworkManager network = GameServerLink.OnlineThroughGameApp(port, 1301, "Carol");
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 1301, "Carol");
         int channel = Lobby.GetInstance().GetChannelID();
 
         network.SendRequest(new CreateRoomRequest((byte)Mode.Boss, 3, 0, 0, EDifficultMode.HEROIC));

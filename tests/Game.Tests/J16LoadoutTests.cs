@@ -7,7 +7,7 @@ public class J16LoadoutTests
     public void AnUploadedLoadoutIsConfirmedAndKeptByTheServer()
     {
         int port = GameServerLink.StartServer();
-        NetworkManager network = GameServerLink.OnlineThroughGameApp(port, 1601, "Dave");
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 1601, "Dave");
         OnlinePlayer player = GameApp.GetInstance().GetUserState().GetOnlinePlayer();
         OnlineCustomizeData sent = player.GetOnlineCustomizeById(1);
         sent.mWeaponIdArray[2] = 9;
@@ -18,7 +18,7 @@ public class J16LoadoutTests
 
         Assert.Equal(9, player.GetOnlineCustomizeById(1).mWeaponIdArray[2]);
         Assert.Equal(4, player.GetOnlineCustomizeById(1).mItemIdArray[0]);
-        GameServerLink.OnlineThroughGameApp(port, 1601, "Dave");
+        GameServerLogin.OnlineThroughGameApp(port, 1601, "Dave");
         OnlineCustomizeData kept = GameApp.GetInstance().GetUserState().GetOnlinePlayer().GetOnlineCustomizeById(1);
         Assert.Equal(9, kept.mWeaponIdArray[2]);
         Assert.Equal(4, kept.mItemIdArray[0]);

@@ -20,7 +20,7 @@ public class J7DailyRewardTests
     {
         int port = GameServerLink.StartServer();
         UIMsgBox messages = MessageBox();
-        NetworkManager network = GameServerLink.OnlineThroughGameApp(port, 701, "Erin");
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 701, "Erin");
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetLoginDays() == 1);
         Assert.False(DailyBonusManager.GetInstance().GetHasRecievedReward());
         GameObject bonusPage = new GameObject("UIDailyBonus");
