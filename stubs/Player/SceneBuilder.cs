@@ -42,12 +42,8 @@ public static class SceneBuilder
 
     public static Type FindScript(string name)
     {
-        foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-        {
-            Type t = a.GetType(name);
-            if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t)) return t;
-        }
-        return null;
+        Type t = typeof(UILabel).Assembly.GetType(name);
+        return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
     }
 
     static void AddRoot(string script)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class PauseTests
+public class J3PauseTests
 {
     [Fact]
     public void PausingKeepsTheBattleUnderneathAndResumingReturnsToIt()
