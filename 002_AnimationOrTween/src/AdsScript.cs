@@ -407,7 +407,7 @@ public class AndroidConstant
 	public enum Version
 	{
 		GooglePlay = 0, UNITY = GooglePlay,
-		Kindle = 1, AMAZON = Kindle
+		Kindle = 1, AMAZON = Kindle, EUROPEAN
 	}
 	
 	/// <summary>

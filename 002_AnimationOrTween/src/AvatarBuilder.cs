@@ -10,6 +10,8 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Capbility = DeviceCaps.Capbility;
+using Avatar_Parts = CustomizeItemType;
 
 class AvatarBuilder
 {

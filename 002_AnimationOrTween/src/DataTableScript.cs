@@ -241,6 +241,21 @@ public class GameDataTable
         }
     }
 
+    public enum ColumnIndex
+    {
+        COL_0, COL_1, COL_2, COL_3, COL_4
+    }
+
+    public int GetInt(int row, ColumnIndex column)
+    {
+        return GetInt(row, (int)column);
+    }
+
+    public float GetFloat(int row, ColumnIndex column)
+    {
+        return GetFloat(row, (int)column);
+    }
+
     /// <summary>
     /// Returns 0 for every failure, so a cell holding 0 cannot be told apart from a bad one except
     /// through the log. Only indexes past the end are checked; a negative row or column reaches the

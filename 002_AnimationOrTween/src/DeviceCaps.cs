@@ -3,8 +3,8 @@ using UnityEngine;
 public class DeviceCaps{
 	public enum Capbility{
 		Low = 0,
-		VeryLow = Low,
-		General,
+		VeryLow = Low, Limited = Low,
+		General, Normal = General,
 		Middle,	
 		Mid = Middle,
 		High

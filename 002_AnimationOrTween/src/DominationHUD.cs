@@ -1,4 +1,5 @@
 using UnityEngine;
+using TeamType = TeamName;
 
 public class DominationHUD : MonoBehaviour {
 	public static DominationHUD mInstance;

@@ -7,4 +7,5 @@ public enum EDifficultMode
     HEROIC,			//<<英雄难度
     DIFFICULTY_COUNT,
     ROOKIE = NORMAL,
+    MASTER = HEROIC,
 }

@@ -45,6 +45,11 @@ public class GameMode
 		return IsMultiPlayer() && !IsVsMode((byte)ModePlay);
 	}
 
+	public bool IsCoopMode(Mode mode)
+	{
+		return !IsVsMode((byte)mode);
+	}
+
 	public bool IsBossVSPlayer()
 	{
 		return IsVSMode() && ModePlay == Mode.GIANT_BETRAYAL;

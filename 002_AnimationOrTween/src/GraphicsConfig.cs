@@ -78,7 +78,7 @@ public class GraphicsConfig : MonoBehaviour
                     {
                         // Each branch reuses an existing receiver component and adds one only if
                         // none exists, so running this again does not stack components.
-                        if (gp1.improveType == EImproveType.ShadowOnly)
+                        if (gp1.improveType == EImproveType.Apply_Shadow_Only)
                         {
                             ShadowReceiver sr = gp1.meshObj.GetComponent<ShadowReceiver>();
                             if (sr == null)

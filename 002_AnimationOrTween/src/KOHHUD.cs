@@ -1,4 +1,5 @@
 using UnityEngine;
+using TeamType = TeamName;
 
 public class KOHHUD : MonoBehaviour {
 	public static KOHHUD mInstance;

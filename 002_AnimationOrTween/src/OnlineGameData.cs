@@ -38,7 +38,7 @@ public class PlayerInfo {
     public int						maxHP					= 0;
     public int						hp						= 0;
 
-    public SocialPlayerData			SocialPlayerData		= null;
+    public SocialPlayerData			SocialPlayerData;
     public int						Exp						= 0;
     public byte						TitleId					= 0;
     public byte						HeadFrame				= 0;

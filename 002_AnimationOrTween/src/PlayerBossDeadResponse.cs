@@ -89,7 +89,7 @@ public class PlayerBossDeadResponse : Response
             // RemoteBossPlayer is null when no remote player has that id, and it is passed on as
             // is.
             RemotePlayer RemoteBossPlayer = gameWorld.GetRemotePlayerByUserID(BossKiller);
-            player.VSStatistics.ShowPublicInfo(infoBox, PlayerVSStatistics.EExpType.TO_PLAYER_BOSS_EXECUTED, RemoteBossPlayer, null);
+            player.VSStatistics.ShowPublicInfo(infoBox, PlayerVSStatistics.EExpType.TO_PLAYER_BOSS_EXECUTED, RemoteBossPlayer, null, 0);
         }
 
 
@@ -103,7 +103,7 @@ public class PlayerBossDeadResponse : Response
             }
             else
             {
-                player.VSStatistics.ShowPublicInfo(infoBox, PlayerVSStatistics.EExpType.PLAYER_BOSS_WIN_SCORE);
+                player.VSStatistics.ShowPublicInfo(infoBox, PlayerVSStatistics.EExpType.PLAYER_BOSS_WIN_SCORE, null, null, 0);
             }
         }
 

@@ -179,7 +179,7 @@ public class StateRebirth : MonoBehaviour
 						RebirthObj.SetActive(true);
 					}
 					rebirthAnimaStartTimer = 0;
-					rebirthTimer = 1;
+					this.rebirthTimer = 1;
 					RebirthButton.collider.enabled = true;
 					mIsCoopRebirthClicked = false;
 

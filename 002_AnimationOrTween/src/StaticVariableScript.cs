@@ -32,6 +32,7 @@ public class IapPackageData : IapData
     public int ITEMID2;
     public int ITEMID3;
     public int COLOR;
+    public const int HEAD = 4, BODY = 5, CHEST = 6, LEG = 7, PACK = 8, WEAPON_ID = 10;
 
     public bool IsMaterialChest()
     {

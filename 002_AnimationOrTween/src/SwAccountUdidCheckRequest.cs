@@ -59,19 +59,17 @@ public class SwAccountUdidCheckRequest : SwLoginRequest
 			{
 				if (this.mIsFromOption)
 				{
-					UIMsgBox.instance.ShowMessage(OptionMainPageScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_SPHINT6", new string[]
-					{
+					UIMsgBox.instance.ShowMessage(OptionMainPageScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_SPHINT6",
 						this.mReceiveEmail,
 						this.mReceiveName
-					}), 11, 62);
+					), 11, 62);
 				}
 				else
 				{
-					UIMsgBox.instance.ShowMessage(MainMenu2DScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_SPHINT6", new string[]
-					{
+					UIMsgBox.instance.ShowMessage(MainMenu2DScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_SPHINT6",
 						this.mReceiveEmail,
 						this.mReceiveName
-					}), 11, 62);
+					), 11, 62);
 				}
 				TutorialManager.GetInstance().SetTutorialWatched(TutorialTriggerType.REGISTER_TUTORIAL, true);
 			}

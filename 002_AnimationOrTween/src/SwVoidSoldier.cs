@@ -120,7 +120,7 @@ public class SwVoidSoldier : SwVoid
             //只有玩家回送
             if (GameApp.GetInstance().GetGameMode().IsMultiPlayer() == true)
             {
-                ESwVoidStateID id = isFirstRoundAttack == true ? ESwVoidStateID.SOLDIER_ATTACK_FIRST : ESwVoidStateID.SOLDIER_ATTACK;
+                ESwVoidStateID id = isFirstRoundAttack == true ? ESwVoidStateID.SOLDIER_ATTACK : ESwVoidStateID.SOLDIER_CHANGE_TARGET;
 
                 if (attackTarget.GameUnitType == EGameUnitType.REMOTE_PLAYER)
                 {
@@ -221,7 +221,7 @@ public class SwVoidSoldier : SwVoid
         {
             Vector3 playerDistance = mPlayerSwVoidTransform.position - GetTransform().position;
 
-            if (playerDistance.magnitude < SwVoid.DISTANCE_FAR)
+            if (playerDistance.magnitude < DISTANCE_FAR)
             {
                 StartNavMesh(this.attackPosition, this.Speed);
             }

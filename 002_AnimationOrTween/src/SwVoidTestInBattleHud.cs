@@ -17,7 +17,7 @@ public class SwVoidTestInBattleHud : MonoBehaviour
     {
         player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
         userState = GameApp.GetInstance().GetUserState();
-        if (userState.SwVoidIdInUsing != (byte)ESwVoidType.None)
+        if (userState.SwVoidIdInUsing != 0)
         {
 
         }

@@ -3,7 +3,7 @@
 /// </summary>
 public enum TeamName
 {
-	Blue,
-	Red,
+	Blue, TEAM_BLUE = Blue,
+	Red, TEAM_RED = Red,
 	TeamCount
 }

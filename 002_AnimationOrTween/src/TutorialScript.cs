@@ -327,7 +327,7 @@ public class TutorialScript : MonoBehaviour {
             }
             string stageFileName = GameApp.GetInstance().GetUserState().GetLevelConfig(0, 1).levelName;
             MissionSelectUIScript.ShowLoadingPage(EDifficultMode.NORMAL, 0, 1);
-            SwVoidDataManager.TryGetRandomDropFromOnline(EDifficultMode.NORMAL, 0, 1);
+            SwVoidDataManager.TryGetRandomDropFromOnline(EDifficultMode.NORMAL, 0, 1, false);
             GameWorld.LoadLevel(stageFileName, ELevelType.GAME);
         }
         else if (mTutorialType == TutorialTriggerType.FIRST_BOSS)

@@ -1594,6 +1594,11 @@ public class UserState
 		mVoidServerPort = receiveVoidServerPort;
 	}
 
+	public int GetFriendServerPort()
+	{
+		return mFriendServerPort;
+	}
+
 	public void SetFriendServerPort(int receiveFriendServerPort)
 	{
 		mFriendServerPort = receiveFriendServerPort;

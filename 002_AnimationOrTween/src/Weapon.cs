@@ -163,6 +163,7 @@ public class Weapon
 		mInfo = table.GetString(rowID, 13);
 		mDamageType = (PlayerDamageType)table.GetInt(rowID, 14);
 		mWeaponType = (WeaponType)table.GetInt(rowID, 15);
+		LoadBattleConfig(table);
 		mLevel = ownedState;
 		damage = SimpleDamage();
 	}
@@ -294,26 +295,282 @@ public class Weapon
 		return SimpleDamage() * (1 + playerSkill.GetSkill(SkillsType.ALL_DAMAGE) + playerSkill.GetSkill(GetDamageSkillType()) + playerSkill.GetSkill(BoothType));
 	}
 
-	protected Player player;
+	public const float SHOTGUN_SPREAD = 5.0f;
+	public const int AIM_LAYERS = (1 << PhysicsLayer.ENEMY) | (1 << PhysicsLayer.WALL_AGAINST_BULLET) | (1 << PhysicsLayer.TRANSPARENT_WALL) | (1 << PhysicsLayer.FLOOR) | (1 << PhysicsLayer.REMOTE_PLAYER);
+
+	protected static System.Collections.Generic.Dictionary<int, WeaponConfig> sWeaponConfigs;
+
+	public Player player;
+	public string FireSoundName;
+	public string ExplodeSoundName;
 	protected float lastAttackTime;
+	protected GameWorld gameWorld;
+	protected ThirdPersonStandardCameraScript gameCamera;
+	protected Camera cameraComponent;
+	protected Transform cameraTransform;
+	protected GameObject gun;
+	protected Transform gunfire;
+	protected GameObject gunfireObj;
+	protected Transform weaponBoneTrans;
+	protected Transform mRotatePivot;
+	protected Transform mRotatePivotL;
+	protected Renderer[] gunRenderers;
+	protected AudioSource shootAudio;
+	protected Timer playSoundTimer = new Timer();
+	protected Vector3 aimTarget;
+	protected float hitForce;
+	protected float enegyConsume;
+	protected float bulletSpeed;
+	protected float range;
+	protected float mExplodeRadius;
+	protected float mSpeedDrag;
+	protected int maxCapacity;
+	protected int bulletCount;
+	protected bool attacked;
+	protected GunDamageType damageType;
+
+	public bool IsSelectedForBattle { get; set; }
 
 	public virtual void Init(Player player)
 	{
+		gameWorld = GameApp.GetInstance().GetGameWorld();
+		gameCamera = Camera.main != null ? Camera.main.GetComponent<ThirdPersonStandardCameraScript>() : null;
+		if (gameCamera != null)
+		{
+			cameraComponent = gameCamera.camera;
+			cameraTransform = gameCamera.CameraTransform;
+		}
 		this.player = player;
+		hitForce = 0.0f;
 		attackFrenquency = attackFrenquencyInit > 0 ? attackFrenquencyInit : attackFrenquency;
+		weaponBoneTrans = player.GetTransform().Find(BoneName.Weapon);
+		CreateGun();
+		gun.transform.parent = weaponBoneTrans != null ? weaponBoneTrans : player.GetTransform();
+		gun.transform.localPosition = Vector3.zero;
+		gun.transform.localRotation = Quaternion.identity;
+		shootAudio = gun.audio;
+		gunfire = GetGunFire();
+		mRotatePivot = new GameObject("RotatePivot").transform;
+		mRotatePivot.parent = gunfire;
+		mRotatePivot.localPosition = new Vector3(0, 0, -Adjuster.mOffsetStand);
+		mRotatePivot.localRotation = Quaternion.identity;
+		playSoundTimer.SetTimer(attackFrenquency, true);
+		GunOff();
+	}
+
+	protected virtual void CreateGun()
+	{
+		string resName = Global.WEAPON_PATH + "/" + GetPrefabLevel() + "/" + Global.WEAPON_PREFIX + string.Format("{0:D2}", gunID);
+		gun = (GameObject)Instantiate(Resources.Load(resName));
+		GetRenderers();
+	}
+
+	protected virtual void GetRenderers()
+	{
+		gunRenderers = gun.GetComponentsInChildren<Renderer>();
+	}
+
+	protected string GetPrefabLevel()
+	{
+		return Global.QUALITY_LEVEL_1;
+	}
+
+	protected static Object Instantiate(Object original)
+	{
+		return Object.Instantiate(original);
+	}
+
+	protected static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	{
+		return Object.Instantiate(original, position, rotation);
+	}
+
+	public Transform GetGunFire(GameObject gunObj = null)
+	{
+		GameObject obj = gunObj != null ? gunObj : gun;
+		if (obj == null)
+		{
+			return null;
+		}
+		Transform fire = obj.transform.Find("Point01");
+		return fire != null ? fire : obj.transform;
+	}
+
+	public Ray GetWeaponRay(Transform fire, out Vector3 dir)
+	{
+		Ray viewRay;
+		if (cameraTransform != null && player.GameUnitType == EGameUnitType.LOCAL_PLAYER)
+		{
+			viewRay = new Ray(cameraTransform.position + cameraTransform.forward * 1.8f, cameraTransform.forward);
+		}
+		else
+		{
+			Transform t = player.GetTransform();
+			viewRay = new Ray(fire.position, Quaternion.AngleAxis(player.AngleV, -t.right) * t.forward);
+		}
+		RaycastHit hit;
+		if (Physics.Raycast(viewRay, out hit, 1000.0f, AIM_LAYERS))
+		{
+			aimTarget = hit.point;
+		}
+		else
+		{
+			aimTarget = viewRay.origin + viewRay.direction * 1000.0f;
+		}
+		dir = (aimTarget - fire.position).normalized;
+		return new Ray(fire.position, dir);
+	}
+
+	public Ray GetShotGunRay(Transform fire)
+	{
+		Vector3 dir;
+		Ray ray = GetWeaponRay(fire, out dir);
+		dir = Quaternion.Euler(Random.Range(-SHOTGUN_SPREAD, SHOTGUN_SPREAD), Random.Range(-SHOTGUN_SPREAD, SHOTGUN_SPREAD), 0) * dir;
+		return new Ray(ray.origin, dir);
+	}
+
+	public float GetBombRange()
+	{
+		if (player == null)
+		{
+			return mExplodeRadius;
+		}
+		PlayerSkill skills = player.GetSkills();
+		return mExplodeRadius * (1 + skills.GetSkill(SkillsType.RPG_RADIUS_PERCENT_INCREASE)) + skills.GetSkill(SkillsType.RPG_RADIUS_INCREASE);
+	}
+
+	public float GetAccBuff()
+	{
+		if (player == null || player.GetSkills() == null)
+		{
+			return 0;
+		}
+		return player.GetSkills().GetSkill(SkillsType.SHOOT_SPEED) + player.GetSkills().GetSkill(AccType);
+	}
+
+	public float GetSpeedDrag()
+	{
+		return mSpeedDrag;
+	}
+
+	public void SetWeaponShootSpeed()
+	{
+		attackFrenquency = attackFrenquencyInit / (1 + GetAccBuff());
+		playSoundTimer.SetTimer(attackFrenquency, true);
+	}
+
+	public bool GetWaitForAttackAnimationStop()
+	{
+		return true;
+	}
+
+	public void PlayIdleAnimGunOn()
+	{
+		if (gun != null && gun.animation != null && gun.animation["idle"] != null)
+		{
+			gun.animation.Play("idle");
+		}
+	}
+
+	public static string GetAnimationName(WeaponType type)
+	{
+		switch (type)
+		{
+			case WeaponType.AssaultRifle:
+			case WeaponType.LaserRifle:
+				return "assault";
+			case WeaponType.MachineGun:
+				return "jiatelin";
+			case WeaponType.ShotGun:
+			case WeaponType.LaserShotGun:
+				return "shotgun";
+			case WeaponType.RPG:
+			case WeaponType.TwinRPG:
+			case WeaponType.TrackingRPG:
+			case WeaponType.SplitRPG:
+				return "RPG";
+			case WeaponType.DoublePistol:
+			case WeaponType.ChargeDoublePistol:
+				return "DoubleP";
+			case WeaponType.Fist:
+			case WeaponType.QuadrupleFist:
+			case WeaponType.Myth370Fist:
+				return "fist";
+			case WeaponType.Sword:
+				return "LaserSword";
+			case WeaponType.BowSword:
+				return "LaserBow";
+			case WeaponType.RailGun:
+				return AnimationString.RailGun;
+			case WeaponType.Sniper:
+			case WeaponType.UltraSniper:
+				return "sniper";
+		}
+		return string.Empty;
+	}
+
+	public static WeaponConfig sGetWeaponConfigById(byte weaponId)
+	{
+		if (sWeaponConfigs == null)
+		{
+			sWeaponConfigs = new System.Collections.Generic.Dictionary<int, WeaponConfig>();
+			GameDataTable table = GameDataManager.GetInstance().GetGameDataTable(DataFileName.EQUIPMENT, DataSheetName.WEAPON);
+			for (int i = 0; i < table.RowList.Count && table.GetString(i, 0) != "END"; i++)
+			{
+				WeaponConfig config = new WeaponConfig();
+				config.mWeaponType = (WeaponType)table.GetInt(i, 15);
+				config.mBulletSpeed = table.GetFloat(i, 16);
+				config.mExplodeRadius = table.GetFloat(i, 17);
+				sWeaponConfigs[table.GetInt(i, 1)] = config;
+			}
+		}
+		WeaponConfig result;
+		return sWeaponConfigs.TryGetValue(weaponId, out result) ? result : new WeaponConfig();
+	}
+
+	protected void LoadBattleConfig(GameDataTable table)
+	{
+		mSpeedDrag = table.GetFloat(rowID, 11);
+		bulletSpeed = table.GetFloat(rowID, 16);
+		mExplodeRadius = table.GetFloat(rowID, 17);
+		range = table.GetFloat(rowID, 18);
+		enegyConsume = table.GetFloat(rowID, 19);
+		bulletCount = table.GetInt(rowID, 20);
+		damageType = mDamageType == PlayerDamageType.BULLET ? GunDamageType.BULLET : GunDamageType.BELLE;
 	}
 
 	public virtual void GunOn()
 	{
+		EnableRenderers(true);
+		SetWeaponShootSpeed();
+		attacked = false;
+		PlayIdleAnim();
 	}
 
 	public virtual void GunOff()
 	{
+		EnableRenderers(false);
+		StopFire();
+		StopSound();
+	}
+
+	protected void EnableRenderers(bool enable)
+	{
+		if (gunRenderers != null)
+		{
+			foreach (Renderer r in gunRenderers)
+			{
+				if (r != null)
+				{
+					r.enabled = enable;
+				}
+			}
+		}
 	}
 
 	public virtual string GetAnimationSuffix()
 	{
-		return string.Empty;
+		return GetAnimationName(GetWeaponType());
 	}
 
 	public virtual EAimType GetIdleAimType()
@@ -337,6 +594,10 @@ public class Weapon
 
 	public virtual void StopFire()
 	{
+		if (gunfireObj != null)
+		{
+			gunfireObj.SetActive(false);
+		}
 	}
 
 	public virtual void StartIdleState()
@@ -349,13 +610,21 @@ public class Weapon
 
 	public virtual void StartAttackState()
 	{
+		attacked = false;
 	}
 
 	public virtual void UpdateAttackState(float deltaTime)
 	{
-		if (CoolDown() && player.IsLocal())
+		if (CoolDown())
 		{
-			player.Attack();
+			if (player.IsLocal())
+			{
+				player.Attack();
+			}
+			else
+			{
+				CreateTrajectory();
+			}
 		}
 		if (!player.inputController.inputInfo.fire)
 		{
@@ -366,6 +635,7 @@ public class Weapon
 
 	public virtual void EndAttackState()
 	{
+		StopFire();
 	}
 
 	public string AimSpriteString = "aim_normal";
@@ -449,5 +719,95 @@ public class Weapon
 	public virtual int GetHitTriggeredSkillToSelf()
 	{
 		return 0;
+	}
+
+	public virtual string GetAnimationSuffixAlter()
+	{
+		return GetAnimationSuffix();
+	}
+
+	public virtual bool IsTypeOfLoopShootingWeapon()
+	{
+		return false;
+	}
+
+	public virtual int BulletCount
+	{
+		get { return 0; }
+		set { }
+	}
+
+	public virtual void IdleZoom(float deltaTime)
+	{
+	}
+
+	public virtual void AttackZoom(float deltaTime)
+	{
+	}
+
+	public virtual void UIInit(GameObject weaponObj, GameObject weaponObjL)
+	{
+		gunfire = GetGunFire(weaponObj);
+	}
+
+	public virtual void CreateTrajectoryUI(GameObject avatar, GameObject gunObj, GameObject gunObjL)
+	{
+	}
+
+	public virtual void CreateTrajectory()
+	{
+		lastAttackTime = Time.time;
+	}
+
+	public virtual void StopSoundForUI(GameObject avatar)
+	{
+	}
+
+	public virtual void PlayBlankShootSound()
+	{
+	}
+
+	public virtual void CheatCheck()
+	{
+		GameDataTable table = GameDataManager.GetInstance().GetGameDataTable(DataFileName.EQUIPMENT, DataSheetName.WEAPON);
+		float frequency = table.GetFloat(rowID, 3);
+		byte cheatValue = 0;
+		if (attackFrenquencyInit < frequency)
+		{
+			cheatValue += 1;
+		}
+		if (GetAccBuff() > 2.2f + 0.05f)
+		{
+			cheatValue += 2;
+		}
+		if (attackFrenquency * 1.05f < frequency / (GetAccBuff() + 1))
+		{
+			cheatValue += 4;
+		}
+		if (cheatValue != 0 && GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new CheatCheckRequest(CheatType.WEAPON_SPEED_RATE, attackFrenquency, cheatValue, (byte)gunID));
+		}
+	}
+
+	public virtual DamageProperty CreateDamageProperty()
+	{
+		DamageProperty dp = new DamageProperty(player, (int)damage);
+		dp.criticalAttack = false;
+		dp.isLocal = player.IsLocal();
+		dp.wType = GetWeaponType();
+		dp.damageType = GetDamageType();
+		dp.weaponid = gunID;
+		PlayerSkill skills = player.GetSkills();
+		dp.buff += skills.GetSkill(SkillsType.ALL_DAMAGE) + skills.GetSkill(GetDamageSkillType()) + skills.GetSkill(BoothType);
+		return dp;
+	}
+
+	public virtual void EnableGunObject(bool bEnable)
+	{
+		if (gun != null)
+		{
+			gun.SetActive(bEnable);
+		}
 	}
 }

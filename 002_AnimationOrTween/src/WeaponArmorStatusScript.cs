@@ -7,7 +7,7 @@ public class WeaponArmorStatusScript : MonoBehaviour {
 
     public void SetStatus(CustomizePlayerStatus.PlayerStatus status, float currentValue, float newValue, bool isInShop)
     {
-        if (status < CustomizePlayerStatus.PlayerStatus.FireMode)
+        if (status < CustomizePlayerStatus.PlayerStatus.StatusCount)
         {
             if (status == CustomizePlayerStatus.PlayerStatus.FireRate){
                 currentValue = 1.0f / currentValue;
@@ -35,7 +35,7 @@ public class WeaponArmorStatusScript : MonoBehaviour {
 
     public void SetPercentStatus(CustomizePlayerStatus.PlayerStatus status,
                                  float currentValue, float newValue, bool isInShop){        
-        if (status < CustomizePlayerStatus.PlayerStatus.FireMode)
+        if (status < CustomizePlayerStatus.PlayerStatus.StatusCount)
         {
             if (status == CustomizePlayerStatus.PlayerStatus.FireRate){
                 currentValue = 1.0f / currentValue;

@@ -1,0 +1,4 @@
+public class Adjuster
+{
+	public static float mOffsetStand = 0.5f;
+}

@@ -1,0 +1,4 @@
+public enum ArmorType
+{
+	ARMOR_TYPE_FOOT = 3
+}

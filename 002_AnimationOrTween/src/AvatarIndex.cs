@@ -1,0 +1,5 @@
+public enum AvatarIndex
+{
+	FOOT_ARMOR = 3,
+	WEAPON = 5
+}

@@ -1,0 +1,5 @@
+public enum ESkillType
+{
+	VOID_STEEL_ARMOR = 1,
+	VOID_AUTO_PICKUP = 2
+}

@@ -1,0 +1,9 @@
+public enum PlayerAvatarCate
+{
+	HEAD,
+	BODY,
+	CHEST,
+	LEG,
+	BACK,
+	WEAPON
+}
