@@ -1,9 +1,12 @@
 /*
  * Builds the condition states of a unit: one ConditionState for each unit state the unit's class
  * holds, tagged with the field's name and numbered from 1 in field order, and sets the unit's start states.
+ * A robot's states send it the messages its HandleMessage answers: a finished move pause or move asks
+ * where to go next, and a finished attack pause or burst, or a lost target, tries the next attack.
  */
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine;
 
 public class ConditionStateManager
 {
@@ -65,9 +68,49 @@ public class ConditionStateManager
             robot.mStateSwitchDic = info.mStateDic;
             robot.mStateTag = info.mStateTag;
             robot.mAllConditionState = info.mAllConditionState;
+            AddMessage(info, Robot.RobotMoveIdleState, MoveIdleDone, EConditionMessage.EDecideMoveOrIdle);
+            AddMessage(info, Robot.RobotMoveCatchState, MoveDone, EConditionMessage.EDecideMoveOrIdle);
+            AddMessage(info, Robot.RobotIdleState, AttackIdleDone, EConditionMessage.ETryAttack);
+            AddMessage(info, Robot.RobotFireState, AttackDone, EConditionMessage.ETryAttack);
             robot.SetState(Robot.RobotMoveIdleState, 0);
             robot.SetState(Robot.RobotIdleState, 1);
             robot.SetState(Robot.RobotMindState, 2);
         }
+    }
+
+    private static void AddMessage(CreatureConditionInfo info, GameUnitState state, ConditionDelegate check, EConditionMessage message)
+    {
+        VoidCompareCondition compare = new VoidCompareCondition();
+        compare.mDelegate = check;
+        Condition condition = new Condition();
+        condition.mCompare = compare;
+        condition.mNext = message;
+        info.mStateDic[state].mConditionList.Add(condition);
+    }
+
+    private static bool MoveIdleDone(GameUnit gameUnit)
+    {
+        Robot robot = (Robot)gameUnit;
+        return Time.time - robot.MoveStateStartTime > robot.MoveIdleDuration;
+    }
+
+    private static bool MoveDone(GameUnit gameUnit)
+    {
+        Robot robot = (Robot)gameUnit;
+        Vector3 offset = robot.GetTargetPosition() - robot.GetPosition();
+        offset.y = 0;
+        return offset.sqrMagnitude < 1f || Time.time - robot.MoveStateStartTime > Robot.ROBOT_STOP_TIME.y;
+    }
+
+    private static bool AttackIdleDone(GameUnit gameUnit)
+    {
+        Robot robot = (Robot)gameUnit;
+        return Time.time - robot.StateStartTime > robot.AttackIdleDuration;
+    }
+
+    private static bool AttackDone(GameUnit gameUnit)
+    {
+        Robot robot = (Robot)gameUnit;
+        return robot.GetTarget() == null || !robot.GetTarget().InPlayingState() || Time.time - robot.StateStartTime > robot.AttackDuration;
     }
 }

@@ -68,7 +68,7 @@ public class DeadEyeXLaserComponent : GameUnitStateComponent
 		
 		if (data.InnerState == 0)
 		{
-			UpdateTargetPositionOnGround(gameUnit, 20.0f, true);
+			UpdateTargetPositionOnGround(gameUnit, 20.0f, false);
 			
 			if (gameUnit.CurrentAnimTime >= DeadEyeParameter.X_RAY_CHECK_TIME.x)
 			{

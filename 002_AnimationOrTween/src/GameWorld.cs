@@ -161,6 +161,7 @@ public class GameWorld
 			}
 			MissionManager.GetInstance().LevelInit();
 		}
+		GameApp.GetInstance().GetLevelManager().OnLoadingFinished();
 	}
 
 	public void Loop(float deltaTime)
@@ -213,6 +214,10 @@ public class GameWorld
 
 	public void LateLoop(float deltaTime)
 	{
+		if ((mState == GameState.GameOverUIWin || mState == GameState.GameOverUILose) && ResultPageUI.mInstance != null)
+		{
+			ResultPageUI.mInstance.OnUpdate();
+		}
 	}
 
 	protected void CheckPickUp()
@@ -396,8 +401,11 @@ public class GameWorld
 		{
 			go.AddComponent<Animation>();
 		}
+		go.layer = PhysicsLayer.ENEMY;
 		enemy.EnemyType = enemyType;
 		enemy.IsElite = elite;
+		enemy.PlayerCount = playerCount;
+		enemy.DifficultLevel = difficultyUp;
 		enemy.Init(go);
 		enemy.EnemyID = enemyID;
 		go.name = "E_" + enemyID;
@@ -410,6 +418,8 @@ public class GameWorld
 	{
 		switch (enemyType)
 		{
+		case EnemyType.SCORPION:
+			return new Tacorlion();
 		case EnemyType.TANK:
 			return new Tank();
 		case EnemyType.MYTH370:
@@ -426,6 +436,8 @@ public class GameWorld
 			return new FrostStone();
 		case EnemyType.CRIMSON_QUEEN:
 			return new CrimsonQueen();
+		case EnemyType.CERBERLISK:
+			return new Cerberlisk();
 		}
 		return new Stalker();
 	}
@@ -768,17 +780,61 @@ public class GameWorld
 
 	public Vehicle SpawnVehicle(EVehicleType type)
 	{
-		return SpawnVehicle(mLocalPlayer, type);
+		GameObject prefab = Resources.Load("Vehicle/" + type) as GameObject;
+		return GenerateVirtualVehicle(type, Object.Instantiate(prefab) as GameObject);
 	}
 
 	public Vehicle SpawnVehicle(Player player, EVehicleType type)
 	{
-		return null;
+		Vehicle vehicle = SpawnVehicle(type);
+		if (vehicle == null || player == null)
+		{
+			return vehicle;
+		}
+		if (type == EVehicleType.ATV_LASER || type == EVehicleType.ATV_MINI || type == EVehicleType.LONG_SWORD)
+		{
+			player.mVehicleState = EPlayerVehicleState.CARRIER;
+		}
+		else
+		{
+			player.mVehicleState = EPlayerVehicleState.CANNON;
+		}
+		vehicle.Open(player);
+		return vehicle;
 	}
 
 	public Vehicle GenerateVirtualVehicle(EVehicleType type, GameObject obj)
 	{
-		return null;
+		Vehicle vehicle = null;
+		switch (type)
+		{
+		case EVehicleType.UNCC_TURRET:
+			vehicle = new VehicleUnccTurret();
+			break;
+		case EVehicleType.RPG_TURRET:
+			vehicle = new RPGTurret();
+			break;
+		case EVehicleType.ATV_MINI:
+			vehicle = new VehicleATVMini();
+			break;
+		case EVehicleType.ATV_LASER:
+			vehicle = new VehicleATVLaser();
+			break;
+		case EVehicleType.UNCC_TURRET_FOR_MISSION:
+			vehicle = new VehicleUnccTurretForMission();
+			break;
+		case EVehicleType.LONG_SWORD:
+			vehicle = new VehicleLongSword();
+			break;
+		case EVehicleType.LONG_SWORD_CANNON:
+			vehicle = new VehicleLongSwordCannon();
+			break;
+		}
+		if (vehicle != null)
+		{
+			vehicle.Init(obj);
+		}
+		return vehicle;
 	}
 
 	public void SpawnLocalSwVoid()

@@ -26,7 +26,7 @@ public class Player : GameUnit
 	public static PlayerBossState SLASHER_WEAPON_BLADE_STATE = new PlayerSlasherWeaponBladeState();
 	public static EPlayerVehicleState VEHICLE_NOT_EXIST = EPlayerVehicleState.NONE;
 
-	public const float REBIRTH_WAIT_TIME = 10.0f;
+	public const float REBIRTH_WAIT_TIME = 6.0f;
 	public const int BASIC_MAX_HP = 1000;
 	public const float BASIC_SPEED = 6.0f;
 	public const float KNOCK_SPEED = 10.0f;
@@ -117,6 +117,10 @@ public class Player : GameUnit
 	public Player()
 	{
 		inputController = new InputController();
+		if (IsLocal())
+		{
+			userState = GameApp.GetInstance().GetUserState();
+		}
 		mVSStatistics = new PlayerVSStatistics(this);
 	}
 
@@ -193,7 +197,8 @@ public class Player : GameUnit
 
 	public void InitSkills()
 	{
-		playerSkill.init(null, userState != null ? userState : GameApp.GetInstance().GetUserState());
+		UserState state = userState != null ? userState : GameApp.GetInstance().GetUserState();
+		playerSkill.init(state.GetCurrentCustomize(), state);
 	}
 
 	public virtual void Loop(float deltaTime)
@@ -210,6 +215,11 @@ public class Player : GameUnit
 		{
 			mCombo = 0;
 		}
+		if (mVehicle != null)
+		{
+			mVehicle.Loop();
+		}
+		playerSkill.Loop();
 	}
 
 	public void SetState(GameUnitState state)
@@ -944,6 +954,7 @@ public class Player : GameUnit
 
 	public void InitSkillButton(List<StateSkill> skillList, int count)
 	{
+		playerSkill.InitSkillButton(skillList, count);
 	}
 
 	public void CreateDeadBlood()

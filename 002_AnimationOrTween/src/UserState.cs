@@ -198,8 +198,7 @@ public class UserState
 		GameDataTable table = GameDataManager.GetInstance().GetGameDataTable(DataFileName.EQUIPMENT, DataSheetName.WEAPON);
 		for (int i = 0; i < table.Count - 1; i++)
 		{
-			Weapon weapon = new Weapon();
-			weapon.RowID = (byte)i;
+			Weapon weapon = WeaponFactory.GetInstance().CreateWeapon((byte)i);
 			weapon.LoadConfig(0);
 			mWeapons[weapon.GunID] = weapon;
 		}
@@ -1676,7 +1675,13 @@ public class UserState
 
 	public void RemoveRequest(OnlineFriend friend)
 	{
-		mRequestList.Remove(friend);
+		for (int i = mRequestList.Count - 1; i >= 0; i--)
+		{
+			if (mRequestList[i].GetUserId() == friend.GetUserId())
+			{
+				mRequestList.RemoveAt(i);
+			}
+		}
 	}
 
 	public void AddNewSwVoid(int id, SwVoidSavedata saveData)

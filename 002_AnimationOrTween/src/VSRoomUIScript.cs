@@ -164,7 +164,7 @@ public class VSRoomUIScript : MonoBehaviour, UIMsgListener
 		mMapID = (byte)mapIndex;
 		foreach (VSRoomItemScript item in mRegisteredItems)
 		{
-			if (item != null && item.PageType == RoomPage.MapSelectPage && item.id == mapIndex)
+			if (item != null && item.PageType == RoomPage.MapSelectPage && item.id == mapIndex && mTarget == VSTarget.PVE)
 			{
 				mGameMode = (byte)item.mPVEMapMode;
 				mDiffMode = item.mDiffMode;

@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, empty lists and strings), a main camera, NGUI clicks and labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI clicks and labels, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +14,11 @@ public static class SceneBuilder
         { "MainMenu", new[] { "MainMenuScript", "ProgramsRunAtStartScript" } },
         { "ShopAndCustomize2", new[] { "InterMissionScript" } },
         { "MultiMenu", new[] { "LobbyScript" } },
+        { "Loading", new[] { "LoadLevelScript" } },
+        { "NormalTest", new[] { "NormalDebug" } },
     };
 
-    public static readonly string[] LevelScripts = { "MainScript" };
+    public static readonly string[] LevelScripts = { "MainScript", "InGameUIScript" };
 
     public static void Boot()
     {
@@ -29,7 +31,15 @@ public static class SceneBuilder
     {
         MakeCamera();
         string[] scripts;
-        if (!Scenes.TryGetValue(level, out scripts)) scripts = LevelScripts;
+        if (!Scenes.TryGetValue(level, out scripts))
+        {
+            foreach (string script in LevelScripts) AddRoot(script);
+            GameObject.Find("MainScript").AddComponent<LevelStart>();
+            GameObject flash = new GameObject("ScreenFlash");
+            flash.transform.parent = Camera.main.transform;
+            flash.AddComponent<ScreenFlashScript>();
+            return;
+        }
         foreach (string script in scripts) AddRoot(script);
     }
 
@@ -46,13 +56,13 @@ public static class SceneBuilder
         return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
     }
 
-    static void AddRoot(string script)
+    public static Component AddRoot(string script)
     {
         Type t = FindScript(script);
         if (t == null)
         {
             Debug.LogError("Scene script " + script + " is not in the build");
-            return;
+            return null;
         }
         GameObject root = new GameObject(script);
         root.SetActive(false);
@@ -65,6 +75,7 @@ public static class SceneBuilder
                     if (blank != null) f.SetValue(c, blank);
                 }
         root.SetActive(true);
+        return c;
     }
 
     static object Blank(string name, Type t)
@@ -125,7 +136,7 @@ public static class SceneBuilder
     public static List<string> Labels()
     {
         return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy)
-            .SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && l.text.Length > 0)
+            .SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
             .Select(l => l.name + ": " + l.text).ToList();
     }
 }

@@ -23,8 +23,7 @@ public static class GameServer
 
     // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
     // the targeted ones start with the channel of the one player they are meant for.
-    static readonly HashSet<short> Relayed = new HashSet<short>(new short[] { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 }
-        .Concat(Enumerable.Range(180, 37).Select(i => (short)i)));
+    static readonly HashSet<short> Relayed = new HashSet<short> { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 };
     static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 153, 160, 169 };
     static readonly HashSet<short> Targeted = new HashSet<short> { 131, 136, 151 };
 
@@ -42,7 +41,7 @@ public static class GameServer
     {
         listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
-        Port = port;
+        Port = ((IPEndPoint)listener.LocalEndpoint).Port;
         started = DateTime.UtcNow;
         TcpListener l = listener;
         new Thread(() =>
@@ -52,7 +51,11 @@ public static class GameServer
                 while (true)
                 {
                     TcpClient tcp = l.AcceptTcpClient();
-                    lock (gate) clients.Add(new GameClient(tcp, nextChannel++));
+                    lock (gate)
+                    {
+                        if (l == listener) clients.Add(new GameClient(tcp, nextChannel++));
+                        else tcp.Close();
+                    }
                 }
             }
             catch (Exception) { }
@@ -64,6 +67,7 @@ public static class GameServer
         lock (gate)
         {
             if (listener != null) listener.Stop();
+            listener = null;
             foreach (GameClient c in clients.ToArray()) c.Tcp.Close();
             clients.Clear();
             players.Clear();
@@ -85,6 +89,7 @@ public static class GameServer
     {
         lock (gate)
         {
+            if (!clients.Contains(c)) return;
             try { Dispatch(c, id, body); }
             catch (Exception e) { c.Send(SERVER_EXCEPTION, new ServerBuffer().LongString("packet " + id).LongString(e.Message)); }
         }

@@ -253,7 +253,7 @@ namespace UnityEngine
                 foreach (Component c in g.comps) c.destroyed = true;
             }
             objects.Clear(); scripts.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingOp = null; frame = 0;
+            pendingLevel = null; pendingOp = null; frame = 0; SceneBuilder = null;
             Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f; Time.realtimeSinceStartup = 0f; Time.frameCount = 0;
             Application.loadedLevelName = "";
             PlayerPrefs.prefs = null;

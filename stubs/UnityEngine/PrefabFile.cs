@@ -1,4 +1,4 @@
-// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree, its script components and their field values.
+// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree, its script components and their field values; with "blanks": true, the scripts' object fields it leaves unset are blank placeholders, as the art would fill them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +24,31 @@ namespace UnityEngine
                     if (f == null) { Debug.LogError("Prefab " + name + ": " + p.c.GetType().Name + " has no field " + kv.Key); continue; }
                     f.SetValue(p.c, Value(kv.Value, f.FieldType, root));
                 }
+            if (json["blanks"] != null && (bool)json["blanks"])
+                foreach (var p in pending) Blanks(p.c, 2);
             return root;
+        }
+
+        static void Blanks(Component c, int depth)
+        {
+            for (Type bt = c.GetType(); bt != typeof(MonoBehaviour) && bt != null; bt = bt.BaseType)
+                foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type t = f.FieldType;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                    if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                    else if (t == typeof(string)) f.SetValue(c, "");
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+                    else if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
+                    {
+                        GameObject g = new GameObject(f.Name) { placeholder = true };
+                        g.transform.SetParent(c.transform, false);
+                        if (t == typeof(GameObject)) { f.SetValue(c, g); continue; }
+                        Component k = g.GetComponent(t) ?? g.AddRaw(t);
+                        f.SetValue(c, k);
+                        if (depth > 0 && k is MonoBehaviour) Blanks(k, depth - 1);
+                    }
+                }
         }
 
         static GameObject Build(string name, JsonObject json, Transform parent, List<(Component, JsonObject)> pending)

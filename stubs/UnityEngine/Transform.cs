@@ -34,7 +34,11 @@ namespace UnityEngine
         }
 
         public int childCount { get { return kids.Count; } }
-        public Transform GetChild(int index) { return kids[index]; }
+        public Transform GetChild(int index)
+        {
+            while (go.placeholder && index >= kids.Count) new GameObject(go.nm + kids.Count) { placeholder = true }.transform.SetParent(this, false);
+            return kids[index];
+        }
         public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
         public Transform root { get { Transform t = this; while ((object)t.par != null) t = t.par; return t; } }
         public Transform FindChild(string name) { return Find(name); }

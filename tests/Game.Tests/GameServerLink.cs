@@ -21,9 +21,8 @@ public static class GameServerLink
     {
         EngineLoop.Reset();
         GameServer.Stop();
-        int port = FreePort();
-        GameServer.Start(port);
-        return port;
+        GameServer.Start(0);
+        return GameServer.Port;
     }
 
     public static void Pump(NetworkManager network, Func<bool> done)

@@ -128,11 +128,15 @@ public class GameServerLinkTests
     public void NoServerMeansNotConnectedAndRequestsAreDropped()
     {
         EngineLoop.Reset();
-        NetworkManager network = new NetworkManager("127.0.0.1", GameServerLink.FreePort());
+        using (Socket bound = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+        {
+            bound.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            NetworkManager network = new NetworkManager("127.0.0.1", ((IPEndPoint)bound.LocalEndPoint).Port);
 
-        network.SendRequest(new StartGameRequest());
+            network.SendRequest(new StartGameRequest());
 
-        Assert.False(network.IsConnected());
-        Assert.Null(network.conn);
+            Assert.False(network.IsConnected());
+            Assert.Null(network.conn);
+        }
     }
 }

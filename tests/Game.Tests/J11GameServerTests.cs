@@ -15,6 +15,7 @@ public class J11GameServerTests
         EngineLoop.Settings["persistentDataPath"] = dir;
         typeof(GameApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Lobby.GetInstance().SetChannelID(0);
+        UIMsgBox.instance = null;
         SceneBuilder.Boot();
         EngineLoop.Frames(200);
         Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -57,7 +57,7 @@ public class J12RoomPageTests : IDisposable
 
         BytesBuffer reply = new BytesBuffer(1);
         reply.AddBool(false);
-        CreateRoomResponse response = new CreateRoomResponse();
+        Response response = ResponseFactory.CreateResponse(OnlinePacketID.C_CREATE_ROOM);
         response.ReadData(reply.GetBytes());
         response.ProcessLogic();
         EngineLoop.Frames(2);
@@ -72,8 +72,9 @@ public class J12RoomPageTests : IDisposable
     {
         Placeholders.Scene<UIMsgBox>("MsgUI");
         LobbyScript lobby = Placeholders.Scene<LobbyScript>("LobbyScript");
-        lobby.PVE.RoomUI = VSRoomUIScript.mInstance;
-        lobby.PVP.RoomUI = VSRoomUIScript.mInstance;
+        lobby.PVE.Type = VSTarget.PVE;
+        lobby.PVE.RoomUI = lobby.PVP.RoomUI;
+        VSRoomUIScript.mInstance = lobby.PVP.RoomUI;
         return lobby;
     }
 

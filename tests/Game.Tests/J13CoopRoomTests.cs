@@ -8,6 +8,7 @@ public class J13CoopRoomTests
     {
         int port = GameServerLink.StartServer();
         Lobby.GetInstance().IsMasterPlayer = false;
+        GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
         NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 1301, "Carol");
         int channel = Lobby.GetInstance().GetChannelID();
 

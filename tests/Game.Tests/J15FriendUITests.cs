@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,9 @@ public class J15FriendUITests
         Placeholders.Scene<UIMsgBox>("MsgUI");
         MissionSelectUIScript missions = Placeholders.Scene<MissionSelectUIScript>("MissionSelectUI");
         FriendUI page = Placeholders.Scene<FriendUI>("FriendUI");
+        AsPrefab(page.FriendTemplate);
+        page.FriendTemplate.HighlightOBJ.AddComponent<UIGrid>();
+        page.FriendTemplate.gameObject.AddComponent<UIWidgetSet>();
         GlobalData.GetInstance().Partner = null;
 
         page.SetForOfflineSummon();
@@ -35,6 +39,16 @@ public class J15FriendUITests
         Placeholders.Click(ann.InviteButton);
 
         Assert.Same(friends[31], GlobalData.GetInstance().Partner);
+    }
+
+    internal static void AsPrefab(MonoBehaviour template)
+    {
+        foreach (FieldInfo f in template.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            object v = f.GetValue(template);
+            GameObject g = v is Component ? ((Component)v).gameObject : v as GameObject;
+            if (g != null) g.transform.parent = template.transform;
+        }
     }
 
     static OnlineFriend Friend(int id, string name)

@@ -3,36 +3,36 @@ using Xunit;
 
 public class J17Tests
 {
-    static ApplicationPauseManager Sharing()
+    [Fact]
+    public void AFacebookShareFromTheResultPageWaitsForTheLoginAndEndsInTheFailureMessage()
     {
-        StorePage.FreshSave();
+        GameWorld world = J2EnemyTests.NewBattle();
         StorePage.MessageBox();
-        return StorePage.Load<ApplicationPauseManager>("UI/Common/ApplicationPauseManager");
-    }
+        ApplicationPauseManager sharing = StorePage.Load<ApplicationPauseManager>("UI/Common/ApplicationPauseManager");
+        world.SetGameState(GameState.GameOverUIWin);
+        ResultPageUI page = ResultPageUI.mInstance;
+        Assert.True(page.FBButton.activeSelf);
 
-    [Fact]
-    public void ATweetOfTheScoreIsRefusedAndTheFailureMessageShows()
-    {
-        ApplicationPauseManager sharing = Sharing();
-
-        sharing.StartCoroutine(sharing.postToTwitter(ApplicationPauseManager.EPostingType.PVE_SCORE));
-        EngineLoop.Frames(3);
-
-        Assert.StartsWith(LocalizationManager.GetInstance().GetString("SNS_Post2") + ": ", StorePage.Shown());
-    }
-
-    [Fact]
-    public void AFacebookShareWithoutALoginIsPostedOnReturnAndRefused()
-    {
-        ApplicationPauseManager sharing = Sharing();
-        Assert.False(FB.IsLoggedIn);
-        sharing.IsPostingToFacebook = true;
-        sharing.currentType = ApplicationPauseManager.EPostingType.PVE_SCORE;
-
+        page.FBButton.SendMessage("OnClick");
+        Assert.True(sharing.IsPostingToFacebook);
+        Assert.Equal(ApplicationPauseManager.EPostingType.PVE_SCORE, sharing.currentType);
         sharing.SendMessage("OnApplicationPause", false);
         EngineLoop.Frames(3);
 
         Assert.False(sharing.IsPostingToFacebook);
         Assert.Equal(LocalizationManager.GetInstance().GetString("SNS_Post2") + ": not logged in", StorePage.Shown());
+    }
+
+    [Fact]
+    public void ATweetOfTheScoreIsRefusedAndTheFailureMessageShows()
+    {
+        StorePage.FreshSave();
+        StorePage.MessageBox();
+        ApplicationPauseManager sharing = StorePage.Load<ApplicationPauseManager>("UI/Common/ApplicationPauseManager");
+
+        sharing.StartCoroutine(sharing.postToTwitter(ApplicationPauseManager.EPostingType.PVE_SCORE));
+        EngineLoop.Frames(3);
+
+        Assert.StartsWith(LocalizationManager.GetInstance().GetString("SNS_Post2") + ": ", StorePage.Shown());
     }
 }

@@ -3,6 +3,44 @@ using Xunit;
 
 public class J21Tests
 {
+    static ResultPageUI WonMissionAfterPlays(int plays)
+    {
+        GameWorld world = J2EnemyTests.NewBattle();
+        StorePage.MessageBox();
+        GameApp.GetInstance().GetUserState().SetPlayTimesAfterIgnoreRating(plays);
+        world.SetGameState(GameState.GameOverUIWin);
+        return ResultPageUI.mInstance;
+    }
+
+    [Fact]
+    public void TheTenthPlayAsksForAReviewAndItsOkOpensTheStorePageAndStopsAsking()
+    {
+        ResultPageUI page = WonMissionAfterPlays(9);
+        UserState user = GameApp.GetInstance().GetUserState();
+
+        page.Exit();
+        Assert.Equal(LocalizationManager.GetInstance().GetString("LOC_REVIEW"), StorePage.Shown());
+        string log = StorePage.Logged(() => StorePage.Click("ThreeButtons/OK"));
+
+        Assert.Contains("ShowAPPUrl(0)", log);
+        Assert.Equal(-1, user.GetPlayTimesAfterIgnoreRating());
+        Assert.False(UIMsgBox.instance.IsMessageShow());
+    }
+
+    [Fact]
+    public void ALaterStartsTheCountAgainAndAfterNeverNoReviewIsAsked()
+    {
+        WonMissionAfterPlays(9).Exit();
+        UserState user = GameApp.GetInstance().GetUserState();
+        StorePage.Click("ThreeButtons/Cancel");
+        Assert.Equal(0, user.GetPlayTimesAfterIgnoreRating());
+
+        WonMissionAfterPlays(-1).Exit();
+
+        Assert.Null(StorePage.Shown());
+        Assert.Equal(-1, GameApp.GetInstance().GetUserState().GetPlayTimesAfterIgnoreRating());
+    }
+
     [Fact]
     public void AVersionMismatchAtLoginSendsThePlayerToTheStorePage()
     {

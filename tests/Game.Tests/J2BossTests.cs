@@ -25,4 +25,38 @@ public class J2BossTests
         Assert.Equal(damages.GetInt(2, 4), FrostStoneParameter.GetInstance().GetDamage(bigSnowBall));
         Assert.Equal(damages.GetInt(1, 3), DeadEyeParameter.GetInstance().GetDamage((int)DeadEyeParameter.DamageParameterIndex.X_RAY_DAMAGE));
     }
+
+    [Fact]
+    public void ACerberliskIsBornAttacksIsHurtRagesAndDiesAndItsBossMissionEnds()
+    {
+        GameWorld world = J2EnemyTests.NewBattle();
+        LocalPlayer player = world.GetLocalPlayer();
+        player.SetPosition(Vector3.zero);
+        MissionBoss mission = new MissionBoss();
+        EnemyBoss boss = GameWorld.SpawnBoss(EnemyType.CERBERLISK, 0, new Vector3(0, 0, 6));
+        mission.GetBossList().Add(boss);
+        boss.SetState(Cerberlisk.CERBERLISK_INIT_STATE, true);
+
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE);
+        float idleStart = Time.time;
+        J2EnemyTests.RunUntil(() => boss.GetState() == Cerberlisk.CERBERLISK_MELEE_ATTACK_STATE01
+            || boss.GetState() == Cerberlisk.CERBERLISK_MELEE_ATTACK_STATE02 || boss.GetState() == Cerberlisk.CERBERLISK_THREE_ATTACK_PRE_STATE);
+        Assert.True(Time.time - idleStart >= CerberliskParameter.IDLE_TIME[0]);
+        Assert.Same(player, boss.GetCurrentTarget());
+
+        boss.OnHit(new DamageProperty(player, (int)(boss.MaxHp * 0.3f)));
+        Assert.Same(Enemy.GOTHIT_STATE, boss.GetState());
+        J2EnemyTests.RunUntil(() => boss.GetState() != Enemy.GOTHIT_STATE);
+        Assert.Equal(EnemyBoss.MindState.NORMAL, boss.GetMindState());
+
+        boss.OnHit(new DamageProperty(player, (int)(boss.MaxHp * 0.3f)));
+        J2EnemyTests.RunUntil(() => boss.GetState() == EnemyBoss.BOSS_RAGE_STATE);
+        Assert.Equal(EnemyBoss.MindState.RAGE1, boss.GetMindState());
+
+        boss.OnHit(new DamageProperty(player, boss.Hp));
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.DEAD_STATE, 2);
+        Assert.Equal(EMissionProcess.NORMAL, mission.CheckIfComplete());
+        J2EnemyTests.RunUntil(() => boss.IsDead);
+        Assert.Equal(EMissionProcess.SUCCESS, mission.CheckIfComplete());
+    }
 }

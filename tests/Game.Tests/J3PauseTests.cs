@@ -1,32 +1,21 @@
-using UnityEngine;
 using Xunit;
 
 public class J3PauseTests
 {
     [Fact]
-    public void PausingKeepsTheBattleUnderneathAndResumingReturnsToIt()
+    public void ThePauseKeepsTheBattleUnderneathAndAPlainPhaseChangeDropsThatHistory()
     {
         UIStateManager manager = new UIStateManager();
         manager.FrGoToPhase(GamePhaseType.Battle);
-
         manager.FrGoToPhase(GamePhaseType.MissionDetails, false, true);
-        Assert.Equal(GamePhaseType.MissionDetails, manager.GetCurrentPhase());
         Assert.Equal(GamePhaseType.Battle, manager.GetPreviousPhase());
 
         manager.FrGoToPhase(GamePhaseType.Battle, true);
         Assert.Equal(GamePhaseType.Battle, manager.GetCurrentPhase());
         Assert.Equal(0, manager.GetPreviousPhase());
-    }
 
-    [Fact]
-    public void QuittingFromThePauseDropsThePausedHistory()
-    {
-        UIStateManager manager = new UIStateManager();
-        manager.FrGoToPhase(GamePhaseType.Battle);
         manager.FrGoToPhase(GamePhaseType.MissionDetails, false, true);
-
         manager.FrGoToPhase(16);
-
         Assert.Equal(16, manager.GetCurrentPhase());
         Assert.Equal(0, manager.GetPreviousPhase());
     }

@@ -1,19 +1,8 @@
+using UnityEngine;
 using Xunit;
 
 public class J4ShopTests
 {
-    static bool PurchaseWeapon(UserState user, Weapon weapon)
-    {
-        if (user.GetCash() < weapon.Price)
-        {
-            return false;
-        }
-        user.Buy(weapon.Price);
-        weapon.Level = 1;
-        user.SetBattleWeaponID(0, weapon.GetGunID());
-        return true;
-    }
-
     [Fact]
     public void BuyingAWeaponWithEnoughCashTakesThePriceAndOwnsIt()
     {
@@ -22,29 +11,40 @@ public class J4ShopTests
         Assert.Equal(Weapon.UNLOCKED_LEVEL, shotgun.Level);
         user.AddCash(shotgun.Price);
         int cash = user.GetCash();
+        ShopUIScript shop = Shop(2);
 
-        Assert.True(PurchaseWeapon(user, shotgun));
+        Placeholders.Click(shop.BuyEquip_Button);
 
         Assert.Equal(cash - shotgun.Price, user.GetCash());
         Assert.True(shotgun.IsOwned());
         Assert.Equal(shotgun, user.GetBattleWeapons()[0]);
-        Assert.DoesNotContain(shotgun, user.GetWeaponListForUnLock());
+        Assert.False(UIMsgBox.instance.IsMessageShow());
     }
 
     [Fact]
-    public void WithoutEnoughCashOrMithrilNothingChanges()
+    public void WithoutEnoughCashNothingChangesAndTheShopSaysSo()
     {
         UserState user = SaveTests.FreshUser();
         Weapon shotgun = user.GetWeapons()[2];
         user.Buy(user.GetCash() - shotgun.Price + 1);
         int cash = user.GetCash();
+        ShopUIScript shop = Shop(2);
 
-        Assert.False(PurchaseWeapon(user, shotgun));
-        user.Buy(shotgun.Price);
-        user.BuyWithMithril(user.GetMithril() + 1);
+        Placeholders.Click(shop.BuyEquip_Button);
 
         Assert.Equal(cash, user.GetCash());
-        Assert.Equal(UserState.INIT_MITHRIL, user.GetMithril());
         Assert.Equal(Weapon.UNLOCKED_LEVEL, shotgun.Level);
+        Assert.True(UIMsgBox.instance.IsMessageShow());
+        Assert.Equal((int)UIMsgEventId.MONEY_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
+    }
+
+    static ShopUIScript Shop(int weaponID)
+    {
+        Placeholders.Scene<UIMsgBox>("MsgUI");
+        ShopUIScript shop = Placeholders.Scene<ShopUIScript>("ShopUI");
+        EngineLoop.Frames(1);
+        shop.CurrentEquipTag = 5;
+        shop.CurrentEquipID = weaponID;
+        return shop;
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 public class J5CustomizeTests
 {
     [Fact]
-    public void AConfirmedAvatarSurvivesSaveAndLoad()
+    public void AFullSuitOnTheAvatarMakesItsArmorSetAndSurvivesSaveAndLoad()
     {
         UserState user = SaveTests.FreshUser();
         foreach (System.Collections.Generic.List<Armor> part in user.GetArmor())

@@ -13,17 +13,32 @@ public class J6UpgradeTests
         int mithril = Mathf.CeilToInt((float)weapon.GetUpgradePriceToLevel(oldLevel, newLevel) / (float)Global.WEAPON_UPGRADE_PUSH_MITHRIL_EXCHANGE_RATE * Global.WEAPON_UPGRADE_PUSH_OFF[0]);
         user.AddMithril(mithril);
         float oldDamage = weapon.SimpleDamage();
+        WeaponUpgradePushScript push = Placeholders.Scene<WeaponUpgradePushScript>("WeaponUpgradePush");
+        WeaponUpgradePlanScript plan = Plan(weapon, oldLevel, newLevel, push);
 
-        user.BuyWithMithril(mithril);
-        for (int i = oldLevel; i < newLevel; i++)
-        {
-            weapon.UpgradeByPlan(newLevel);
-        }
+        Placeholders.Click(plan.BuyButton);
 
         Assert.Equal(UserState.INIT_MITHRIL, user.GetMithril());
         Assert.Equal(newLevel, weapon.Level);
         Assert.True(weapon.SimpleDamage() > oldDamage);
         Assert.Equal(weapon.GetDamageByLevel(newLevel), weapon.SimpleDamage());
+        Assert.True(push == null);
+        Assert.Equal(newLevel.ToString(), GameObject.Find("WeaponLevelUp(Clone)").GetComponent<WeaponLevelUpWindow>().NewLevelLabel.text);
+    }
+
+    [Fact]
+    public void WithoutTheMithrilThePlanAsksForMoreAndUpgradesNothing()
+    {
+        UserState user = SaveTests.FreshUser();
+        Weapon weapon = user.GetWeapons()[1];
+        int oldLevel = weapon.Level;
+        WeaponUpgradePlanScript plan = Plan(weapon, oldLevel, oldLevel + Global.WEAPON_UPGRADE_PUSH_UP_LEVELS[2], null);
+
+        Placeholders.Click(plan.BuyButton);
+
+        Assert.Equal(UserState.INIT_MITHRIL, user.GetMithril());
+        Assert.Equal(oldLevel, weapon.Level);
+        Assert.Equal((int)UIMsgEventId.MITHRIL_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
     }
 
     [Fact]
@@ -38,5 +53,14 @@ public class J6UpgradeTests
         owned.IrregularSetLevel(Global.MAX_LEVEL_WEAPONW, Global.PACKAGE_UNLOCK_VERSION_STRING);
         owned.UpgradeByPlan(Global.MAX_LEVEL_WEAPONW + 3);
         Assert.Equal(Global.MAX_LEVEL_WEAPONW, owned.Level);
+    }
+
+    static WeaponUpgradePlanScript Plan(Weapon weapon, int oldLevel, int newLevel, WeaponUpgradePushScript push)
+    {
+        Placeholders.Scene<UIMsgBox>("MsgUI");
+        WeaponUpgradePlanScript plan = Placeholders.Scene<WeaponUpgradePlanScript>("Plan00");
+        int index = Global.WEAPON_UPGRADE_PUSH_UP_LEVELS.IndexOf(newLevel - oldLevel);
+        plan.Init(weapon, oldLevel, newLevel, Global.WEAPON_UPGRADE_PUSH_OFF[index], push);
+        return plan;
     }
 }

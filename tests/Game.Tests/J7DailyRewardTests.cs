@@ -20,6 +20,7 @@ public class J7DailyRewardTests
     {
         int port = GameServerLink.StartServer();
         UIMsgBox messages = MessageBox();
+        DailyBonusManager.GetInstance().SetLoginDays(0);
         NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 701, "Erin");
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetLoginDays() == 1);
         Assert.False(DailyBonusManager.GetInstance().GetHasRecievedReward());

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-// Builds a page script the way a scene would hold it: each object field a blank placeholder named after the field, filled
-// a few levels down, with Awake run after the fields are set; Click is NGUI's click on an object.
+// Builds a page script the way a scene would hold it: each object field a blank placeholder named after the field, each
+// array of objects a row of four, filled a few levels down, with Awake run after the fields are set; Click is NGUI's click on an object.
 public static class Placeholders
 {
     public static T Scene<T>(string name) where T : MonoBehaviour
@@ -26,16 +26,36 @@ public static class Placeholders
             {
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                 Type ft = f.FieldType;
-                if (ft.IsArray && f.GetValue(script) == null) f.SetValue(script, Array.CreateInstance(ft.GetElementType(), 0));
-                if ((ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract || (UnityEngine.Object)f.GetValue(script) != null) continue;
-                GameObject g = new GameObject(f.Name);
-                g.SetActive(false);
-                made.Add(g);
-                if (ft == typeof(GameObject)) { f.SetValue(script, g); continue; }
-                Component c = ft == typeof(Transform) ? g.transform : g.AddComponent(ft);
-                f.SetValue(script, c);
-                if (c is MonoBehaviour && depth > 0) Fill((MonoBehaviour)c, made, depth - 1);
+                if (ft.IsArray)
+                {
+                    Array a = (Array)f.GetValue(script);
+                    if (a != null && a.Length > 0) continue;
+                    a = Array.CreateInstance(ft.GetElementType(), IsObject(ft.GetElementType()) ? Row : 0);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(Make(ft.GetElementType(), f.Name + i, made, depth), i);
+                    f.SetValue(script, a);
+                    continue;
+                }
+                if (!IsObject(ft) || (UnityEngine.Object)f.GetValue(script) != null) continue;
+                f.SetValue(script, Make(ft, f.Name, made, depth));
             }
+    }
+
+    const int Row = 4;
+
+    static bool IsObject(Type t)
+    {
+        return (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract;
+    }
+
+    static object Make(Type t, string name, List<GameObject> made, int depth)
+    {
+        GameObject g = new GameObject(name);
+        g.SetActive(false);
+        made.Add(g);
+        if (t == typeof(GameObject)) return g;
+        Component c = t == typeof(Transform) ? g.transform : g.AddComponent(t);
+        if (c is MonoBehaviour && depth > 0) Fill((MonoBehaviour)c, made, depth - 1);
+        return c;
     }
 
     public static void Click(GameObject go)

@@ -11,6 +11,7 @@ static class StorePage
         Directory.CreateDirectory(dir);
         EngineLoop.Settings["persistentDataPath"] = dir;
         typeof(GameApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(SocialManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UserState user = GameApp.GetInstance().GetUserState();
         user.Init();
         return user;
