@@ -738,6 +738,7 @@ public class GameWorld
 		Robot robot = new Robot(type);
 		robot.userState = GameApp.GetInstance().GetUserState();
 		robot.Init();
+		robot.CreateNavMeshAgent();
 		robot.SetPosition(position);
 		robot.GetTransform().rotation = rotation;
 		mRobots.Add(robot);

@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI clicks and labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI clicks and labels, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,18 +67,23 @@ public static class SceneBuilder
         GameObject root = new GameObject(script);
         root.SetActive(false);
         Component c = root.AddComponent(t);
-        for (Type bt = t; bt != typeof(MonoBehaviour); bt = bt.BaseType)
-            foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && f.GetValue(c) == null)
-                {
-                    object blank = Blank(f.Name, f.FieldType);
-                    if (blank != null) f.SetValue(c, blank);
-                }
+        Fill(c, 2);
         root.SetActive(true);
         return c;
     }
 
-    static object Blank(string name, Type t)
+    static void Fill(Component c, int depth)
+    {
+        for (Type bt = c.GetType(); bt != typeof(MonoBehaviour); bt = bt.BaseType)
+            foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && f.GetValue(c) == null)
+                {
+                    object blank = Blank(f.Name, f.FieldType, depth);
+                    if (blank != null) f.SetValue(c, blank);
+                }
+    }
+
+    static object Blank(string name, Type t, int depth)
     {
         if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
         if (t == typeof(string)) return "";
@@ -88,7 +93,13 @@ public static class SceneBuilder
         if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
         {
             GameObject g = BlankObject(name);
-            return g.GetComponent(t) ?? g.AddComponent(t);
+            Component c = g.GetComponent(t);
+            if (c != null) return c;
+            g.SetActive(false);
+            c = g.AddComponent(t);
+            if (depth > 0 && c is MonoBehaviour) Fill(c, depth - 1);
+            g.SetActive(true);
+            return c;
         }
         if (typeof(UnityEngine.Object).IsAssignableFrom(t) && !t.IsAbstract && typeof(Component) != t)
         {

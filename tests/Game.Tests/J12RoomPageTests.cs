@@ -11,6 +11,7 @@ public class J12RoomPageTests : IDisposable
     {
         port = GameServerLink.StartServer();
         EngineLoop.Settings["persistentDataPath"] = Directory.CreateTempSubdirectory().FullName;
+        Lobby.GetInstance().SetCurrentRoomID(-1);
     }
 
     public void Dispose()

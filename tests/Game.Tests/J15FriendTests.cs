@@ -21,10 +21,7 @@ public class J15FriendTests
         List<OnlineFriend> requests = Requests(ann);
         Assert.Equal(new int[] { bobId, cidId }, requests.ConvertAll(f => f.GetUserId()));
 
-        FriendUI page = Placeholders.Scene<FriendUI>("FriendUI");
-        J15FriendUITests.AsPrefab(page.FriendTemplate);
-        page.FriendTemplate.HighlightOBJ.AddComponent<UIGrid>();
-        page.FriendTemplate.gameObject.AddComponent<UIWidgetSet>();
+        FriendUI page = J15FriendUITests.FriendPage();
         foreach (OnlineFriend request in requests.ToArray())
         {
             FriendInvitationContent invitation = Placeholders.Scene<FriendInvitationContent>("Invitation");

@@ -21,10 +21,7 @@ public class J15FriendUITests
         userState.GetFriendRemainDictionary()[32] = 0;
         Placeholders.Scene<UIMsgBox>("MsgUI");
         MissionSelectUIScript missions = Placeholders.Scene<MissionSelectUIScript>("MissionSelectUI");
-        FriendUI page = Placeholders.Scene<FriendUI>("FriendUI");
-        AsPrefab(page.FriendTemplate);
-        page.FriendTemplate.HighlightOBJ.AddComponent<UIGrid>();
-        page.FriendTemplate.gameObject.AddComponent<UIWidgetSet>();
+        FriendUI page = FriendPage();
         GlobalData.GetInstance().Partner = null;
 
         page.SetForOfflineSummon();
@@ -41,14 +38,19 @@ public class J15FriendUITests
         Assert.Same(friends[31], GlobalData.GetInstance().Partner);
     }
 
-    internal static void AsPrefab(MonoBehaviour template)
+    internal static FriendUI FriendPage()
     {
-        foreach (FieldInfo f in template.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        FriendUI page = Placeholders.Scene<FriendUI>("FriendUI");
+        FriendContent template = page.FriendTemplate;
+        foreach (FieldInfo f in typeof(FriendContent).GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             object v = f.GetValue(template);
             GameObject g = v is Component ? ((Component)v).gameObject : v as GameObject;
             if (g != null) g.transform.parent = template.transform;
         }
+        template.HighlightOBJ.AddComponent<UIGrid>();
+        template.gameObject.AddComponent<UIWidgetSet>();
+        return page;
     }
 
     static OnlineFriend Friend(int id, string name)

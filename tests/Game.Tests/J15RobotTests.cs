@@ -4,7 +4,7 @@ using Xunit;
 public class J15RobotTests
 {
     [Fact]
-    public void AFriendsRobotPartnerShootsTheEnemyItsLeaderIsFighting()
+    public void AFriendsRobotPartnerShootsTheEnemyInRangeOfItsFightingLeader()
     {
         GameWorld world = J2EnemyTests.NewBattle();
         LocalPlayer player = world.GetLocalPlayer();
@@ -12,12 +12,27 @@ public class J15RobotTests
         OnlineFriend friend = new OnlineFriend();
         friend.SetName("Dana");
         Robot partner = world.CreateRobot(friend);
-        Enemy stalker = world.SpawnEnemy(EnemyType.STALKER, 1, new Vector3(0, 0, 12), false, false, 1, 0);
+        Enemy outOfRange = world.SpawnEnemy(EnemyType.STALKER, 1, new Vector3(0, 0, 60), false, false, 1, 0);
+        Enemy stalker = world.SpawnEnemy(EnemyType.STALKER, 2, new Vector3(0, 0, 12), false, false, 1, 0);
 
         player.SetLastHitTarget(stalker);
         J2EnemyTests.RunUntil(() => stalker.Hp < stalker.MaxHp);
 
         Assert.Equal("Dana", partner.Name);
         Assert.Same(stalker, partner.GetTarget());
+        Assert.Equal(outOfRange.MaxHp, outOfRange.Hp);
+    }
+
+    [Fact]
+    public void APartnerLeftBehindRunsBackBesideItsLeader()
+    {
+        GameWorld world = J2EnemyTests.NewBattle();
+        LocalPlayer player = world.GetLocalPlayer();
+        player.SetPosition(Vector3.zero);
+        Robot partner = world.CreateRobot(new OnlineFriend());
+        player.SetPosition(new Vector3(0, 0, 30));
+
+        J2EnemyTests.RunUntil(() => partner.mConditionStates[0].mState == Robot.RobotMoveCatchState);
+        J2EnemyTests.RunUntil(() => Vector3.Distance(partner.GetPosition(), player.GetPosition()) < Robot.ROBOT_DISTANCE.y + 1);
     }
 }

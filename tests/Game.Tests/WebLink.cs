@@ -7,8 +7,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Starts the web servers' stand-in once for the tests (on a port below 32768: the login reply carries ports as shorts) and points the game's host names at it; each test gets a fresh
-// engine, save, device id and message box.
+// Starts the web servers' stand-in once for the tests, on a port below 32768 (the login reply carries ports as shorts), and
+// points the game's host names at it; each test gets a fresh engine, save, device id and message box.
 public static class WebLink
 {
     public static UserState Fresh()
