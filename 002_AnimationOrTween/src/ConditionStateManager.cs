@@ -3,6 +3,9 @@
  * holds, tagged with the field's name and numbered from 1 in field order, and sets the unit's start states.
  * A robot's states send it the messages its HandleMessage answers: a finished move pause or move asks
  * where to go next, and a finished attack pause or burst, or a lost target, tries the next attack.
+ * A boss on condition states decides in idle (on the master's client), and a state whose animation
+ * has played or that is finished goes back to idle, or on to the next of a numbered run of states
+ * when one of the two only plays an animation.
  */
 using System.Collections.Generic;
 using System.Reflection;
@@ -62,6 +65,10 @@ public class ConditionStateManager
             {
                 enemy.ChangeToConditionState(info.mStateDic[state]);
             }
+            if (enemy is EnemyBoss && enemy.IsNewState)
+            {
+                AddBossEdges(info);
+            }
         }
         else if (robot != null)
         {
@@ -86,6 +93,46 @@ public class ConditionStateManager
         condition.mCompare = compare;
         condition.mNext = message;
         info.mStateDic[state].mConditionList.Add(condition);
+    }
+
+    private static void AddBossEdges(CreatureConditionInfo info)
+    {
+        AddMessage(info, Enemy.IDLE_STATE, IsMaster, EConditionMessage.EMakeDecisionInIdle);
+        ConditionState idle = info.mStateDic[Enemy.IDLE_STATE];
+        foreach (ConditionState node in info.mAllConditionState)
+        {
+            if (!(node.mState is EnemyState) || node.mState == Enemy.IDLE_STATE || node.mState == Enemy.CATCHING_STATE || node.mState == Enemy.GOTHIT_STATE
+                || node.mState == Enemy.DEAD_STATE || node.mState == Enemy.FADE_OUT_STATE || node.mState == Enemy.GRAVEBORN_STATE || node.mState == Enemy.ROUTE_STATE)
+            {
+                continue;
+            }
+            string tag = node.mTag;
+            int last = tag.Length - 1;
+            string nextTag = tag.Substring(0, last) + (char)(tag[last] + 1);
+            ConditionState next = idle;
+            if (char.IsDigit(tag[last]) && info.mStateTag.ContainsKey(nextTag)
+                && (node.mState is EnemyPlayAnimState || info.mStateTag[nextTag].mState is EnemyPlayAnimState))
+            {
+                next = info.mStateTag[nextTag];
+            }
+            VoidCompareCondition compare = new VoidCompareCondition();
+            compare.mDelegate = StateDone;
+            Condition condition = new Condition();
+            condition.mCompare = compare;
+            condition.mNext = next;
+            node.mConditionList.Add(condition);
+        }
+    }
+
+    private static bool IsMaster(GameUnit gameUnit)
+    {
+        return ((Enemy)gameUnit).IsMasterPlayer;
+    }
+
+    private static bool StateDone(GameUnit gameUnit)
+    {
+        Enemy enemy = (Enemy)gameUnit;
+        return enemy.GetState().IsFinish(enemy) || (enemy.CurrentAnimationName != null && enemy.AnimationPlayed(enemy.CurrentAnimationName, 1f));
     }
 
     private static bool MoveIdleDone(GameUnit gameUnit)

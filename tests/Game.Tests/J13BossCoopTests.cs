@@ -38,10 +38,11 @@ public class J13BossCoopTests
         J2EnemyTests.RunUntil(() => frostStone.GetPosition().z > 11.9f, 60);
 
         Lobby.GetInstance().IsMasterPlayer = true;
-        master.SendRequest(new EnemyStateRequest(frostStone.EnemyID, frostStone.mStateSwitchDic[Enemy.IDLE_STATE].ID, Vector3.zero));
+        master.SendRequest(new EnemyStateRequest(frostStone.EnemyID, frostStone.mStateSwitchDic[FrostStone.FROST_STONE_ARMOR_UP_STATE].ID, Vector3.zero));
         master.SendRequest(new EnemyStateRequest(cerberlisk.EnemyID, (byte)EEnemyStateID.STUN, new Vector3(0, 0, 20)));
-        J2EnemyTests.RunUntil(() => cerberlisk.GetState() == Enemy.STUN_STATE, 300, 10);
-        Assert.Same(FrostStone.FROST_STONE_MELEE_ATTACK_STATE01, frostStone.GetState());
+        EnemyState frostState = frostStone.GetState();
+        GameServerLink.Pump(GameApp.GetInstance().GetNetworkManager(), () => cerberlisk.GetState() == Enemy.STUN_STATE);
+        Assert.Same(frostState, frostStone.GetState());
 
         GameApp.GetInstance().DestoryNetWork();
         master.CloseConnection();

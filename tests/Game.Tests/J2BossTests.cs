@@ -59,4 +59,18 @@ public class J2BossTests
         J2EnemyTests.RunUntil(() => boss.IsDead);
         Assert.Equal(EMissionProcess.SUCCESS, mission.CheckIfComplete());
     }
+
+    [Fact]
+    public void AConditionStateBossGoesFromBornToIdleToAnAttackAndBack()
+    {
+        GameWorld world = J2EnemyTests.NewBattle();
+        world.GetLocalPlayer().SetPosition(Vector3.zero);
+        EnemyBoss boss = GameWorld.SpawnBoss(EnemyType.FROST_STONE, 0, new Vector3(0, 0, 6));
+        boss.SetState(FrostStone.FROST_STONE_BORN_STATE, true);
+
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE);
+        J2EnemyTests.RunUntil(() => boss.GetState() != Enemy.IDLE_STATE);
+        Assert.True(boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE01 || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE02);
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE);
+    }
 }

@@ -10,6 +10,7 @@ public class SaveTests
         string dir = Path.Combine(Path.GetTempPath(), "save-" + System.Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         EngineLoop.Settings["persistentDataPath"] = dir;
+        GameApp.GetInstance().ClearGameWorld();
         UserState user = GameApp.GetInstance().GetUserState();
         user.Init();
         user.InitRank();
