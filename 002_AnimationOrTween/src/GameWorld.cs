@@ -180,7 +180,7 @@ public class GameWorld
 		}
 		foreach (Robot robot in mRobots.ToArray())
 		{
-			if (robot.Destroyed)
+			if (robot.Destroyed && robot.GetRobotType() != ERobotType.XIAOHUOBAN)
 			{
 				mRobots.Remove(robot);
 			}

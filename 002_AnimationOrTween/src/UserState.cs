@@ -109,6 +109,7 @@ public class UserState
 	protected bool mTodayCanTrial = true;
 	protected bool mTodayTrialed;
 	protected DateTime mTrialWeaponPushResetTime = DateTime.Now;
+	protected Weapon mTrialWeapon;
 
 	protected int mWeaponUpgradePushID;
 	protected bool mTodayCanPushUpgrade = true;
@@ -628,11 +629,12 @@ public class UserState
 	public List<Weapon> GetBattleWeapons()
 	{
 		List<Weapon> list = new List<Weapon>();
-		foreach (short id in GetBattleWeaponIDs())
+		for (int i = 0; i < GetBattleWeaponIDs().Length; i++)
 		{
-			if (id > 0 && GetWeapons().ContainsKey(id))
+			Weapon weapon = GetWeaponInBag(i);
+			if (weapon != null)
 			{
-				list.Add(mWeapons[id]);
+				list.Add(weapon);
 			}
 		}
 		return list;
@@ -641,6 +643,16 @@ public class UserState
 	public Weapon GetWeaponInBag(int bagIndex)
 	{
 		short[] ids = GetBattleWeaponIDs();
+		if (bagIndex == 0 && mTrialWeaponID > 0 && mTodayTrialed && GetWeapons().ContainsKey(mTrialWeaponID))
+		{
+			if (mTrialWeapon == null || mTrialWeapon.GunID != mTrialWeaponID)
+			{
+				mTrialWeapon = WeaponFactory.GetInstance().CreateWeapon(mWeapons[mTrialWeaponID].RowID);
+				mTrialWeapon.LoadConfig(0);
+				mTrialWeapon.IrregularSetLevel(Global.TRIAL_WEAPON_LEVEL, Record120.mVersion);
+			}
+			return mTrialWeapon;
+		}
 		if (bagIndex >= 0 && bagIndex < ids.Length && ids[bagIndex] > 0 && GetWeapons().ContainsKey(ids[bagIndex]))
 		{
 			return mWeapons[ids[bagIndex]];
@@ -653,7 +665,7 @@ public class UserState
 		short[] ids = GetBattleWeaponIDs();
 		for (int i = 0; i < ids.Length; i++)
 		{
-			if (weapon != null && ids[i] == weapon.GunID)
+			if (weapon != null && GetWeaponInBag(i) == weapon)
 			{
 				return i;
 			}

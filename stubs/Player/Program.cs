@@ -1,4 +1,4 @@
-// Stands in for Unity's player: starts the boot scene and runs its frames, driven by typed commands (frames N, click NAME, labels, level, quit); without commands it runs until stopped.
+// Stands in for Unity's player: starts the boot scene and runs its frames (a level loading as a device's does, over 2.5 s), driven by typed commands (frames N, click NAME, labels, level, quit); without commands it runs until stopped.
 using System;
 using System.Threading;
 using UnityEngine;
@@ -7,6 +7,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        EngineLoop.Settings["levelLoadSeconds"] = "2.5";
         SceneBuilder.Boot();
         string line;
         while ((line = Console.ReadLine()) != null)

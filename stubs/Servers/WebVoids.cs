@@ -1,7 +1,10 @@
 // The stand-in void server's paths (/Sw2/SwVoid*, SwPvpExpIap): a user's voids and materials. A void request needs the
 // account login's session (else GLOBAL_ACCOUNT_NOT_VERIFIED, which sends the client through SwVoidLogin and SwVoidAccountPass).
-// Making a void costs one basic material of its type; rolling level L costs L of the type's material of rarity L-1, and the
-// confirm applies the roll. The chest and experience purchases are answered unpaid (an error), as the store stand-in answers.
+// Costs, rolls and gifts are those of the game's Void sheets (Resources/Data/DataTable.prefab): level L of a void of type T costs
+// L of material (L-1)*100+T+1 (Void_ComposeTable; making one is level 1), an attribute rises 1 to 5 a level (Void_UpgradeAttribute),
+// the passive skills are one of type 1 (ids 1-4) and one of type 2 (ids 5-8) (Void_PassiveSkill), the first boss gives materials
+// 1 and 2 (Void_Static), and the confirm applies the roll. The chest and experience purchases are answered unpaid (an error),
+// as the store stand-in answers.
 using System;
 using System.Collections.Generic;
 
@@ -42,7 +45,7 @@ public static class WebVoids
                     reply.Int(WebServer.UNKNOWN_ERROR);
                     return true;
                 }
-                v = new WebVoid { Id = nextVoid++, Type = (byte)type, Skills = new short[] { (short)(type * 10 + 1), (short)(type * 10 + 2) } };
+                v = new WebVoid { Id = nextVoid++, Type = (byte)type, Skills = new short[] { (short)random.Next(1, 5), (short)random.Next(5, 9) } };
                 int first = random.Next(1, ATTRIBUTES + 1), second = random.Next(1, ATTRIBUTES);
                 v.AttributeIds = new byte[] { (byte)first, (byte)(second >= first ? second + 1 : second) };
                 v.AttributeValues = new short[] { Roll(), Roll() };
@@ -100,7 +103,10 @@ public static class WebVoids
                 return true;
             case "SwVoidGetFirstBossStaticMaterials":
                 if (!user.GotFirstBossMaterials)
-                    for (short id = 101; id <= 107; id++) user.Add(id, 1);
+                {
+                    user.Add(1, 1);
+                    user.Add(2, 1);
+                }
                 user.GotFirstBossMaterials = true;
                 reply.Int(WebServer.SUCCESS);
                 return true;

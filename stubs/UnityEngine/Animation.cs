@@ -54,10 +54,10 @@ namespace UnityEngine
             foreach (AnimationState s in states.ToArray())
             {
                 if (!s.enabled) continue;
-                s.time += dt * s.speed;
                 WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-                if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
-                if (s.speed >= 0f ? s.time >= s.length : s.time <= 0f) Stop(s);
+                bool once = w != WrapMode.Loop && w != WrapMode.PingPong && w != WrapMode.ClampForever;
+                if (once && (s.speed >= 0f ? s.time >= s.length : s.time < 0f)) { Stop(s); continue; }
+                s.time += dt * s.speed;
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application (Unity 4): level loading, paths, platform and language from engine.settings.
+// Stand-in for UnityEngine.Application (Unity 4): level loading (an async load taking levelLoadSeconds of real time), paths, platform and language from engine.settings.
 using System;
 using System.IO;
 
@@ -15,6 +15,7 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation();
             EngineLoop.pendingLevel = levelName;
             EngineLoop.pendingOp = op;
+            EngineLoop.pendingAt = Time.realtimeSinceStartup + float.Parse(EngineLoop.Setting("levelLoadSeconds", "0"), System.Globalization.CultureInfo.InvariantCulture);
             return op;
         }
 

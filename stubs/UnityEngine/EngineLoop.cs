@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static List<(Object o, float due)> doomed = new List<(Object, float)>();
         internal static string pendingLevel;
         internal static AsyncOperation pendingOp;
+        internal static float pendingAt;
         internal static int frame;
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -91,7 +92,7 @@ namespace UnityEngine
                 foreach (var d in list) DestroyNow(d.o);
             }
             Sweep();
-            if (pendingLevel != null) LoadNow();
+            if (pendingLevel != null && (pendingOp == null || Time.realtimeSinceStartup >= pendingAt)) LoadNow();
         }
 
         static void Sweep()

@@ -5,18 +5,33 @@ using Xunit;
 public class J14VoidTests
 {
     [Fact]
-    public void AVoidMadeAndUpgradedOverHttpCostsItsMaterials()
+    public void AVoidMadeAndUpgradedInTheVoidMenuCostsTheComposeTablesMaterials()
     {
         UserState user = OnlineAtTheVoidMenu();
+        Placeholders.Click(CustomizeUIScript.mInstance.SwVoidButton);
+        SwVoidMenuScript menu = SwVoidMenuScript.mInstance;
+        WebLink.Pump(() => !UIMsgBox.instance.IsMessageShow() && menu.GetLastCenterIcon() != null);
 
-        WebLink.Send(new SwVoidCreateWWWRequest((ESwVoidType)2), () => user.swVoidList.Count == 1);
+        Placeholders.Click(menu.upgradeButton);
+        UIMsgBox.instance.m_Msg.HandleEvent(UIMsg.UIMsgButton.OK);
+        WebLink.Pump(() => user.swVoidList.Count == 1 && menu.GetLastCenterIcon() != null);
         int id = new List<int>(user.swVoidList.Keys)[0];
-        Assert.Equal(4, user.GetMaterialNumber(3));
-        Assert.Equal(3, user.GetMaterialNumber(103));
+        Assert.Equal(ESwVoidType.DEMOMAN, user.swVoidList[id].GetType());
+        Assert.Equal(id, user.SwVoidIdInUsing);
+        Assert.Equal(4, user.GetMaterialNumber(1));
 
-        WebLink.Send(new SwVoidUpgradeWWWRequest(id), () => user.GetMaterialNumber(103) != 3);
-        Assert.Equal(1, user.GetMaterialNumber(103));
-        Assert.Equal(4, user.GetMaterialNumber(3));
+        Placeholders.Click(menu.upgradeButton);
+        UIMsgBox.instance.m_Msg.HandleEvent(UIMsg.UIMsgButton.OK);
+        WebLink.Pump(() => UIMsgBox.instance.GetCurrentMessageEventID() == 52);
+        Assert.Equal(1, user.GetMaterialNumber(101));
+        short before = user.swVoidList[id].GetAttributeValue(0);
+        UIMsgBox.instance.m_Msg.HandleEvent(UIMsg.UIMsgButton.OK);
+        WebLink.Pump(() => user.swVoidList[id].GetLevel() == 2);
+
+        WebVoid served = WebUser.Find(u => u.Id == user.GetOnlineUserId()).Voids[0];
+        Assert.Equal(2, served.Level);
+        Assert.Equal(served.AttributeValues[0], user.swVoidList[id].GetAttributeValue(0));
+        Assert.InRange(served.AttributeValues[0] - before, 1, 5);
     }
 
     [Fact]
@@ -32,13 +47,50 @@ public class J14VoidTests
         Assert.Single(account.Voids);
     }
 
+    [Fact]
+    public void AnUpgradeTheMaterialsDoNotCoverIsOfferedAsAChestInTheMenuAndRefusedByTheServer()
+    {
+        UserState user = OnlineAtTheVoidMenu();
+        WebLink.Send(new SwVoidCreateWWWRequest(ESwVoidType.MEDIC), () => user.swVoidList.Count == 1);
+        int id = new List<int>(user.swVoidList.Keys)[0];
+        WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
+        account.Materials[102] = 1;
+        WebLink.Send(new SwVoidGetDataWWWRequest(), () => user.GetMaterialNumber(102) == 1);
+        SwVoidMenuScript menu = SwVoidMenuScript.mInstance;
+        WebLink.Pump(() => menu.GetLastCenterIcon() != null && menu.GetLastCenterIcon().swVoidIdOfPlayer == id);
+
+        Placeholders.Click(menu.upgradeButton);
+        Assert.Equal(54, UIMsgBox.instance.GetCurrentMessageEventID());
+
+        WebLink.Send(new SwVoidUpgradeWWWRequest(id), () => UIMsgBox.instance.m_Msg.m_Information.text == LocalizationManager.GetInstance().GetErrorCodeString(SwErrorCode.VOID_UNKNOWN_ERROR));
+        Assert.Equal(1, user.swVoidList[id].GetLevel());
+        Assert.Equal(1, account.Materials[102]);
+        Assert.Equal(1, user.GetMaterialNumber(102));
+    }
+
     static UserState OnlineAtTheVoidMenu()
     {
         UserState user = WebLink.Fresh();
         WebLink.Send(new SwAccountLoginRequest(false), () => user.HasLoginOnline());
         GameDataManager.GetInstance().Init();
+        user.LoadCurrentCustomize(true, ECharacter.NONE);
         Placeholders.Scene<CustomizeUIScript>("CustomizeUI");
-        Placeholders.Scene<SwVoidMenuScript>("SwVoidMenu");
+        SwVoidIconScript icon = Placeholders.Scene<SwVoidIconScript>("SwVoidIcon", i => i.materialNeedObjs = null);
+        icon.gameObject.SetActive(false);
+        Placeholders.Scene<SwVoidMenuScript>("SwVoidMenu", m =>
+        {
+            m.swVoidIconTemplate = icon.gameObject;
+            m.swVoidIconList = new GameObject("SwVoidIconList");
+            m.swVoidIconList.AddComponent<UIPanel>();
+            m.swVoidIconList.AddComponent<UICenterOnChild>();
+            m.swVoidSpace = 200;
+            m.tabMake = new GameObject("tabMake");
+            m.tabMake.AddComponent<UISprite>();
+            m.tabVoid = new GameObject("tabVoid");
+            m.tabVoid.AddComponent<UISprite>();
+            m.OnlineWait = new GameObject("OnlineWait");
+            m.OnlineWait.SetActive(false);
+        });
         return user;
     }
 }

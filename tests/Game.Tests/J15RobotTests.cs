@@ -35,4 +35,28 @@ public class J15RobotTests
         J2EnemyTests.RunUntil(() => partner.mConditionStates[0].mState == Robot.RobotMoveCatchState);
         J2EnemyTests.RunUntil(() => Vector3.Distance(partner.GetPosition(), player.GetPosition()) < Robot.ROBOT_DISTANCE.y + 1);
     }
+
+    [Fact]
+    public void AKilledPartnerVanishesAndComesBackAtFullHpAfterItsLeaderFightsOn()
+    {
+        GameWorld world = J2EnemyTests.NewBattle();
+        LocalPlayer player = world.GetLocalPlayer();
+        player.SetPosition(Vector3.zero);
+        Robot partner = world.CreateRobot(new OnlineFriend());
+        Enemy stalker = world.SpawnEnemy(EnemyType.STALKER, 1, new Vector3(0, 0, 80), false, false, 1, 0);
+
+        EngineLoop.Frame();
+        partner.UnderAttack(partner.MaxHp);
+        J2EnemyTests.RunUntil(() => !partner.GetObject().activeSelf, 200);
+        Assert.Equal(Robot.RobotInvalidState, partner.mConditionStates[1].mState);
+        EngineLoop.Frames(60);
+        player.SetLastHitTarget(stalker);
+        EngineLoop.Frames(30 * 9);
+        Assert.False(partner.InPlayingState());
+
+        J2EnemyTests.RunUntil(() => partner.InPlayingState(), 60);
+        Assert.Contains(partner, world.GetRobotList());
+        Assert.Equal(partner.MaxHp, partner.Hp);
+        Assert.True(Vector3.Distance(partner.GetPosition(), player.GetPosition()) < 3);
+    }
 }

@@ -61,16 +61,20 @@ public class J2BossTests
     }
 
     [Fact]
-    public void AConditionStateBossGoesFromBornToIdleToAnAttackAndBack()
+    public void BossesOnConditionStatesAndOnAnimationsGoFromBornToIdleToAnAttackAndBack()
     {
-        GameWorld world = J2EnemyTests.NewBattle();
-        world.GetLocalPlayer().SetPosition(Vector3.zero);
-        EnemyBoss boss = GameWorld.SpawnBoss(EnemyType.FROST_STONE, 0, new Vector3(0, 0, 6));
-        boss.SetState(FrostStone.FROST_STONE_BORN_STATE, true);
+        EnemyType[] types = { EnemyType.FROST_STONE, EnemyType.SLASHER };
+        foreach (EnemyType type in types)
+        {
+            GameWorld world = J2EnemyTests.NewBattle();
+            world.GetLocalPlayer().SetPosition(Vector3.zero);
+            EnemyBoss boss = GameWorld.SpawnBoss(type, 0, new Vector3(0, 0, 6));
+            boss.SetState(type == EnemyType.FROST_STONE ? FrostStone.FROST_STONE_BORN_STATE : EnemyBoss.BOSS_INIT_STATE, true);
 
-        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE);
-        J2EnemyTests.RunUntil(() => boss.GetState() != Enemy.IDLE_STATE);
-        Assert.True(boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE01 || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE02);
-        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE);
+            J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 60);
+            J2EnemyTests.RunUntil(() => boss.GetState() != Enemy.IDLE_STATE);
+            Assert.True(type != EnemyType.FROST_STONE || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE01 || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE02);
+            J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 60);
+        }
     }
 }

@@ -55,6 +55,31 @@ public class J6UpgradeTests
         Assert.Equal(Global.MAX_LEVEL_WEAPONW, owned.Level);
     }
 
+    [Fact]
+    public void ATriedWeaponGoesIntoTheMissionFirstAtTheTrialLevelUntilCleared()
+    {
+        J2Tests.NewSave();
+        UserState user = GameApp.GetInstance().GetUserState();
+        user.LoadCurrentCustomize(true, ECharacter.NONE);
+        user.GenerateTrialWeaponID(EDifficultMode.NORMAL, 0, 1);
+        Weapon stored = user.GetWeapons()[user.GetTrialWeaponID()];
+        GameObject page = new GameObject("MissionSelectUI");
+        page.SetActive(false);
+        MissionSelectUIScript.m_Instance = page.AddComponent<MissionSelectUIScript>();
+        MissionSelectUIScript.m_Instance.m_SeletecedLevelID = 1;
+        MissionSelectUIScript.m_Instance.PushTrialWeapon();
+
+        Placeholders.Click(GameObject.Find("WeaponTrialPush(Clone)").GetComponent<WeaponTrialScript>().TryButton);
+        J2EnemyTests.RunUntil(() => GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetLocalPlayer() != null);
+
+        Weapon held = GameApp.GetInstance().GetGameWorld().GetLocalPlayer().GetWeapon();
+        Assert.Equal(stored.GunID, held.GunID);
+        Assert.Equal(Global.TRIAL_WEAPON_LEVEL, held.Level);
+        Assert.Equal(Weapon.UNLOCKED_LEVEL, stored.Level);
+        user.ClearTrialWeapon();
+        Assert.Equal(user.GetBattleWeaponIDs()[0], user.GetBattleWeapons()[0].GunID);
+    }
+
     static WeaponUpgradePlanScript Plan(Weapon weapon, int oldLevel, int newLevel, WeaponUpgradePushScript push)
     {
         Placeholders.Scene<UIMsgBox>("MsgUI");

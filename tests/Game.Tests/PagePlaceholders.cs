@@ -4,14 +4,21 @@ using System.Reflection;
 using UnityEngine;
 
 // Builds a page script the way a scene would hold it: each object field a blank placeholder named after the field, each
-// array of objects a row of four, filled a few levels down, with Awake run after the fields are set; Click is NGUI's click on an object.
+// array of objects a row of four, filled a few levels down, with Awake run after the fields are set (setFirst sets fields a scene
+// holds beyond blanks before that); Click is NGUI's click on an object.
 public static class Placeholders
 {
     public static T Scene<T>(string name) where T : MonoBehaviour
     {
+        return Scene<T>(name, null);
+    }
+
+    public static T Scene<T>(string name, Action<T> setFirst) where T : MonoBehaviour
+    {
         GameObject go = new GameObject(name);
         go.SetActive(false);
         T script = go.AddComponent<T>();
+        if (setFirst != null) setFirst(script);
         List<GameObject> made = new List<GameObject>();
         Fill(script, made, 4);
         for (int i = made.Count - 1; i >= 0; i--) made[i].SetActive(true);
