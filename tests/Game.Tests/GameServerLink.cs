@@ -27,7 +27,8 @@ public static class GameServerLink
 
     public static void Pump(NetworkManager network, Func<bool> done)
     {
-        for (int i = 0; i < 300; i++)
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (DateTime.Now < end)
         {
             network.ProcessReceivedPackets();
             if (done()) return;

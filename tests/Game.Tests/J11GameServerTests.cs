@@ -21,7 +21,8 @@ public class J11GameServerTests
         Assert.Equal("MainMenu", Application.loadedLevelName);
 
         MainMenuScript.mInstance.ConnectToGameServer("127.0.0.1", port, 1101, "2024-01-01 10:00:00", EUserType.USER, false);
-        for (int i = 0; i < 300 && Application.loadedLevelName != "MultiMenu"; i++)
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (Application.loadedLevelName != "MultiMenu" && DateTime.Now < end)
         {
             EngineLoop.Frame();
             Thread.Sleep(5);

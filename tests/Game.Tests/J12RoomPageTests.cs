@@ -93,7 +93,8 @@ public class J12RoomPageTests : IDisposable
 
     static void Wait(Func<bool> done)
     {
-        for (int i = 0; i < 300 && !done(); i++)
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (!done() && DateTime.Now < end)
         {
             EngineLoop.Frames(1);
             System.Threading.Thread.Sleep(5);

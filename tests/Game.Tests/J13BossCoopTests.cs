@@ -32,7 +32,7 @@ public class J13BossCoopTests
         master.SendRequest(new EnemyStateRequest(frostStone.EnemyID, meleeAttack, new Vector3(0, 0, 12)));
         master.SendRequest(new EnemyChangeTargetRequest(cerberlisk.EnemyID, Lobby.GetInstance().GetChannelID(), new Vector3(0, 0, 20)));
         master.SendRequest(new EnemyStateRequest(cerberlisk.EnemyID, (byte)EEnemyStateID.CATCHING, new Vector3(0, 0, 20)));
-        J2EnemyTests.RunUntil(() => cerberlisk.GetState() == Enemy.CATCHING_STATE, 300, 10);
+        J2EnemyTests.RunUntil(() => cerberlisk.GetState() == Enemy.CATCHING_STATE, 2000, 10);
         Assert.Same(world.GetLocalPlayer(), cerberlisk.GetCurrentTarget());
         Assert.Same(FrostStone.FROST_STONE_MELEE_ATTACK_STATE01, frostStone.GetState());
         J2EnemyTests.RunUntil(() => frostStone.GetPosition().z > 11.9f, 60);

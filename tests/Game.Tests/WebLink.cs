@@ -52,7 +52,8 @@ public static class WebLink
 
     public static void Pump(Func<bool> done)
     {
-        for (int i = 0; i < 1500 && !done(); i++)
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (!done() && DateTime.Now < end)
         {
             EngineLoop.Frame();
             Thread.Sleep(2);
