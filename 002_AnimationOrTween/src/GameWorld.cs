@@ -792,14 +792,7 @@ public class GameWorld
 		{
 			return vehicle;
 		}
-		if (type == EVehicleType.ATV_LASER || type == EVehicleType.ATV_MINI || type == EVehicleType.LONG_SWORD)
-		{
-			player.mVehicleState = EPlayerVehicleState.CARRIER;
-		}
-		else
-		{
-			player.mVehicleState = EPlayerVehicleState.CANNON;
-		}
+		player.mVehicleState = vehicle is Carrier ? EPlayerVehicleState.CARRIER : EPlayerVehicleState.CANNON;
 		vehicle.Open(player);
 		return vehicle;
 	}

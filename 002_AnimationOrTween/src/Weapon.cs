@@ -287,7 +287,12 @@ public class Weapon
 
 	public float GetFinalDamageInUI(PlayerSkill playerSkill)
 	{
-		return SimpleDamage() * (1 + playerSkill.GetSkill(SkillsType.ALL_DAMAGE) + playerSkill.GetSkill(GetDamageSkillType()) + playerSkill.GetSkill(BoothType));
+		return SimpleDamage() * (1 + GetDamageBuff(playerSkill));
+	}
+
+	protected float GetDamageBuff(PlayerSkill playerSkill)
+	{
+		return playerSkill.GetSkill(SkillsType.ALL_DAMAGE) + playerSkill.GetSkill(GetDamageSkillType()) + playerSkill.GetSkill(BoothType);
 	}
 
 	public float GetFinalDamageInUI(TempPlayerSkill playerSkill)
@@ -798,8 +803,7 @@ public class Weapon
 		dp.wType = GetWeaponType();
 		dp.damageType = GetDamageType();
 		dp.weaponid = gunID;
-		PlayerSkill skills = player.GetSkills();
-		dp.buff += skills.GetSkill(SkillsType.ALL_DAMAGE) + skills.GetSkill(GetDamageSkillType()) + skills.GetSkill(BoothType);
+		dp.buff += GetDamageBuff(player.GetSkills());
 		return dp;
 	}
 
