@@ -407,6 +407,7 @@ public class GameWorld
 		enemy.PlayerCount = playerCount;
 		enemy.DifficultLevel = difficultyUp;
 		enemy.Init(go);
+		enemy.CreateNavMeshAgent();
 		enemy.EnemyID = enemyID;
 		go.name = "E_" + enemyID;
 		enemy.Name = go.name;

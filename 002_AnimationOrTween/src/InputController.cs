@@ -3,6 +3,7 @@ using UnityEngine;
 public class InputController
 {
 	public const float CONTROL_TIP_TIME = 30.0f;
+	public const float TURN_SPEED = 90.0f;
 
 	public InputInfo inputInfo = new InputInfo();
 	public InputInfo previousInputInfo = new InputInfo();
@@ -73,6 +74,25 @@ public class InputController
 		{
 			ResetJoystickControlTime();
 		}
+		float turn = 0.0f;
+		if (Input.GetButton("TurnLeft"))
+		{
+			turn -= 1.0f;
+		}
+		if (Input.GetButton("TurnRight"))
+		{
+			turn += 1.0f;
+		}
+		float tilt = 0.0f;
+		if (Input.GetButton("TurnUp"))
+		{
+			tilt -= 1.0f;
+		}
+		if (Input.GetButton("TurnDown"))
+		{
+			tilt += 1.0f;
+		}
+		CameraRotation = new Vector2(turn, tilt) * TURN_SPEED * mSensitivity * deltaTime;
 		inputInfo.fire = fire || Input.GetButton("Fire");
 		if (inputInfo.fire && player.State == Player.IDLE_STATE)
 		{

@@ -105,6 +105,7 @@ public class ThirdPersonStandardCameraScript : MonoBehaviour
 			if (target == null)
 			{
 				target = player.GetTransform();
+				target.rotation = Quaternion.Euler(0.0f, AngelH, 0.0f);
 			}
 		}
 		if (target != null)

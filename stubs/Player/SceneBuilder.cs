@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI clicks and labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,16 +131,36 @@ public static class SceneBuilder
         return g;
     }
 
-    public static GameObject Find(string name)
+    public static GameObject Find(string name, int n = 1)
     {
-        return EngineLoop.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        return EngineLoop.SceneObjects().Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
     }
 
-    public static bool Click(string name)
+    public static bool Click(string name, int n = 1)
+    {
+        GameObject go = Find(name, n);
+        if (go == null) return false;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
+
+    public static bool TypeText(string name, string text)
     {
         GameObject go = Find(name);
-        if (go == null) return false;
-        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+        if (input == null) return false;
+        input.value = text;
+        return true;
+    }
+
+    public static bool Slide(string name, float value)
+    {
+        GameObject go = Find(name);
+        UISlider slider = go != null ? go.GetComponent<UISlider>() : null;
+        if (slider == null) return false;
+        slider.value = value;
         return true;
     }
 

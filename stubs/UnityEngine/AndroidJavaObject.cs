@@ -1,4 +1,7 @@
-// Stand-in for UnityEngine.AndroidJavaObject (Unity 4): no Java here; each call is logged and answers the type's default (a Java object answers a stand-in object).
+// Stand-in for UnityEngine.AndroidJavaObject (Unity 4): no Java here; each call is logged and answers the type's default (a Java object answers a stand-in object), but for the device's id, made once per install under persistentDataPath.
+using System;
+using System.IO;
+
 namespace UnityEngine
 {
     public class AndroidJavaObject
@@ -32,7 +35,15 @@ namespace UnityEngine
 
         static T Answer<T>(string member)
         {
+            if (member == "GetAndroidId") return (T)(object)DeviceId();
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(member) : default(T);
+        }
+
+        static string DeviceId()
+        {
+            string file = Path.Combine(Application.persistentDataPath, "device.id");
+            if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
+            return File.ReadAllText(file);
         }
     }
 }

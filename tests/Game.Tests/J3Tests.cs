@@ -75,9 +75,9 @@ public class J3Tests
 
         Weapon first = player.GetWeapon();
         Assert.Equal(1, first.GunID);
-        HUDBase.instance.m_Weapon.SendMessage("OnPress", true);
+        Assert.True(SceneBuilder.Click("m_Weapon"));
         Assert.Equal(2, player.GetWeapon().GunID);
-        HUDBase.instance.m_Weapon.SendMessage("OnPress", true);
+        Assert.True(SceneBuilder.Click("m_Weapon"));
         Assert.Same(first, player.GetWeapon());
     }
 }
