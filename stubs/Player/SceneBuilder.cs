@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class SceneBuilder
 {
-    public static readonly string[] BootScripts = { "PlayLogoAnimationScript", "AdsScript", "MithrilRewardsScript" };
+    public static readonly string[] BootScripts = { "PlayLogoAnimationScript", "AdsScript", "MithrilRewardsScript", "IAPRestoreScript" };
 
     public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
     {

@@ -8,10 +8,11 @@ public class J8RestoreTests
     {
         UserState user = StorePage.FreshSave();
         Assert.False(user.GetRookiePackBought());
-        IAPRestoreScript restore = new GameObject("IAPRestore").AddComponent<IAPRestoreScript>();
+        SceneBuilder.Boot();
 
-        restore.SendMessage("RestoreIAPContent", "com.obrenex.starwarfare.rookie099");
+        GameObject.Find("IAPRestoreScript").SendMessage("RestoreIAPContent", "com.obrenex.starwarfare.rookie099");
 
         Assert.True(user.GetRookiePackBought());
+        Assert.True(user.GetWeapons()[3].IsOwned());
     }
 }

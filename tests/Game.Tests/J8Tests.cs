@@ -135,4 +135,22 @@ public class J8Tests
         Assert.False(store.IsGotoMaterialChest);
         Assert.Equal(IapScript.IapPackageType.None, store.IsGotoAllMaterialList);
     }
+
+    [Fact]
+    public void BuyingTheRookiePackOfferIsAnsweredUnpaidAndDeliversNothing()
+    {
+        MithrilRewardsScript rewards;
+        OpenStore(IapScript.IapType.Nothing, out rewards);
+        UserState user = GameApp.GetInstance().GetUserState();
+        user.LoadCurrentCustomize(true, ECharacter.NONE);
+        PackagePushScript offer = StorePage.Load<PackagePushScript>("UI/Menu/IAP/Prefab/PackagePushUI");
+
+        offer.Init(false);
+        offer.BuyButton.SendMessage("OnClick");
+        EngineLoop.Frames(30);
+
+        Assert.Equal("$1.99", offer.GoodsPriceLabel.text);
+        Assert.False(user.GetRookiePackBought());
+        Assert.Equal(LocalizationManager.GetInstance().GetString("LOC_IAP_TIPS_4"), StorePage.Shown());
+    }
 }
