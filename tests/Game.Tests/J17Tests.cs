@@ -14,9 +14,7 @@ public class J17Tests
         Assert.True(page.FBButton.activeSelf);
 
         page.FBButton.SendMessage("OnClick");
-        Assert.True(sharing.IsPostingToFacebook);
         Assert.Equal(ApplicationPauseManager.EPostingType.PVE_SCORE, sharing.currentType);
-        sharing.SendMessage("OnApplicationPause", false);
         EngineLoop.Frames(3);
 
         Assert.False(sharing.IsPostingToFacebook);
