@@ -186,6 +186,9 @@ public class MainMenuScript : MonoBehaviour,UIMsgListener
         
         RemovePhoto();
 		
+		GameApp.GetInstance().isMainMenuLoaded = true;
+		AdsScript.mInstance.InitAds();
+		
 		Resources.UnloadUnusedAssets();
     }
     

@@ -30,4 +30,16 @@ public class J9Tests
 
         Assert.Equal(before + 1500, user.GetMithril());
     }
+
+    [Fact]
+    public void TheAdsStartOnceTheMainMenuHasLoaded()
+    {
+        WebLink.Fresh();
+        SceneBuilder.Boot();
+
+        WebLink.Pump(() => GameApp.GetInstance().isAdInitFinished);
+
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.True(GameApp.GetInstance().isAdInitFinished);
+    }
 }
