@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: one program that starts the game server and the web server on 127.0.0.1, with the ports from servers.settings.
+// Stand-in for the game's servers: one program that starts the game server and the web server on 127.0.0.1, with the ports and the client version the account server expects from servers.settings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,7 @@ public static class Program
             int i = line.IndexOf('=');
             if (i > 0) settings[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
         }
+        WebServer.VERSION = settings["version"];
         GameServer.Start(int.Parse(settings["game.port"]));
         WebServer.Start(int.Parse(settings["web.port"]));
         Console.WriteLine("game server on 127.0.0.1:" + settings["game.port"] + ", web server on 127.0.0.1:" + settings["web.port"]);

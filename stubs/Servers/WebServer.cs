@@ -15,7 +15,7 @@ public static class WebServer
     public const int SUCCESS = 0, NOT_VERIFIED = 1, VERSION_MISMATCH = 101, PASSWORD_INCORRECT = 102, EMAIL_EXIST = 103,
         EMAIL_INVALID = 104, NAME_EXIST = 105, NAME_INVALID = 106, PASSWORD_INVALID = 107, RENAME_EXIST = 108, RENAME_INVALID = 109,
         UNKNOWN_ERROR = 301;
-    public const string VERSION = "124";
+    public static string VERSION = "124";
     public const byte APP_STATUS = 1;
     public const int VERIFY_LENGTH = 100;
 
