@@ -1,4 +1,4 @@
-// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree, its script components and their field values; with "blanks": true, the scripts' object fields it leaves unset are blank placeholders, as the art would fill them.
+// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree (with local positions), its script components and their field values; with "blanks": true, the scripts' object fields it leaves unset are blank placeholders, as the art would fill them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,17 +25,17 @@ namespace UnityEngine
                     f.SetValue(p.c, Value(kv.Value, f.FieldType, root));
                 }
             if (json["blanks"] != null && (bool)json["blanks"])
-                foreach (var p in pending) Blanks(p.c, 2);
+                foreach (var p in pending) Blanks(p.c, p.fields, 2);
             return root;
         }
 
-        static void Blanks(Component c, int depth)
+        static void Blanks(Component c, JsonObject set, int depth)
         {
             for (Type bt = c.GetType(); bt != typeof(MonoBehaviour) && bt != null; bt = bt.BaseType)
                 foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     Type t = f.FieldType;
-                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null || (set != null && set.ContainsKey(f.Name))) continue;
                     if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                     else if (t == typeof(string)) f.SetValue(c, "");
                     else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
@@ -46,7 +46,7 @@ namespace UnityEngine
                         if (t == typeof(GameObject)) { f.SetValue(c, g); continue; }
                         Component k = g.GetComponent(t) ?? g.AddRaw(t);
                         f.SetValue(c, k);
-                        if (depth > 0 && k is MonoBehaviour) Blanks(k, depth - 1);
+                        if (depth > 0 && k is MonoBehaviour) Blanks(k, null, depth - 1);
                     }
                 }
         }
@@ -56,6 +56,7 @@ namespace UnityEngine
             GameObject g = new GameObject(name) { placeholder = true, prefab = parent == null };
             if (parent != null) g.transform.SetParent(parent, false);
             if (json["active"] != null) g.active = (bool)json["active"];
+            if (json["position"] is JsonArray p) g.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
             if (json["components"] is JsonObject comps)
                 foreach (var kv in comps)
                 {
