@@ -14,6 +14,7 @@ public class SelectItemPageScript : MonoBehaviour
 
 	public UIGrid ItemGrid;
 	public SelectItemButton ItemTemplate;
+	public SelectItemButton WeaponTemplate;
 	public UIGrid ColorGrid;
 	public FloatColorButton ColorTemplate;
 	public GameObject ConfirmButton;
@@ -29,6 +30,7 @@ public class SelectItemPageScript : MonoBehaviour
 	void Awake()
 	{
 		ItemTemplate.gameObject.SetActive(false);
+		WeaponTemplate.gameObject.SetActive(false);
 		ColorTemplate.gameObject.SetActive(false);
 		UIEventListener.Get(ConfirmButton).onClick += OnButtonClick;
 		InitEquipSel();
@@ -139,7 +141,7 @@ public class SelectItemPageScript : MonoBehaviour
 
 	private void AddItem(int id, bool checkLock)
 	{
-		GameObject obj = Instantiate(ItemTemplate.gameObject) as GameObject;
+		GameObject obj = Instantiate((mItemType == CustomizeItemType.Weapon ? WeaponTemplate : ItemTemplate).gameObject) as GameObject;
 		obj.name = "Item" + id;
 		obj.transform.parent = ItemGrid.transform;
 		obj.SetActive(true);
