@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts (from Resources/Scene/<script>.prefab where a scene's objects refer to each other) with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started and its camera's screen flash, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,9 +64,9 @@ public static class SceneBuilder
             Debug.LogError("Scene script " + script + " is not in the build");
             return null;
         }
-        GameObject root = new GameObject(script);
+        GameObject root = BlankObject(script);
         root.SetActive(false);
-        Component c = root.AddComponent(t);
+        Component c = root.GetComponent(t) ?? root.AddComponent(t);
         Fill(c, 2);
         root.SetActive(true);
         return c;
