@@ -1,6 +1,8 @@
 /*
  * The world of the level being played. The level to load next and its kind wait in the statics
- * for the loading scene.
+ * for the loading scene. Online, the room's seats are its players (team by seat), a VS room's mode
+ * logic runs, and the master tells the server when the room's win rule is met: the time, in
+ * minutes, or a score.
  */
 using UnityEngine;
 using System.Collections;
@@ -17,7 +19,9 @@ public class GameWorld
 
 	public static bool sCanSpawnEnemy = true;
 	public static GameUnit ResultTarget;
-	public static string RESULT_UI_PATH = "UI/Menu/ResultUI/Prefab/ResultUI";
+	public static string RESULT_UI_PATH = "UI/Menu/Result/Prefab/ResultPage";
+	public static string PVP_RESULT_UI_PATH = "UI/Menu/Result/Prefab/PVPResultPage";
+	public static string COOP_RESULT_UI_PATH = "UI/Menu/Result/Prefab/CoopResultPage";
 	public static string PLAYER_SPAWN_POINT = "PlayerSpawnPoint";
 	public static string LOADING_SCENE = "Loading";
 	public static float PICKUP_DISTANCE = 1.5f;
@@ -47,6 +51,7 @@ public class GameWorld
 	protected bool mInited;
 	protected bool mResultOpened;
 	protected bool mFirstComplete;
+	protected bool mVSGameEndSent;
 	protected LocalPlayer mLocalPlayer;
 	protected List<RemotePlayer> mRemotePlayers = new List<RemotePlayer>();
 	protected List<Robot> mRobots = new List<Robot>();
@@ -84,21 +89,14 @@ public class GameWorld
 			{
 				MissionClock.StopAtEnd();
 			}
-			if (GameApp.GetInstance().GetGameMode().IsSingle())
-			{
-				OpenResultUI();
-			}
+			OpenResultUI();
 		}
 	}
 
 	protected void OpenResultUI()
 	{
-		GameObject prefab = Resources.Load(RESULT_UI_PATH) as GameObject;
-		GameObject ui = prefab != null ? Object.Instantiate(prefab) as GameObject : new GameObject("ResultUI");
-		if (ui.GetComponentInChildren<ResultPageUI>() == null)
-		{
-			ui.AddComponent<ResultPageUI>();
-		}
+		GameMode gameMode = GameApp.GetInstance().GetGameMode();
+		Object.Instantiate(Resources.Load(gameMode.IsVSMode() ? PVP_RESULT_UI_PATH : (gameMode.IsCoopMode() ? COOP_RESULT_UI_PATH : RESULT_UI_PATH)));
 	}
 
 	public static void LoadLevel(string levelName, ELevelType eLevelType)
@@ -153,7 +151,19 @@ public class GameWorld
 			mLocalPlayer.GetTransform().rotation = spawnPoint.transform.rotation;
 		}
 
-		if (!GameApp.GetInstance().GetGameMode().IsVSMode())
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			InitRoomPlayers();
+		}
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			VsBattleLogic = CreateVsModeLogic(GameApp.GetInstance().GetGameMode().ModePlay);
+			if (VsBattleLogic != null)
+			{
+				VsBattleLogic.Init();
+			}
+		}
+		else
 		{
 			if (!MissionManager.GetInstance().IsInited())
 			{
@@ -206,10 +216,68 @@ public class GameWorld
 		{
 			VsBattleLogic.Update();
 		}
+		if (GameApp.GetInstance().GetGameMode().IsVSMode() && Lobby.GetInstance().IsMasterPlayer && !mVSGameEndSent && IsVSGameOver())
+		{
+			mVSGameEndSent = true;
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new VSGameEndRequest());
+		}
 		if (!GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			MissionManager.GetInstance().Update();
 		}
+	}
+
+	protected void InitRoomPlayers()
+	{
+		RoomPlayer[] seats = Lobby.GetInstance().CurrentRoom.seats;
+		for (byte i = 0; i < seats.Length; i++)
+		{
+			if (seats[i] == null)
+			{
+				continue;
+			}
+			Player player = mLocalPlayer;
+			if (seats[i].ChannelId != Lobby.GetInstance().GetChannelID())
+			{
+				RemotePlayer remotePlayer = new RemotePlayer();
+				remotePlayer.channelID = seats[i].ChannelId;
+				remotePlayer.Init();
+				remotePlayer.Name = seats[i].getPlayerName();
+				mRemotePlayers.Add(remotePlayer);
+				player = remotePlayer;
+			}
+			player.channelID = seats[i].ChannelId;
+			player.seatID = i;
+			player.Team = (TeamName)(i % 2);
+		}
+	}
+
+	protected static VsModeLogic CreateVsModeLogic(Mode mode)
+	{
+		switch (mode)
+		{
+		case Mode.VS_KOTH:
+			return new KOTHModeLogic();
+		case Mode.Domination:
+			return new DominationModeLogic();
+		case Mode.GIANT_BETRAYAL:
+			return new GiantBetrayalModeLogic();
+		}
+		return null;
+	}
+
+	protected bool IsVSGameOver()
+	{
+		Lobby lobby = Lobby.GetInstance();
+		if (lobby.WinValue == 0)
+		{
+			return false;
+		}
+		if (lobby.IsScoreWinCondition != 1)
+		{
+			return lobby.GetVSClock().GetCurrentTimeSeconds() >= lobby.WinValue * 60;
+		}
+		return BattleInfo.TopScore.score >= lobby.WinValue || Mathf.Max(BattleInfo.TeamScores[0], BattleInfo.TeamScores[1]) >= lobby.WinValue;
 	}
 
 	public void LateLoop(float deltaTime)

@@ -1,8 +1,9 @@
 /*
  * The server's description of the room this client is in, sent after a create, join or quick join
  * and again whenever a player comes, goes, changes seat or the master starts the game. A failed
- * join carries only a false flag. The lobby takes the room, its master and its rules, and the
- * match clock starts when the room turns started.
+ * join carries only a false flag. The lobby takes the room, its master and its rules; when the room
+ * turns started the match clock starts and the room's level loads: the VS map of its map id, or the
+ * co-op stage of that id at the boss or survival sub-stage of its mode.
  */
 using UnityEngine;
 
@@ -48,6 +49,13 @@ public class GetRoomDataResponse : Response
 		if (starting)
 		{
 			lobby.GetVSClock().Restart();
+			UserState userState = GameApp.GetInstance().GetUserState();
+			userState.SetSelectedNetIndex((byte)(room.mapID - 1));
+			userState.SetSelectedDifficultMode(lobby.DifficultMode);
+			GameMode gameMode = GameApp.GetInstance().GetGameMode();
+			LevelConfig config = gameMode.IsVSMode() ? userState.GetVSLevelConfig(0, userState.GetSelectedNetIndex())
+				: userState.GetLevelConfig(userState.GetSelectedNetIndex(), gameMode.ModePlay == Mode.Boss ? Global.BOSS_SUB_STAGE_ID : Global.SURVIVAL_SUB_STAGE_ID);
+			GameWorld.LoadLevel(config.levelName, ELevelType.GAME);
 		}
 	}
 }

@@ -742,12 +742,12 @@ public class Player : GameUnit
 	public void OnMissionFail()
 	{
 		OnLose();
-		SetState(LOSE_STATE);
 	}
 
 	public void OnLose()
 	{
 		StopWalkSound();
+		SetState(LOSE_STATE);
 	}
 
 	public void OnWin()

@@ -46,6 +46,7 @@ public class ResponseFactory
 		{ OnlinePacketID.C_ENEMY_STATE, "EnemyStateResponse" },
 		{ OnlinePacketID.C_ENEMY_STATE_DATA, "EnemyStateDataResponse" },
 		{ OnlinePacketID.C_ENEMY_CHANGE_TARGET, "EnemyChangeTargetResponse" },
+		{ OnlinePacketID.C_ENEMY_ON_HIT, "EnemyOnHitResponse" },
 		{ OnlinePacketID.C_FUNNEL, "FunnelResponse" },
 		{ OnlinePacketID.C_FROST_STONE_REMOVE_ICE_ARMOR, "FrostStoneRemoveIceArmorResponse" },
 		{ OnlinePacketID.C_CREATURE_TELEPORT, "CreatureTeleportResponse" },

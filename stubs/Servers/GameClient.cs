@@ -1,5 +1,6 @@
-// Stand-in game server's connection to one client: reads the framed packets (short id, int length, body) on its own thread and writes packets back.
+// Stand-in game server's connection to one client, with its player's health and kill streaks in a match: reads the framed packets (short id, int length, body) on its own thread and writes packets back.
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Threading;
 
@@ -11,6 +12,8 @@ public class GameClient
     public int LoginSaveNum;
     public GamePlayer Player;
     public GameRoom Room;
+    public int Hp;
+    public List<int> KillStreaks = new List<int>();
 
     public GameClient(TcpClient tcp, int channel)
     {

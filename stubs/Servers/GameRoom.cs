@@ -1,4 +1,4 @@
-// Stand-in game server's room: mode, map, win rule, difficulty, seats and master; written in the layout the client's RoomData reads.
+// Stand-in game server's room: mode, map, win rule, difficulty, seats, master and a match's scores; written in the layout the client's RoomData reads.
 using System;
 
 public class GameRoom
@@ -10,6 +10,7 @@ public class GameRoom
     public GameClient[] Seats;
     public bool Started;
     public short PickUpSequence;
+    public int[] Scores;
 
     // Versus modes (free-for-all, team, flag, king of the hill, domination, giant betrayal) seat eight, co-op rooms four.
     public GameRoom(short id, byte mode)
@@ -22,6 +23,8 @@ public class GameRoom
     public int SeatOf(GameClient c) { return Array.IndexOf(Seats, c); }
     public int FreeSeat() { return Array.IndexOf(Seats, null); }
     public bool Empty { get { return Array.TrueForAll(Seats, s => s == null); } }
+    // A kill scores for the killer's team (by seat, alternating) in team modes, for the killer's seat in free-for-all.
+    public int ScoreSide(GameClient c) { return Mode == 4 || Mode == 7 ? SeatOf(c) : SeatOf(c) % 2; }
 
     public void Write(ServerBuffer b)
     {

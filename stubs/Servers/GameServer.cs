@@ -1,7 +1,8 @@
 // Stand-in for the game server: TCP on 127.0.0.1, the game's framing (short packet id, int body length, body; big-endian).
 // It keeps logged-in players, their saves, loadouts, money, daily rewards, quests and voids, and the rooms, and answers
 // each request from that state; inside a room it relays the in-match requests to the other players as the response with
-// the same id.
+// the same id, keeps the players' health and the match's scores from their hits, ends a match when its master says so,
+// and passes a hit on an enemy to everyone in the room.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,9 @@ public static class GameServer
     const short DAILY_LOGIN_REWARD = 40, DAILY_QUEST_FINAL = 41, QUEST_GOLD = 42, QUEST_INFO = 43, DAILY_REWARD_INFO = 44, ANNOUNCEMENT = 45;
     const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130;
+    const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
+    // A player's health at the start of each life, as the client's Player starts it.
+    const int MAX_HP = 1000;
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
     const string RECORD_VERSION = "120";
@@ -167,7 +171,33 @@ public static class GameServer
             case START_GAME:
                 if (c.Room == null || c.Room.Master != c) break;
                 c.Room.Started = true;
+                c.Room.Scores = new int[c.Room.Seats.Length];
+                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.KillStreaks.Clear(); }
                 PushRoom(c.Room);
+                break;
+            case PLAYER_HIT_PLAYER:
+                int hit = body.ReadInt();
+                GameClient victim = c.Room == null || !c.Room.Started ? null : c.Room.Seats.FirstOrDefault(s => s != null && s.Channel == hit);
+                if (victim == null || victim.Hp <= 0) break;
+                victim.Hp = Math.Max(0, victim.Hp - body.ReadInt());
+                ToRoom(c.Room, PLAYER_ON_HIT, new ServerBuffer().Int(victim.Channel).Int(victim.Hp));
+                if (victim.Hp > 0) break;
+                victim.Hp = MAX_HP;
+                int side = c.Room.ScoreSide(c);
+                ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
+                break;
+            case VS_GAME_END:
+                if (c.Room == null || c.Room.Master != c || !c.Room.Started) break;
+                int winner = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
+                ToRoom(c.Room, VS_GAME_END, new ServerBuffer().Byte(winner).Int(c.Room.Scores[winner]));
+                break;
+            case KILL_STREAK_GET:
+                ServerBuffer streaks = new ServerBuffer().Byte(c.KillStreaks.Count);
+                foreach (int streak in c.KillStreaks) streaks.Int(streak);
+                c.Send(KILL_STREAK_GET, streaks);
+                break;
+            case ENEMY_ON_HIT:
+                if (c.Room != null) ToRoom(c.Room, ENEMY_ON_HIT, new ServerBuffer().Int(c.Channel).Bytes(body.ReadBytes(body.Remaining)));
                 break;
             case DAILY_LOGIN_REWARD:
                 if (p.RewardDay == today) { c.Send(DAILY_LOGIN_REWARD, new ServerBuffer().Int(REFUSED)); break; }
@@ -335,6 +365,11 @@ public static class GameServer
             foreach (GameClient s in room.Seats) if (s != null) s.Send(SET_MASTER, new ServerBuffer().Int(room.Master.Channel));
         }
         PushRoom(room);
+    }
+
+    static void ToRoom(GameRoom room, short id, ServerBuffer b)
+    {
+        foreach (GameClient s in room.Seats) if (s != null) s.Send(id, b);
     }
 
     static void ToOthers(GameClient c, short id, ServerBuffer b)

@@ -75,4 +75,40 @@ public class J12RoomTests
         bob.CloseConnection();
         GameServer.Stop();
     }
+
+    [Fact]
+    public void AStartedVersusRoomLoadsItsMapAndItsMatchEndsOnThePVPResultPage()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice = null;
+        GameWorld world = J2EnemyTests.NewBattle(delegate
+        {
+            alice = GameServerLogin.Online(port, 1208, "Alice");
+            alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 2, 5, EDifficultMode.NORMAL));
+            GameServerLink.Pump(alice, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
+            short roomID = Lobby.GetInstance().GetCurrentRoomID();
+            NetworkManager bob = GameServerLogin.OnlineThroughGameApp(port, 1209, "Bob");
+            bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
+            GameServerLink.Pump(bob, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
+            alice.SendRequest(new StartGameRequest());
+            GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
+            GameApp.GetInstance().GetUserState().InitLevelName();
+            GameServerLink.Pump(bob, () => Lobby.GetInstance().CurrentRoom.started);
+            EngineLoop.Frame();
+        });
+        LocalPlayer bobPlayer = world.GetLocalPlayer();
+        Assert.Equal("VSLevel2", GameWorld.NextLevel);
+        Assert.Equal("Alice", world.GetRemotePlayers()[0].GetName());
+
+        alice.SendRequest(new PlayerHitPlayerRequest(bobPlayer.GetChannelID(), AttackerType.PLAYER, 1, 100, 0));
+        J2EnemyTests.RunUntil(() => bobPlayer.Hp < bobPlayer.MaxHp, 600, 5);
+        Assert.Equal(900, bobPlayer.Hp);
+        alice.SendRequest(new VSGameEndRequest());
+        J2EnemyTests.RunUntil(() => PVPResultPageUI.mInstance != null, 600, 5);
+
+        Assert.Equal(GameState.GameOverUILose, world.State);
+        alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
 }
