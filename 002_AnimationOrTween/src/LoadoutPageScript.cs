@@ -81,6 +81,7 @@ public class LoadoutPageScript : MonoBehaviour
 			CopyCustomize(GameApp.GetInstance().GetUserState().GetOnlinePlayer().GetOnlineCustomizeById(tab), current);
 		}
 		mSelectedTab = tab;
+		GameApp.GetInstance().GetUserState().playerSkill.init(current, GameApp.GetInstance().GetUserState());
 		if (tab == COOP_TAB_ID)
 		{
 			CoopTabScript.OnSelected();
