@@ -4,7 +4,7 @@ using Xunit;
 public class J13BossCoopTests
 {
     [Fact]
-    public void ASecondClientsCoopBossesTakeTheStatesTheMasterSends()
+    public void ASecondClientsCoopBossesTakeTheStatesAndHitsTheMasterSends()
     {
         int port = GameServerLink.StartServer();
         NetworkManager master = null;
@@ -43,6 +43,11 @@ public class J13BossCoopTests
         EnemyState frostState = frostStone.GetState();
         GameServerLink.Pump(GameApp.GetInstance().GetNetworkManager(), () => cerberlisk.GetState() == Enemy.STUN_STATE);
         Assert.Same(frostState, frostStone.GetState());
+
+        int hp = cerberlisk.Hp;
+        master.SendRequest(new EnemyOnHitRequest(cerberlisk.EnemyID, 100, 0, false, 0));
+        GameServerLink.Pump(GameApp.GetInstance().GetNetworkManager(), () => cerberlisk.Hp < hp);
+        Assert.Equal(hp - 100, cerberlisk.Hp);
 
         GameApp.GetInstance().DestoryNetWork();
         master.CloseConnection();
