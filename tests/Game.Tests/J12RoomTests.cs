@@ -107,6 +107,8 @@ public class J12RoomTests
         J2EnemyTests.RunUntil(() => PVPResultPageUI.mInstance != null, 600, 5);
 
         Assert.Equal(GameState.GameOverUILose, world.State);
+        Assert.Equal(PlayerVSStatistics.EExpType.LOSE, (PlayerVSStatistics.EExpType)System.Array.FindIndex(bobPlayer.VSStatistics.expList, e => e > 0));
+        Assert.NotNull(UserStateHUD.GetInstance().InfoBox.PopInfo());
         alice.CloseConnection();
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
