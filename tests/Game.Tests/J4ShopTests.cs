@@ -11,7 +11,7 @@ public class J4ShopTests
         Assert.Equal(Weapon.UNLOCKED_LEVEL, shotgun.Level);
         user.AddCash(shotgun.Price);
         int cash = user.GetCash();
-        ShopUIScript shop = Shop(2);
+        ShopUIScript shop = Shop(null, 2);
 
         Placeholders.Click(shop.BuyEquip_Button);
 
@@ -28,7 +28,7 @@ public class J4ShopTests
         Weapon shotgun = user.GetWeapons()[2];
         user.Buy(user.GetCash() - shotgun.Price + 1);
         int cash = user.GetCash();
-        ShopUIScript shop = Shop(2);
+        ShopUIScript shop = Shop(null, 2);
 
         Placeholders.Click(shop.BuyEquip_Button);
 
@@ -38,13 +38,61 @@ public class J4ShopTests
         Assert.Equal((int)UIMsgEventId.MONEY_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
     }
 
-    static ShopUIScript Shop(int weaponID)
+    [Fact]
+    public void AnArmourAndAFlaskTappedToTheCentreOfTheirPagesAreBought()
     {
-        Placeholders.Scene<UIMsgBox>("MsgUI");
-        ShopUIScript shop = Placeholders.Scene<ShopUIScript>("ShopUI");
+        UserState user = SaveTests.FreshUser();
+        Armor head = user.GetArmor()[0][1];
+        Item flask = user.GetItems()[3];
+        ShopUIScript shop = Shop("ArmorPage", head.GetArmorID());
+
+        Placeholders.Click(shop.BuyEquip_Button);
+        Assert.True(head.IsOwned());
+        Assert.Equal(head.GetArmorID(), user.GetAvatar()[0]);
+
+        Centre(shop, "ItemPage", 2);
+        Placeholders.Click(shop.BuyEquip_Button);
+        Assert.Equal(1, flask.GetCount());
+        Assert.Equal(UserState.INIT_CASH - head.Price - ShopItemManager.GetInstance().GetShopItemList()[2].GetGold(), user.GetCash());
+    }
+
+    [Fact]
+    public void TheItemOfferBeforeAMissionBuysAPotionIntoAnEmptyBattleSlot()
+    {
+        UserState user = SaveTests.FreshUser();
+        user.LoadCurrentCustomize(true, ECharacter.NONE);
+        StorePage.MessageBox();
+        GameObject page = new GameObject("MissionSelectUI");
+        page.SetActive(false);
+        page.AddComponent<MissionSelectUIScript>().PushItem();
         EngineLoop.Frames(1);
-        shop.CurrentEquipTag = 5;
-        shop.CurrentEquipID = weaponID;
+        ItemGoodsScript potion = ItemPushScript.mInstance.m_Goods[1];
+
+        Placeholders.Click(potion.BuyButton);
+
+        Assert.Contains((short)ItemPushScript.mInstance.GetHPPotionPushID(), user.GetBattleItemIDs());
+        Assert.Equal(UserState.INIT_CASH - (int)potion.mPrice, user.GetCash());
+    }
+
+    static ShopUIScript Shop(string page, int equipID)
+    {
+        StorePage.MessageBox();
+        ShopUIScript shop = StorePage.Load<ShopUIScript>("UI/Menu/Shop/Prefab/ShopUI");
+        EngineLoop.Frames(1);
+        Centre(shop, page, equipID);
         return shop;
+    }
+
+    static void Centre(ShopUIScript shop, string page, int equipID)
+    {
+        if (page != null) Placeholders.Click(shop.transform.Find(page).gameObject);
+        foreach (Transform item in shop.ItemList.transform)
+        {
+            if (item.GetComponent<ShopItemContainter>().EquipID != equipID) continue;
+            item.gameObject.SendMessage("OnPress", true);
+            Placeholders.Click(item.gameObject);
+        }
+        EngineLoop.Frames(60);
+        Assert.Equal(equipID, shop.CurrentEquipID);
     }
 }

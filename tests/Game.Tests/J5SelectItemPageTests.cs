@@ -37,7 +37,6 @@ public class J5SelectItemPageTests
         userState.SetMultiColorUnlocked(false);
         CustomizeUIScript customize = CustomizeScene();
 
-        customize.Equips[1].ItemType = CustomizeItemType.Body;
         Placeholders.Click(customize.Equips[1].gameObject);
         Placeholders.Click(GameObject.Find("Color6"));
         Placeholders.Click(customize.SelectItemPage.ConfirmButton);
@@ -45,21 +44,33 @@ public class J5SelectItemPageTests
         Assert.Equal((byte)EChangeColorType.NONE, userState.GetCurrentCustomize().mAvatarColorArray[1].mMode);
     }
 
+    [Fact]
+    public void AWeaponAndAnItemPickedForTheirSlotsAreEquippedAndSurviveSaveAndLoad()
+    {
+        UserState userState = SaveTests.FreshUser();
+        userState.LoadCurrentCustomize(true, ECharacter.NONE);
+        userState.GetWeapons()[2].Level = 1;
+        userState.GetItems()[3].AddCount(1);
+        CustomizeUIScript customize = CustomizeScene();
+
+        Placeholders.Click(customize.Weapons[1].gameObject);
+        Placeholders.Click(GameObject.Find("Item2"));
+        Placeholders.Click(customize.SelectItemPage.ConfirmButton);
+        Placeholders.Click(customize.Items[0].gameObject);
+        Placeholders.Click(GameObject.Find("Item3"));
+        Placeholders.Click(customize.SelectItemPage.ConfirmButton);
+        userState.Init();
+        userState.bInit = false;
+        GameApp.GetInstance().Load();
+
+        Assert.Equal(2, userState.GetBattleWeaponIDs()[1]);
+        Assert.Equal(3, userState.GetBattleItemIDs()[0]);
+        Assert.Equal("item_3", customize.Items[0].Icon.spriteName);
+    }
+
     static CustomizeUIScript CustomizeScene()
     {
-        Placeholders.Scene<UIMsgBox>("MsgUI");
-        CustomizeUIScript customize = Placeholders.Scene<CustomizeUIScript>("CustomizeUI");
-        customize.SelectItemPage.ItemTemplate.LockObj.SetActive(false);
-        WeaponArmorStatusScript status = customize.SelectItemPage.ItemTemplate.Status;
-        status.gameObject.AddComponent<UIGrid>();
-        status.Status = new UILabel[(int)CustomizePlayerStatus.PlayerStatus.StatusCount];
-        for (int i = 0; i < status.Status.Length; i++)
-        {
-            GameObject row = new GameObject("StatusRow" + i);
-            row.transform.parent = status.transform;
-            status.Status[i] = new GameObject("Status" + i).AddComponent<UILabel>();
-            status.Status[i].transform.parent = row.transform;
-        }
-        return customize;
+        StorePage.MessageBox();
+        return StorePage.Load<CustomizeUIScript>("UI/Menu/Bag/Prefab/CustomizeUI");
     }
 }

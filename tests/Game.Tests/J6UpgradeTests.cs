@@ -4,41 +4,27 @@ using Xunit;
 public class J6UpgradeTests
 {
     [Fact]
-    public void APlanUpgradesTheWeaponForItsMithrilPrice()
+    public void APlanOfferedOnTheCustomizePageUpgradesTheWeaponForItsMithrilPrice()
     {
         UserState user = SaveTests.FreshUser();
         Weapon weapon = user.GetWeapons()[1];
         int oldLevel = weapon.Level;
         int newLevel = oldLevel + Global.WEAPON_UPGRADE_PUSH_UP_LEVELS[0];
         int mithril = Mathf.CeilToInt((float)weapon.GetUpgradePriceToLevel(oldLevel, newLevel) / (float)Global.WEAPON_UPGRADE_PUSH_MITHRIL_EXCHANGE_RATE * Global.WEAPON_UPGRADE_PUSH_OFF[0]);
-        user.AddMithril(mithril);
         float oldDamage = weapon.SimpleDamage();
-        WeaponUpgradePushScript push = Placeholders.Scene<WeaponUpgradePushScript>("WeaponUpgradePush");
-        WeaponUpgradePlanScript plan = Plan(weapon, oldLevel, newLevel, push);
+        WeaponUpgradePlanScript[] plans = Plans(user);
 
-        Placeholders.Click(plan.BuyButton);
+        Placeholders.Click(plans[1].BuyButton);
+        Assert.Equal(oldLevel, weapon.Level);
+        Assert.Equal((int)UIMsgEventId.MITHRIL_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
 
-        Assert.Equal(UserState.INIT_MITHRIL, user.GetMithril());
+        Placeholders.Click(plans[0].BuyButton);
+        Assert.Equal(UserState.INIT_MITHRIL - mithril, user.GetMithril());
         Assert.Equal(newLevel, weapon.Level);
         Assert.True(weapon.SimpleDamage() > oldDamage);
         Assert.Equal(weapon.GetDamageByLevel(newLevel), weapon.SimpleDamage());
-        Assert.True(push == null);
+        Assert.Null(GameObject.Find("WeaponUpgradePush(Clone)"));
         Assert.Equal(newLevel.ToString(), GameObject.Find("WeaponLevelUp(Clone)").GetComponent<WeaponLevelUpWindow>().NewLevelLabel.text);
-    }
-
-    [Fact]
-    public void WithoutTheMithrilThePlanAsksForMoreAndUpgradesNothing()
-    {
-        UserState user = SaveTests.FreshUser();
-        Weapon weapon = user.GetWeapons()[1];
-        int oldLevel = weapon.Level;
-        WeaponUpgradePlanScript plan = Plan(weapon, oldLevel, oldLevel + Global.WEAPON_UPGRADE_PUSH_UP_LEVELS[2], null);
-
-        Placeholders.Click(plan.BuyButton);
-
-        Assert.Equal(UserState.INIT_MITHRIL, user.GetMithril());
-        Assert.Equal(oldLevel, weapon.Level);
-        Assert.Equal((int)UIMsgEventId.MITHRIL_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
     }
 
     [Fact]
@@ -80,12 +66,11 @@ public class J6UpgradeTests
         Assert.Equal(user.GetBattleWeaponIDs()[0], user.GetBattleWeapons()[0].GunID);
     }
 
-    static WeaponUpgradePlanScript Plan(Weapon weapon, int oldLevel, int newLevel, WeaponUpgradePushScript push)
+    static WeaponUpgradePlanScript[] Plans(UserState user)
     {
-        Placeholders.Scene<UIMsgBox>("MsgUI");
-        WeaponUpgradePlanScript plan = Placeholders.Scene<WeaponUpgradePlanScript>("Plan00");
-        int index = Global.WEAPON_UPGRADE_PUSH_UP_LEVELS.IndexOf(newLevel - oldLevel);
-        plan.Init(weapon, oldLevel, newLevel, Global.WEAPON_UPGRADE_PUSH_OFF[index], push);
-        return plan;
+        user.LoadCurrentCustomize(true, ECharacter.NONE);
+        StorePage.MessageBox();
+        StorePage.Load<CustomizeUIScript>("UI/Menu/Bag/Prefab/CustomizeUI").CheckWeaponUpgradePush();
+        return GameObject.Find("WeaponUpgradePush(Clone)").GetComponent<WeaponUpgradePushScript>().PlanGrid.GetComponentsInChildren<WeaponUpgradePlanScript>();
     }
 }

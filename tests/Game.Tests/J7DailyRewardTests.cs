@@ -24,19 +24,19 @@ public class J7DailyRewardTests
         NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 701, "Erin");
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetLoginDays() == 1);
         Assert.False(DailyBonusManager.GetInstance().GetHasRecievedReward());
-        GameObject bonusPage = new GameObject("UIDailyBonus");
-        bonusPage.AddComponent<UIDailyBonus>();
-        bonusPage.SetActive(false);
-        UIDailyLoginReward today = new GameObject("Day1").AddComponent<UIDailyLoginReward>();
-        today.button = new GameObject("Button");
         UserState user = GameApp.GetInstance().GetUserState();
+        user.SetOnlineRegisted(true);
+        UIDailyBonus page = StorePage.Load<UIDailyBonus>("Scene/DailyBonus");
+        page.ChangePage(UIDailyBonus.EDailyBonusState.LOGIN);
+        GameObject today = page.m_DailyLoginRewards[0].button;
         int cash = user.GetCash();
 
-        today.OnButtonClick(today.button);
+        Placeholders.Click(today);
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetHasRecievedReward());
         Assert.Equal(cash + 1000, user.GetCash());
+        Assert.Equal("X1000", page.rewardInfoPanel.GetComponentInChildren<UIDailyRewardInfo>().amountLabel.text);
 
-        today.OnButtonClick(today.button);
+        Placeholders.Click(today);
         GameServerLink.Pump(network, () => messages.IsMessageShow());
         Assert.Equal(cash + 1000, user.GetCash());
         GameApp.GetInstance().DestoryNetWork();

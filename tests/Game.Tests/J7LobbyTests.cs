@@ -39,9 +39,7 @@ public class J7LobbyTests
         userState.SetOnlineRegisted(true);
         DailyBonusManager.GetInstance().SetLoginRewardList(null);
         Placeholders.Scene<UIMsgBox>("MsgUI");
-        LobbyScript lobby = Placeholders.Scene<LobbyScript>("LobbyScript");
-        lobby.DailyBonus.loginTemplate.AddComponent<UIDailyLoginReward>();
-        lobby.DailyBonus.dragPanel.AddComponent<UICenterOnChild>();
+        LobbyScript lobby = Placeholders.Scene<LobbyScript>("LobbyScript", l => l.DailyBonus = StorePage.Load<UIDailyBonus>("Scene/DailyBonus"));
         EngineLoop.Frames(2);
         Assert.False(lobby.DailyBonus.gameObject.activeSelf);
         return lobby;
