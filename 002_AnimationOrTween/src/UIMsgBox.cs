@@ -43,14 +43,6 @@ public class UIMsgBox : MonoBehaviour, UIMsgListener
 		m_Msg.Hide();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
-
 	public void ShowMessage(UIMsgListener listener, string text, byte type = 0, int eventId = 0)
 	{
 		m_Msg.Show(listener, text, type, eventId);
