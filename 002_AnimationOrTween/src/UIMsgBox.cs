@@ -28,7 +28,6 @@ public class UIMsgBox : MonoBehaviour, UIMsgListener
 		public const byte IDC_MSG_PVP_EXP_IAP_COMPLETED = 82;
 	}
 
-	public const byte EVENT_OPTION_UNABLED = 62;
 	public const byte EVENT_FORCE_LOGOUT = 39;
 	public const byte EVENT_EXCEPTION = 80;
 
@@ -41,14 +40,6 @@ public class UIMsgBox : MonoBehaviour, UIMsgListener
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		m_Msg.Hide();
-	}
-
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
 	}
 
 	public void ShowMessage(UIMsgListener listener, string text, byte type = 0, int eventId = 0)
@@ -88,7 +79,7 @@ public class UIMsgBox : MonoBehaviour, UIMsgListener
 
 	public void ShowOptionUnabledMessage(OptionMainPageScript listener)
 	{
-		ShowMessage(listener, LocalizationManager.GetInstance().GetString("LOC_OPTION_UNABLED"), UIMsg.TYPE_OK_CANCEL, EVENT_OPTION_UNABLED);
+		ShowMessage(listener, LocalizationManager.GetInstance().GetString("LOC_OPTION_UNABLED"), UIMsg.TYPE_HAS_ONE_BUTTON);
 	}
 
 	public void ShowForceLogoutMessage()

@@ -4,25 +4,30 @@ using Xunit;
 public class J18OptionsTests
 {
     [Fact]
-    public void LanguageAndControlsChosenOnTheOptionPagesSurviveSaveAndLoad()
+    public void LanguageControlsAndQualityChosenOnTheOptionPagesSurviveSaveAndLoad()
     {
         UserState user = SaveTests.FreshUser();
-        OptionUIScript options = Placeholders.Scene<OptionUIScript>("OptionUI");
-        LanguagePageScript language = Placeholders.Scene<LanguagePageScript>("LanguagePage");
-        foreach (GameObject button in new GameObject[] { language.Chinese, language.English, language.French, language.Germany, language.Spanish,
-            language.Hongkong, language.Korean, language.Japanese, language.Russian })
-        {
-            new GameObject("OffSprite").transform.parent = button.transform;
-        }
-        ControlPageScript control = Placeholders.Scene<ControlPageScript>("ControlPage");
+        OptionUIScript options = StorePage.Load<OptionUIScript>("UI/Menu/OptionUI/Prefab/OptionUI");
+        options.SetIsInMainMenu(true);
         EngineLoop.Frames(1);
+        OptionMainPageScript main = options.GetMainPageScript();
 
-        Placeholders.Click(language.French);
+        Placeholders.Click(main.ControlBtn);
+        EngineLoop.Frames(1);
+        ControlPageScript control = main.ControlPage.GetComponent<ControlPageScript>();
         control.Sensitivity.value = 0.8f;
         Placeholders.Click(control.GravityOffBtn);
         Placeholders.Click(control.SkipDialogOnBtn);
         Placeholders.Click(control.RightRevertOnBtn);
         Placeholders.Click(control.PVPAutoAimOffBtn);
+        Placeholders.Click(main.BackBtn);
+        Placeholders.Click(main.VideoBtn);
+        EngineLoop.Frames(1);
+        main.VideoPage.GetComponent<VideoPageScript>().m_GraphicsQuality.value = 1f / 3f;
+        Placeholders.Click(main.BackBtn);
+        Placeholders.Click(main.LanguageBtn);
+        EngineLoop.Frames(1);
+        Placeholders.Click(main.LanguagePage.GetComponent<LanguagePageScript>().French);
         Placeholders.Click(options.ExitButton);
         user.Init();
         user.bInit = false;
@@ -35,5 +40,6 @@ public class J18OptionsTests
         Assert.True(user.GetSkipDialog());
         Assert.True(user.GetVerticalJoyStickRevert());
         Assert.False(user.GetPVPAutoAim());
+        Assert.Equal(DeviceCaps.Capbility.General, user.mGraphicQuality.mCapbility);
     }
 }
