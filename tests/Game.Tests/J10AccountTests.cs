@@ -14,10 +14,13 @@ public class J10AccountTests
     public void AnAccountRegisteredOnOneDeviceLogsInOnAnotherAndATakenEmailOrWrongPasswordIsRefused()
     {
         UserState user = WebLink.Fresh();
-        LoginPageScript page = Placeholders.Scene<LoginPageScript>("LoginPage");
+        LoginPageScript page = AccountPage();
         string id = Guid.NewGuid().ToString("N").Substring(0, 10);
         string email = id + "@mail.example";
 
+        Register(page, email, "Ann" + id, "");
+        Assert.Equal(WebLink.Shown("LOC_MESSEGE_15"), page.Register_PasswordResult.text);
+        Assert.False(UIMsgBox.instance.IsMessageShow());
         Register(page, email, "Ann" + id, "secret1");
         WebLink.Pump(() => user.GetOnlineRegisted());
         int userId = user.GetOnlineUserId();
@@ -40,10 +43,39 @@ public class J10AccountTests
     }
 
     [Fact]
+    public void APlayerIsRenamedForAHundredMithrilAndRefusedWithLess()
+    {
+        UserState user = WebLink.Fresh();
+        string id = Guid.NewGuid().ToString("N").Substring(0, 10);
+        WebLink.Send(new SwAccountRegistRequest(id + "@mail.example", "Ann" + id, "secret1"), () => user.GetOnlineRegisted());
+        user.InitRank();
+        GameApp.GetInstance().CreateNetwork("127.0.0.1", 1);
+        PlayerInfoUI info = StorePage.Load<PlayerInfoUI>("UI/Menu/PlayerInfo/Prefab/PlayerInfoUI");
+        info.InitByUserState(user, true);
+        EngineLoop.Frame();
+        Placeholders.Click(info.EditNameButton);
+        EngineLoop.Frame();
+        EditNamePageScript edit = info.EditNamePage.GetComponent<EditNamePageScript>();
+        edit.Input_RegisterNickName.value = "Bob" + id;
+
+        Placeholders.Click(edit.ConfirmBtn);
+        Assert.Equal(WebLink.Shown("LOC_IAP_TIPS_2"), UIMsgBox.instance.m_Msg.m_Information.text);
+        UIMsgBox.instance.m_Msg.HandleEvent(UIMsg.UIMsgButton.Cancel);
+        user.SetMithril(100);
+        Placeholders.Click(edit.ConfirmBtn);
+        UIMsgBox.instance.m_Msg.HandleEvent(UIMsg.UIMsgButton.OK);
+        WebLink.Pump(() => !info.EditNamePage.activeSelf);
+
+        Assert.Equal("Bob" + id, user.GetOnlineNickname());
+        Assert.Equal("Bob" + id, info.PlayerName.text);
+        Assert.Equal(0, user.GetMithril());
+    }
+
+    [Fact]
     public void AReplyWhoseSignatureDoesNotMatchTheRequestIsRefused()
     {
         WebLink.Fresh();
-        LoginPageScript page = Placeholders.Scene<LoginPageScript>("LoginPage");
+        LoginPageScript page = AccountPage();
         byte[] free = { 0, 0, 0, 0 };
 
         Reply(free, WWWRequest.SignResponse(WWWRequest.Hash("another request"), free));
@@ -75,6 +107,16 @@ public class J10AccountTests
             listener.Stop();
         }) { IsBackground = true }.Start();
         EngineLoop.Settings["host." + SwLoginRequest.LOGIN_SERVER_ADDRESS] = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+    }
+
+    static LoginPageScript AccountPage()
+    {
+        OptionUIScript options = StorePage.Load<OptionUIScript>("UI/Menu/OptionUI/Prefab/OptionUI");
+        options.SetIsInMainMenu(true);
+        EngineLoop.Frame();
+        options.GetMainPageScript().OpenAccountPage();
+        EngineLoop.Frame();
+        return options.GetMainPageScript().AccountPage.GetComponent<LoginPageScript>();
     }
 
     static void Register(LoginPageScript page, string email, string name, string password)
