@@ -6,17 +6,20 @@ public class FriendUI : MonoBehaviour, UIMsgListener
 	public static FriendUI mInstance;
 
 	public FriendContent FriendTemplate;
+	public FriendInvitationContent InvitationTemplate;
 	public UIGrid FriendGrid;
 	public UILabel FriendCount;
 	public GameObject CloseButton;
 
 	private bool mIsForOfflineSummon;
 	private List<FriendContent> mFriendList = new List<FriendContent>();
+	private List<FriendInvitationContent> mInvitationList = new List<FriendInvitationContent>();
 
 	void Awake()
 	{
 		mInstance = this;
 		FriendTemplate.gameObject.SetActive(false);
+		InvitationTemplate.gameObject.SetActive(false);
 		UIEventListener.Get(CloseButton).onClick += OnButtonClick;
 	}
 
@@ -46,7 +49,22 @@ public class FriendUI : MonoBehaviour, UIMsgListener
 			Destroy(content.gameObject);
 		}
 		mFriendList.Clear();
+		foreach (FriendInvitationContent invitation in mInvitationList)
+		{
+			Destroy(invitation.gameObject);
+		}
+		mInvitationList.Clear();
 		UserState userState = GameApp.GetInstance().GetUserState();
+		foreach (OnlineFriend request in userState.GetRequestList())
+		{
+			GameObject obj = Instantiate(InvitationTemplate.gameObject) as GameObject;
+			obj.name = "Invitation" + request.GetUserId();
+			obj.transform.parent = FriendGrid.transform;
+			obj.SetActive(true);
+			FriendInvitationContent invitation = obj.GetComponent<FriendInvitationContent>();
+			invitation.Init(request);
+			mInvitationList.Add(invitation);
+		}
 		Dictionary<int, int> remainDictionary = userState.GetFriendRemainDictionary();
 		foreach (OnlineFriend friend in userState.GetFriendDictionary().Values)
 		{

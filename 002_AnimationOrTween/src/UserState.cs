@@ -1680,6 +1680,11 @@ public class UserState
 		mFriendDictionary = friendDictionary;
 	}
 
+	public List<OnlineFriend> GetRequestList()
+	{
+		return mRequestList;
+	}
+
 	public void SetRequestList(List<OnlineFriend> requestList)
 	{
 		mRequestList = requestList;

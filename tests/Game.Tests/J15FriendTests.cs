@@ -22,11 +22,10 @@ public class J15FriendTests
         Assert.Equal(new int[] { bobId, cidId }, requests.ConvertAll(f => f.GetUserId()));
 
         FriendUI page = J15FriendUITests.FriendPage();
+        EngineLoop.Frame();
         foreach (OnlineFriend request in requests.ToArray())
         {
-            FriendInvitationContent invitation = Placeholders.Scene<FriendInvitationContent>("Invitation");
-            invitation.Init(request);
-            Placeholders.Click(invitation.AcceptButton);
+            Placeholders.Click(GameObject.Find("Invitation" + request.GetUserId()).GetComponent<FriendInvitationContent>().AcceptButton);
             WebLink.Pump(() => ann.GetFriendDictionary().ContainsKey(request.GetUserId()));
         }
         Assert.Empty(requests);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -40,17 +39,7 @@ public class J15FriendUITests
 
     internal static FriendUI FriendPage()
     {
-        FriendUI page = Placeholders.Scene<FriendUI>("FriendUI");
-        FriendContent template = page.FriendTemplate;
-        foreach (FieldInfo f in typeof(FriendContent).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            object v = f.GetValue(template);
-            GameObject g = v is Component ? ((Component)v).gameObject : v as GameObject;
-            if (g != null) g.transform.parent = template.transform;
-        }
-        template.HighlightOBJ.AddComponent<UIGrid>();
-        template.gameObject.AddComponent<UIWidgetSet>();
-        return page;
+        return StorePage.Load<FriendUI>("UI/Menu/FriendUI/Prefab/FriendUI");
     }
 
     static OnlineFriend Friend(int id, string name)
