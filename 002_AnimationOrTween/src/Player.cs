@@ -942,14 +942,17 @@ public class Player : GameUnit
 
 	public void EnableKillStreak(int killStreakId)
 	{
+		playerSkill.EnableKillStreak(killStreakId);
 	}
 
 	public void TriggerSkillFromOtherPlayer(int skillId)
 	{
+		playerSkill.TriggerSkillFromOtherPlayer(skillId);
 	}
 
-	public void TrySendPlayerSkillCheck(bool force, int skillId, int value)
+	public void TrySendPlayerSkillCheck(bool isOnCheck, byte triggerType, int skillId)
 	{
+		playerSkill.TrySendPlayerSkillCheck(isOnCheck, triggerType, skillId);
 	}
 
 	public void InitSkillButton(List<StateSkill> skillList, int count)
