@@ -161,6 +161,12 @@ public class GameWorld
 			}
 			MissionManager.GetInstance().LevelInit();
 		}
+		OnlineFriend partner = GlobalData.GetInstance().Partner;
+		if (GameApp.GetInstance().GetGameMode().IsSingle() && partner != null)
+		{
+			CreateRobot(partner);
+			GameApp.GetInstance().GetUserState().GetFriendRemainDictionary()[partner.GetUserId()]--;
+		}
 		GameApp.GetInstance().GetLevelManager().OnLoadingFinished();
 	}
 
@@ -717,14 +723,17 @@ public class GameWorld
 		return null;
 	}
 
-	public Robot CreateRobot()
+	public Robot CreateRobot(UserState state = null)
 	{
-		return CreateRobot(ERobotType.XIAOHUOBAN, mLocalPlayer.GetPosition() + mLocalPlayer.GetTransform().right * 2.0f, mLocalPlayer.GetTransform().rotation);
+		return CreateRobot(ERobotType.XIAOHUOBAN, mLocalPlayer.GetPosition() + mLocalPlayer.GetTransform().right * 2.0f, mLocalPlayer.GetTransform().rotation, state);
 	}
 
 	public Robot CreateRobot(OnlineFriend friend)
 	{
-		Robot robot = CreateRobot();
+		UserState friendState = new UserState();
+		friendState.Init();
+		friendState.SetSingleCustomize(friend.GetCustomize());
+		Robot robot = CreateRobot(friendState);
 		robot.Name = friend.GetName();
 		return robot;
 	}
@@ -734,10 +743,10 @@ public class GameWorld
 		return CreateRobot(type, mLocalPlayer.GetPosition(), mLocalPlayer.GetTransform().rotation);
 	}
 
-	public Robot CreateRobot(ERobotType type, Vector3 position, Quaternion rotation)
+	public Robot CreateRobot(ERobotType type, Vector3 position, Quaternion rotation, UserState state = null)
 	{
 		Robot robot = new Robot(type);
-		robot.userState = GameApp.GetInstance().GetUserState();
+		robot.userState = state;
 		robot.Init();
 		robot.CreateNavMeshAgent();
 		robot.SetPosition(position);

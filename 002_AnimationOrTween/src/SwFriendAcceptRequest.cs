@@ -35,6 +35,7 @@ public class SwFriendAcceptRequest : SwFriendRequest
 			UserState userState = GameApp.GetInstance().GetUserState();
 			OnlineFriend friend = new OnlineFriend(mReceiveFriend);
 			userState.GetFriendDictionary()[friend.GetUserId()] = friend;
+			userState.GetFriendRemainDictionary()[friend.GetUserId()] = friend.GetMaxCount();
 			userState.RemoveRequest(friend);
 			if (FriendUI.mInstance != null)
 			{

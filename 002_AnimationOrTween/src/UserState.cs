@@ -1572,6 +1572,7 @@ public class UserState
 		if (bNeedResetFriendTime)
 		{
 			mFriendRemainDictionary.Clear();
+			SetFriendDictionary(mFriendDictionary);
 		}
 	}
 
@@ -1678,6 +1679,13 @@ public class UserState
 	public void SetFriendDictionary(Dictionary<int, OnlineFriend> friendDictionary)
 	{
 		mFriendDictionary = friendDictionary;
+		foreach (OnlineFriend friend in friendDictionary.Values)
+		{
+			if (!mFriendRemainDictionary.ContainsKey(friend.GetUserId()))
+			{
+				mFriendRemainDictionary[friend.GetUserId()] = friend.GetMaxCount();
+			}
+		}
 	}
 
 	public void SetRequestList(List<OnlineFriend> requestList)

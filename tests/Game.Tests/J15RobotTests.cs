@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,24 @@ public class J15RobotTests
         Assert.Equal("Dana", partner.Name);
         Assert.Same(stalker, partner.GetTarget());
         Assert.Equal(outOfRange.MaxHp, outOfRange.Hp);
+    }
+
+    [Fact]
+    public void AFriendChosenAsPartnerJoinsTheMissionWithItsOwnWeaponAndSpendsASummon()
+    {
+        OnlineFriend friend = new OnlineFriend();
+        friend.SetUserId(7);
+        friend.SetMaxCount(3);
+        friend.GetCustomize().mWeaponIdArray[0] = 2;
+        GameWorld world = J2EnemyTests.NewBattle(() =>
+        {
+            GameApp.GetInstance().GetUserState().SetFriendDictionary(new Dictionary<int, OnlineFriend> { { 7, friend } });
+            GlobalData.GetInstance().Partner = friend;
+        });
+
+        Assert.Equal(2, world.GetRobotList()[0].GetWeapon().GunID);
+        Assert.Equal(1, world.GetLocalPlayer().GetWeapon().GunID);
+        Assert.Equal(2, GameApp.GetInstance().GetUserState().GetFriendRemainDictionary()[7]);
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class J2EnemyTests
         EngineLoop.Reset();
         EngineLoop.Settings["persistentDataPath"] = Path.Combine(Path.GetTempPath(), "j2e-" + Guid.NewGuid().ToString("N"));
         typeof(GameApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GlobalData).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Lobby.GetInstance().IsMasterPlayer = false;
         GameApp.GetInstance().GetUserState().Init();
         if (online != null)
