@@ -2,14 +2,16 @@ using UnityEngine;
 
 public class SwVoidWWWRequest : WWWRequest
 {
-	protected string	mVoidServerAddress;
+	protected string	mVoidServerAddress
+	{
+		get { return GameApp.GetInstance().GetUserState().GetServerAddress() + ":" + GameApp.GetInstance().GetUserState().GetVoidServerPort(); }
+	}
 	protected int		mSendUserId;
 
 	protected SwVoidBaseResponseData	mResponseData;
 
 	public SwVoidWWWRequest()
 	{
-		mVoidServerAddress = GameApp.GetInstance().GetUserState().GetServerAddress() + ":" + GameApp.GetInstance().GetUserState().GetVoidServerPort();
 		mSendUserId = GameApp.GetInstance().GetUserState().GetOnlineUserId();
 	}
 

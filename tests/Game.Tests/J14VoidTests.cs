@@ -35,11 +35,13 @@ public class J14VoidTests
     }
 
     [Fact]
-    public void AVoidRequestTheServerNoLongerKnowsTheSessionOfLogsInAgainAndGoesThrough()
+    public void AVoidRequestOfANewSessionTheServerNoLongerKnowsLogsInAgainAndGoesThroughToTheAddressTheLoginGave()
     {
         UserState user = OnlineAtTheVoidMenu();
         WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
         account.LoggedIn = false;
+        user.SetServerAddress(string.Empty);
+        user.SetVoidServerPort(0);
 
         WebLink.Send(new SwVoidCreateWWWRequest((ESwVoidType)0), () => user.swVoidList.Count == 1);
 
