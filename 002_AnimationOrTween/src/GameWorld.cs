@@ -161,6 +161,7 @@ public class GameWorld
 			}
 			MissionManager.GetInstance().LevelInit();
 		}
+		TrySpawnSwVoid(mLocalPlayer);
 		OnlineFriend partner = GlobalData.GetInstance().Partner;
 		if (GameApp.GetInstance().GetGameMode().IsSingle() && partner != null)
 		{
@@ -843,10 +844,69 @@ public class GameWorld
 
 	public void SpawnLocalSwVoid()
 	{
+		UserState userState = GameApp.GetInstance().GetUserState();
+		SwVoidSavedata swVoidSavedata;
+		if (!userState.swVoidList.TryGetValue(userState.SwVoidIdInUsing, out swVoidSavedata))
+		{
+			return;
+		}
+		SwVoid swVoid;
+		string prefabName;
+		switch (swVoidSavedata.GetType())
+		{
+			case ESwVoidType.SOLDIER:
+				swVoid = new SwVoidSoldier();
+				prefabName = "V1_Nirvana_0";
+				break;
+			case ESwVoidType.SCOUT:
+				swVoid = new SwVoidScout();
+				prefabName = "V2_Twilight_0";
+				break;
+			case ESwVoidType.MEDIC:
+				swVoid = new SwVoidMedic();
+				prefabName = "V3_Hygeio_0";
+				break;
+			case ESwVoidType.DEMOMAN:
+				swVoid = new SwVoidDemoman();
+				prefabName = "V4_Collapsar_0";
+				break;
+			case ESwVoidType.HEAVY:
+				swVoid = new SwVoidHeavy();
+				prefabName = "V5_Catalyst_0";
+				break;
+			default:
+				swVoid = new SwVoidSpy();
+				prefabName = "V1_NirvanaSpy";
+				break;
+		}
+		if (swVoidSavedata.GetType() != ESwVoidType.SPY)
+		{
+			prefabName += swVoidSavedata.IsHighLevel() ? "2" : "1";
+		}
+		GameObject prefab = Resources.Load("Character/SwVoid/L1/" + prefabName) as GameObject;
+		swVoid.SetSavedata(swVoidSavedata);
+		swVoid.init(Object.Instantiate(prefab) as GameObject, mLocalPlayer);
+		if (HUDBase.instance != null)
+		{
+			HUDBase.instance.m_SkillHUDManager.RefreshSkillButtons();
+		}
 	}
 
 	public void TrySpawnSwVoid(Player player)
 	{
+		UserState userState = player.GetUserState();
+		if (!userState.swVoidList.ContainsKey(userState.SwVoidIdInUsing))
+		{
+			return;
+		}
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new SwVoidSpawnRequest(userState.swVoidList[userState.SwVoidIdInUsing]));
+		}
+		else
+		{
+			SpawnLocalSwVoid();
+		}
 	}
 
 	public BossCoop GetBossCoop()

@@ -219,6 +219,10 @@ public class Player : GameUnit
 		{
 			mVehicle.Loop();
 		}
+		if (mSwVoid != null)
+		{
+			mSwVoid.Loop(deltaTime);
+		}
 		playerSkill.Loop();
 	}
 

@@ -50,6 +50,22 @@ public class J14VoidTests
     }
 
     [Fact]
+    public void TheEquippedVoidComesIntoBattleWithThePlayerAndItsSkillButtonSetsItOff()
+    {
+        J2Tests.NewSave();
+        UserState user = GameApp.GetInstance().GetUserState();
+        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
+        user.SwVoidIdInUsing = 3;
+        SwVoid swVoid = J2Tests.StartFirstMission().GetLocalPlayer().mSwVoid;
+        Assert.Equal(ESwVoidType.DEMOMAN, swVoid.mType);
+        J2EnemyTests.RunUntil(() => HUDBase.instance != null && swVoid.IsReadyForActiveSkill());
+
+        Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
+
+        Assert.Same(SwVoidDemoman.Explode_STATE, swVoid.GetState());
+    }
+
+    [Fact]
     public void AnUpgradeTheMaterialsDoNotCoverIsOfferedAsAChestInTheMenuAndRefusedByTheServer()
     {
         UserState user = OnlineAtTheVoidMenu();
