@@ -622,10 +622,21 @@ public class GameWorld
 
 	public void PlayVFXOnPlayer(Player player, int skillID)
 	{
+		StopVFXOnPlayer(player, skillID);
+		GameObject vfx = Pool.sAllocate(skillID == (int)HIT_ANIMATION_TYPE.HEAL ? EffectName.VD4_HEAL : "SW2_Effect/Skill_" + skillID, player.GetPosition());
+		vfx.name = "VFX" + skillID;
+		vfx.transform.parent = player.GetTransform();
 	}
 
 	public void StopVFXOnPlayer(Player player, int skillID)
 	{
+		foreach (Transform child in player.GetTransform())
+		{
+			if (child.name == "VFX" + skillID)
+			{
+				Pool.sGetInstance().Deallocate(child.gameObject);
+			}
+		}
 	}
 
 	public void AddRadarPoint(string tag, string key, Transform transform)

@@ -192,6 +192,10 @@ public class Player : GameUnit
 		}
 		mLastPosition = entityTransform.position;
 		mInvincible = false;
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			CreatePlayerSign();
+		}
 		SetState(IDLE_STATE);
 	}
 
@@ -970,6 +974,13 @@ public class Player : GameUnit
 
 	public void CreatePlayerSign()
 	{
+		if (mPlayerSign == null)
+		{
+			mPlayerSign = new GameObject("PlayerSign");
+			mPlayerSign.transform.parent = entityTransform;
+			mPlayerSign.transform.localPosition = Vector3.zero;
+		}
+		mPlayerSign.SetActive(false);
 	}
 
 	public void ShowPlayerSignObject()

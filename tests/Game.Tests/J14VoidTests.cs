@@ -52,17 +52,37 @@ public class J14VoidTests
     [Fact]
     public void TheEquippedVoidComesIntoBattleWithThePlayerAndItsSkillButtonSetsItOff()
     {
-        J2Tests.NewSave();
-        UserState user = GameApp.GetInstance().GetUserState();
-        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
-        user.SwVoidIdInUsing = 3;
-        SwVoid swVoid = J2Tests.StartFirstMission().GetLocalPlayer().mSwVoid;
+        SwVoid swVoid = ReadyInBattle(ESwVoidType.DEMOMAN);
         Assert.Equal(ESwVoidType.DEMOMAN, swVoid.mType);
-        J2EnemyTests.RunUntil(() => HUDBase.instance != null && swVoid.IsReadyForActiveSkill());
 
         Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
 
         Assert.Same(SwVoidDemoman.Explode_STATE, swVoid.GetState());
+    }
+
+    [Fact]
+    public void AMedicVoidsSkillHealsItsHurtPlayerUnderTheHealEffect()
+    {
+        Player player = ReadyInBattle(ESwVoidType.MEDIC).GetPlayer();
+        player.Hp = player.MaxHp / 2;
+
+        Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
+        J2EnemyTests.RunUntil(() => player.Hp > player.MaxHp / 2);
+
+        Transform heal = null;
+        foreach (Transform child in player.GetTransform()) if (child.name == "VFX" + (int)HIT_ANIMATION_TYPE.HEAL) heal = child;
+        Assert.True(heal.gameObject.activeSelf);
+    }
+
+    static SwVoid ReadyInBattle(ESwVoidType type)
+    {
+        J2Tests.NewSave();
+        UserState user = GameApp.GetInstance().GetUserState();
+        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, type = (byte)type, level = 1, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
+        user.SwVoidIdInUsing = 3;
+        SwVoid swVoid = J2Tests.StartFirstMission().GetLocalPlayer().mSwVoid;
+        J2EnemyTests.RunUntil(() => HUDBase.instance != null && swVoid.IsReadyForActiveSkill());
+        return swVoid;
     }
 
     [Fact]
