@@ -8,6 +8,7 @@
  * loaded waits in Loop until the game has started.
  */
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 
@@ -212,7 +213,24 @@ public class GameApp
 			return;
 		}
 		httpRequestSent = true;
-		Debug.Log("offer reward request sent for " + UUID);
+		CreateGameAppScript();
+		mGameAppScript.StartCoroutine(RequestOfferReward());
+	}
+
+	protected IEnumerator RequestOfferReward()
+	{
+		WWW www = new WWW("http://ads.example:8088/AdvertServer/GetOfferReward?appcode=ag006&udid=" + UUID);
+		yield return www;
+		if (www.error == null)
+		{
+			BytesBuffer bb = new BytesBuffer(www.bytes);
+			if (bb.ReadShort() == 0)
+			{
+				int mithril = bb.ReadInt();
+				Debug.Log("offer reward for " + UUID + ": " + mithril);
+				SetMithrilFromTapjoy(mithril);
+			}
+		}
 	}
 
 	public string GetSavePath()

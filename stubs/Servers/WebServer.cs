@@ -1,5 +1,6 @@
 // Stand-in for the web servers the game calls over HTTP: the account, void and friend servers (/Sw2/...), the app-status and
-// advert-control server, the receipt verify-length read and the install check/report. Plain HTTP on 127.0.0.1, state in memory.
+// advert-control server (its offer reward: no offer is ever done here, so none is owed), the receipt verify-length read and the
+// install check/report. Plain HTTP on 127.0.0.1, state in memory.
 // A /Sw2/ request signed with test=Hash(...) is refused (GLOBAL_ACCOUNT_NOT_VERIFIED) when the hash doesn't match its fields;
 // every /Sw2/ reply ends with Hash(test + the reply in base64), 32 characters, which the client checks.
 using System;
@@ -114,6 +115,8 @@ public static class WebServer
                 ServerBuffer ads = new ServerBuffer().Short(0).Byte(codes.Count);
                 foreach (string c in codes) ads.LongString(c).Bytes(Adverts[c]);
                 return ads.ToArray();
+            case "/AdvertServer/GetOfferReward":
+                return new ServerBuffer().Short(0).Int(0).ToArray();
             case "/IapStatServer/VerifyAgPay": case "/IapStatServer/VerifyAwsPay": return ReceiptServer.Verify(path);
             case "/IapStatServer/GetVerifyLen":
                 return Encoding.ASCII.GetBytes(VERIFY_LENGTH.ToString());
