@@ -1,6 +1,5 @@
-// Stand-in game server's record of one account, kept while the server runs: profile, uploaded save and loadouts, money, daily reward and quest state, voids and materials.
+// Stand-in game server's record of one account, kept while the server runs: profile, uploaded save and loadouts, money, daily reward and quest state (its voids and materials are the void server's: WebUser).
 using System;
-using System.Collections.Generic;
 
 public class GamePlayer
 {
@@ -20,9 +19,6 @@ public class GamePlayer
     public DateTime QuestDay;
     public DailyQuest[] Quests;
     public bool QuestFinalReceived;
-    public List<GameVoid> Voids = new List<GameVoid>();
-    public SortedDictionary<short, short> Materials = new SortedDictionary<short, short>();
-    public byte VoidSlots = 3;
 
     public class DailyQuest
     {
@@ -33,19 +29,6 @@ public class GamePlayer
         public void Write(ServerBuffer b)
         {
             b.Byte(Index).Byte(Type).Byte(QuestId).Byte(0).Byte(0).Int(Value).Int(Got).Byte(Done).Byte(Received).Byte(IsHeroic).Short(RewardPoint);
-        }
-    }
-
-    public class GameVoid
-    {
-        public int Id;
-        public byte Type, Level = 1;
-        public short[] Attributes = { 10, 10 };
-
-        public void Write(ServerBuffer b)
-        {
-            b.Int(Id).Byte(Type).Byte(Level).Byte(2).Short(Type * 10 + 1).Short(Type * 10 + 2).Byte(2);
-            for (int i = 0; i < 2; i++) b.Byte(i + 1).Short(Attributes[i]);
         }
     }
 
@@ -68,11 +51,5 @@ public class GamePlayer
         Quests = new DailyQuest[3];
         for (byte i = 0; i < 3; i++)
             Quests[i] = new DailyQuest { Index = i, Type = (byte)(i + 1), QuestId = (byte)(today.DayOfYear % 4 + 1), Value = i == 2 ? 10 : 1, RewardPoint = (short)(i + 1) };
-    }
-
-    public void WriteMaterials(ServerBuffer b, bool shortCount)
-    {
-        if (shortCount) b.Short(Materials.Count); else b.Byte(Materials.Count);
-        foreach (KeyValuePair<short, short> m in Materials) b.Short(m.Key).Short(m.Value);
     }
 }

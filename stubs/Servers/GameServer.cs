@@ -237,7 +237,7 @@ public static class GameServer
         p.NewDay(DateTime.Today);
         c.Player = p;
         c.LoginSaveNum = saveNum;
-        ServerBuffer reply = new ServerBuffer().Bool(true).Int(c.Channel).Bool(isRegist).Byte(userType).Bool(false).Bool(p.Voids.Count == 0).Bool(true)
+        ServerBuffer reply = new ServerBuffer().Bool(true).Int(c.Channel).Bool(isRegist).Byte(userType).Bool(false).Bool(WebUser.Find(u => u.Id == userId && u.Voids.Count > 0) == null).Bool(true)
             .String(p.Name).Int(p.Exp).Byte(p.Prestige).Byte(p.Loadouts[0]).Byte(3).Byte(0).Bytes(p.Loadouts.Skip(1).ToArray());
         if (userType == 0 || userType == 1)
         {

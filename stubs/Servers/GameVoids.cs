@@ -1,100 +1,41 @@
-// Stand-in game server's answers to the void requests sent over TCP: create, list, slots, upgrade and confirm, resolve, and the materials a stage gives. A chest bought in the store is never delivered.
-using System.Linq;
+// Stand-in game server's answers to the void requests sent over TCP: the void server's own answers (WebVoids), for the account the
+// player logged in with, from the fields the TCP request carries in place of the web request's query. A reward after a co-op game
+// is answered as a reward.
+using System.Collections.Generic;
 
 public static class GameVoids
 {
-    const short CREATE = 60, GET_DATA = 61, ADD_SLOT = 62, CHECK_SERVER = 63, IAP_CHEST = 64, REWARD_AFTER_GAME = 65, RESOLVE = 66;
-    const short UPGRADE = 67, UPGRADE_CONFIRM = 68, FIRST_BOSS = 69, RANDOM_DROP = 164, REWARD = 165;
-    static int nextVoid = 1;
+    const short CREATE = 60, ADD_SLOT = 62, REWARD_AFTER_GAME = 65, RESOLVE = 66, UPGRADE = 67, UPGRADE_CONFIRM = 68, RANDOM_DROP = 164, REWARD = 165;
+    static readonly Dictionary<short, string> Names = new Dictionary<short, string>
+    {
+        { CREATE, "SwVoidCreate" }, { 61, "SwVoidGetData" }, { ADD_SLOT, "SwVoidAddSlot" }, { 63, "SwVoidCheckServer" }, { 64, "SwVoidIapChest" },
+        { REWARD_AFTER_GAME, "SwVoidGetReward" }, { RESOLVE, "SwVoidResolve" }, { UPGRADE, "SwVoidUpgrade" }, { UPGRADE_CONFIRM, "SwVoidUpgradeConfirm" },
+        { 69, "SwVoidGetFirstBossStaticMaterials" }, { RANDOM_DROP, "SwVoidGetRandomDrop" }, { REWARD, "SwVoidGetReward" }
+    };
 
     public static bool Handle(GameClient c, GamePlayer p, short id, ServerBuffer body)
     {
-        ServerBuffer ok = new ServerBuffer().Int(GameServer.SUCCESS), refused = new ServerBuffer().Int(GameServer.REFUSED);
-        GamePlayer.GameVoid v;
-        switch (id)
+        string name;
+        if (!Names.TryGetValue(id, out name)) return false;
+        Dictionary<string, string> q = new Dictionary<string, string> { { "userId", p.UserId.ToString() } };
+        if (id == CREATE) q["type"] = body.ReadByte().ToString();
+        if (id == ADD_SLOT) q["slotCount"] = body.ReadByte().ToString();
+        if (id == RESOLVE || id == UPGRADE || id == UPGRADE_CONFIRM || id == RANDOM_DROP || id == REWARD || id == REWARD_AFTER_GAME)
+            q["voidId"] = body.ReadInt().ToString();
+        if (id == RANDOM_DROP || id == REWARD || id == REWARD_AFTER_GAME)
         {
-            case CREATE:
-                if (p.Voids.Count >= p.VoidSlots) { c.Send(id, refused); break; }
-                v = new GamePlayer.GameVoid { Id = nextVoid++, Type = body.ReadByte() };
-                p.Voids.Add(v);
-                v.Write(ok);
-                p.WriteMaterials(ok, false);
-                c.Send(id, ok);
-                break;
-            case GET_DATA:
-                ok.Short(p.Voids.Count);
-                foreach (GamePlayer.GameVoid each in p.Voids) each.Write(ok);
-                p.WriteMaterials(ok, true);
-                c.Send(id, ok.Byte(p.VoidSlots));
-                break;
-            case ADD_SLOT:
-                if (body.ReadByte() != p.VoidSlots + 1) { c.Send(id, refused); break; }
-                c.Send(id, ok.Byte(++p.VoidSlots));
-                break;
-            case CHECK_SERVER: c.Send(id, ok); break;
-            case IAP_CHEST: c.Send(id, refused); break;
-            case FIRST_BOSS:
-                Add(p, 1, 1);
-                Add(p, 2, 1);
-                c.Send(id, ok);
-                break;
-            case UPGRADE:
-            case UPGRADE_CONFIRM:
-            case RESOLVE:
-                int voidId = body.ReadInt();
-                v = p.Voids.FirstOrDefault(x => x.Id == voidId);
-                if (v == null) { c.Send(id, refused); break; }
-                short raised = (short)(5 * v.Level);
-                if (id == UPGRADE)
-                {
-                    ok.Int(v.Id).Byte(2).Short(v.Attributes[0] + raised).Short(v.Attributes[1] + raised);
-                    p.WriteMaterials(ok, false);
-                }
-                else if (id == UPGRADE_CONFIRM)
-                {
-                    v.Attributes = new short[] { (short)(v.Attributes[0] + raised), (short)(v.Attributes[1] + raised) };
-                    v.Level++;
-                    v.Write(ok);
-                }
-                else
-                {
-                    p.Voids.Remove(v);
-                    Add(p, v.Type, v.Level);
-                    ok.Int(v.Id);
-                    p.WriteMaterials(ok, false);
-                    ok.Byte(1).Short(v.Type).Short(v.Level);
-                }
-                c.Send(id, ok);
-                break;
-            case RANDOM_DROP:
-                body.ReadInt();
-                body.ReadByte();
-                byte stage = body.ReadByte(), subStage = body.ReadByte();
-                c.Send(id, ok.Byte(1).Short(subStage).Short(stage + 1).Byte(0));
-                break;
-            case REWARD_AFTER_GAME:
-            case REWARD:
-                body.ReadInt();
-                body.ReadByte();
-                short type = (short)(body.ReadByte() + 1);
-                body.ReadByte();
-                int count = body.ReadInt() / 10 + 1;
-                if (!body.ReadBool()) count = 0;
-                Add(p, type, count);
-                ok.Short(count);
-                for (int i = 0; i < count; i++) ok.Short(type);
-                c.Send(REWARD, ok);
-                break;
-            default:
-                return false;
+            q["difficultMode"] = body.ReadByte().ToString();
+            q["stageId"] = body.ReadByte().ToString();
+            q["subStageId"] = body.ReadByte().ToString();
         }
+        if (id == REWARD || id == REWARD_AFTER_GAME)
+        {
+            q["totalKill"] = body.ReadInt().ToString();
+            q["isWin"] = body.ReadBool() ? "1" : "0";
+        }
+        ServerBuffer reply = new ServerBuffer();
+        lock (WebServer.gate) WebVoids.Answer(name, q, reply);
+        c.Send(id == REWARD_AFTER_GAME ? REWARD : id, reply);
         return true;
-    }
-
-    static void Add(GamePlayer p, short type, int count)
-    {
-        short have;
-        p.Materials.TryGetValue(type, out have);
-        p.Materials[type] = (short)(have + count);
     }
 }

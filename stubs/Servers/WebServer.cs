@@ -40,7 +40,7 @@ public static class WebServer
         { "ad012", new byte[] { 1, 1 } }, { "ad013", new byte[] { 1, 2 } }, { "iap003", new byte[] { 1, 0 } }
     };
     static readonly HashSet<string> installs = new HashSet<string>();
-    static readonly object gate = new object();
+    public static readonly object gate = new object();
     static TcpListener listener;
     public static int Port;
 

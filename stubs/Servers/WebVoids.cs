@@ -1,5 +1,6 @@
-// The stand-in void server's paths (/Sw2/SwVoid*, SwPvpExpIap): a user's voids and materials. A void request needs the
-// account login's session (else GLOBAL_ACCOUNT_NOT_VERIFIED, which sends the client through SwVoidLogin and SwVoidAccountPass).
+// The stand-in void server's paths (/Sw2/SwVoid*, SwPvpExpIap; the game server's TCP void requests come here too, GameVoids):
+// a user's voids and materials. A void request needs the account login's session (else GLOBAL_ACCOUNT_NOT_VERIFIED, which sends
+// the client through SwVoidLogin and SwVoidAccountPass).
 // Costs, rolls and gifts are those of the game's Void sheets (Resources/Data/DataTable.prefab): level L of a void of type T costs
 // L of material (L-1)*100+T+1 (Void_ComposeTable; making one is level 1), an attribute rises 1 to 5 a level (Void_UpgradeAttribute),
 // the passive skills are one of type 1 (ids 1-4) and one of type 2 (ids 5-8) (Void_PassiveSkill), the first boss gives materials

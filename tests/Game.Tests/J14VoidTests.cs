@@ -50,6 +50,27 @@ public class J14VoidTests
     }
 
     [Fact]
+    public void AVoidMadeOverTheGameServerIsTheVoidServersAndCostsItsMaterials()
+    {
+        int port = GameServerLink.StartServer();
+        UserState user = OnlineAtTheVoidMenu();
+        WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, account.Id, "Ann");
+
+        network.SendRequest(new SwVoidCreateRequest(ESwVoidType.MEDIC));
+        GameServerLink.Pump(network, () => user.swVoidList.Count == 1);
+        network.SendRequest(new SwVoidFirstBossStaticMaterialsRequest());
+        network.SendRequest(new SwVoidFirstBossStaticMaterialsRequest());
+        network.SendRequest(new SwVoidGetDataRequest());
+        GameServerLink.Pump(network, () => user.GetMaterialNumber(1) == 6);
+
+        Assert.Equal(ESwVoidType.MEDIC, (ESwVoidType)account.Voids[0].Type);
+        Assert.Equal(5, user.GetMaterialNumber(2));
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
     public void TheEquippedVoidComesIntoBattleWithThePlayerAndItsSkillButtonSetsItOff()
     {
         SwVoid swVoid = ReadyInBattle(ESwVoidType.DEMOMAN);
