@@ -105,7 +105,11 @@ public class LocalPlayer : Player
 
 	public void SendOnlineRebirthRequest(int loadoutID)
 	{
-		ReSpawnPVE();
+		userState.SetCurrentCustomizeDataID(loadoutID);
+		userState.LoadCurrentCustomize(false, ECharacter.NONE);
+		InitSkills();
+		InitWeapons();
+		ReSpawnAtPointVS(GetSeatID());
 	}
 
 	public void SendWaitVSRebirthRequest()

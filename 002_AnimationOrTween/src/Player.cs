@@ -178,6 +178,18 @@ public class Player : GameUnit
 		MaxHp = BasicMaxHp = BASIC_MAX_HP;
 		Hp = MaxHp;
 		Speed = BasicSpeed = BASIC_SPEED;
+		InitWeapons();
+		mLastPosition = entityTransform.position;
+		mInvincible = false;
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			CreatePlayerSign();
+		}
+		SetState(IDLE_STATE);
+	}
+
+	public void InitWeapons()
+	{
 		weaponList = userState.GetBattleWeapons();
 		foreach (Weapon w in weaponList)
 		{
@@ -190,13 +202,6 @@ public class Player : GameUnit
 		{
 			ChangeWeapon(weaponList[0]);
 		}
-		mLastPosition = entityTransform.position;
-		mInvincible = false;
-		if (GameApp.GetInstance().GetGameMode().IsVSMode())
-		{
-			CreatePlayerSign();
-		}
-		SetState(IDLE_STATE);
 	}
 
 	public void InitSkills()

@@ -521,6 +521,11 @@ public class UserState
 		return mCurrentCustomizeDataID;
 	}
 
+	public void SetCurrentCustomizeDataID(int id)
+	{
+		mCurrentCustomizeDataID = id;
+	}
+
 	public void LoadCurrentCustomize(bool isSingle, ECharacter character)
 	{
 		if (isSingle || mOnlinePlayer == null || mOnlinePlayer.GetOnlineCustomizeById(mCurrentCustomizeDataID) == null)
