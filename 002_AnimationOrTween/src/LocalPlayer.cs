@@ -127,7 +127,12 @@ public class LocalPlayer : Player
 
 	public void OnCastBossSkill(int skillId)
 	{
-		BossSkillScore++;
+		PlayerBossState state = PlayerBossState.States[(byte)skillId] as PlayerBossState;
+		SetState(state);
+		if (GameApp.GetInstance().GetGameMode().IsBossVSPlayer())
+		{
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new PlayerBossStateRequest(state));
+		}
 	}
 
 	public void TryCastBossActiveBuffer(int skillId)
@@ -137,5 +142,20 @@ public class LocalPlayer : Player
 
 	public void OnCastBossActiveBuffer(short skillId)
 	{
+		GiantBetrayalModeLogic logic = GameApp.GetInstance().GetGameWorld().VsBattleLogic as GiantBetrayalModeLogic;
+		if (logic == null)
+		{
+			return;
+		}
+		logic.PlayerBossActiveBuff(skillId, playerSkill);
+		foreach (GameObject joystick in HUDBase.instance.m_BossStickmanager.m_SkillJoysticks)
+		{
+			SkillStick stick = joystick.GetComponent<SkillStick>();
+			if (stick.ID == skillId)
+			{
+				stick.SetTimer((byte)BossIndex);
+				stick.mEffectTime = logic.getActiveBufferEffectTime(skillId);
+			}
+		}
 	}
 }
