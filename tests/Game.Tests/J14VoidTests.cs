@@ -35,16 +35,75 @@ public class J14VoidTests
     }
 
     [Fact]
-    public void AVoidRequestTheServerNoLongerKnowsTheSessionOfLogsInAgainAndGoesThrough()
+    public void AVoidRequestOfANewSessionTheServerNoLongerKnowsLogsInAgainAndGoesThroughToTheAddressTheLoginGave()
     {
         UserState user = OnlineAtTheVoidMenu();
         WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
         account.LoggedIn = false;
+        user.SetServerAddress(string.Empty);
+        user.SetVoidServerPort(0);
 
         WebLink.Send(new SwVoidCreateWWWRequest((ESwVoidType)0), () => user.swVoidList.Count == 1);
 
         Assert.True(account.LoggedIn);
         Assert.Single(account.Voids);
+    }
+
+    [Fact]
+    public void AVoidMadeOverTheGameServerIsTheVoidServersAndCostsItsMaterials()
+    {
+        int port = GameServerLink.StartServer();
+        UserState user = OnlineAtTheVoidMenu();
+        WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, account.Id, "Ann");
+
+        network.SendRequest(new SwVoidCreateRequest(ESwVoidType.MEDIC));
+        GameServerLink.Pump(network, () => user.swVoidList.Count == 1);
+        network.SendRequest(new SwVoidFirstBossStaticMaterialsRequest());
+        network.SendRequest(new SwVoidFirstBossStaticMaterialsRequest());
+        network.SendRequest(new SwVoidGetDataRequest());
+        GameServerLink.Pump(network, () => user.GetMaterialNumber(1) == 6);
+
+        Assert.Equal(ESwVoidType.MEDIC, (ESwVoidType)account.Voids[0].Type);
+        Assert.Equal(5, user.GetMaterialNumber(2));
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void TheEquippedVoidComesIntoBattleWithThePlayerAndItsSkillButtonSetsItOff()
+    {
+        SwVoid swVoid = ReadyInBattle(ESwVoidType.DEMOMAN);
+        Assert.Equal(ESwVoidType.DEMOMAN, swVoid.mType);
+
+        Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
+
+        Assert.Same(SwVoidDemoman.Explode_STATE, swVoid.GetState());
+    }
+
+    [Fact]
+    public void AMedicVoidsSkillHealsItsHurtPlayerUnderTheHealEffect()
+    {
+        Player player = ReadyInBattle(ESwVoidType.MEDIC).GetPlayer();
+        player.Hp = player.MaxHp / 2;
+
+        Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
+        J2EnemyTests.RunUntil(() => player.Hp > player.MaxHp / 2);
+
+        Transform heal = null;
+        foreach (Transform child in player.GetTransform()) if (child.name == "VFX" + (int)HIT_ANIMATION_TYPE.HEAL) heal = child;
+        Assert.True(heal.gameObject.activeSelf);
+    }
+
+    static SwVoid ReadyInBattle(ESwVoidType type)
+    {
+        J2Tests.NewSave();
+        UserState user = GameApp.GetInstance().GetUserState();
+        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, type = (byte)type, level = 1, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
+        user.SwVoidIdInUsing = 3;
+        SwVoid swVoid = J2Tests.StartFirstMission().GetLocalPlayer().mSwVoid;
+        J2EnemyTests.RunUntil(() => HUDBase.instance != null && swVoid.IsReadyForActiveSkill());
+        return swVoid;
     }
 
     [Fact]
