@@ -81,6 +81,7 @@ public class StateRebirth : MonoBehaviour
 		{
 			UIEventListener.Get(ExitButton).onClick += OnButtonClicked;
 		}
+		UIEventListener.Get(RebirthButton).onClick += OnButtonClicked;
 		if (GameApp.GetInstance().GetGameMode().IsSingle())
 		{
 			UIEventListener.Get(VideoRebirthButton).onClick += OnButtonClicked;
@@ -536,6 +537,10 @@ public class StateRebirth : MonoBehaviour
 			{
 				((HUDOnline)HUDBase.instance).Exit();
 			}
+		}
+		else if (go == RebirthButton)
+		{
+			RebirthClicked();
 		}
 		else if (go == VideoRebirthButton)
 		{
