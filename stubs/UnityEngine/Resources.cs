@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity 4): data files under Resources/ load as TextAssets, .prefab files as their object tree; art loads as a blank placeholder.
+// Stand-in for UnityEngine.Resources (Unity 4): data files under Resources/ load as TextAssets, .prefab files as their object tree, .png files as Texture2Ds; other art loads as a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +24,12 @@ namespace UnityEngine
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name) : null;
             if (file != null && file.EndsWith(".prefab") && (t == null || t == typeof(GameObject)))
                 o = PrefabFile.Read(name, file);
+            else if (file != null && file.EndsWith(".png") && (t == null || t == typeof(Texture2D)))
+            {
+                Texture2D tex = new Texture2D(0, 0) { nm = name };
+                tex.LoadImage(File.ReadAllBytes(file));
+                o = tex;
+            }
             else if (file != null && (t == null || t == typeof(TextAsset)))
                 o = new TextAsset { nm = name, data = File.ReadAllBytes(file) };
             else if (t == null || t == typeof(GameObject))
