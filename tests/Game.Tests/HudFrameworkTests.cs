@@ -4,23 +4,6 @@ using Xunit;
 
 public class HudFrameworkTests
 {
-    class RecordingUI : GameUI
-    {
-        public List<string> Calls = new List<string>();
-        protected override void OnInit(GameUIBundle bundle) { Calls.Add("init:" + bundle.Get("Key")); LoadSubUI(new RecordingSubUI(Calls)); }
-        protected override void OnUIUpdate() { Calls.Add("update"); }
-        protected override void OnShow() { Calls.Add("show"); }
-        protected override void OnHide() { Calls.Add("hide"); }
-    }
-
-    class RecordingSubUI : GameSubUI
-    {
-        List<string> calls;
-        public RecordingSubUI(List<string> calls) { this.calls = calls; }
-        protected override void OnCreate() { calls.Add("sub-create"); }
-        protected override void OnDestroy() { calls.Add("sub-destroy"); }
-    }
-
     class Listener : GameUIListener
     {
         public List<GameUIStatus> Closed = new List<GameUIStatus>();
@@ -28,25 +11,29 @@ public class HudFrameworkTests
     }
 
     [Fact]
-    public void AScreenTakesItsStatusAndBundleAndTellsItsListenerWhenItCloses()
+    public void TheStoryDialogShowsItsLinesInTurnAndTellsItsListenerWhenSkipped()
     {
-        EngineLoop.Reset();
-        RecordingUI ui = new GameObject("StoryDialog").AddComponent<RecordingUI>();
-        Listener listener = new Listener();
+        SaveTests.FreshUser();
+        GameUIManager manager = new GameObject("GameUIManager").AddComponent<GameUIManager>();
         GameUIBundle bundle = new GameUIBundle();
-        bundle.Add("Key", "value");
-
-        ui.InitUI(GameUIStatus.StoryDialog);
-        ui.SetGameUIBundle(bundle);
-        ui.SetListener(listener);
+        bundle.Add(UIStoryDialog.BUNDLE_KEY_STORY_DIALOG, UserStateUI.GetInstance().StoryDialogManager.LoadDialog("1-1"));
+        Listener listener = new Listener();
+        manager.LoadUI(GameUIStatus.StoryDialog, bundle, listener);
         EngineLoop.Frames(1);
-        ui.gameObject.SetActive(false);
-        ui.gameObject.SetActive(true);
-        Object.Destroy(ui.gameObject);
-        EngineLoop.Frames(1);
+        UILabel left = SceneBuilder.Find("Word").GetComponent<UILabel>();
 
-        Assert.Equal(GameUIStatus.StoryDialog, ui.UIStatus);
-        Assert.Equal(new[] { "show", "init:value", "sub-create", "update", "hide", "show", "update", "hide", "sub-destroy" }, ui.Calls.ToArray());
+        Assert.True(SceneBuilder.Click("NextButton"));
+        Assert.Equal("LOC_DIALOG_1_1_1", left.text);
+        Assert.True(SceneBuilder.Click("NextButton"));
+        Assert.True(SceneBuilder.Click("NextButton"));
+        Assert.Equal("LOC_DIALOG_1_1_2", left.text);
+        Assert.True(SceneBuilder.Click("NextButton"));
+        Assert.False(left.gameObject.activeInHierarchy);
+        Assert.Equal("LOC_DIALOG_NAME_2", SceneBuilder.Find("Name").GetComponent<UILabel>().text);
+
+        Assert.True(SceneBuilder.Click("SkipButton"));
+        EngineLoop.Frames(2);
+        Assert.Null(manager.GetGameUI(GameUIStatus.StoryDialog));
         Assert.Equal(new[] { GameUIStatus.StoryDialog }, listener.Closed.ToArray());
     }
 

@@ -3,17 +3,23 @@ using Xunit;
 public class J20AchievementTests
 {
     [Fact]
-    public void AnAchievementCompletesWhenItsCounterReachesTheTarget()
+    public void ContinuingFromTheWinPageRecordsTheMissionAchievement()
     {
-        UserState user = SaveTests.FreshUser();
-        user.Achievement = new AchievementState();
+        J2Tests.NewSave();
+        UserState user = GameApp.GetInstance().GetUserState();
+        GameWorld world = J2Tests.StartFirstMission();
+        J2EnemyTests.RunUntil(() => world.GetEnemies().Count == 3);
+        foreach (Enemy enemy in new System.Collections.ArrayList(world.GetEnemies().Values))
+        {
+            enemy.OnHit(new DamageProperty(world.GetLocalPlayer(), enemy.MaxHp + 1));
+        }
+        J2EnemyTests.RunUntil(() => SceneBuilder.Find("ContinueButton") != null, 1200);
+        Assert.False(user.Achievement.IsCompleted(3));
 
-        user.Achievement.AddTotalCash(9999);
-        Assert.False(user.Achievement.IsCompleted(1));
-        user.Achievement.AddTotalCash(1);
+        Assert.True(SceneBuilder.Click("ContinueButton"));
 
-        Assert.True(user.Achievement.IsCompleted(1));
-        Assert.False(user.Achievement.IsCompleted(2));
+        Assert.True(user.Achievement.IsCompleted(3));
+        Assert.Equal(1, user.Achievement.GetCounter(AchievementState.EAchievementType.MISSION_WON));
     }
 
     [Fact]

@@ -40,7 +40,6 @@ public class J3Tests
         UserState user = GameApp.GetInstance().GetUserState();
         user.AddMithril(100);
         LocalPlayer player = world.GetLocalPlayer();
-        StateRebirth rebirth = HUDBase.instance.GetComponentInChildren<StateRebirth>();
         int price = StateRebirth.GetCurrentRebirthPrice();
 
         for (int i = 1; i <= 2; i++)
@@ -50,7 +49,8 @@ public class J3Tests
             J2EnemyTests.RunUntil(() => player.State == Player.WAIT_REBIRTH_STATE);
             EngineLoop.Frame();
 
-            rebirth.RebirthClicked();
+            Assert.True(SceneBuilder.Click("RebirthButton"));
+            EngineLoop.Frame();
 
             Assert.Equal(mithril - price * i, user.GetMithril());
             Assert.True(player.InPlayingState());
