@@ -88,6 +88,10 @@ public class GameWorld
 			{
 				OpenResultUI();
 			}
+			else if (!Exit)
+			{
+				SubmitBattleScores();
+			}
 		}
 	}
 
@@ -949,6 +953,16 @@ public class GameWorld
 		{
 			EnemySpawnScript.Instance.ClearEventEnemy();
 		}
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			foreach (Enemy enemy in mEnemies.Values)
+			{
+				if (enemy.IsBoss())
+				{
+					DailyBonusManager.GetInstance().CheckBossQuest(enemy.EnemyType, (byte)userState.GetSelectedDifficultMode());
+				}
+			}
+		}
 	}
 
 	public bool GetFirstComplete()
@@ -958,6 +972,16 @@ public class GameWorld
 
 	public void SubmitBattleScores()
 	{
+		NetworkManager networkManager = GameApp.GetInstance().GetNetworkManager();
+		UserState userState = GameApp.GetInstance().GetUserState();
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			PlayerVSStatistics statistics = mLocalPlayer.VSStatistics;
+			networkManager.SendRequest(new VSUploadStatisticsRequest((short)statistics.Kills, (short)statistics.Death, (short)statistics.Assist, (short)statistics.GoodAssist,
+				(short)statistics.Capture, (short)statistics.Assassinate, (short)statistics.ControlPoint, (short)statistics.ControlPointAssist, (short)statistics.StopHim));
+		}
+		networkManager.SendRequest(new UploadBattleStateRequest(userState));
+		networkManager.SendRequest(new UploadGlobalDataRequest(userState));
 	}
 
 	public static void RefreshHeadFrame(UISprite headFrame)

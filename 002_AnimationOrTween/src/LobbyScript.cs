@@ -40,6 +40,11 @@ public class LobbyScript : MonoBehaviour, UIMsgListener
 		PlayerName.text = Lobby.GetInstance().GetUserName();
 		PlayerRank.text = Rank.GetRankLevelString(userState.GetRank().rankID);
 		ShowLobbyUI();
+		NetworkManager networkManager = GameApp.GetInstance().GetNetworkManager();
+		if (networkManager != null)
+		{
+			networkManager.SendRequest(new UploadTFRequest(userState.GetFriendType() == FriendType.Twitter, userState.GetFriendType() == FriendType.Facebook));
+		}
 	}
 
 	void OnDestroy()

@@ -1,6 +1,7 @@
 // Stand-in for the game server: TCP on 127.0.0.1, the game's framing (short packet id, int body length, body; big-endian).
-// It keeps logged-in players, their saves, loadouts, money, daily rewards, quests and voids, and the rooms, and answers
-// each request from that state; inside a room it relays the in-match requests to the other players as the response with
+// It keeps logged-in players, their saves, loadouts, money, daily rewards and quests (counted from a boss check, a survival
+// game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
+// the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
 // the same id.
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,7 @@ using System.Threading;
 
 public static class GameServer
 {
-    const short TEST = 1, LOGIN = 2, UPLOAD_DATA = 3, PLAYER_NAME = 9, TIME = 11, ROOM_TIME = 12, UPLOAD_LOADOUT = 14;
+    const short TEST = 1, LOGIN = 2, UPLOAD_DATA = 3, PLAYER_NAME = 9, BATTLE_STATE = 10, TIME = 11, ROOM_TIME = 12, UPLOAD_LOADOUT = 14;
     const short CREATE_ROOM = 20, JOIN_ROOM = 21, ROOM_DATA = 22, ROOM_LIST = 23, SEARCH_ROOM = 24, QUICK_JOIN = 25;
     const short QUICK_JOIN_ADVANCED = 26, CHANGE_SEAT = 27, LEAVE_ROOM = 28, START_GAME = 29;
     const short DAILY_LOGIN_REWARD = 40, DAILY_QUEST_FINAL = 41, QUEST_GOLD = 42, QUEST_INFO = 43, DAILY_REWARD_INFO = 44, ANNOUNCEMENT = 45;
@@ -19,6 +20,7 @@ public static class GameServer
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130;
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
+    const byte SURVIVAL = 2;
     const string RECORD_VERSION = "120";
 
     // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
@@ -192,6 +194,9 @@ public static class GameServer
                 if (boss.Type == 1 && boss.Done == 0 && boss.QuestId == body.ReadByte() && boss.IsHeroic == body.ReadByte()) Progress(c, boss, boss.Value);
                 break;
             case VS_STATISTICS: Progress(c, p.Quests[2], body.ReadShort()); break;
+            case BATTLE_STATE:
+                if (c.Room != null && c.Room.Started && c.Room.Mode == SURVIVAL) Progress(c, p.Quests[1], 1);
+                break;
             case PLAYER_BUFF:
                 int buffCount = body.ReadByte();
                 int[] channels = Enumerable.Range(0, buffCount).Select(i => body.ReadInt()).ToArray();

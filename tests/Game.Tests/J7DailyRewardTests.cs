@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,28 @@ public class J7DailyRewardTests
         Placeholders.Click(today);
         GameServerLink.Pump(network, () => messages.IsMessageShow());
         Assert.Equal(cash + 1000, user.GetCash());
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void BeatingTodaysQuestBossOnlineCountsTheBossQuestOnTheServer()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager network = null;
+        GameWorld world = J2EnemyTests.NewBattle(() =>
+        {
+            List<DailyQuest> before = DailyBonusManager.GetInstance().GetQuestList();
+            network = GameServerLogin.OnlineThroughGameApp(port, 702, "Finn");
+            GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetQuestList() != before);
+            GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
+        });
+        DailyQuest quest = DailyBonusManager.GetInstance().GetQuestList().Find(q => q.type == (byte)DailyQuest.EDailyQuestType.BOSS);
+        GameWorld.SpawnBoss((EnemyType)(quest.questId + EnemyType.SLASHER - 1), 0, Vector3.zero);
+
+        world.OnMainMissionFinished();
+
+        GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetQuestList()[quest.index].hasDone == 1);
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
