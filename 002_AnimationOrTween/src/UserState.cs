@@ -1693,6 +1693,11 @@ public class UserState
 		}
 	}
 
+	public List<OnlineFriend> GetRequestList()
+	{
+		return mRequestList;
+	}
+
 	public void SetRequestList(List<OnlineFriend> requestList)
 	{
 		mRequestList = requestList;
