@@ -12,6 +12,7 @@ public class J2Tests
         string dir = Path.Combine(Path.GetTempPath(), "j2-" + Guid.NewGuid().ToString("N"));
         EngineLoop.Settings["persistentDataPath"] = dir;
         typeof(GameApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(MissionManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Lobby.GetInstance().IsMasterPlayer = false;
         EngineLoop.SceneBuilder = SceneBuilder.Build;
         GameApp.GetInstance().GetUserState().Init();
