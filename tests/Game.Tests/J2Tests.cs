@@ -13,6 +13,7 @@ public class J2Tests
         EngineLoop.Settings["persistentDataPath"] = dir;
         typeof(GameApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(GlobalData).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(MissionManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Lobby.GetInstance().IsMasterPlayer = false;
         EngineLoop.SceneBuilder = SceneBuilder.Build;
         GameApp.GetInstance().GetUserState().Init();
