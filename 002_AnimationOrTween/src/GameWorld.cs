@@ -90,6 +90,10 @@ public class GameWorld
 				MissionClock.StopAtEnd();
 			}
 			OpenResultUI();
+			if (!GameApp.GetInstance().GetGameMode().IsSingle() && !Exit)
+			{
+				SubmitBattleScores();
+			}
 		}
 	}
 
@@ -170,6 +174,13 @@ public class GameWorld
 				MissionManager.GetInstance().Init();
 			}
 			MissionManager.GetInstance().LevelInit();
+		}
+		TrySpawnSwVoid(mLocalPlayer);
+		OnlineFriend partner = GlobalData.GetInstance().Partner;
+		if (GameApp.GetInstance().GetGameMode().IsSingle() && partner != null)
+		{
+			CreateRobot(partner);
+			GameApp.GetInstance().GetUserState().GetFriendRemainDictionary()[partner.GetUserId()]--;
 		}
 		GameApp.GetInstance().GetLevelManager().OnLoadingFinished();
 	}
@@ -683,10 +694,21 @@ public class GameWorld
 
 	public void PlayVFXOnPlayer(Player player, int skillID)
 	{
+		StopVFXOnPlayer(player, skillID);
+		GameObject vfx = Pool.sAllocate(skillID == (int)HIT_ANIMATION_TYPE.HEAL ? EffectName.VD4_HEAL : "SW2_Effect/Skill_" + skillID, player.GetPosition());
+		vfx.name = "VFX" + skillID;
+		vfx.transform.parent = player.GetTransform();
 	}
 
 	public void StopVFXOnPlayer(Player player, int skillID)
 	{
+		foreach (Transform child in player.GetTransform())
+		{
+			if (child.name == "VFX" + skillID)
+			{
+				Pool.sGetInstance().Deallocate(child.gameObject);
+			}
+		}
 	}
 
 	public void AddRadarPoint(string tag, string key, Transform transform)
@@ -785,14 +807,17 @@ public class GameWorld
 		return null;
 	}
 
-	public Robot CreateRobot()
+	public Robot CreateRobot(UserState state = null)
 	{
-		return CreateRobot(ERobotType.XIAOHUOBAN, mLocalPlayer.GetPosition() + mLocalPlayer.GetTransform().right * 2.0f, mLocalPlayer.GetTransform().rotation);
+		return CreateRobot(ERobotType.XIAOHUOBAN, mLocalPlayer.GetPosition() + mLocalPlayer.GetTransform().right * 2.0f, mLocalPlayer.GetTransform().rotation, state);
 	}
 
 	public Robot CreateRobot(OnlineFriend friend)
 	{
-		Robot robot = CreateRobot();
+		UserState friendState = new UserState();
+		friendState.Init();
+		friendState.SetSingleCustomize(friend.GetCustomize());
+		Robot robot = CreateRobot(friendState);
 		robot.Name = friend.GetName();
 		return robot;
 	}
@@ -802,10 +827,10 @@ public class GameWorld
 		return CreateRobot(type, mLocalPlayer.GetPosition(), mLocalPlayer.GetTransform().rotation);
 	}
 
-	public Robot CreateRobot(ERobotType type, Vector3 position, Quaternion rotation)
+	public Robot CreateRobot(ERobotType type, Vector3 position, Quaternion rotation, UserState state = null)
 	{
 		Robot robot = new Robot(type);
-		robot.userState = GameApp.GetInstance().GetUserState();
+		robot.userState = state;
 		robot.Init();
 		robot.CreateNavMeshAgent();
 		robot.SetPosition(position);
@@ -902,10 +927,69 @@ public class GameWorld
 
 	public void SpawnLocalSwVoid()
 	{
+		UserState userState = GameApp.GetInstance().GetUserState();
+		SwVoidSavedata swVoidSavedata;
+		if (!userState.swVoidList.TryGetValue(userState.SwVoidIdInUsing, out swVoidSavedata))
+		{
+			return;
+		}
+		SwVoid swVoid;
+		string prefabName;
+		switch (swVoidSavedata.GetType())
+		{
+			case ESwVoidType.SOLDIER:
+				swVoid = new SwVoidSoldier();
+				prefabName = "V1_Nirvana_0";
+				break;
+			case ESwVoidType.SCOUT:
+				swVoid = new SwVoidScout();
+				prefabName = "V2_Twilight_0";
+				break;
+			case ESwVoidType.MEDIC:
+				swVoid = new SwVoidMedic();
+				prefabName = "V3_Hygeio_0";
+				break;
+			case ESwVoidType.DEMOMAN:
+				swVoid = new SwVoidDemoman();
+				prefabName = "V4_Collapsar_0";
+				break;
+			case ESwVoidType.HEAVY:
+				swVoid = new SwVoidHeavy();
+				prefabName = "V5_Catalyst_0";
+				break;
+			default:
+				swVoid = new SwVoidSpy();
+				prefabName = "V1_NirvanaSpy";
+				break;
+		}
+		if (swVoidSavedata.GetType() != ESwVoidType.SPY)
+		{
+			prefabName += swVoidSavedata.IsHighLevel() ? "2" : "1";
+		}
+		GameObject prefab = Resources.Load("Character/SwVoid/L1/" + prefabName) as GameObject;
+		swVoid.SetSavedata(swVoidSavedata);
+		swVoid.init(Object.Instantiate(prefab) as GameObject, mLocalPlayer);
+		if (HUDBase.instance != null)
+		{
+			HUDBase.instance.m_SkillHUDManager.RefreshSkillButtons();
+		}
 	}
 
 	public void TrySpawnSwVoid(Player player)
 	{
+		UserState userState = player.GetUserState();
+		if (!userState.swVoidList.ContainsKey(userState.SwVoidIdInUsing))
+		{
+			return;
+		}
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			GameApp.GetInstance().GetNetworkManager().SendRequest(new SwVoidSpawnRequest(userState.swVoidList[userState.SwVoidIdInUsing]));
+		}
+		else
+		{
+			SpawnLocalSwVoid();
+		}
 	}
 
 	public BossCoop GetBossCoop()
@@ -937,6 +1021,16 @@ public class GameWorld
 		{
 			EnemySpawnScript.Instance.ClearEventEnemy();
 		}
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			foreach (Enemy enemy in mEnemies.Values)
+			{
+				if (enemy.IsBoss())
+				{
+					DailyBonusManager.GetInstance().CheckBossQuest(enemy.EnemyType, (byte)userState.GetSelectedDifficultMode());
+				}
+			}
+		}
 	}
 
 	public bool GetFirstComplete()
@@ -946,6 +1040,16 @@ public class GameWorld
 
 	public void SubmitBattleScores()
 	{
+		NetworkManager networkManager = GameApp.GetInstance().GetNetworkManager();
+		UserState userState = GameApp.GetInstance().GetUserState();
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			PlayerVSStatistics statistics = mLocalPlayer.VSStatistics;
+			networkManager.SendRequest(new VSUploadStatisticsRequest((short)statistics.Kills, (short)statistics.Death, (short)statistics.Assist, (short)statistics.GoodAssist,
+				(short)statistics.Capture, (short)statistics.Assassinate, (short)statistics.ControlPoint, (short)statistics.ControlPointAssist, (short)statistics.StopHim));
+		}
+		networkManager.SendRequest(new UploadBattleStateRequest(userState));
+		networkManager.SendRequest(new UploadGlobalDataRequest(userState));
 	}
 
 	public static void RefreshHeadFrame(UISprite headFrame)

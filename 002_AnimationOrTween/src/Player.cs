@@ -178,6 +178,18 @@ public class Player : GameUnit
 		MaxHp = BasicMaxHp = BASIC_MAX_HP;
 		Hp = MaxHp;
 		Speed = BasicSpeed = BASIC_SPEED;
+		InitWeapons();
+		mLastPosition = entityTransform.position;
+		mInvincible = false;
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			CreatePlayerSign();
+		}
+		SetState(IDLE_STATE);
+	}
+
+	public void InitWeapons()
+	{
 		weaponList = userState.GetBattleWeapons();
 		foreach (Weapon w in weaponList)
 		{
@@ -190,9 +202,6 @@ public class Player : GameUnit
 		{
 			ChangeWeapon(weaponList[0]);
 		}
-		mLastPosition = entityTransform.position;
-		mInvincible = false;
-		SetState(IDLE_STATE);
 	}
 
 	public void InitSkills()
@@ -218,6 +227,10 @@ public class Player : GameUnit
 		if (mVehicle != null)
 		{
 			mVehicle.Loop();
+		}
+		if (mSwVoid != null)
+		{
+			mSwVoid.Loop(deltaTime);
 		}
 		playerSkill.Loop();
 	}
@@ -942,14 +955,17 @@ public class Player : GameUnit
 
 	public void EnableKillStreak(int killStreakId)
 	{
+		playerSkill.EnableKillStreak(killStreakId);
 	}
 
 	public void TriggerSkillFromOtherPlayer(int skillId)
 	{
+		playerSkill.TriggerSkillFromOtherPlayer(skillId);
 	}
 
-	public void TrySendPlayerSkillCheck(bool force, int skillId, int value)
+	public void TrySendPlayerSkillCheck(bool isOnCheck, byte triggerType, int skillId)
 	{
+		playerSkill.TrySendPlayerSkillCheck(isOnCheck, triggerType, skillId);
 	}
 
 	public void InitSkillButton(List<StateSkill> skillList, int count)
@@ -963,6 +979,13 @@ public class Player : GameUnit
 
 	public void CreatePlayerSign()
 	{
+		if (mPlayerSign == null)
+		{
+			mPlayerSign = new GameObject("PlayerSign");
+			mPlayerSign.transform.parent = entityTransform;
+			mPlayerSign.transform.localPosition = Vector3.zero;
+		}
+		mPlayerSign.SetActive(false);
 	}
 
 	public void ShowPlayerSignObject()

@@ -521,6 +521,11 @@ public class UserState
 		return mCurrentCustomizeDataID;
 	}
 
+	public void SetCurrentCustomizeDataID(int id)
+	{
+		mCurrentCustomizeDataID = id;
+	}
+
 	public void LoadCurrentCustomize(bool isSingle, ECharacter character)
 	{
 		if (isSingle || mOnlinePlayer == null || mOnlinePlayer.GetOnlineCustomizeById(mCurrentCustomizeDataID) == null)
@@ -1572,6 +1577,7 @@ public class UserState
 		if (bNeedResetFriendTime)
 		{
 			mFriendRemainDictionary.Clear();
+			SetFriendDictionary(mFriendDictionary);
 		}
 	}
 
@@ -1678,6 +1684,18 @@ public class UserState
 	public void SetFriendDictionary(Dictionary<int, OnlineFriend> friendDictionary)
 	{
 		mFriendDictionary = friendDictionary;
+		foreach (OnlineFriend friend in friendDictionary.Values)
+		{
+			if (!mFriendRemainDictionary.ContainsKey(friend.GetUserId()))
+			{
+				mFriendRemainDictionary[friend.GetUserId()] = friend.GetMaxCount();
+			}
+		}
+	}
+
+	public List<OnlineFriend> GetRequestList()
+	{
+		return mRequestList;
 	}
 
 	public void SetRequestList(List<OnlineFriend> requestList)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -24,21 +25,43 @@ public class J7DailyRewardTests
         NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 701, "Erin");
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetLoginDays() == 1);
         Assert.False(DailyBonusManager.GetInstance().GetHasRecievedReward());
-        GameObject bonusPage = new GameObject("UIDailyBonus");
-        bonusPage.AddComponent<UIDailyBonus>();
-        bonusPage.SetActive(false);
-        UIDailyLoginReward today = new GameObject("Day1").AddComponent<UIDailyLoginReward>();
-        today.button = new GameObject("Button");
         UserState user = GameApp.GetInstance().GetUserState();
+        user.SetOnlineRegisted(true);
+        UIDailyBonus page = StorePage.Load<UIDailyBonus>("Scene/DailyBonus");
+        page.ChangePage(UIDailyBonus.EDailyBonusState.LOGIN);
+        GameObject today = page.m_DailyLoginRewards[0].button;
         int cash = user.GetCash();
 
-        today.OnButtonClick(today.button);
+        Placeholders.Click(today);
         GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetHasRecievedReward());
         Assert.Equal(cash + 1000, user.GetCash());
+        Assert.Equal("X1000", page.rewardInfoPanel.GetComponentInChildren<UIDailyRewardInfo>().amountLabel.text);
 
-        today.OnButtonClick(today.button);
+        Placeholders.Click(today);
         GameServerLink.Pump(network, () => messages.IsMessageShow());
         Assert.Equal(cash + 1000, user.GetCash());
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void BeatingTodaysQuestBossOnlineCountsTheBossQuestOnTheServer()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager network = null;
+        GameWorld world = J2EnemyTests.NewBattle(() =>
+        {
+            List<DailyQuest> before = DailyBonusManager.GetInstance().GetQuestList();
+            network = GameServerLogin.OnlineThroughGameApp(port, 702, "Finn");
+            GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetQuestList() != before);
+            GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
+        });
+        DailyQuest quest = DailyBonusManager.GetInstance().GetQuestList().Find(q => q.type == (byte)DailyQuest.EDailyQuestType.BOSS);
+        GameWorld.SpawnBoss((EnemyType)(quest.questId + EnemyType.SLASHER - 1), 0, Vector3.zero);
+
+        world.OnMainMissionFinished();
+
+        GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetQuestList()[quest.index].hasDone == 1);
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
