@@ -6,7 +6,7 @@ using System.Reflection;
 public class UserState
 {
 	public const int INIT_CASH = 2000;
-	public const int INIT_MITHRIL = 10;
+	public const int INIT_MITHRIL = 20;
 	public const int TUTORIAL_NUM = 18;
 	public const int TRIAL_WEAPON_BUY_HOURS = 24;
 	public const int UPGRADE_PUSH_INTERVAL_HOURS = 24;

@@ -14,7 +14,7 @@ public class J6UpgradeTests
         float oldDamage = weapon.SimpleDamage();
         WeaponUpgradePlanScript[] plans = Plans(user);
 
-        Placeholders.Click(plans[1].BuyButton);
+        Placeholders.Click(plans[2].BuyButton);
         Assert.Equal(oldLevel, weapon.Level);
         Assert.Equal((int)UIMsgEventId.MITHRIL_NOT_ENOUGH, UIMsgBox.instance.GetCurrentMessageEventID());
 
