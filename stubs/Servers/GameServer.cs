@@ -17,7 +17,7 @@ public static class GameServer
     const short QUICK_JOIN_ADVANCED = 26, CHANGE_SEAT = 27, LEAVE_ROOM = 28, START_GAME = 29;
     const short DAILY_LOGIN_REWARD = 40, DAILY_QUEST_FINAL = 41, QUEST_GOLD = 42, QUEST_INFO = 43, DAILY_REWARD_INFO = 44, ANNOUNCEMENT = 45;
     const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
-    const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130;
+    const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
     const byte SURVIVAL = 2;
@@ -26,7 +26,7 @@ public static class GameServer
     // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
     // the targeted ones start with the channel of the one player they are meant for.
     static readonly HashSet<short> Relayed = new HashSet<short> { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 };
-    static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 153, 160, 169 };
+    static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 153, 169 };
     static readonly HashSet<short> Targeted = new HashSet<short> { 131, 136, 151 };
 
     static readonly object gate = new object();
@@ -206,6 +206,11 @@ public static class GameServer
             case NEIGHBOR_PLAYER:
                 int neighbors = body.ReadByte();
                 for (int i = 0; i < neighbors; i++) ToOthers(c, NEIGHBOR_PLAYER, new ServerBuffer().Int(c.Channel).Int(body.ReadInt()));
+                break;
+            case SW_VOID_SPAWN:
+                if (c.Room == null) break;
+                ServerBuffer voidSpawn = new ServerBuffer().Int(c.Channel).Bytes(body.ReadBytes(body.Remaining));
+                foreach (GameClient s in c.Room.Seats) if (s != null) s.Send(SW_VOID_SPAWN, voidSpawn);
                 break;
             case ITEM_SPAWN:
                 if (c.Room == null) break;
