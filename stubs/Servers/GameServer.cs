@@ -238,9 +238,7 @@ public static class GameServer
                 for (int i = 0; i < neighbors; i++) ToOthers(c, NEIGHBOR_PLAYER, new ServerBuffer().Int(c.Channel).Int(body.ReadInt()));
                 break;
             case SW_VOID_SPAWN:
-                if (c.Room == null) break;
-                ServerBuffer voidSpawn = new ServerBuffer().Int(c.Channel).Bytes(body.ReadBytes(body.Remaining));
-                foreach (GameClient s in c.Room.Seats) if (s != null) s.Send(SW_VOID_SPAWN, voidSpawn);
+                if (c.Room != null) c.Send(SW_VOID_SPAWN, new ServerBuffer().Int(c.Channel).Bytes(body.ReadBytes(body.Remaining)));
                 break;
             case ITEM_SPAWN:
                 if (c.Room == null) break;
