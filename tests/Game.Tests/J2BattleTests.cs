@@ -86,6 +86,25 @@ public class J2BattleTests
     }
 
     [Fact]
+    public void ABuffAnotherPlayerSendsActivatesThePlayersSkillOfThatId()
+    {
+        LocalPlayer player = J2EnemyTests.NewBattle().GetLocalPlayer();
+        AdvancedSkill skill = new AdvancedSkill();
+        skill.SetOnTriggerType((int)AdvancedSkill.EOnTriggerType.OTHER_PLAYER);
+        skill.SetExternalId(77);
+        skill.InitToPlayerSkill(player.GetSkills());
+        BytesBuffer buff = new BytesBuffer(8);
+        buff.AddInt(player.GetChannelID());
+        buff.AddInt(77);
+        Response response = ResponseFactory.CreateResponse(OnlinePacketID.C_PLAYER_BUFF);
+
+        response.ReadData(buff.GetBytes());
+        response.ProcessLogic();
+
+        Assert.True(skill.IsActived());
+    }
+
+    [Fact]
     public void GettingOnAVehicleSwitchesStateAndWeaponAndGettingOffSwitchesBack()
     {
         GameWorld world = Battle();
