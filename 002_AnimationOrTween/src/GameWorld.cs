@@ -166,6 +166,14 @@ public class GameWorld
 			{
 				VsBattleLogic.Init();
 			}
+			if (GameApp.GetInstance().GetGameMode().IsUsePvpCustomizeMode())
+			{
+				mLocalPlayer.SetState(Player.VS_INIT_LOADOUT_STATE);
+				foreach (RemotePlayer player in mRemotePlayers)
+				{
+					player.SetState(Player.VS_INIT_LOADOUT_STATE);
+				}
+			}
 		}
 		else
 		{

@@ -79,6 +79,7 @@ public class LoadoutPageScript : MonoBehaviour
 				mSingleCustomize = new OnlineCustomizeData(current);
 			}
 			CopyCustomize(GameApp.GetInstance().GetUserState().GetOnlinePlayer().GetOnlineCustomizeById(tab), current);
+			GameApp.GetInstance().GetUserState().SetCurrentCustomizeDataID(tab);
 		}
 		mSelectedTab = tab;
 		GameApp.GetInstance().GetUserState().playerSkill.init(current, GameApp.GetInstance().GetUserState());

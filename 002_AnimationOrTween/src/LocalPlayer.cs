@@ -100,7 +100,14 @@ public class LocalPlayer : Player
 
 	public void SendRebirthRequest()
 	{
-		ReSpawnPVE();
+		if (GameApp.GetInstance().GetGameMode().IsVSMode())
+		{
+			SendOnlineRebirthRequest(userState.GetCurrentCustomizeDataID());
+		}
+		else
+		{
+			ReSpawnPVE();
+		}
 	}
 
 	public void SendOnlineRebirthRequest(int loadoutID)
@@ -110,11 +117,12 @@ public class LocalPlayer : Player
 		InitSkills();
 		InitWeapons();
 		ReSpawnAtPointVS(GetSeatID());
+		GameApp.GetInstance().GetNetworkManager().SendRequest(new PlayerRebirthRequest());
 	}
 
 	public void SendWaitVSRebirthRequest()
 	{
-		OnWaitVSRebirth((int)REBIRTH_WAIT_TIME);
+		GameApp.GetInstance().GetNetworkManager().SendRequest(new PlayerWaitVSRebirthRequest());
 	}
 
 	public void OnQuitOnline()

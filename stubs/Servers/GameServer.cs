@@ -2,14 +2,15 @@
 // It keeps logged-in players, their saves, loadouts, money, daily rewards and quests (counted from a boss check, a survival
 // game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
-// the same id, keeps the players' health and the match's scores from their hits, ends a match when its master says so,
-// and passes a hit on an enemy to everyone in the room.
+// the same id, keeps the players' health and the match's scores from their hits, lets a killed player be reborn after its
+// wait (and tells the others), ends a match when its master says so, and passes a hit on an enemy to everyone in the room.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 
 public static class GameServer
 {
@@ -20,8 +21,10 @@ public static class GameServer
     const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
-    // A player's health at the start of each life, as the client's Player starts it.
-    const int MAX_HP = 1000;
+    const short WAIT_VS_REBIRTH = 142, REBIRTH = 143, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
+    // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
+    // in seconds, as long as the client's rebirth timer.
+    const int MAX_HP = 1000, REBIRTH_WAIT = 6;
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
     const byte SURVIVAL = 2;
@@ -184,7 +187,6 @@ public static class GameServer
                 victim.Hp = Math.Max(0, victim.Hp - body.ReadInt());
                 ToRoom(c.Room, PLAYER_ON_HIT, new ServerBuffer().Int(victim.Channel).Int(victim.Hp));
                 if (victim.Hp > 0) break;
-                victim.Hp = MAX_HP;
                 int side = c.Room.ScoreSide(c);
                 ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
                 break;
@@ -192,6 +194,20 @@ public static class GameServer
                 if (c.Room == null || c.Room.Master != c || !c.Room.Started) break;
                 int winner = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
                 ToRoom(c.Room, VS_GAME_END, new ServerBuffer().Byte(winner).Int(c.Room.Scores[winner]));
+                break;
+            case WAIT_VS_REBIRTH:
+                GameRoom deadIn = c.Room;
+                if (deadIn == null || !deadIn.Started || c.Hp > 0) break;
+                c.Send(S_WAIT_VS_REBIRTH, new ServerBuffer().Int(REBIRTH_WAIT));
+                Task.Delay(REBIRTH_WAIT * 1000).ContinueWith(t =>
+                {
+                    lock (gate) if (c.Room == deadIn && deadIn.Started && c.Hp <= 0) c.Send(VS_CAN_REBIRTH, new ServerBuffer());
+                });
+                break;
+            case REBIRTH:
+                if (c.Room == null || !c.Room.Started) break;
+                c.Hp = MAX_HP;
+                ToOthers(c, REBIRTH, new ServerBuffer().Int(c.Channel));
                 break;
             case KILL_STREAK_GET:
                 ServerBuffer streaks = new ServerBuffer().Byte(c.KillStreaks.Count);

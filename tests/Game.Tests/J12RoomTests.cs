@@ -77,7 +77,7 @@ public class J12RoomTests
     }
 
     [Fact]
-    public void AStartedVersusRoomLoadsItsMapAndItsMatchEndsOnThePVPResultPage()
+    public void AStartedVersusRoomLoadsItsMapAKilledPlayerIsRebornAndTheMatchEndsOnThePVPResultPage()
     {
         int port = GameServerLink.StartServer();
         NetworkManager alice = null;
@@ -103,6 +103,18 @@ public class J12RoomTests
         alice.SendRequest(new PlayerHitPlayerRequest(bobPlayer.GetChannelID(), AttackerType.PLAYER, 1, 100, 0));
         J2EnemyTests.RunUntil(() => bobPlayer.Hp < bobPlayer.MaxHp, 600, 5);
         Assert.Equal(900, bobPlayer.Hp);
+        for (int i = 0; i < 2; i++) new GameObject("Point" + i) { tag = TagName.RESPAWN }.transform.position = new Vector3(i * 10, 0, 0);
+        GameApp.GetInstance().GetUserState().GetOnlinePlayer().GetOnlineCustomizeById(2).mWeaponIdArray[0] = 3;
+        alice.SendRequest(new PlayerHitPlayerRequest(bobPlayer.GetChannelID(), AttackerType.PLAYER, 1, 900, 0));
+        J2EnemyTests.RunUntil(() => bobPlayer.State == Player.WAIT_VS_REBIRTH_STATE, 600, 5);
+        Assert.Equal(0, bobPlayer.Hp);
+        Assert.Equal(6, bobPlayer.GetVSRebirthRemainingTime());
+
+        bobPlayer.SendOnlineRebirthRequest(2);
+
+        Assert.Equal(3, bobPlayer.GetWeapon().GunID);
+        Assert.Equal(new Vector3(10, 0, 0), bobPlayer.GetPosition());
+        Assert.Equal(bobPlayer.MaxHp, bobPlayer.Hp);
         alice.SendRequest(new VSGameEndRequest());
         J2EnemyTests.RunUntil(() => PVPResultPageUI.mInstance != null, 600, 5);
 

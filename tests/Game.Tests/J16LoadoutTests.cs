@@ -25,20 +25,4 @@ public class J16LoadoutTests
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
-
-    [Fact]
-    public void AVersusRebirthTakesTheChosenLoadoutAndRespawnsAtTheSeatsPoint()
-    {
-        OnlinePlayer online = new OnlinePlayer();
-        online.SetOnlineCustomizeArray(new OnlineCustomizeData[] { new OnlineCustomizeData(), new OnlineCustomizeData(), new OnlineCustomizeData() });
-        online.GetOnlineCustomizeById(2).mWeaponIdArray[0] = 3;
-        LocalPlayer player = J2EnemyTests.NewBattle(() => GameApp.GetInstance().GetUserState().SetOnlinePlayer(online)).GetLocalPlayer();
-        for (int i = 0; i < 2; i++) new GameObject("Point" + i) { tag = TagName.RESPAWN }.transform.position = new Vector3(i * 10, 0, 0);
-        player.seatID = 1;
-
-        player.SendOnlineRebirthRequest(2);
-
-        Assert.Equal(3, player.GetWeapon().GunID);
-        Assert.Equal(new Vector3(10, 0, 0), player.GetPosition());
-    }
 }
