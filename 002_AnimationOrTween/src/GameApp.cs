@@ -102,6 +102,7 @@ public class GameApp
 	public void CreateGameWorld()
 	{
 		mGameWorld = new GameWorld();
+		mGameWorld.Init();
 	}
 
 	public void ClearGameWorld()

@@ -3,7 +3,8 @@
  * and the body, big-endian as BytesBuffer writes them. Requests go out through the SendPacketCache
  * in the order they were sent. The socket's thread cuts the received bytes into packets and queues
  * them in the ReceivedPacketCache; ProcessReceivedPackets, called from the game loop, creates the
- * Response for each packet id and lets it read and apply the body there.
+ * Response for each packet id and lets it read and apply the body there. While a level loads the
+ * packets wait for the loaded scene, whose world they belong to.
  */
 using System;
 using System.Net.Sockets;
@@ -90,7 +91,7 @@ public class NetworkManager
 
 	public void ProcessReceivedPackets()
 	{
-		while (!mReceivedPacketCache.isEmpty())
+		while (!mReceivedPacketCache.isEmpty() && !Application.isLoadingLevel)
 		{
 			BytesBuffer packet = new BytesBuffer((byte[])mReceivedPacketCache.RetrivePacket());
 			short packetID = packet.ReadShort();

@@ -60,7 +60,7 @@ public class SkillPageScript : MonoBehaviour
 
 	private void Refresh()
 	{
-		OnlineCustomizeData current = GameApp.GetInstance().GetUserState().GetCurrentCustomize();
+		OnlineCustomizeData current = GetSelectedCustomize();
 		int rank = GameApp.GetInstance().GetUserState().GetRank().rankID;
 		foreach (LoadoutSkillScript script in mSkillList)
 		{
@@ -93,7 +93,7 @@ public class SkillPageScript : MonoBehaviour
 			return;
 		}
 		AudioManager.GetInstance().PlaySound(AudioName.MENU_BOTTON_SELECT);
-		OnlineCustomizeData current = GameApp.GetInstance().GetUserState().GetCurrentCustomize();
+		OnlineCustomizeData current = GetSelectedCustomize();
 		if (script.Skill.GetPvpSkillType() == EPvpSkillType.PERK)
 		{
 			current.mPvpSkillIdArray = Toggle(current.mPvpSkillIdArray, (short)script.Skill.GetId(), MAX_PERK_COUNT);
@@ -107,6 +107,13 @@ public class SkillPageScript : MonoBehaviour
 		{
 			LoadoutUIScript.Instance.LoadoutPage.RefreshLoadout();
 		}
+	}
+
+	private OnlineCustomizeData GetSelectedCustomize()
+	{
+		UserState userState = GameApp.GetInstance().GetUserState();
+		int tab = LoadoutUIScript.Instance.LoadoutPage.GetSelectedVSTabId();
+		return tab == LoadoutPageScript.COOP_TAB_ID ? userState.GetCurrentCustomize() : userState.GetOnlinePlayer().GetOnlineCustomizeById(tab);
 	}
 
 	private static short[] Toggle(short[] ids, short id, int max)

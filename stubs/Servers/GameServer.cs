@@ -2,8 +2,8 @@
 // It keeps logged-in players, their saves, loadouts, money, daily rewards and quests (counted from a boss check, a survival
 // game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
-// the same id, keeps the players' health and the match's scores from their hits, lets a killed player be reborn after its
-// wait (and tells the others), ends a match when its master says so, and passes a hit on an enemy to everyone in the room.
+// the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
+// earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, and passes a hit on an enemy to everyone in the room.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,10 +21,13 @@ public static class GameServer
     const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
-    const short WAIT_VS_REBIRTH = 142, REBIRTH = 143, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
+    const short WAIT_VS_REBIRTH = 142, REBIRTH = 143, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
+    // The kill streaks of the game's KillStreak sheet (PVPSkill_KillStreak): id, the kills that earn it, and whether they
+    // count in one life (combo) or in the whole match (accumulate).
+    static readonly (int Id, int Kills, bool Combo)[] KillStreakKills = { (1, 3, true), (2, 5, false) };
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
     const byte SURVIVAL = 2;
@@ -177,7 +180,7 @@ public static class GameServer
                 if (c.Room == null || c.Room.Master != c) break;
                 c.Room.Started = true;
                 c.Room.Scores = new int[c.Room.Seats.Length];
-                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.KillStreaks.Clear(); }
+                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = 0; s.KillStreaks.Clear(); }
                 PushRoom(c.Room);
                 break;
             case PLAYER_HIT_PLAYER:
@@ -187,6 +190,15 @@ public static class GameServer
                 victim.Hp = Math.Max(0, victim.Hp - body.ReadInt());
                 ToRoom(c.Room, PLAYER_ON_HIT, new ServerBuffer().Int(victim.Channel).Int(victim.Hp));
                 if (victim.Hp > 0) break;
+                victim.Combo = 0;
+                c.Kills++;
+                c.Combo++;
+                foreach (var streak in KillStreakKills)
+                    if ((streak.Combo ? c.Combo : c.Kills) == streak.Kills)
+                    {
+                        c.KillStreaks.Add(streak.Id);
+                        c.Send(KILL_STREAK_ACTIVE, new ServerBuffer().Int(streak.Id));
+                    }
                 int side = c.Room.ScoreSide(c);
                 ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
                 break;
@@ -199,14 +211,16 @@ public static class GameServer
                 GameRoom deadIn = c.Room;
                 if (deadIn == null || !deadIn.Started || c.Hp > 0) break;
                 c.Send(S_WAIT_VS_REBIRTH, new ServerBuffer().Int(REBIRTH_WAIT));
+                int life = c.Rebirths;
                 Task.Delay(REBIRTH_WAIT * 1000).ContinueWith(t =>
                 {
-                    lock (gate) if (c.Room == deadIn && deadIn.Started && c.Hp <= 0) c.Send(VS_CAN_REBIRTH, new ServerBuffer());
+                    lock (gate) if (c.Room == deadIn && deadIn.Started && c.Rebirths == life) c.Send(VS_CAN_REBIRTH, new ServerBuffer());
                 });
                 break;
             case REBIRTH:
                 if (c.Room == null || !c.Room.Started) break;
                 c.Hp = MAX_HP;
+                c.Rebirths++;
                 ToOthers(c, REBIRTH, new ServerBuffer().Int(c.Channel));
                 break;
             case KILL_STREAK_GET:

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application (Unity 4): level loading (an async load taking levelLoadSeconds of real time), paths, platform and language from engine.settings.
+// Stand-in for UnityEngine.Application (Unity 4): level loading (an async load taking levelLoadSeconds of real time; a level is loading from the call until its scene is there), paths, platform and language from engine.settings.
 using System;
 using System.IO;
 
@@ -9,6 +9,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
 
         public static void LoadLevel(string name) { EngineLoop.pendingLevel = name; }
+        public static bool isLoadingLevel { get { return EngineLoop.pendingLevel != null; } }
 
         public static AsyncOperation LoadLevelAsync(string levelName)
         {

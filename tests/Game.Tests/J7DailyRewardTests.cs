@@ -54,8 +54,8 @@ public class J7DailyRewardTests
             List<DailyQuest> before = DailyBonusManager.GetInstance().GetQuestList();
             network = GameServerLogin.OnlineThroughGameApp(port, 702, "Finn");
             GameServerLink.Pump(network, () => DailyBonusManager.GetInstance().GetQuestList() != before);
-            GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
         });
+        GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
         DailyQuest quest = DailyBonusManager.GetInstance().GetQuestList().Find(q => q.type == (byte)DailyQuest.EDailyQuestType.BOSS);
         GameWorld.SpawnBoss((EnemyType)(quest.questId + EnemyType.SLASHER - 1), 0, Vector3.zero);
 
