@@ -12,6 +12,9 @@ public class LocalPlayer : Player
 
 	protected Player mNeighborLongSwordRider;
 	protected int mRevengePlayerId = -1;
+	protected Vector3 mLastSendPosition;
+	protected short mLastSendEulerAnglesY;
+	protected short mLastSendAngleV;
 
 	public LocalPlayer()
 	{
@@ -60,6 +63,34 @@ public class LocalPlayer : Player
 			}
 		}
 		AngleV = Mathf.LerpAngle(AngleV, TargetAngleV, deltaTime * 10);
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			SendTransform();
+		}
+	}
+
+	public void SendTransform()
+	{
+		NetworkManager networkMgr = GameApp.GetInstance().GetNetworkManager();
+		InputInfo input = inputController.inputInfo;
+		InputInfo previous = inputController.previousInputInfo;
+		if (input.fire != previous.fire || input.IsMoving() != previous.IsMoving())
+		{
+			networkMgr.SendRequest(new SendPlayerInputRequest(input.fire, input.IsMoving()));
+		}
+		short angleV = (short)-GameApp.GetInstance().GetGameWorld().GetCamera().AngelV;
+		if (input.fire && (!previous.fire || angleV != mLastSendAngleV))
+		{
+			mLastSendAngleV = angleV;
+			networkMgr.SendRequest(new SendPlayerShootAngleVRequest(angleV));
+		}
+		short eulerAnglesY = (short)entityTransform.eulerAngles.y;
+		if (entityTransform.position != mLastSendPosition || eulerAnglesY != mLastSendEulerAnglesY)
+		{
+			mLastSendPosition = entityTransform.position;
+			mLastSendEulerAnglesY = eulerAnglesY;
+			networkMgr.SendRequest(new SendPlayerTransformRequest(mLastSendPosition, eulerAnglesY, (int)TimeManager.GetInstance().NetworkTime));
+		}
 	}
 
 	public bool CanJump()

@@ -97,6 +97,7 @@ public class OnlinePacketID
 	public const short C_PLAYER_BOSS_STATE_INNER_STATE = 139;
 	public const short C_PLAYER_BOSS_CHANGE_TARGET_POSITION = 140;
 	public const short C_PLAYER_BOSS_CHOOSE_SKILL = 141;
+	public const short C_SEND_PLAYER_TRANSFORM = 142;
 	public const short C_SEND_PICK_UP_INFO = 151;
 	public const short C_VEHICLE_GET_OFF = 153;
 	public const short C_SW_VOID_SPAWN = 160;
@@ -133,8 +134,8 @@ public class OnlinePacketID
 	public const short S_REQUEST_FLAG_POSITION = 206;
 	public const short S_SEND_FLAG_TIME = 207;
 	public const short S_SEND_GAME_STATISTICS = 208;
-	public const short S_SEND_PLAYER_INPUT = 209;
-	public const short S_SEND_PLAYER_SHOOT_ANGLE_V = 210;
+	public const short C_SEND_PLAYER_INPUT = 209;
+	public const short C_SEND_PLAYER_SHOOT_ANGLE_V = 210;
 	public const short S_SEND_PLAYER_VS_STATISTICS = 211;
 	public const short S_SEND_VS_TIME = 212;
 	public const short S_SET_PLAYER_HEALTH = 213;

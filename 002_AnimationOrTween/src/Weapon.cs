@@ -611,6 +611,10 @@ public class Weapon
 
 	public virtual void UpdateIdleState(float deltaTime)
 	{
+		if (player.inputController.inputInfo.fire)
+		{
+			player.SetState(Player.ATTACK_STATE);
+		}
 	}
 
 	public virtual void StartAttackState()

@@ -30,7 +30,7 @@ public static class GameServer
     // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
     // the targeted ones start with the channel of the one player they are meant for.
     static readonly HashSet<short> Relayed = new HashSet<short> { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 };
-    static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 153, 160, 169 };
+    static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 142, 153, 160, 169, 209, 210 };
     static readonly HashSet<short> Targeted = new HashSet<short> { 131, 136, 151 };
 
     static readonly object gate = new object();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -76,26 +77,35 @@ public class J12RoomTests
         GameServer.Stop();
     }
 
-    [Fact]
-    public void AStartedVersusRoomLoadsItsMapAndItsMatchEndsOnThePVPResultPage()
+    // Alice (a bare link, the room's master) and Bob (this game) in a started VS match.
+    static GameWorld VersusBattle(int port, out NetworkManager alice)
     {
-        int port = GameServerLink.StartServer();
-        NetworkManager alice = null;
+        NetworkManager master = null;
         GameWorld world = J2EnemyTests.NewBattle(delegate
         {
-            alice = GameServerLogin.Online(port, 1208, "Alice");
-            alice.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 2, 5, EDifficultMode.NORMAL));
-            GameServerLink.Pump(alice, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
+            master = GameServerLogin.Online(port, 1208, "Alice");
+            master.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 2, 5, EDifficultMode.NORMAL));
+            GameServerLink.Pump(master, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
             short roomID = Lobby.GetInstance().GetCurrentRoomID();
             NetworkManager bob = GameServerLogin.OnlineThroughGameApp(port, 1209, "Bob");
             bob.SendRequest(new JoinRoomRequest(roomID, 0, 0));
             GameServerLink.Pump(bob, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
-            alice.SendRequest(new StartGameRequest());
+            master.SendRequest(new StartGameRequest());
             GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
             GameApp.GetInstance().GetUserState().InitLevelName();
             GameServerLink.Pump(bob, () => Lobby.GetInstance().CurrentRoom.started);
             EngineLoop.Frame();
         });
+        alice = master;
+        return world;
+    }
+
+    [Fact]
+    public void AStartedVersusRoomLoadsItsMapAndItsMatchEndsOnThePVPResultPage()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice);
         LocalPlayer bobPlayer = world.GetLocalPlayer();
         Assert.Equal("VSLevel2", GameWorld.NextLevel);
         Assert.Equal("Alice", world.GetRemotePlayers()[0].GetName());
@@ -110,6 +120,29 @@ public class J12RoomTests
         Assert.Equal(PlayerVSStatistics.EExpType.LOSE, (PlayerVSStatistics.EExpType)System.Array.FindIndex(bobPlayer.VSStatistics.expList, e => e > 0));
         Assert.NotNull(UserStateHUD.GetInstance().InfoBox.PopInfo());
         alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void ALocalPlayersMoveReachesItsCopyOnTheOtherClient()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice);
+        NetworkManager bob = GameApp.GetInstance().GetNetworkManager();
+        LocalPlayer player = world.GetLocalPlayer();
+        RemotePlayer copy = world.GetRemotePlayers()[0];
+        // The local player's sends go out on Alice's link, as her own client would send her moves.
+        typeof(GameApp).GetField("mNetworkManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameApp.GetInstance(), alice);
+
+        Input.SetButton("Forward", true);
+        EngineLoop.Frames(10);
+        Input.SetButton("Forward", false);
+        J2EnemyTests.RunUntil(() => Vector3.Distance(copy.GetTransform().position, player.GetTransform().position) < 0.15f, 600, 5);
+
+        Assert.NotEqual(Vector3.zero, player.GetTransform().position);
+        bob.CloseConnection();
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
