@@ -1,4 +1,4 @@
-// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree (with local positions), its script components and their field values; with "blanks": true, the scripts' object fields it leaves unset are blank placeholders, as the art would fill them.
+// Stand-in for Unity's serialized prefabs (Unity 4): a Resources/<path>.prefab JSON file gives an object tree (with local positions and layers), its script components and their field values; with "blanks": true, the scripts' object fields it leaves unset are blank placeholders, as the art would fill them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,6 +56,7 @@ namespace UnityEngine
             GameObject g = new GameObject(name) { placeholder = true, prefab = parent == null };
             if (parent != null) g.transform.SetParent(parent, false);
             if (json["active"] != null) g.active = (bool)json["active"];
+            if (json["layer"] != null) g.layer = (int)json["layer"];
             if (json["position"] is JsonArray p) g.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
             if (json["components"] is JsonObject comps)
                 foreach (var kv in comps)

@@ -77,4 +77,28 @@ public class J2BossTests
             J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 60);
         }
     }
+
+    [Fact]
+    public void ABossLevelsBossSpawnsAtTheLevelsSpawnPointAndItsDeathWinsTheMission()
+    {
+        J2Tests.NewSave();
+        MissionManager.GetInstance().Init();
+        GameObject page = new GameObject("MissionSelectUI");
+        page.SetActive(false);
+        MissionSelectUIScript select = page.AddComponent<MissionSelectUIScript>();
+        select.m_SeletecedMapID = 0;
+        select.m_SeletecedLevelID = Global.BOSS_SUB_STAGE_ID;
+        select.OKClicked();
+        J2EnemyTests.RunUntil(() => GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 1);
+
+        GameWorld world = GameApp.GetInstance().GetGameWorld();
+        Enemy boss = world.GetEnemyByID("E_" + Global.ENEMY_SPAWN_ID_OFFSET[5]);
+        Assert.Equal(EnemyType.SLASHER, boss.EnemyType);
+        Assert.Equal(GameObject.FindGameObjectWithTag(TagName.BOSS_SPAWN_POINT).transform.position, boss.GetPosition());
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 120);
+
+        boss.OnHit(new DamageProperty(world.GetLocalPlayer(), boss.Hp));
+        J2EnemyTests.RunUntil(() => world.GetLocalPlayer().State == Player.WIN_STATE, 900);
+        Assert.True(GameApp.GetInstance().GetUserState().GetMissionStatus(0, Global.BOSS_SUB_STAGE_ID, 0, EDifficultMode.NORMAL));
+    }
 }
