@@ -37,6 +37,10 @@ public class J13BossCoopTests
         Assert.Same(FrostStone.FROST_STONE_MELEE_ATTACK_STATE01, frostStone.GetState());
         J2EnemyTests.RunUntil(() => frostStone.GetPosition().z > 11.9f, 60);
 
+        EnemyBoss slasher = GameWorld.SpawnBoss(EnemyType.SLASHER, 1, new Vector3(0, 0, 20));
+        master.SendRequest(new EnemyStateRequest(slasher.EnemyID, slasher.GetID(EEnemyStateID.SLASHER_RANGE01), new Vector3(0, 0, 20)));
+        J2EnemyTests.RunUntil(() => slasher.GetState() == Slasher.SLASHER_RANGE01_STATE, 2000, 10);
+
         Lobby.GetInstance().IsMasterPlayer = true;
         master.SendRequest(new EnemyStateRequest(frostStone.EnemyID, frostStone.mStateSwitchDic[FrostStone.FROST_STONE_ARMOR_UP_STATE].ID, Vector3.zero));
         master.SendRequest(new EnemyStateRequest(cerberlisk.EnemyID, (byte)EEnemyStateID.STUN, new Vector3(0, 0, 20)));
