@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts (from Resources/Scene/<script>.prefab where a scene's objects refer to each other) with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started, its camera's screen flash, its floor and its boss spawn point ahead of the player's start, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts (from Resources/Scene/<script>.prefab where a scene's objects refer to each other) with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started, its camera's screen flash, its floor under the characters' capsules and its boss spawn point ahead of the player's start, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +40,7 @@ public static class SceneBuilder
             flash.AddComponent<ScreenFlashScript>();
             GameObject floor = new GameObject("Floor");
             floor.layer = PhysicsLayer.FLOOR;
+            floor.transform.position = new Vector3(0f, -1f, 0f);
             floor.AddComponent<BoxCollider>().size = new Vector3(1000f, 0f, 1000f);
             GameObject bossSpawnPoint = new GameObject(TagName.BOSS_SPAWN_POINT);
             bossSpawnPoint.tag = TagName.BOSS_SPAWN_POINT;
