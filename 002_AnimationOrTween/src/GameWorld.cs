@@ -1,8 +1,8 @@
 /*
  * The world of the level being played. The level to load next and its kind wait in the statics
- * for the loading scene. Online, the room's seats are its players (team by seat), a VS room's mode
- * logic runs, and the master tells the server when the room's win rule is met: the time, in
- * minutes, or a score.
+ * for the loading scene; a boss level takes the players its pre-boss level carried over. Online,
+ * the room's seats are its players (team by seat), a VS room's mode logic runs, and the master
+ * tells the server when the room's win rule is met: the time, in minutes, or a score.
  */
 using UnityEngine;
 using System.Collections;
@@ -163,8 +163,23 @@ public class GameWorld
 			mCamera = camera.gameObject.AddComponent<ThirdPersonStandardCameraScript>();
 		}
 
-		mLocalPlayer = new LocalPlayer();
-		mLocalPlayer.Init();
+		mLocalPlayer = GlobalData.GetInstance().mPlayer;
+		if (mLocalPlayer != null)
+		{
+			GlobalData.GetInstance().mPlayer = null;
+			mRemotePlayers = GlobalData.GetInstance().RemotePlayerList;
+			mLocalPlayer.InitWeapons();
+			mLocalPlayer.SetState(Player.IDLE_STATE);
+		}
+		else
+		{
+			mLocalPlayer = new LocalPlayer();
+			mLocalPlayer.Init();
+			if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+			{
+				InitRoomPlayers();
+			}
+		}
 		GameObject spawnPoint = GameObject.Find(PLAYER_SPAWN_POINT);
 		if (spawnPoint != null)
 		{
@@ -172,10 +187,6 @@ public class GameWorld
 			mLocalPlayer.GetTransform().rotation = spawnPoint.transform.rotation;
 		}
 
-		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
-		{
-			InitRoomPlayers();
-		}
 		if (GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			VsBattleLogic = CreateVsModeLogic(GameApp.GetInstance().GetGameMode().ModePlay);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -79,7 +80,7 @@ public class J2BossTests
     }
 
     [Fact]
-    public void ABossLevelsBossSpawnsAtTheLevelsSpawnPointAndItsDeathWinsTheMission()
+    public void APreBossLevelsKillTargetTakesThePlayerToTheBossLevelWhoseBossDeathWinsBoth()
     {
         J2Tests.NewSave();
         MissionManager.GetInstance().Init();
@@ -89,16 +90,24 @@ public class J2BossTests
         select.m_SeletecedMapID = 0;
         select.m_SeletecedLevelID = Global.BOSS_SUB_STAGE_ID;
         select.OKClicked();
-        J2EnemyTests.RunUntil(() => GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 1);
+        J2EnemyTests.RunUntil(() => GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 3);
+        LocalPlayer player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
+        foreach (Enemy enemy in GameApp.GetInstance().GetGameWorld().GetEnemies().Values.Cast<Enemy>().ToList())
+        {
+            enemy.OnHit(new DamageProperty(player, enemy.Hp));
+        }
+        J2EnemyTests.RunUntil(() => Application.loadedLevelName == "Level1_7" && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 1, 900);
 
         GameWorld world = GameApp.GetInstance().GetGameWorld();
+        Assert.Same(player, world.GetLocalPlayer());
         Enemy boss = world.GetEnemyByID("E_" + Global.ENEMY_SPAWN_ID_OFFSET[5]);
         Assert.Equal(EnemyType.SLASHER, boss.EnemyType);
         Assert.Equal(GameObject.FindGameObjectWithTag(TagName.BOSS_SPAWN_POINT).transform.position, boss.GetPosition());
         J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 120);
 
-        boss.OnHit(new DamageProperty(world.GetLocalPlayer(), boss.Hp));
-        J2EnemyTests.RunUntil(() => world.GetLocalPlayer().State == Player.WIN_STATE, 900);
+        boss.OnHit(new DamageProperty(player, boss.Hp));
+        J2EnemyTests.RunUntil(() => player.State == Player.WIN_STATE, 900);
         Assert.True(GameApp.GetInstance().GetUserState().GetMissionStatus(0, Global.BOSS_SUB_STAGE_ID, 0, EDifficultMode.NORMAL));
+        Assert.True(GameApp.GetInstance().GetUserState().GetMissionStatus(0, Global.BOSS_FINAL_SUB_STAGE_ID, 0, EDifficultMode.NORMAL));
     }
 }
