@@ -1,8 +1,8 @@
 /*
  * The world of the level being played. The level to load next and its kind wait in the statics
- * for the loading scene. Online, the room's seats are its players (team by seat), a VS room's mode
- * logic runs, and the master tells the server when the room's win rule is met: the time, in
- * minutes, or a score.
+ * for the loading scene; a boss level takes the players its pre-boss level carried over. Online,
+ * the room's seats are its players (team by seat), a VS room's mode logic runs, and the master
+ * tells the server when the room's win rule is met: the time, in minutes, or a score.
  */
 using UnityEngine;
 using System.Collections;
@@ -121,6 +121,23 @@ public class GameWorld
 		mEnemyStates[EEnemyStateID.BLACKHOLE] = Enemy.BLACK_HOLE_STATE;
 		mEnemyStates[EEnemyStateID.STUN] = Enemy.STUN_STATE;
 		mEnemyStates[EEnemyStateID.BOSS_RAGE] = EnemyBoss.BOSS_RAGE_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_ATTACK01] = Slasher.SLASHER_ATTACK01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_ATTACK02] = Slasher.SLASHER_ATTACK02_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_ATTACK03] = Slasher.SLASHER_ATTACK03_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_DASH01] = Slasher.SLASHER_DASH01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_RANGE01] = Slasher.SLASHER_RANGE01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_RANGE02] = Slasher.SLASHER_RANGE02_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_GET_DASH01] = Slasher.SLASHER_WEAPON_GET_DASH01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_RUN] = Slasher.SLASHER_WEAPON_RUN_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_ATTACK01] = Slasher.SLASHER_WEAPON_ATTACK01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_ATTACK02] = Slasher.SLASHER_WEAPON_ATTACK02_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_DASH01] = Slasher.SLASHER_WEAPON_DASH01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_RANGE01] = Slasher.SLASHER_WEAPON_RANGE01_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_DROP] = Slasher.SLASHER_WEAPON_DROP_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_WAVE] = Slasher.SLASHER_WEAPON_WAVE_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_BLADE] = Slasher.SLASHER_WEAPON_BLADE_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_STEPBACK] = Slasher.SLASHER_STEPBACK_STATE;
+		mEnemyStates[EEnemyStateID.SLASHER_WEAPON_STEPBACK] = Slasher.SLASHER_WEAPON_STEPBACK_STATE;
 		mLootEffects.Add(EffectName.CASH_LOOT);
 		mLootEffects.Add(EffectName.ENERGY_LOOT);
 		mLootEffects.Add(EffectName.HP_LOOT);
@@ -146,8 +163,23 @@ public class GameWorld
 			mCamera = camera.gameObject.AddComponent<ThirdPersonStandardCameraScript>();
 		}
 
-		mLocalPlayer = new LocalPlayer();
-		mLocalPlayer.Init();
+		mLocalPlayer = GlobalData.GetInstance().mPlayer;
+		if (mLocalPlayer != null)
+		{
+			GlobalData.GetInstance().mPlayer = null;
+			mRemotePlayers = GlobalData.GetInstance().RemotePlayerList;
+			mLocalPlayer.InitWeapons();
+			mLocalPlayer.SetState(Player.IDLE_STATE);
+		}
+		else
+		{
+			mLocalPlayer = new LocalPlayer();
+			mLocalPlayer.Init();
+			if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+			{
+				InitRoomPlayers();
+			}
+		}
 		GameObject spawnPoint = GameObject.Find(PLAYER_SPAWN_POINT);
 		if (spawnPoint != null)
 		{
@@ -155,10 +187,6 @@ public class GameWorld
 			mLocalPlayer.GetTransform().rotation = spawnPoint.transform.rotation;
 		}
 
-		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
-		{
-			InitRoomPlayers();
-		}
 		if (GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			VsBattleLogic = CreateVsModeLogic(GameApp.GetInstance().GetGameMode().ModePlay);

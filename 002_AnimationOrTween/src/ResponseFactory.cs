@@ -71,7 +71,11 @@ public class ResponseFactory
 		{ OnlinePacketID.C_PLAYER_BOSS_STATE_INNER_STATE, "PlayerBossStateInnerStateResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_CHANGE_TARGET_POSITION, "PlayerBossChangeTargetPositionResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_CHOOSE_SKILL, "PlayerBossChooseSkillResponse" },
+<<<<<<< HEAD
 		{ OnlinePacketID.C_PLAYER_REBIRTH, "PlayerRebirthResponse" },
+=======
+		{ OnlinePacketID.C_SEND_PLAYER_TRANSFORM, "SendPlayerTransformResponse" },
+>>>>>>> main
 		{ OnlinePacketID.C_SEND_PICK_UP_INFO, "SendPickUpInfoResponse" },
 		{ OnlinePacketID.C_VEHICLE_GET_OFF, "VehicleGetOffResponse" },
 		{ OnlinePacketID.C_SW_VOID_SPAWN, "SwVoidSpawnResponse" },
@@ -108,8 +112,8 @@ public class ResponseFactory
 		{ OnlinePacketID.S_REQUEST_FLAG_POSITION, "RequestFlagPositionResponse" },
 		{ OnlinePacketID.S_SEND_FLAG_TIME, "SendFlagTimeResponse" },
 		{ OnlinePacketID.S_SEND_GAME_STATISTICS, "SendGameStatistics" },
-		{ OnlinePacketID.S_SEND_PLAYER_INPUT, "SendPlayerInputResponse" },
-		{ OnlinePacketID.S_SEND_PLAYER_SHOOT_ANGLE_V, "SendPlayerShootAngleVResponse" },
+		{ OnlinePacketID.C_SEND_PLAYER_INPUT, "SendPlayerInputResponse" },
+		{ OnlinePacketID.C_SEND_PLAYER_SHOOT_ANGLE_V, "SendPlayerShootAngleVResponse" },
 		{ OnlinePacketID.S_SEND_PLAYER_VS_STATISTICS, "SendPlayerVsStatisticsResponse" },
 		{ OnlinePacketID.S_SEND_VS_TIME, "SendVSTimeResponse" },
 		{ OnlinePacketID.S_SET_PLAYER_HEALTH, "SetPlayerHealthResponse" },

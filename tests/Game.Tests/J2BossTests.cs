@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,5 +77,37 @@ public class J2BossTests
             Assert.True(type != EnemyType.FROST_STONE || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE01 || boss.GetState() == FrostStone.FROST_STONE_MELEE_ATTACK_STATE02);
             J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 60);
         }
+    }
+
+    [Fact]
+    public void APreBossLevelsKillTargetTakesThePlayerToTheBossLevelWhoseBossDeathWinsBoth()
+    {
+        J2Tests.NewSave();
+        MissionManager.GetInstance().Init();
+        GameObject page = new GameObject("MissionSelectUI");
+        page.SetActive(false);
+        MissionSelectUIScript select = page.AddComponent<MissionSelectUIScript>();
+        select.m_SeletecedMapID = 0;
+        select.m_SeletecedLevelID = Global.BOSS_SUB_STAGE_ID;
+        select.OKClicked();
+        J2EnemyTests.RunUntil(() => GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 3);
+        LocalPlayer player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
+        foreach (Enemy enemy in GameApp.GetInstance().GetGameWorld().GetEnemies().Values.Cast<Enemy>().ToList())
+        {
+            enemy.OnHit(new DamageProperty(player, enemy.Hp));
+        }
+        J2EnemyTests.RunUntil(() => Application.loadedLevelName == "Level1_7" && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 1, 900);
+
+        GameWorld world = GameApp.GetInstance().GetGameWorld();
+        Assert.Same(player, world.GetLocalPlayer());
+        Enemy boss = world.GetEnemyByID("E_" + Global.ENEMY_SPAWN_ID_OFFSET[5]);
+        Assert.Equal(EnemyType.SLASHER, boss.EnemyType);
+        Assert.Equal(GameObject.FindGameObjectWithTag(TagName.BOSS_SPAWN_POINT).transform.position, boss.GetPosition());
+        J2EnemyTests.RunUntil(() => boss.GetState() == Enemy.IDLE_STATE, 120);
+
+        boss.OnHit(new DamageProperty(player, boss.Hp));
+        J2EnemyTests.RunUntil(() => player.State == Player.WIN_STATE, 900);
+        Assert.True(GameApp.GetInstance().GetUserState().GetMissionStatus(0, Global.BOSS_SUB_STAGE_ID, 0, EDifficultMode.NORMAL));
+        Assert.True(GameApp.GetInstance().GetUserState().GetMissionStatus(0, Global.BOSS_FINAL_SUB_STAGE_ID, 0, EDifficultMode.NORMAL));
     }
 }
