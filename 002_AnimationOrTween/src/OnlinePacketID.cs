@@ -97,12 +97,9 @@ public class OnlinePacketID
 	public const short C_PLAYER_BOSS_STATE_INNER_STATE = 139;
 	public const short C_PLAYER_BOSS_CHANGE_TARGET_POSITION = 140;
 	public const short C_PLAYER_BOSS_CHOOSE_SKILL = 141;
-<<<<<<< HEAD
-	public const short C_PLAYER_WAIT_VS_REBIRTH = 142;
-	public const short C_PLAYER_REBIRTH = 143;
-=======
 	public const short C_SEND_PLAYER_TRANSFORM = 142;
->>>>>>> main
+	public const short C_PLAYER_WAIT_VS_REBIRTH = 143;
+	public const short C_PLAYER_REBIRTH = 144;
 	public const short C_SEND_PICK_UP_INFO = 151;
 	public const short C_VEHICLE_GET_OFF = 153;
 	public const short C_SW_VOID_SPAWN = 160;

@@ -71,11 +71,8 @@ public class ResponseFactory
 		{ OnlinePacketID.C_PLAYER_BOSS_STATE_INNER_STATE, "PlayerBossStateInnerStateResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_CHANGE_TARGET_POSITION, "PlayerBossChangeTargetPositionResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_CHOOSE_SKILL, "PlayerBossChooseSkillResponse" },
-<<<<<<< HEAD
-		{ OnlinePacketID.C_PLAYER_REBIRTH, "PlayerRebirthResponse" },
-=======
 		{ OnlinePacketID.C_SEND_PLAYER_TRANSFORM, "SendPlayerTransformResponse" },
->>>>>>> main
+		{ OnlinePacketID.C_PLAYER_REBIRTH, "PlayerRebirthResponse" },
 		{ OnlinePacketID.C_SEND_PICK_UP_INFO, "SendPickUpInfoResponse" },
 		{ OnlinePacketID.C_VEHICLE_GET_OFF, "VehicleGetOffResponse" },
 		{ OnlinePacketID.C_SW_VOID_SPAWN, "SwVoidSpawnResponse" },

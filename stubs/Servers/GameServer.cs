@@ -21,7 +21,7 @@ public static class GameServer
     const short SYNC_MITHRIL = 72, SYNC_CASH = 73, SET_MASTER = 80, LOGOUT = 82, SERVER_EXCEPTION = 83, PLAYER_LEAVE_GAME = 196;
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
-    const short WAIT_VS_REBIRTH = 142, REBIRTH = 143, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
+    const short WAIT_VS_REBIRTH = 143, REBIRTH = 144, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
@@ -206,6 +206,7 @@ public static class GameServer
                 if (c.Room == null || c.Room.Master != c || !c.Room.Started) break;
                 int winner = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
                 ToRoom(c.Room, VS_GAME_END, new ServerBuffer().Byte(winner).Int(c.Room.Scores[winner]));
+                c.Room.Started = false;
                 break;
             case WAIT_VS_REBIRTH:
                 GameRoom deadIn = c.Room;

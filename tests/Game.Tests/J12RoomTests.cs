@@ -145,6 +145,7 @@ public class J12RoomTests
         NetworkManager bob = GameApp.GetInstance().GetNetworkManager();
         LocalPlayer player = world.GetLocalPlayer();
         RemotePlayer copy = world.GetRemotePlayers()[0];
+        player.SendOnlineRebirthRequest(2);
         // The local player's sends go out on Alice's link, as her own client would send her moves.
         typeof(GameApp).GetField("mNetworkManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameApp.GetInstance(), alice);
 
