@@ -57,7 +57,7 @@ public static class WebServer
                 while (true)
                 {
                     TcpClient tcp = l.AcceptTcpClient();
-                    ThreadPool.QueueUserWorkItem(_ => Serve(tcp));
+                    new Thread(() => Serve(tcp)) { IsBackground = true }.Start();
                 }
             }
             catch (Exception) { }

@@ -35,6 +35,7 @@ public class J15FriendUITests
         Placeholders.Click(ann.InviteButton);
 
         Assert.Same(friends[31], GlobalData.GetInstance().Partner);
+        GlobalData.GetInstance().Partner = null;
     }
 
     internal static FriendUI FriendPage()

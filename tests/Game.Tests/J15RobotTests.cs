@@ -40,6 +40,7 @@ public class J15RobotTests
         Assert.Equal(2, world.GetRobotList()[0].GetWeapon().GunID);
         Assert.Equal(1, world.GetLocalPlayer().GetWeapon().GunID);
         Assert.Equal(2, GameApp.GetInstance().GetUserState().GetFriendRemainDictionary()[7]);
+        GlobalData.GetInstance().Partner = null;
     }
 
     [Fact]
