@@ -1,4 +1,4 @@
-// Stand-in game server's room: mode, map, win rule, difficulty, seats, master and a match's scores; written in the layout the client's RoomData reads.
+// Stand-in game server's room: mode, map, win rule, difficulty, seats, master, a match's scores and its giant betrayal boss; written in the layout the client's RoomData reads.
 using System;
 
 public class GameRoom
@@ -11,6 +11,8 @@ public class GameRoom
     public bool Started;
     public short PickUpSequence;
     public int[] Scores;
+    public GameClient Boss;
+    public bool BossFighting;
 
     // Versus modes (free-for-all, team, flag, king of the hill, domination, giant betrayal) seat eight, co-op rooms four.
     public GameRoom(short id, byte mode)

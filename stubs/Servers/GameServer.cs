@@ -3,7 +3,8 @@
 // game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
 // the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
-// earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, and passes a hit on an enemy to everyone in the room.
+// earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes a hit on an enemy to everyone in the room, and in giant betrayal turns a
+// player drawn at random into the boss, once it has chosen its skills.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,7 @@ public static class GameServer
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
     const short WAIT_VS_REBIRTH = 143, REBIRTH = 144, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
+    const short PLAYER_BOSS_CHOOSE_SKILL = 141, PLAYER_CHANGE_TO_BOSS = 190, PLAYER_READY_TO_MUTANT = 200;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
@@ -30,12 +32,17 @@ public static class GameServer
     static readonly (int Id, int Kills, bool Combo)[] KillStreakKills = { (1, 3, true), (2, 5, false) };
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
-    const byte SURVIVAL = 2;
+    const byte SURVIVAL = 2, GIANT_BETRAYAL = 13;
+    // Giant betrayal's boss: the enemy type the chosen player turns into (the slasher, whose skills the Mutant_Skill sheet
+    // holds), the skill score it may spend on its skill page and the match's opening, in seconds, before it is chosen.
+    const byte BOSS_TYPE = 9;
+    const int BOSS_SKILL_SCORE = 30, BOSS_CHOOSE_WAIT = 10;
+    static readonly Random random = new Random();
     const string RECORD_VERSION = "120";
 
     // In-match requests relayed as they are; those whose response starts with the sender's channel get it put in front;
     // the targeted ones start with the channel of the one player they are meant for.
-    static readonly HashSet<short> Relayed = new HashSet<short> { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140, 141 };
+    static readonly HashSet<short> Relayed = new HashSet<short> { 100, 101, 102, 107, 108, 109, 110, 111, 113, 115, 122, 123, 138, 140 };
     static readonly HashSet<short> FromSender = new HashSet<short> { 117, 118, 124, 137, 139, 142, 153, 169, 209, 210 };
     static readonly HashSet<short> Targeted = new HashSet<short> { 131, 136, 151 };
 
@@ -181,7 +188,20 @@ public static class GameServer
                 c.Room.Started = true;
                 c.Room.Scores = new int[c.Room.Seats.Length];
                 foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = 0; s.KillStreaks.Clear(); }
+                c.Room.Boss = null;
+                c.Room.BossFighting = false;
                 PushRoom(c.Room);
+                // Giant betrayal: after the match's opening, one of its players, drawn at random, turns mutant.
+                GameRoom started = c.Room;
+                if (started.Mode == GIANT_BETRAYAL) Task.Delay(BOSS_CHOOSE_WAIT * 1000).ContinueWith(t =>
+                {
+                    lock (gate)
+                    {
+                        if (!started.Started || started.Boss != null || started.Empty) return;
+                        started.Boss = started.Seats.Where(s => s != null).OrderBy(s => random.Next()).First();
+                        started.Boss.Send(PLAYER_READY_TO_MUTANT, new ServerBuffer().Int(BOSS_SKILL_SCORE).Byte(BOSS_TYPE));
+                    }
+                });
                 break;
             case PLAYER_HIT_PLAYER:
                 int hit = body.ReadInt();
@@ -223,6 +243,12 @@ public static class GameServer
                 c.Hp = MAX_HP;
                 c.Rebirths++;
                 ToOthers(c, REBIRTH, new ServerBuffer().Int(c.Channel));
+                break;
+            case PLAYER_BOSS_CHOOSE_SKILL:
+                if (c.Room == null || c.Room.Boss != c || c.Room.BossFighting) break;
+                c.Room.BossFighting = true;
+                c.Send(PLAYER_BOSS_CHOOSE_SKILL, new ServerBuffer().Bytes(body.ReadBytes(body.Remaining)));
+                ToRoom(c.Room, PLAYER_CHANGE_TO_BOSS, new ServerBuffer().Int(c.Channel).Byte(BOSS_TYPE).Bool(true));
                 break;
             case KILL_STREAK_GET:
                 ServerBuffer streaks = new ServerBuffer().Byte(c.KillStreaks.Count);
