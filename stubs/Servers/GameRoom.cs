@@ -13,6 +13,7 @@ public class GameRoom
     public int[] Scores;
     public GameClient Boss;
     public bool BossFighting;
+    public int BossRound;
 
     // Versus modes (free-for-all, team, flag, king of the hill, domination, giant betrayal) seat eight, co-op rooms four.
     public GameRoom(short id, byte mode)

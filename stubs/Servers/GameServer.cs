@@ -4,7 +4,8 @@
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
 // the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
 // earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes a hit on an enemy to everyone in the room, and in giant betrayal turns a
-// player drawn at random into the boss, once it has chosen its skills.
+// player drawn at random into the boss, once it has chosen its skills, until it dies, wins its round, leaves
+// or the match ends.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +24,8 @@ public static class GameServer
     const short PLAYER_BUFF = 116, NEIGHBOR_PLAYER = 126, ITEM_SPAWN = 129, VS_STATISTICS = 130, SW_VOID_SPAWN = 160;
     const short ENEMY_ON_HIT = 103, PLAYER_HIT_PLAYER = 114, KILL_STREAK_GET = 125, VS_GAME_END = 128, PLAYER_ON_HIT = 198, VS_SCORE = 216;
     const short WAIT_VS_REBIRTH = 143, REBIRTH = 144, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
-    const short PLAYER_BOSS_CHOOSE_SKILL = 141, PLAYER_CHANGE_TO_BOSS = 190, PLAYER_READY_TO_MUTANT = 200;
+    const short PLAYER_BOSS_CHOOSE_SKILL = 141, PLAYER_BOSS_CHANGE_TO_PLAYER = 187, PLAYER_BOSS_DEAD = 188, PLAYER_CHANGE_TO_BOSS = 190;
+    const short PLAYER_READY_TO_MUTANT = 200;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
@@ -34,9 +36,10 @@ public static class GameServer
     const int ANNOUNCEMENT_ID = 1;
     const byte SURVIVAL = 2, GIANT_BETRAYAL = 13;
     // Giant betrayal's boss: the enemy type the chosen player turns into (the slasher, whose skills the Mutant_Skill sheet
-    // holds), the skill score it may spend on its skill page and the match's opening, in seconds, before it is chosen.
+    // holds), the skill score it may spend on its skill page, the wait in seconds before it is chosen (at the match's opening
+    // and after each round) and the time it must live to win its round (the client's PLAYER_BOSS_TIME_TO_WIN).
     const byte BOSS_TYPE = 9;
-    const int BOSS_SKILL_SCORE = 30, BOSS_CHOOSE_WAIT = 10;
+    const int BOSS_SKILL_SCORE = 30, BOSS_CHOOSE_WAIT = 10, BOSS_TIME_TO_WIN = 120;
     static readonly Random random = new Random();
     const string RECORD_VERSION = "120";
 
@@ -187,29 +190,22 @@ public static class GameServer
                 if (c.Room == null || c.Room.Master != c) break;
                 c.Room.Started = true;
                 c.Room.Scores = new int[c.Room.Seats.Length];
-                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = 0; s.KillStreaks.Clear(); }
+                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = s.BossDamage = s.BossScore = 0; s.KillStreaks.Clear(); }
                 c.Room.Boss = null;
                 c.Room.BossFighting = false;
                 PushRoom(c.Room);
-                // Giant betrayal: after the match's opening, one of its players, drawn at random, turns mutant.
-                GameRoom started = c.Room;
-                if (started.Mode == GIANT_BETRAYAL) Task.Delay(BOSS_CHOOSE_WAIT * 1000).ContinueWith(t =>
-                {
-                    lock (gate)
-                    {
-                        if (!started.Started || started.Boss != null || started.Empty) return;
-                        started.Boss = started.Seats.Where(s => s != null).OrderBy(s => random.Next()).First();
-                        started.Boss.Send(PLAYER_READY_TO_MUTANT, new ServerBuffer().Int(BOSS_SKILL_SCORE).Byte(BOSS_TYPE));
-                    }
-                });
+                if (c.Room.Mode == GIANT_BETRAYAL) ChooseBoss(c.Room);
                 break;
             case PLAYER_HIT_PLAYER:
                 int hit = body.ReadInt();
                 GameClient victim = c.Room == null || !c.Room.Started ? null : c.Room.Seats.FirstOrDefault(s => s != null && s.Channel == hit);
                 if (victim == null || victim.Hp <= 0) break;
+                int hp = victim.Hp;
                 victim.Hp = Math.Max(0, victim.Hp - body.ReadInt());
                 ToRoom(c.Room, PLAYER_ON_HIT, new ServerBuffer().Int(victim.Channel).Int(victim.Hp));
+                if (c.Room.BossFighting && (c == c.Room.Boss || victim == c.Room.Boss)) c.BossDamage += hp - victim.Hp;
                 if (victim.Hp > 0) break;
+                if (c.Room.BossFighting && victim == c.Room.Boss) EndBossRound(c.Room, c.Channel, false, false);
                 victim.Combo = 0;
                 c.Kills++;
                 c.Combo++;
@@ -224,6 +220,10 @@ public static class GameServer
                 break;
             case VS_GAME_END:
                 if (c.Room == null || c.Room.Master != c || !c.Room.Started) break;
+                // The match's end turns a giant betrayal boss back into a player, to end the match as one.
+                if (c.Room.Boss != null) ToRoom(c.Room, PLAYER_BOSS_CHANGE_TO_PLAYER, new ServerBuffer().Int(c.Room.Boss.Channel));
+                c.Room.Boss = null;
+                c.Room.BossFighting = false;
                 int winner = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
                 ToRoom(c.Room, VS_GAME_END, new ServerBuffer().Byte(winner).Int(c.Room.Scores[winner]));
                 c.Room.Started = false;
@@ -249,6 +249,12 @@ public static class GameServer
                 c.Room.BossFighting = true;
                 c.Send(PLAYER_BOSS_CHOOSE_SKILL, new ServerBuffer().Bytes(body.ReadBytes(body.Remaining)));
                 ToRoom(c.Room, PLAYER_CHANGE_TO_BOSS, new ServerBuffer().Int(c.Channel).Byte(BOSS_TYPE).Bool(true));
+                GameRoom fought = c.Room;
+                int round = ++fought.BossRound;
+                Task.Delay(BOSS_TIME_TO_WIN * 1000).ContinueWith(t =>
+                {
+                    lock (gate) if (fought.Started && fought.BossFighting && fought.BossRound == round) EndBossRound(fought, 0, true, false);
+                });
                 break;
             case KILL_STREAK_GET:
                 ServerBuffer streaks = new ServerBuffer().Byte(c.KillStreaks.Count);
@@ -416,10 +422,49 @@ public static class GameServer
         c.Send(QUICK_JOIN_ADVANCED, new ServerBuffer().Byte(mode).Byte(map).Byte(winCondition).Short(winValue).Byte(onlineMode).Byte(randomCondition).Short(randomValue).Byte(diff));
     }
 
+    // Giant betrayal: after the wait, one of the room's players, drawn at random, turns mutant.
+    static void ChooseBoss(GameRoom room)
+    {
+        Task.Delay(BOSS_CHOOSE_WAIT * 1000).ContinueWith(t =>
+        {
+            lock (gate)
+            {
+                if (!room.Started || room.Boss != null || room.Empty) return;
+                room.Boss = room.Seats.Where(s => s != null).OrderBy(s => random.Next()).First();
+                room.Boss.Send(PLAYER_READY_TO_MUTANT, new ServerBuffer().Int(BOSS_SKILL_SCORE).Byte(BOSS_TYPE));
+            }
+        });
+    }
+
+    // A boss round ends by the boss's death, its win or its leaving: everyone gets the round's damage dealt to or by the boss,
+    // most first, as the round's score and the match's total, the boss turns back into a player, and the next boss is chosen.
+    static void EndBossRound(GameRoom room, int killer, bool bossWin, bool bossLeft)
+    {
+        List<GameClient> ranked = room.Seats.Where(s => s != null).OrderByDescending(s => s.BossDamage).ToList();
+        ServerBuffer b = new ServerBuffer().Int(killer).Bool(bossWin).Bool(bossLeft).Byte(ranked.Count);
+        foreach (GameClient s in ranked)
+        {
+            s.BossScore += s.BossDamage;
+            b.Int(s.Channel).Int(s.BossDamage).Int(s.BossScore).Int(s.BossDamage).Int(s.BossScore);
+            s.BossDamage = 0;
+        }
+        ToRoom(room, PLAYER_BOSS_DEAD, b);
+        if (!bossLeft) ToRoom(room, PLAYER_BOSS_CHANGE_TO_PLAYER, new ServerBuffer().Int(room.Boss.Channel));
+        room.Boss.Hp = MAX_HP;
+        room.Boss = null;
+        room.BossFighting = false;
+        ChooseBoss(room);
+    }
+
     static void Leave(GameClient c)
     {
         GameRoom room = c.Room;
         if (room == null) return;
+        if (room.Started && room.Boss == c)
+        {
+            if (room.BossFighting) EndBossRound(room, 0, false, true);
+            else { room.Boss = null; ChooseBoss(room); }
+        }
         room.Seats[room.SeatOf(c)] = null;
         c.Room = null;
         if (room.Empty) { rooms.Remove(room.Id); return; }
