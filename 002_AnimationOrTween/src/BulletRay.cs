@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class BulletRay : BulletScript
 {
 	public const int MAX_PENETRATE_COUNT = 8;
-	public const int HIT_LAYERS = (1 << PhysicsLayer.ENEMY) | (1 << PhysicsLayer.REMOTE_PLAYER) | (1 << PhysicsLayer.WALL_AGAINST_BULLET) | (1 << PhysicsLayer.FLOOR);
+	public const int HIT_LAYERS = (1 << PhysicsLayer.ENEMY) | (1 << PhysicsLayer.REMOTE_PLAYER) | (1 << PhysicsLayer.BOSS) | (1 << PhysicsLayer.WALL_AGAINST_BULLET) | (1 << PhysicsLayer.FLOOR);
 
 	public void ShootDetect(DamageProperty damageProperty, List<Ray> listRay, int markRate, ObjectPool shootMarkPool, float range, float deductRate, float damageRate = 1.0f, bool penetrate = false)
 	{

@@ -62,7 +62,7 @@ public class BulletScript
 		{
 			return HitEnemy(world.GetEnemyByID(root.name), dp);
 		}
-		if (c.gameObject.layer == PhysicsLayer.REMOTE_PLAYER && GameApp.GetInstance().GetGameMode().IsVSMode())
+		if ((c.gameObject.layer == PhysicsLayer.REMOTE_PLAYER || c.gameObject.layer == PhysicsLayer.BOSS) && GameApp.GetInstance().GetGameMode().IsVSMode())
 		{
 			foreach (RemotePlayer rp in world.GetRemotePlayers())
 			{

@@ -301,7 +301,7 @@ public class Weapon
 	}
 
 	public const float SHOTGUN_SPREAD = 5.0f;
-	public const int AIM_LAYERS = (1 << PhysicsLayer.ENEMY) | (1 << PhysicsLayer.WALL_AGAINST_BULLET) | (1 << PhysicsLayer.TRANSPARENT_WALL) | (1 << PhysicsLayer.FLOOR) | (1 << PhysicsLayer.REMOTE_PLAYER);
+	public const int AIM_LAYERS = (1 << PhysicsLayer.ENEMY) | (1 << PhysicsLayer.WALL_AGAINST_BULLET) | (1 << PhysicsLayer.TRANSPARENT_WALL) | (1 << PhysicsLayer.FLOOR) | (1 << PhysicsLayer.REMOTE_PLAYER) | (1 << PhysicsLayer.BOSS);
 
 	protected static System.Collections.Generic.Dictionary<int, WeaponConfig> sWeaponConfigs;
 
