@@ -159,4 +159,26 @@ public class J12RoomTests
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
+
+    [Fact]
+    public void ARemotePlayerBossIsHitByTheLocalPlayersShotThroughTheServer()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice);
+        RemotePlayer boss = world.GetRemotePlayers()[0];
+        alice.SendRequest(new PlayerRebirthRequest());
+        J2EnemyTests.RunUntil(() => boss.InPlayingState(), 600, 5);
+        boss.RefreshAvatar(EnemyType.SLASHER);
+        boss.SetPosition(new Vector3(0, 0, 5));
+
+        ((BulletRay)BulletScript.CreateBullet(BulletType.Ray, world.GetLocalPlayer())).ShootDetect(new DamageProperty(world.GetLocalPlayer(), 100),
+            new List<Ray> { new Ray(new Vector3(0, 1, 0), Vector3.forward) }, 0, null, 50, 0);
+        J2EnemyTests.RunUntil(() => boss.Hp < boss.MaxHp, 600, 5);
+
+        Assert.Equal(900, boss.Hp);
+        alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
 }
