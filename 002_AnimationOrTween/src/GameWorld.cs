@@ -48,7 +48,6 @@ public class GameWorld
 	public Dictionary<int, TwinBlockInfo> twinBlockDic = new Dictionary<int, TwinBlockInfo>();
 
 	protected GameState mState = GameState.Playing;
-	protected bool mInited;
 	protected bool mResultOpened;
 	protected bool mFirstComplete;
 	protected bool mVSGameEndSent;
@@ -112,7 +111,6 @@ public class GameWorld
 
 	public void Init()
 	{
-		mInited = true;
 		mState = GameState.Playing;
 		sCanSpawnEnemy = true;
 		mEnemyStates[EEnemyStateID.IDLE] = Enemy.IDLE_STATE;
@@ -223,10 +221,6 @@ public class GameWorld
 
 	public void Loop(float deltaTime)
 	{
-		if (!mInited)
-		{
-			Init();
-		}
 		if (mLocalPlayer != null)
 		{
 			mLocalPlayer.Loop(deltaTime);

@@ -3,9 +3,9 @@
 // game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
 // the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
-// earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes a hit on an enemy to everyone in the room, and in giant betrayal turns a
-// player drawn at random into the boss, once it has chosen its skills, until it dies, wins its round, leaves
-// or the match ends.
+// earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes
+// a hit on an enemy to everyone in the room, and in giant betrayal turns a player drawn at random into the boss, once it has
+// chosen its skills, until it dies, wins its round, leaves or the match ends.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -306,7 +306,7 @@ public static class GameServer
             case ITEM_SPAWN:
                 if (c.Room == null) break;
                 ServerBuffer spawn = new ServerBuffer().Short(++c.Room.PickUpSequence).Byte(body.ReadByte()).Byte(body.ReadByte());
-                foreach (GameClient s in c.Room.Seats) if (s != null) s.Send(ITEM_SPAWN, spawn);
+                ToRoom(c.Room, ITEM_SPAWN, spawn);
                 break;
             default:
                 if (!GameVoids.Handle(c, p, id, body)) Relay(c, id, body);
@@ -386,7 +386,7 @@ public static class GameServer
 
     static void PushRoom(GameRoom room)
     {
-        foreach (GameClient s in room.Seats) if (s != null) s.Send(ROOM_DATA, RoomData(room));
+        ToRoom(room, ROOM_DATA, RoomData(room));
     }
 
     static void SendList(GameClient c, Func<GameRoom, bool> match)
@@ -468,11 +468,11 @@ public static class GameServer
         room.Seats[room.SeatOf(c)] = null;
         c.Room = null;
         if (room.Empty) { rooms.Remove(room.Id); return; }
-        if (room.Started) foreach (GameClient s in room.Seats) if (s != null) s.Send(PLAYER_LEAVE_GAME, new ServerBuffer().Int(c.Channel));
+        if (room.Started) ToRoom(room, PLAYER_LEAVE_GAME, new ServerBuffer().Int(c.Channel));
         if (room.Master == c)
         {
             room.Master = room.Seats.First(s => s != null);
-            foreach (GameClient s in room.Seats) if (s != null) s.Send(SET_MASTER, new ServerBuffer().Int(room.Master.Channel));
+            ToRoom(room, SET_MASTER, new ServerBuffer().Int(room.Master.Channel));
         }
         PushRoom(room);
     }
