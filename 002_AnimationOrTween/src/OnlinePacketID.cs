@@ -144,4 +144,5 @@ public class OnlinePacketID
 	public const short S_SET_PLAYER_MAX_HP = 214;
 	public const short S_SW_VOID_REMOTE_GET_MATERIAL_COUNT = 215;
 	public const short S_VS_SCORE = 216;
+	public const short S_PLAYER_KILLED = 217;
 }

@@ -117,6 +117,7 @@ public class ResponseFactory
 		{ OnlinePacketID.S_SET_PLAYER_MAX_HP, "SetPlayerMaxHpResponse" },
 		{ OnlinePacketID.S_SW_VOID_REMOTE_GET_MATERIAL_COUNT, "SwVoidRemoteGetMaterialCountResponse" },
 		{ OnlinePacketID.S_VS_SCORE, "VSScoreResponse" },
+		{ OnlinePacketID.S_PLAYER_KILLED, "PlayerKilledResponse" },
 	};
 
 	public static Response CreateResponse(short packetID)

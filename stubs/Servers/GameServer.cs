@@ -2,7 +2,7 @@
 // It keeps logged-in players, their saves, loadouts, money, daily rewards and quests (counted from a boss check, a survival
 // game's battle state and a VS match's statistics), and the rooms, and answers each request from that state (the voids from
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
-// the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
+// the same id, keeps the players' health, kills and the match's scores from their hits (telling the room who killed whom), grants the kill streaks those kills
 // earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes
 // a hit on an enemy to everyone in the room, and in giant betrayal turns a player drawn at random into the boss, once it has
 // chosen its skills, until it dies, wins its round, leaves or the match ends.
@@ -26,6 +26,7 @@ public static class GameServer
     const short WAIT_VS_REBIRTH = 143, REBIRTH = 144, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
     const short PLAYER_BOSS_CHOOSE_SKILL = 141, PLAYER_BOSS_CHANGE_TO_PLAYER = 187, PLAYER_BOSS_DEAD = 188, PLAYER_CHANGE_TO_BOSS = 190;
     const short PLAYER_READY_TO_MUTANT = 200;
+    const short PLAYER_KILLED = 217;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
@@ -206,6 +207,7 @@ public static class GameServer
                 if (c.Room.BossFighting && (c == c.Room.Boss || victim == c.Room.Boss)) c.BossDamage += hp - victim.Hp;
                 if (victim.Hp > 0) break;
                 if (c.Room.BossFighting && victim == c.Room.Boss) EndBossRound(c.Room, c.Channel, false, false);
+                ToRoom(c.Room, PLAYER_KILLED, new ServerBuffer().Int(victim.Channel).Int(c.Channel));
                 victim.Combo = 0;
                 c.Kills++;
                 c.Combo++;

@@ -137,6 +137,30 @@ public class J12RoomTests
     }
 
     [Fact]
+    public void AKillIsCreditedToItsKillerOnEveryClientTheMatchsFirstWithFirstBlood()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice);
+        LocalPlayer bobPlayer = world.GetLocalPlayer();
+        RemotePlayer alicePlayer = world.GetRemotePlayers()[0];
+
+        GameApp.GetInstance().GetNetworkManager().SendRequest(new PlayerHitPlayerRequest(alicePlayer.GetChannelID(), AttackerType.PLAYER, 1, 1000, 0));
+        J2EnemyTests.RunUntil(() => bobPlayer.VSStatistics.Kills == 1, 600, 5);
+        alice.SendRequest(new PlayerHitPlayerRequest(bobPlayer.GetChannelID(), AttackerType.PLAYER, 1, 1000, 0));
+        J2EnemyTests.RunUntil(() => alicePlayer.VSStatistics.Kills == 1, 600, 5);
+
+        Assert.Equal(PlayerVSStatistics.SCORE_PER_KILL, bobPlayer.VSStatistics.Score);
+        Assert.Equal(PlayerVSStatistics.SCORE_PER_KILL, alicePlayer.VSStatistics.Score);
+        Assert.Equal(1, bobPlayer.VSStatistics.statisticsCountsList[(int)PlayerVSStatistics.EExpType.FIRST_BLOOD]);
+        Assert.Equal(0, alicePlayer.VSStatistics.statisticsCountsList[(int)PlayerVSStatistics.EExpType.FIRST_BLOOD]);
+        Assert.Equal(1, alicePlayer.VSStatistics.Death);
+        alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
     public void ALocalPlayersMoveReachesItsCopyOnTheOtherClient()
     {
         int port = GameServerLink.StartServer();
