@@ -284,6 +284,8 @@ public class GameWorld
 				remotePlayer.channelID = seats[i].ChannelId;
 				remotePlayer.Init();
 				remotePlayer.Name = seats[i].getPlayerName();
+				remotePlayer.GetUserState().SetOnlineUserId(seats[i].AccountId);
+				remotePlayer.GetUserState().SetOnlineRegisted(seats[i].GetIsRegisted());
 				mRemotePlayers.Add(remotePlayer);
 				player = remotePlayer;
 			}

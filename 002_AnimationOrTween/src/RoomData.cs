@@ -40,6 +40,8 @@ public class RoomData
 				player.setPlayerName(buffer.ReadString());
 				player.EXP = buffer.ReadInt();
 				player.SetPrestige(buffer.ReadByte());
+				player.AccountId = buffer.ReadInt();
+				player.SetIsRegisted(buffer.ReadBool());
 				seats[i] = player;
 			}
 		}

@@ -35,7 +35,7 @@ public class GameRoom
         foreach (GameClient s in Seats)
         {
             b.Bool(s != null);
-            if (s != null) b.Int(s.Channel).String(s.Player.Name).Int(s.Player.Exp).Byte(s.Player.Prestige);
+            if (s != null) b.Int(s.Channel).String(s.Player.Name).Int(s.Player.Exp).Byte(s.Player.Prestige).Int(s.Player.UserId).Bool(s.Player.Registered);
         }
     }
 }
