@@ -42,4 +42,26 @@ public class J9Tests
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.True(GameApp.GetInstance().isAdInitFinished);
     }
+
+    [Fact]
+    public void TheFreeMithrilPageReadsThePointsCallsEachOfferAndCloses()
+    {
+        UserState user = StorePage.FreshSave();
+        int before = user.GetMithril();
+        new GameObject("AdsObject").AddComponent<AdsScript>();
+        GameObject page = (GameObject)Object.Instantiate(Resources.Load("UI/Menu/Ads/Prefab/AdsUI"));
+
+        string log = StorePage.Logged(() =>
+        {
+            EngineLoop.Frame();
+            foreach (string button in new[] { "TapjoyButton", "SponsorPayButton", "NativeXButton", "FlurryButton", "AdcolonyButton", "CloseButton" })
+                page.transform.Find(button).gameObject.SendMessage("OnClick");
+            EngineLoop.Frame();
+        });
+
+        foreach (string call in new[] { "GetTapJoyPoints", "CallTapjoyOfferWall", "CallSponsorPayOfferWall", "CallNativeXAds", "CallFlurryAds", "CallAdcolonyRewardVideo" })
+            Assert.Contains(call, log);
+        Assert.True(page == null);
+        Assert.Equal(before, user.GetMithril());
+    }
 }
