@@ -10,6 +10,9 @@ public class Record101 : Record100
 	{
 		base.Save(bb, us);
 		bb.AddInt(us.GetOnlineUserId());
+		bb.AddString(us.GetServerAddress());
+		bb.AddInt(us.GetVoidServerPort());
+		bb.AddInt(us.GetFriendServerPort());
 		bb.AddString(us.GetOnlineEmail());
 		bb.AddString(us.GetOnlinePassword());
 		bb.AddString(us.GetOnlineNickname());
@@ -22,6 +25,9 @@ public class Record101 : Record100
 	{
 		base.Load(bb, us);
 		us.SetOnlineUserId(bb.ReadInt());
+		us.SetServerAddress(bb.ReadString());
+		us.SetVoidServerPort(bb.ReadInt());
+		us.SetFriendServerPort(bb.ReadInt());
 		us.SetOnlineEmail(bb.ReadString());
 		us.SetOnlinePassword(bb.ReadString());
 		us.SetOnlineNickname(bb.ReadString());

@@ -50,6 +50,22 @@ public class J14VoidTests
     }
 
     [Fact]
+    public void ALaterStartSendsTheMissionsVoidRewardToTheAddressTheSavedLoginGave()
+    {
+        UserState user = WebLink.Fresh();
+        WebLink.Send(new SwAccountLoginRequest(false), () => user.HasLoginOnline());
+        GameApp.GetInstance().Save();
+        user.Init();
+        Assert.Equal(0, GameApp.GetInstance().Load());
+        WebUser account = WebUser.Find(u => u.Id == user.GetOnlineUserId());
+        account.PendingDrops = new short[] { 205 };
+
+        WebLink.Send(new SwVoidGetRewardWWWRequest(0, 3, 0, 1, 1, true), () => user.GetMaterialIsNew(205));
+
+        Assert.Equal(1, account.Materials[205]);
+    }
+
+    [Fact]
     public void AVoidMadeOverTheGameServerIsTheVoidServersAndCostsItsMaterials()
     {
         int port = GameServerLink.StartServer();
