@@ -132,7 +132,6 @@ public class DominationModeLogic : VsModeLogic
             mPointControllers[i] = TeamName.Blue;
         }
 
-        mPoints = new PointScript[PointCount];
         for (int i = 0; i < PointCount; i++)
         {
             if (mPoints[i] != null)

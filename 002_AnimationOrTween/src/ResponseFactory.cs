@@ -65,6 +65,7 @@ public class ResponseFactory
 		{ OnlinePacketID.C_VS_GAME_END, "VSGameEndResponse" },
 		{ OnlinePacketID.C_ITEM_SPAWN_IN_RANDOM, "ItemSpawnInRandomResponse" },
 		{ OnlinePacketID.C_SEND_POINT_INFO, "SendPointInfoResponse" },
+		{ OnlinePacketID.C_CHANGE_POINT_CONTROLLER, "ChangePointControllerResponse" },
 		{ OnlinePacketID.C_MUTANT_INFO, "MutantInfoResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_STATE, "PlayerBossStateResponse" },
 		{ OnlinePacketID.C_PLAYER_BOSS_STATE_DATA, "PlayerBossStateDataResponse" },

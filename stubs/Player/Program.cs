@@ -1,4 +1,4 @@
-// Stands in for Unity's player: starts the boot scene and runs its frames (a level loading as a device's does, over 2.5 s), driven by typed commands (frames N, click NAME [N], press/release BUTTON, type NAME TEXT, slide NAME VALUE, labels, level, quit); without commands it runs until stopped.
+// Stands in for Unity's player: starts the boot scene and runs its frames (a level loading as a device's does, over 2.5 s), driven by typed commands (frames N, click NAME [N], press/release BUTTON, type NAME TEXT, slide NAME VALUE, labels, sprites, level, quit); without commands it runs until stopped.
 using System;
 using System.Threading;
 using UnityEngine;
@@ -46,6 +46,9 @@ public static class Program
                 case "labels":
                     foreach (string label in SceneBuilder.Labels()) Console.WriteLine(label);
                     break;
+                case "sprites":
+                    foreach (string sprite in SceneBuilder.Sprites()) Console.WriteLine(sprite);
+                    break;
                 case "level":
                     Console.WriteLine(Application.loadedLevelName);
                     break;
@@ -53,7 +56,7 @@ public static class Program
                     SceneBuilder.Quit();
                     return;
                 default:
-                    Console.WriteLine("commands: frames N, click NAME [N], press BUTTON, release BUTTON, type NAME TEXT, slide NAME VALUE, labels, level, quit");
+                    Console.WriteLine("commands: frames N, click NAME [N], press BUTTON, release BUTTON, type NAME TEXT, slide NAME VALUE, labels, sprites, level, quit");
                     break;
             }
         }

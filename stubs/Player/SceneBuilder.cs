@@ -1,4 +1,4 @@
-// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts (from Resources/Scene/<script>.prefab where a scene's objects refer to each other) with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started, its camera's screen flash, its floor under the characters' capsules and its boss spawn point ahead of the player's start, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, and the quit.
+// Stands in for what Unity's player and the game's scenes do: the boot scene's objects, each loaded scene's root scripts (from Resources/Scene/<script>.prefab where a scene's objects refer to each other) with their serialized fields filled as a scene would leave them (blank placeholder objects, their scripts' fields filled two levels down, empty lists and strings), a level's MainScript started, its camera's screen flash, its floor under the characters' capsules, its boss spawn point and its hill's control points (one for King of the hill, three for Domination) ahead of the player's start, a main camera, NGUI taps (press, release, click), typing into inputs, sliding sliders, labels, sprites, and the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,9 +45,31 @@ public static class SceneBuilder
             GameObject bossSpawnPoint = new GameObject(TagName.BOSS_SPAWN_POINT);
             bossSpawnPoint.tag = TagName.BOSS_SPAWN_POINT;
             bossSpawnPoint.transform.position = new Vector3(0f, 0f, 20f);
+            MakeHill();
             return;
         }
         foreach (string script in scripts) AddRoot(script);
+    }
+
+    public static void MakeHill()
+    {
+        GameObject hill = new GameObject("__KingOfTheHill");
+        AddPoint(hill, "", 0, new Vector3(0f, 0f, 10f));
+        for (int i = 1; i <= 3; i++) AddPoint(hill, i.ToString(), (byte)(i - 1), new Vector3(12f * (i - 2), 0f, 10f));
+    }
+
+    static void AddPoint(GameObject hill, string number, byte id, Vector3 position)
+    {
+        GameObject cube = new GameObject("Cube" + number);
+        cube.transform.parent = hill.transform;
+        cube.transform.position = position;
+        PointScript point = cube.AddComponent<PointScript>();
+        point.Id = id;
+        point.enabled = false;
+        GameObject marker = new GameObject("Point" + number);
+        marker.transform.parent = hill.transform;
+        marker.transform.position = position;
+        marker.AddComponent<MeshRenderer>().enabled = false;
     }
 
     static void MakeCamera()
@@ -176,5 +198,12 @@ public static class SceneBuilder
         return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
             .Select(l => l.name + ": " + l.text).ToList();
+    }
+
+    public static List<string> Sprites()
+    {
+        return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy)
+            .SelectMany(g => g.GetComponents<UISprite>()).Where(s => s.enabled && !string.IsNullOrEmpty(s.spriteName))
+            .Select(s => s.name + ": " + s.spriteName).ToList();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in game server's connection to one client, with its player's health, rebirths, kills (in the match and in this life), kill streaks and giant betrayal damage (in the round and in the match) in a match: reads the framed packets (short id, int length, body) on its own thread and writes packets back.
+// Stand-in game server's connection to one client, with its player's health, rebirths, kills (in the match and in this life), kill streaks, giant betrayal damage (in the round and in the match) and the control point it stands on in a match: reads the framed packets (short id, int length, body) on its own thread and writes packets back.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -13,6 +13,7 @@ public class GameClient
     public GamePlayer Player;
     public GameRoom Room;
     public int Hp, Kills, Combo, Rebirths, BossDamage, BossScore;
+    public int Point = -1;
     public List<int> KillStreaks = new List<int>();
 
     public GameClient(TcpClient tcp, int channel)

@@ -1,5 +1,6 @@
-// Stand-in game server's room: mode, map, win rule, difficulty, seats, master, a match's scores and its giant betrayal boss; written in the layout the client's RoomData reads.
+// Stand-in game server's room: mode, map, win rule, difficulty, seats, master, a match's scores, its control points' teams and its giant betrayal boss; written in the layout the client's RoomData reads.
 using System;
+using System.Collections.Generic;
 
 public class GameRoom
 {
@@ -14,6 +15,8 @@ public class GameRoom
     public GameClient Boss;
     public bool BossFighting;
     public int BossRound;
+    public Dictionary<int, int> PointTeams = new Dictionary<int, int>();
+    public DateTime PointsSince;
 
     // Versus modes (free-for-all, team, flag, king of the hill, domination, giant betrayal) seat eight, co-op rooms four.
     public GameRoom(short id, byte mode)
@@ -26,6 +29,7 @@ public class GameRoom
     public int SeatOf(GameClient c) { return Array.IndexOf(Seats, c); }
     public int FreeSeat() { return Array.IndexOf(Seats, null); }
     public bool Empty { get { return Array.TrueForAll(Seats, s => s == null); } }
+    public bool PointMode { get { return Mode == 9 || Mode == 12; } }
     // A kill scores for the killer's team (by seat, alternating) in team modes, for the killer's seat in free-for-all.
     public int ScoreSide(GameClient c) { return Mode == 4 || Mode == 7 ? SeatOf(c) : SeatOf(c) % 2; }
 

@@ -4,7 +4,8 @@
 // the void server's, GameVoids); inside a room it relays the in-match requests to the other players as the response with
 // the same id, keeps the players' health, kills and the match's scores from their hits, grants the kill streaks those kills
 // earn, lets a killed player be reborn after its wait (and tells the others), ends a match when its master says so, passes
-// a hit on an enemy to everyone in the room, and in giant betrayal turns a player drawn at random into the boss, once it has
+// a hit on an enemy to everyone in the room, in king of the hill and domination starts the points' round, hands a point to the
+// team that takes it and scores the held points, and in giant betrayal turns a player drawn at random into the boss, once it has
 // chosen its skills, until it dies, wins its round, leaves or the match ends.
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ public static class GameServer
     const short WAIT_VS_REBIRTH = 143, REBIRTH = 144, KILL_STREAK_ACTIVE = 182, VS_CAN_REBIRTH = 203, S_WAIT_VS_REBIRTH = 204;
     const short PLAYER_BOSS_CHOOSE_SKILL = 141, PLAYER_BOSS_CHANGE_TO_PLAYER = 187, PLAYER_BOSS_DEAD = 188, PLAYER_CHANGE_TO_BOSS = 190;
     const short PLAYER_READY_TO_MUTANT = 200;
+    const short CHANGE_POINT_CONTROLLER = 132, PLAYER_IN_OUT_POINT = 133, RE_START_GAME = 205;
     // A player's health at the start of each life, as the client's Player starts it; a dead player's wait before its rebirth,
     // in seconds, as long as the client's rebirth timer.
     const int MAX_HP = 1000, REBIRTH_WAIT = 6;
@@ -35,6 +37,8 @@ public static class GameServer
     public const int SUCCESS = 0, REFUSED = 1;
     const int ANNOUNCEMENT_ID = 1;
     const byte SURVIVAL = 2, GIANT_BETRAYAL = 13;
+    // King of the hill and domination: a held control point earns its team this score each second, as the client's mode logic adds it.
+    const int POINT_SCORE = 5;
     // Giant betrayal's boss: the enemy type the chosen player turns into (the slasher, whose skills the Mutant_Skill sheet
     // holds), the skill score it may spend on its skill page, the wait in seconds before it is chosen (at the match's opening
     // and after each round) and the time it must live to win its round (the client's PLAYER_BOSS_TIME_TO_WIN).
@@ -190,11 +194,15 @@ public static class GameServer
                 if (c.Room == null || c.Room.Master != c) break;
                 c.Room.Started = true;
                 c.Room.Scores = new int[c.Room.Seats.Length];
-                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = s.BossDamage = s.BossScore = 0; s.KillStreaks.Clear(); }
+                foreach (GameClient s in c.Room.Seats) if (s != null) { s.Hp = MAX_HP; s.Kills = s.Combo = s.BossDamage = s.BossScore = 0; s.KillStreaks.Clear(); s.Point = -1; }
                 c.Room.Boss = null;
                 c.Room.BossFighting = false;
+                c.Room.PointTeams.Clear();
+                c.Room.PointsSince = DateTime.UtcNow;
                 PushRoom(c.Room);
                 if (c.Room.Mode == GIANT_BETRAYAL) ChooseBoss(c.Room);
+                // A point mode's round starts its points' capture and scoring on every client.
+                if (c.Room.PointMode) ToRoom(c.Room, RE_START_GAME, new ServerBuffer());
                 break;
             case PLAYER_HIT_PLAYER:
                 int hit = body.ReadInt();
@@ -216,7 +224,32 @@ public static class GameServer
                         c.Send(KILL_STREAK_ACTIVE, new ServerBuffer().Int(streak.Id));
                     }
                 int side = c.Room.ScoreSide(c);
-                ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
+                if (!c.Room.PointMode) ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
+                break;
+            case PLAYER_IN_OUT_POINT:
+                bool isIn = body.ReadBool();
+                byte inOut = body.ReadByte();
+                if (isIn) c.Point = inOut;
+                else if (c.Point == inOut) c.Point = -1;
+                break;
+            case CHANGE_POINT_CONTROLLER:
+                // The master's capture stands when a player of the attacking team is on the point, by the players' own word; otherwise
+                // the master is told the point's state as it was.
+                GameRoom held = c.Room;
+                if (held == null || !held.Started || held.Master != c || !held.PointMode) break;
+                byte point = body.ReadByte(), team = body.ReadByte();
+                if (held.Seats.Any(s => s != null && s.Point == point && held.ScoreSide(s) == team))
+                {
+                    SettlePoints(held);
+                    held.PointTeams[point] = team;
+                    ToRoom(held, CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(team).Bool(false));
+                }
+                else
+                {
+                    int owner;
+                    bool neutral = !held.PointTeams.TryGetValue(point, out owner);
+                    c.Send(CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(owner).Bool(neutral));
+                }
                 break;
             case VS_GAME_END:
                 if (c.Room == null || c.Room.Master != c || !c.Room.Started) break;
@@ -224,6 +257,7 @@ public static class GameServer
                 if (c.Room.Boss != null) ToRoom(c.Room, PLAYER_BOSS_CHANGE_TO_PLAYER, new ServerBuffer().Int(c.Room.Boss.Channel));
                 c.Room.Boss = null;
                 c.Room.BossFighting = false;
+                if (c.Room.PointMode) SettlePoints(c.Room);
                 int winner = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
                 ToRoom(c.Room, VS_GAME_END, new ServerBuffer().Byte(winner).Int(c.Room.Scores[winner]));
                 c.Room.Started = false;
@@ -454,6 +488,14 @@ public static class GameServer
         room.Boss = null;
         room.BossFighting = false;
         ChooseBoss(room);
+    }
+
+    // The held points' score of the whole seconds since the last count goes to their teams.
+    static void SettlePoints(GameRoom room)
+    {
+        int seconds = (int)(DateTime.UtcNow - room.PointsSince).TotalSeconds;
+        room.PointsSince = room.PointsSince.AddSeconds(seconds);
+        foreach (int team in room.PointTeams.Values) room.Scores[team] += POINT_SCORE * seconds;
     }
 
     static void Leave(GameClient c)

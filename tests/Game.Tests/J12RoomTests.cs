@@ -77,14 +77,14 @@ public class J12RoomTests
         GameServer.Stop();
     }
 
-    // Alice (a bare link, the room's master) and Bob (this game) in a started VS match.
-    static GameWorld VersusBattle(int port, out NetworkManager alice)
+    // Alice (a bare link, the room's master) and Bob (this game) in a started VS match, on the start's level.
+    internal static GameWorld VersusBattle(int port, out NetworkManager alice, Mode mode = Mode.VS_TDM)
     {
         NetworkManager master = null;
         GameWorld world = J2EnemyTests.NewBattle(delegate
         {
             master = GameServerLogin.Online(port, 1208, "Alice");
-            master.SendRequest(new CreateRoomRequest((byte)Mode.VS_TDM, 2, 2, 5, EDifficultMode.NORMAL));
+            master.SendRequest(new CreateRoomRequest((byte)mode, 2, 2, 5, EDifficultMode.NORMAL));
             GameServerLink.Pump(master, () => GameServerLink.Seated(Lobby.GetInstance().GetChannelID()));
             short roomID = Lobby.GetInstance().GetCurrentRoomID();
             NetworkManager bob = GameServerLogin.OnlineThroughGameApp(port, 1209, "Bob");
@@ -95,6 +95,7 @@ public class J12RoomTests
             GameApp.GetInstance().GetUserState().InitLevelName();
             GameServerLink.Pump(bob, () => Lobby.GetInstance().CurrentRoom.started);
             EngineLoop.Frame();
+            SceneBuilder.MakeHill();
         });
         alice = master;
         return world;
