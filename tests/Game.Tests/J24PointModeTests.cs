@@ -29,6 +29,7 @@ public class J24PointModeTests
         alice.SendRequest(new VSGameEndRequest());
         J2EnemyTests.RunUntil(() => PVPResultPageUI.mInstance != null, 600, 5);
         Assert.Equal(GameState.GameOverUIWin, world.State);
+        Assert.NotNull(UserStateHUD.GetInstance().InfoBox.PopInfo());
         alice.CloseConnection();
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
