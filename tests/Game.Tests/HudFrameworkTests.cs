@@ -41,6 +41,7 @@ public class HudFrameworkTests
     public void InfoSetOnTheUserStateHudReachesTheMatchingBoxOfTheInfoPanel()
     {
         EngineLoop.Reset();
+        while (UserStateHUD.GetInstance().InfoBox.PopInfo() != null) { }
         GameObject panel = new GameObject("InfoPanel");
         panel.SetActive(false);
         StateInfoBox state = panel.AddComponent<StateInfoBox>();
