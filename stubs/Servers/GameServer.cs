@@ -235,8 +235,8 @@ public static class GameServer
                 else if (c.Point == inOut) c.Point = -1;
                 break;
             case CHANGE_POINT_CONTROLLER:
-                // The master's capture stands when a player of the attacking team is on the point, by the players' own word; otherwise
-                // the master is told the point's state as it was.
+                // The master's capture stands when a player of the attacking team is on the point, by the players' own word, and goes
+                // to the room with the master's list of the players who took it; otherwise the master is told the point's state as it was.
                 GameRoom held = c.Room;
                 if (held == null || !held.Started || held.Master != c || !held.PointMode) break;
                 byte point = body.ReadByte(), team = body.ReadByte();
@@ -244,13 +244,13 @@ public static class GameServer
                 {
                     SettlePoints(held);
                     held.PointTeams[point] = team;
-                    ToRoom(held, CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(team).Bool(false));
+                    ToRoom(held, CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(team).Bool(false).Bytes(body.ReadBytes(body.Remaining)));
                 }
                 else
                 {
                     int owner;
                     bool neutral = !held.PointTeams.TryGetValue(point, out owner);
-                    c.Send(CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(owner).Bool(neutral));
+                    c.Send(CHANGE_POINT_CONTROLLER, new ServerBuffer().Byte(point).Byte(owner).Bool(neutral).Byte(0));
                 }
                 break;
             case VS_GAME_END:

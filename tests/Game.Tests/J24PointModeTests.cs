@@ -6,13 +6,14 @@ using Xunit;
 public class J24PointModeTests
 {
     [Fact]
-    public void ADominationPointTakenByTheLocalPlayersTeamScoresForItOnTheClientAndWinsTheMatch()
+    public void ADominationPointTakenByTheLocalPlayersTeamScoresForItCreditsItsTakersOnTheClientAndWinsTheMatch()
     {
         int port = GameServerLink.StartServer();
         NetworkManager alice;
         GameWorld world = J12RoomTests.VersusBattle(port, out alice, Mode.Domination);
         DominationModeLogic logic = (DominationModeLogic)world.VsBattleLogic;
         LocalPlayer bob = world.GetLocalPlayer();
+        RemotePlayer alicePlayer = world.GetRemotePlayers()[0];
         J2EnemyTests.RunUntil(() => logic.isTimeRun, 600, 5);
         bob.SendOnlineRebirthRequest(2);
         PointScript point = logic.GetPoint(0);
@@ -20,10 +21,15 @@ public class J24PointModeTests
         J2EnemyTests.RunUntil(() => bob.InEnemyPoint, 600, 5);
         Thread.Sleep(200);
 
-        alice.SendRequest(new ChangePointControllerRequest(0, (byte)TeamName.Red, new Dictionary<int, PointScript.EPlayerCacthPointState>()));
+        Dictionary<int, PointScript.EPlayerCacthPointState> members = new Dictionary<int, PointScript.EPlayerCacthPointState>();
+        members[bob.GetChannelID()] = PointScript.EPlayerCacthPointState.NOW_IN;
+        members[alicePlayer.GetChannelID()] = PointScript.EPlayerCacthPointState.HAD_IN;
+        alice.SendRequest(new ChangePointControllerRequest(0, (byte)TeamName.Red, members));
         J2EnemyTests.RunUntil(() => !point.isNeutral && logic.GetScore((byte)TeamName.Red) >= 10, 600, 5);
 
         Assert.Equal(TeamName.Red, point.GetController());
+        Assert.Equal(new[] { 1, 0, PlayerVSStatistics.SCORE_PER_OCCUPY }, new[] { bob.VSStatistics.ControlPoint, bob.VSStatistics.ControlPointAssist, bob.VSStatistics.Score });
+        Assert.Equal(new[] { 0, 1, PlayerVSStatistics.SCORE_PER_OCCUPY }, new[] { alicePlayer.VSStatistics.ControlPoint, alicePlayer.VSStatistics.ControlPointAssist, alicePlayer.VSStatistics.Score });
         Assert.Equal(0, logic.GetScore((byte)TeamName.Blue));
         Thread.Sleep(1000);
         alice.SendRequest(new VSGameEndRequest());
