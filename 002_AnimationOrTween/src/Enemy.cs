@@ -382,6 +382,11 @@ public abstract class Enemy : GameUnit
         return mPlayerDamageType;
     }
 
+    public int GetLootCash()
+    {
+        return lootCash;
+    }
+
     public virtual void UpdatePosition(Vector3 position)
     {
         if (Lobby.GetInstance().IsMasterPlayer)

@@ -561,6 +561,7 @@ public class GameWorld
 		if (boss != null)
 		{
 			world.BossTotalHp += boss.MaxHp;
+			world.OnlineBossGold += boss.GetLootCash();
 		}
 		return boss;
 	}

@@ -46,6 +46,7 @@ public class MissionBoss : Mission
         mProcess = EMissionProcess.NORMAL;
         GameApp.GetInstance().GetGameWorld().BossTotalHp = 0;
         GameApp.GetInstance().GetGameWorld().BossTotalDamage = 0;
+        GameApp.GetInstance().GetGameWorld().OnlineBossGold = 0;
 
         if (GameApp.GetInstance().GetGameMode().IsMultiPlayer() && GameApp.GetInstance().GetUserState().Boss1Type != EnemyType.NA)
         {
@@ -106,6 +107,7 @@ public class MissionBoss : Mission
                         go.name = "E_" + mBossList[i].EnemyID;
                         GameApp.GetInstance().GetGameWorld().AddEnemy(go.name, mBossList[i]);
                         GameApp.GetInstance().GetGameWorld().BossTotalHp += mBossList[i].MaxHp;
+                        GameApp.GetInstance().GetGameWorld().OnlineBossGold += mBossList[i].GetLootCash();
 
                         if (enemyBoss.EnemyType == EnemyType.SLASHER)
                         {

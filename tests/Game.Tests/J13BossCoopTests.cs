@@ -1,8 +1,47 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class J13BossCoopTests
 {
+    [Fact]
+    public void WinningACoopBossRoomPaysTheBossesLootCashFromTheOnlineBossSheetOnTheResultPage()
+    {
+        int port = GameServerLink.StartServer();
+        J2Tests.NewSave();
+        MissionManager.GetInstance().Init();
+        UserState user = GameApp.GetInstance().GetUserState();
+        int cash = user.GetCash();
+        GameApp.GetInstance().GetGameMode().TypeOfNetwork = NetworkType.MultiPlayer_Internet;
+        NetworkManager network = GameServerLogin.OnlineThroughGameApp(port, 1302, "Dave");
+        network.SendRequest(new CreateRoomRequest((byte)Mode.Boss, 1, 0, 0, EDifficultMode.NORMAL));
+        GameServerLink.Pump(network, () => Lobby.GetInstance().GetCurrentRoomID() > 0);
+        network.SendRequest(new StartGameRequest());
+        GameServerLink.Pump(network, () => Lobby.GetInstance().CurrentRoom.started);
+        J2EnemyTests.RunUntil(() => Application.loadedLevelName == "Level1_6" && GameApp.GetInstance().GetGameWorld() != null && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 3, 900, 1);
+        LocalPlayer player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
+        foreach (Enemy enemy in GameApp.GetInstance().GetGameWorld().GetEnemies().Values.Cast<Enemy>().ToList())
+        {
+            DamageProperty shot = player.GetWeapon().CreateDamageProperty();
+            shot.damage = enemy.Hp;
+            enemy.HitEnemy(player, shot);
+        }
+        J2EnemyTests.RunUntil(() => Application.loadedLevelName == "Level1_7" && GameApp.GetInstance().GetGameWorld().GetEnemies().Count == 1, 900, 1);
+        GameWorld world = GameApp.GetInstance().GetGameWorld();
+        Enemy boss = world.GetEnemyByID("E_" + Global.ENEMY_SPAWN_ID_OFFSET[5]);
+
+        DamageProperty bossShot = player.GetWeapon().CreateDamageProperty();
+        bossShot.damage = boss.Hp;
+        boss.HitEnemy(player, bossShot);
+        J2EnemyTests.RunUntil(() => CoopResultPageUI.mInstance != null && CoopResultPageUI.mInstance.Gold.text != "", 900, 1);
+        int bossCash = GameDataManager.GetInstance().GetGameDataTable(DataFileName.ENEMY_LIST, DataSheetName.ONLINE_BOSS_BONUS).GetInt(0, 9);
+        Assert.Equal(bossCash.ToString(), CoopResultPageUI.mInstance.PlayersObj.GetComponentInChildren<CoopPlayerResultScript>().BossCash.text);
+        CoopResultPageUI.mInstance.OnButtonClick(CoopResultPageUI.mInstance.ContinueButton);
+        Assert.Equal(cash + bossCash + player.GetMonsterCash() + player.GetPickupCash() + player.GetBonusCash(), user.GetCash());
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
     [Fact]
     public void ASecondClientsCoopBossesTakeTheStatesAndHitsTheMasterSends()
     {
