@@ -286,6 +286,10 @@ public class GameWorld
 				remotePlayer.Name = seats[i].getPlayerName();
 				remotePlayer.GetUserState().SetOnlineUserId(seats[i].AccountId);
 				remotePlayer.GetUserState().SetOnlineRegisted(seats[i].GetIsRegisted());
+				OnlinePlayer onlinePlayer = new OnlinePlayer();
+				onlinePlayer.SetExp(seats[i].EXP);
+				remotePlayer.GetUserState().SetOnlinePlayer(onlinePlayer);
+				remotePlayer.GetUserState().InitRank();
 				mRemotePlayers.Add(remotePlayer);
 				player = remotePlayer;
 			}

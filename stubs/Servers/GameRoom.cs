@@ -31,7 +31,8 @@ public class GameRoom
     public bool Empty { get { return Array.TrueForAll(Seats, s => s == null); } }
     public bool PointMode { get { return Mode == 9 || Mode == 12; } }
     // A kill scores for the killer's team (by seat, alternating) in team modes, for the killer's seat in free-for-all.
-    public int ScoreSide(GameClient c) { return Mode == 4 || Mode == 7 ? SeatOf(c) : SeatOf(c) % 2; }
+    public bool FreeForAll { get { return Mode == 4 || Mode == 7; } }
+    public int ScoreSide(GameClient c) { return FreeForAll ? SeatOf(c) : SeatOf(c) % 2; }
 
     public void Write(ServerBuffer b)
     {

@@ -226,7 +226,11 @@ public static class GameServer
                         c.Send(KILL_STREAK_ACTIVE, new ServerBuffer().Int(streak.Id));
                     }
                 int side = c.Room.ScoreSide(c);
-                if (!c.Room.PointMode) ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(++c.Room.Scores[side]));
+                if (c.Room.PointMode) break;
+                c.Room.Scores[side]++;
+                // Free-for-all's score goes out as the top seat's, the one the clients show.
+                if (c.Room.FreeForAll) side = Array.IndexOf(c.Room.Scores, c.Room.Scores.Max());
+                ToRoom(c.Room, VS_SCORE, new ServerBuffer().Byte(side).Int(c.Room.Scores[side]));
                 break;
             case PLAYER_IN_OUT_POINT:
                 bool isIn = body.ReadBool();

@@ -126,12 +126,17 @@ public class J12RoomTests
         Assert.Equal(3, bobPlayer.GetWeapon().GunID);
         Assert.Equal(new Vector3(10, 0, 0), bobPlayer.GetPosition());
         Assert.Equal(bobPlayer.MaxHp, bobPlayer.Hp);
+        GameApp.GetInstance().GetUserState().InitRank();
         alice.SendRequest(new VSGameEndRequest());
         J2EnemyTests.RunUntil(() => PVPResultPageUI.mInstance != null, 600, 5);
 
         Assert.Equal(GameState.GameOverUILose, world.State);
         Assert.Equal(PlayerVSStatistics.EExpType.LOSE, (PlayerVSStatistics.EExpType)System.Array.FindIndex(bobPlayer.VSStatistics.expList, e => e > 0));
         Assert.NotNull(UserStateHUD.GetInstance().InfoBox.PopInfo());
+        EngineLoop.Frame();
+        PlayerScoreScript[] rows = PVPResultPageUI.mInstance.RankPage.GetComponentsInChildren<PlayerScoreScript>();
+        Assert.Equal(2, rows.Length);
+        Assert.All(rows, row => Assert.Equal(Rank.GetRankLevelString(1), row.RankLevel.text));
         alice.CloseConnection();
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
@@ -156,6 +161,32 @@ public class J12RoomTests
         Assert.Equal(1, bobPlayer.VSStatistics.statisticsCountsList[(int)PlayerVSStatistics.EExpType.FIRST_BLOOD]);
         Assert.Equal(0, alicePlayer.VSStatistics.statisticsCountsList[(int)PlayerVSStatistics.EExpType.FIRST_BLOOD]);
         Assert.Equal(1, alicePlayer.VSStatistics.Death);
+        alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
+
+    [Fact]
+    public void InFreeForAllTheTopScoreStaysWithTheSeatThatScoredMostWhenAnotherScoresLast()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice, Mode.VS_FFA);
+        LocalPlayer bobPlayer = world.GetLocalPlayer();
+        RemotePlayer alicePlayer = world.GetRemotePlayers()[0];
+
+        for (int kills = 1; kills <= 2; kills++)
+        {
+            GameApp.GetInstance().GetNetworkManager().SendRequest(new PlayerHitPlayerRequest(alicePlayer.GetChannelID(), AttackerType.PLAYER, 1, 1000, 0));
+            J2EnemyTests.RunUntil(() => bobPlayer.VSStatistics.Kills == kills, 600, 5);
+            alice.SendRequest(new PlayerRebirthRequest());
+            J2EnemyTests.RunUntil(() => alicePlayer.Hp > 0, 600, 5);
+        }
+        alice.SendRequest(new PlayerHitPlayerRequest(bobPlayer.GetChannelID(), AttackerType.PLAYER, 1, 1000, 0));
+        J2EnemyTests.RunUntil(() => alicePlayer.VSStatistics.Kills == 1, 600, 5);
+
+        Assert.Equal(bobPlayer.GetSeatID(), world.BattleInfo.TopScore.seatID);
+        Assert.Equal(2, world.BattleInfo.TopScore.score);
         alice.CloseConnection();
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
