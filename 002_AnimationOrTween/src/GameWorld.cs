@@ -178,6 +178,10 @@ public class GameWorld
 				InitRoomPlayers();
 			}
 		}
+		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer())
+		{
+			PlayerCountForBoss = mRemotePlayers.Count + 1;
+		}
 		GameObject spawnPoint = GameObject.Find(PLAYER_SPAWN_POINT);
 		if (spawnPoint != null)
 		{

@@ -79,6 +79,8 @@ public class J13BossCoopTests
         EnemyBoss slasher = GameWorld.SpawnBoss(EnemyType.SLASHER, 1, new Vector3(0, 0, 20));
         master.SendRequest(new EnemyStateRequest(slasher.EnemyID, slasher.GetID(EEnemyStateID.SLASHER_RANGE01), new Vector3(0, 0, 20)));
         J2EnemyTests.RunUntil(() => slasher.GetState() == Slasher.SLASHER_RANGE01_STATE, 2000, 10);
+        world.PlayerCountForBoss = 1;
+        Assert.Equal(2 * GameWorld.SpawnBoss(EnemyType.SLASHER, 3, new Vector3(0, 0, 30)).MaxHp, slasher.MaxHp);
 
         Lobby.GetInstance().IsMasterPlayer = true;
         master.SendRequest(new EnemyStateRequest(frostStone.EnemyID, frostStone.mStateSwitchDic[FrostStone.FROST_STONE_ARMOR_UP_STATE].ID, Vector3.zero));
