@@ -76,6 +76,7 @@ float damageRadius, float attackFrequency, PlayerDamageType damageType, float bu
             Vector3 point = viewCamera.ScreenToWorldPoint(new Vector3(cameraScript.ReticlePosition.x, Screen.height - cameraScript.ReticlePosition.y, 0.1f));
             RaycastHit hitInfo = new RaycastHit();
             hitInfo.point = viewPoint.position + ((point - viewPoint.position).normalized) * 80;
+            float aimHeight = hitInfo.point.y;
             bool facingSameDir = true;
             Vector3 cameraFow = viewPoint.forward;
             cameraFow.y = 0;
@@ -103,7 +104,7 @@ float damageRadius, float attackFrequency, PlayerDamageType damageType, float bu
                 {
                     pojetileDir = mGunPointTransformList[i].forward;
                     Vector3 posTemp = mGunPointTransformList[i].position + pojetileDir * 80;
-                    hitInfo.point = new Vector3(posTemp.x, hitInfo.point.y, posTemp.z);
+                    hitInfo.point = new Vector3(posTemp.x, aimHeight, posTemp.z);
                     ray = new Ray(mGunPointTransformList[i].position, hitInfo.point - mGunPointTransformList[i].position);
 
                 }
