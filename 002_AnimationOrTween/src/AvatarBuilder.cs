@@ -99,7 +99,7 @@ class AvatarBuilder
 	/// </summary>
 	void AddAnimations(GameObject player, Player p)
 	{
-		List<Weapon> battleWeapon = lastUserState.GetBattleWeapons();
+		List<Weapon> battleWeapon = lastUserState != null ? lastUserState.GetBattleWeapons() : new List<Weapon>();
 		
 		// Collects each weapon type once, so two battle weapons of the same type load their clip
 		// set a single time.
