@@ -84,9 +84,9 @@ internal class CreateRoomResponse : Response
 	
 	public override void ProcessRobotLogic( UIRobot robot )
 	{
-		// The robot path tests roomID alone. A value of -1 while idle clears the sending flag; any
+		// The robot path treats a false flag or a room id of -1 as failure. Failure while idle clears the sending flag; any
 		// other state is logged as an error.
-		if ( roomID == -1 )
+		if ( success == false || roomID == -1 )
 		{
 			if ( robot.State == robot.IdleState )
 			{
