@@ -133,7 +133,7 @@ public class CrimsonQueenExplosionSpawnState : EnemyState
 
 					Ray ray = new Ray(enemy.GetPosition(), Vector3.down);
 					RaycastHit hit;
-					if (Physics.Raycast(ray, out hit, CrimsonQueenParameter.EXPLOSION_SPAWN_MOVE_UP_HEIGHT, 1 << PhysicsLayer.FLOOR))
+					if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << PhysicsLayer.FLOOR))
 					{
 						data.EndPosition = hit.point + new Vector3(0f, 0.1f, 0f);  // 地面加高一点避免模型破面
 					}

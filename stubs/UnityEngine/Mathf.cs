@@ -8,6 +8,7 @@ namespace UnityEngine
         public const float PI = 3.1415927f;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 57.29578f;
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Sin(float f) { return MathF.Sin(f); }
         public static float Cos(float f) { return MathF.Cos(f); }
