@@ -55,7 +55,7 @@ public class CrimsonQueenTrackingRPG : EnemyShotScript
             transform.LookAt(transform.position + mDirection, mUp);
         }
 
-        transform.Translate(mSpeed * mDirection * Time.deltaTime);
+        transform.Translate(mSpeed * mDirection * Time.deltaTime, Space.World);
         if(Time.time - mStartTime > CrimsonQueenParameter.TRACKING_RPG_DURATION)
         {
             // Deactivating stops further Update calls, so the explosion and onDead run once per
