@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class DataFileName
@@ -338,9 +339,9 @@ public class GameDataTable
             return result;
         }
 
-        // float.TryParse uses the current culture's number format; a failed parse logs an error
+        // float.TryParse uses the invariant culture's number format; a failed parse logs an error
         // and returns 0.
-        if (!float.TryParse(RowList[row][column], out result))
+        if (!float.TryParse(RowList[row][column], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
         {
             Debug.LogError("invalid float data: TableName = " + TableName + ", row = " + row + ", column = " + column + ", data = " + RowList[row][column]);
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,25 @@ public class J6UpgradeTests
         Assert.Equal(weapon.GetDamageByLevel(newLevel), weapon.SimpleDamage());
         Assert.Null(GameObject.Find("WeaponUpgradePush(Clone)"));
         Assert.Equal(newLevel.ToString(), GameObject.Find("WeaponLevelUp(Clone)").GetComponent<WeaponLevelUpWindow>().NewLevelLabel.text);
+    }
+
+    [Fact]
+    public void OnACommaDecimalDeviceTheLevelUpWindowShowsTheTablesFireRate()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            UserState user = SaveTests.FreshUser();
+            Placeholders.Click(Plans(user)[0].BuyButton);
+
+            WeaponLevelUpWindow window = GameObject.Find("WeaponLevelUp(Clone)").GetComponent<WeaponLevelUpWindow>();
+            Assert.Equal("10,00", window.FireRateBaseLabel.text);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
