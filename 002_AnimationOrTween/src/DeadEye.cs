@@ -394,7 +394,7 @@ public class DeadEye : EnemyBoss
 		base.OnHitTarget(target, skill, Count);
 		if(target.GameUnitType == EGameUnitType.LOCAL_PLAYER)
 		{
-			if(skill == MeleeAttackSkill
+			if(skill == mSkill.MeleeAttackSkill
 				||skill == mSkill.MeleeAttackSkill1
 				||skill == mSkill.LeapAttackSkill
 				||skill == mSkill.DashAttackSkill
