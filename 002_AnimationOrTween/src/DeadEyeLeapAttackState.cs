@@ -46,7 +46,7 @@ public class DeadEyeLeapAttackState : EnemyState
                 }
                 else
                 {
-                    distance += DeadEyeParameter.DASH_ATTACK.DASH_OVER_DISTANCE;
+                    distance += DeadEyeParameter.LEAP_OVER_DISTANCE;
                 }
 
                 data.TargetPosition = enemy.GetPosition() + dir * distance;
