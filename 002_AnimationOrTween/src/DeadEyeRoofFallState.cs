@@ -63,7 +63,7 @@ class DeadEyeRoofFallState : EnemyState
                 bossData.Shadow.transform.localScale += Vector3.one * Time.deltaTime * 2;
                 if (bossData.Shadow.transform.localScale.x > bossData.ShadowScale)
                 {
-                    bossData.Shadow.transform.localScale = Vector3.one;
+                    bossData.Shadow.transform.localScale = Vector3.one * bossData.ShadowScale;
                 }
             }
         }
