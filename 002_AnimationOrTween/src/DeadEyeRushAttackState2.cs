@@ -115,6 +115,6 @@ public class DeadEyeRushAttackState2 : EnemyState
 		// VFX
 		UnityEngine.Object.Destroy(myData.Vfx);
 		
-		enemy.StopSound(AudioName.SLASHER_DASH02);
+		enemy.StopSound(AudioName.DEADEYE_DASH);
 	}
 }
