@@ -132,7 +132,8 @@ public class DeadEyeXLaserComponent : GameUnitStateComponent
 		for (int i = 0; i < 2; i++)
 		{
 			Pool.sGetInstance().Deallocate(data.LaserObject[i]);
-			Pool.sGetInstance().Deallocate(data.PrepareVFX[i]);
+			if (data.InnerState == 0)
+				Pool.sGetInstance().Deallocate(data.PrepareVFX[i]);
 		}
 	}
 }
