@@ -8,6 +8,11 @@ public class DifficultySelectScript : MonoBehaviour
 
     void OnClick()
     {
+        if (MissionSelectUIScript.m_Instance == null)
+        {
+            return;
+        }
+
         // turn off all sprites
         foreach (UISprite sp in Icons)
         {
