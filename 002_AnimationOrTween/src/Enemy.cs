@@ -1376,9 +1376,10 @@ public abstract class Enemy : GameUnit
 
         if (playerCount > 0)
         {
+            sumPosition /= playerCount;
             mRay = new Ray(sumPosition + 3f * Vector3.up, Vector3.down);
             int layerMask = 1 << PhysicsLayer.FLOOR;
-            if (Physics.Raycast(mRay, out mRaycastHit, 10f))
+            if (Physics.Raycast(mRay, out mRaycastHit, 10f, layerMask))
             {
                 sumPosition = mRaycastHit.point + new Vector3(0, 0.1f, 0);
             }
