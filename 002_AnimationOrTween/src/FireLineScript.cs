@@ -31,7 +31,7 @@ public class FireLineScript : MonoBehaviour {
             return;
         }
 
-        transform.Translate(speed*(endPos-beginPos).normalized*deltaTime);
+        transform.Translate(speed*(endPos-beginPos).normalized*deltaTime, Space.World);
         if (Vector3.SqrMagnitude(transform.position - endPos) < 1.0f)
         {
             gameObject.SetActive(false);
