@@ -50,6 +50,7 @@ public class FrostStoneRandomDashState : EnemyState
 
 		if (enemy.IsMasterPlayer)
 		{
+			data.Direction = enemy.GetTransform().forward;
 			UpdateAttackTargetPosition(enemy,data);
 			data.Position = data.NextPosition;
 			data.Direction = data.Position - enemy.GetPosition();
