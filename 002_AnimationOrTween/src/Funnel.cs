@@ -134,7 +134,7 @@ public class Funnel : GameUnit
             //check if far from player , move to player's position              
             float distance = Vector3.Distance(entityTransform.position, mFollowTransform.position);
             float speedPercent = distance / CrimsonQueenParameter.ASSIST_FUNNEL_MOVE_MAX_DISTANCE;
-            float speed = Mathf.Lerp(CrimsonQueenParameter.ASSIST_FUNNEL_MOVE_SPEED[0], CrimsonQueenParameter.ASSIST_FUNNEL_MOVE_SPEED[0], speedPercent);
+            float speed = Mathf.Lerp(CrimsonQueenParameter.ASSIST_FUNNEL_MOVE_SPEED[0], CrimsonQueenParameter.ASSIST_FUNNEL_MOVE_SPEED[1], speedPercent);
             Vector3 newPosition = Vector3.MoveTowards(entityTransform.position, mFollowTransform.position, speed * Time.deltaTime);
             entityTransform.position = newPosition;
 
