@@ -370,12 +370,12 @@ public class GameAnalysisManager
                 else if (userState.Boss1Type == EnemyType.SLASHER)
                 {
                     int slasherDifficulty = (int)userState.GetSelectedDifficultMode();
-                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 * 2 + 0;
+                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 * 2 + slasherDifficulty * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE + 0;
                 }
                 else
                 {
                     int twinDifficulty = (int)userState.GetSelectedDifficultMode();
-                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 * 2 + 1;
+                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 * 2 + twinDifficulty * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE + 1;
                 }
             }
         }
