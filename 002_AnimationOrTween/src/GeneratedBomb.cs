@@ -177,7 +177,7 @@ public class GeneratedBomb : MonoBehaviour {
 				timer = new Timer(6.0f);
 				missleLaunched ++;
 			}
-            if (type != ESpawnObjectType.TRIPPLE_MISSLE || (type == ESpawnObjectType.TRIPPLE_MISSLE && missleLaunched == 3))
+            if (type != ESpawnObjectType.TRIPPLE_MISSLE || (type == ESpawnObjectType.TRIPPLE_MISSLE && (owner != player || missleLaunched == 3)))
                 Destroy(gameObject);
         }
     
