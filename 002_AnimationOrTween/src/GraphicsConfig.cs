@@ -11,6 +11,7 @@ using System.IO;
 
 using System;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 internal class EventHandler
@@ -361,7 +362,7 @@ public class GraphicsConfig : MonoBehaviour
                         // Vector4(0.5, 1, 0, 0). Fewer parts or a missing attribute throws, and
                         // the method then returns null.
                         string[] xyzw = lightDir.Split(':');
-                        gp.lightDir = new Vector4(float.Parse(xyzw[0]), float.Parse(xyzw[1]), float.Parse(xyzw[2]), float.Parse(xyzw[3]));
+                        gp.lightDir = new Vector4(float.Parse(xyzw[0], CultureInfo.InvariantCulture), float.Parse(xyzw[1], CultureInfo.InvariantCulture), float.Parse(xyzw[2], CultureInfo.InvariantCulture), float.Parse(xyzw[3], CultureInfo.InvariantCulture));
                         GameObject go = GameObject.Find(meshName);
                         if (null != go)
                         {
