@@ -92,6 +92,7 @@ public class HUDBase : GameUI
 
     public void LoadHUD(HUDType type)
     {
+        mType = type;
         switch (type)
         {
             case HUDType.Battle:
