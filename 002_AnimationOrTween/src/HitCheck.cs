@@ -110,7 +110,7 @@ public class HitCheck {
 			foreach(RemotePlayer player in players) {
 				if(CanHit(player.GetObject()) && 
 					Vector3.SqrMagnitude(position - player.GetPosition()) < radiusSqr) {
-					DamageProperty property = new DamageProperty(attacker, 0, playerDamageType);
+					DamageProperty property = new DamageProperty(attacker, Damage, playerDamageType);
 					property.weaponid = DamageType;
 					property.mAttackerType = AttackerType.PLAYER_BOSS;
 					if (!player.IsInAnyShields(property)) {

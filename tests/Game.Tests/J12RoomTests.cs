@@ -237,4 +237,30 @@ public class J12RoomTests
         GameApp.GetInstance().DestoryNetWork();
         GameServer.Stop();
     }
+
+    [Fact]
+    public void ARemotePlayerInTheBlastOfTheLocalPlayerBossesFireballIsHurtThroughTheServer()
+    {
+        int port = GameServerLink.StartServer();
+        NetworkManager alice;
+        GameWorld world = VersusBattle(port, out alice, Mode.GIANT_BETRAYAL);
+        RemotePlayer target = world.GetRemotePlayers()[0];
+        world.GetLocalPlayer().RefreshAvatar(EnemyType.CERBERLISK);
+        target.SetPosition(new Vector3(0, 0, 5));
+
+        CerberliskBigFireBallScript fireball = new GameObject("B4_bigfireball").AddComponent<CerberliskBigFireBallScript>();
+        fireball.transform.position = new Vector3(0, 1, 5);
+        fireball.SetDamageInfo(CerberliskParameter.GetInstance(), 5);
+        fireball.ExplodeRadius = CerberliskParameter.BIG_FIRE_BALL_EXPLODE_RADIUS;
+        fireball.Attacker = world.GetLocalPlayer();
+        fireball.Reset();
+        EngineLoop.Frames(10);
+        fireball.SendMessage("OnTriggerEnter", target.GetObject().collider);
+        J2EnemyTests.RunUntil(() => target.Hp < target.MaxHp, 600, 5);
+
+        Assert.Equal(target.MaxHp - fireball.Damage, target.Hp);
+        alice.CloseConnection();
+        GameApp.GetInstance().DestoryNetWork();
+        GameServer.Stop();
+    }
 }
