@@ -151,7 +151,7 @@ public class IapGoodsScript : MonoBehaviour,UIMsgListener
 		
 		if (IapScript.mInstance.IsGotoAllMaterialList != IapScript.IapPackageType.None && IapScript.mInstance.IsGotoAllMaterialList == mPackageData.PackageType)
 		{
-			IapScript.mInstance.IsGotoAllMaterialList = IapScript.IapPackageType.RookiePack;
+			IapScript.mInstance.IsGotoAllMaterialList = IapScript.IapPackageType.None;
 			IapScript.mInstance.ShowAllMaterialPage(this);
 		}
 
