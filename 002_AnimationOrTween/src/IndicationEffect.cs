@@ -33,7 +33,7 @@ public class IndicationEffect : MonoBehaviour
 		
 		transform.Translate(0.0f, (Mathf.Sin((Time.time - startTime) * 3.0f)) / 50.0f, 0.0f, transform);
 		
-		if(distance > 1.0f)
+		if(distance > 8.0f)
 			transform.localScale = Vector3.one/distance * 8.0f;
 		else
 			transform.localScale = Vector3.one;
