@@ -417,6 +417,7 @@ public class InterMissionScript : MonoBehaviour, UIMsgListener
                 lastMotionTime = Time.time;
                 playerObj.animation[idleAnimationName].wrapMode = WrapMode.Once;
                 mReadyToShowWeapon = false;
+                mReadyToShowEquip = false;
                 mAnimTimeList = WeaponShowManager.GetInstance().GetTimeList(currentWeapon, 1);
                 playerObj.animation.CrossFade(idleAnimationName, 0.3f);
             }
@@ -453,7 +454,7 @@ public class InterMissionScript : MonoBehaviour, UIMsgListener
                         mBowSwordAnim.SetActive(true);
                         mBowSwordAnim.transform.localPosition = Vector3.zero;
                         mBowSwordAnim.animation.CrossFade(AnimationString.Show2, 0.0f);
-                        mBowSwordAnim.animation[AnimationString.Show1].wrapMode = WrapMode.ClampForever;
+                        mBowSwordAnim.animation[AnimationString.Show2].wrapMode = WrapMode.ClampForever;
                         mWeapon2.SetActive(false);
                     }
                     else if(mBowSwordState == 4 || mBowSwordState == 0){//切換成射擊動畫
