@@ -21,6 +21,7 @@ public class JoyStickController : MonoBehaviour
     }
     void Start()
     {
+        StartCoroutine(CheckForControllers());
     }
 
     void Update()
