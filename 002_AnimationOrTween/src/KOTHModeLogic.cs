@@ -83,7 +83,8 @@ public class KOTHModeLogic : VsModeLogic
 
         // The trigger child is named Cube and the marker child is named Point, under the same root
         // used by the three-point mode.
-        GameObject pointObject = gameObject.transform.FindChild("Cube").gameObject;
+        Transform pointTransform = (gameObject != null) ? gameObject.transform.FindChild("Cube") : null;
+        GameObject pointObject = (pointTransform != null) ? pointTransform.gameObject : null;
 
         if (mMainPoint != null && findSuccess)
             return;
