@@ -43,6 +43,11 @@ public class LoadingUIScript : MonoBehaviour
         mInstance = null;
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     public void StartLoading(string fixedTip, string randomTip)
     {
         EffectObject.SetActive(true);
@@ -144,7 +149,7 @@ public class LoadingUIScript : MonoBehaviour
     {
         string tip = string.Empty;
         GameDataTable tipTable = GameDataManager.GetInstance().GetGameDataTable(DataFileName.TIP_LIST, DataSheetName.TIP_RANDOM);
-        int randomIndex = UnityEngine.Random.Range(0, tipTable.Count - 1);
+        int randomIndex = UnityEngine.Random.Range(0, tipTable.Count);
         tip = tipTable.GetString(randomIndex, 1);
         return tip;
     }
@@ -216,7 +221,7 @@ public class LoadingUIScript : MonoBehaviour
             }
             if(show)
             {
-                tip = LocalizationManager.GetInstance().GetString(mAfterMissionTips[i]);
+                tip = mAfterMissionTips[i];
                 mAfterMissionTipCounts[i] = 0;
                 isFound = true;
             }
