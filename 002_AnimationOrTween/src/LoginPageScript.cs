@@ -622,7 +622,7 @@ public class LoginPageScript : MonoBehaviour, UIMsgListener {
 			Register_PasswordResult.color = Color.green;
 			Register_PasswordConfirmResult.text = LocalizationManager.GetInstance().GetString("LOC_MESSEGE_16");
 			Register_PasswordConfirmResult.color = Color.green;
-			mRegisterNickNamePassed = true;
+			mRegisterPasswordPassed = true;
 		}
 		else if(code == SwErrorCode.ACCOUNT_PASSWORD_INVALID)
 		{
@@ -630,7 +630,7 @@ public class LoginPageScript : MonoBehaviour, UIMsgListener {
 			Register_PasswordResult.color = Color.red;
 			Register_PasswordConfirmResult.text = LocalizationManager.GetInstance().GetString("LOC_MESSEGE_15");
 			Register_PasswordConfirmResult.color = Color.red;
-			mRegisterNickNamePassed = false;
+			mRegisterPasswordPassed = false;
 		}
 		else if(code == SwErrorCode.LOGIN_VERSION_MISMATCH)
 		{
@@ -692,7 +692,7 @@ public class LoginPageScript : MonoBehaviour, UIMsgListener {
 			yield return 0;
 		}
 		
-		if(!isFetchTimeOut){
+		if(!isFetchTimeOut && string.IsNullOrEmpty(wwwTexture.error)){
 			byte[] photoBytes = wwwTexture.texture.EncodeToPNG();
 			File.WriteAllBytes(localSocial.facebookProfilePhotoPath,photoBytes);
 			UIMsgBox.instance.CloseMessage();
@@ -723,7 +723,7 @@ public class LoginPageScript : MonoBehaviour, UIMsgListener {
 			yield return 0;
 		}
 		
-		if(!isFetchTimeOut){
+		if(!isFetchTimeOut && string.IsNullOrEmpty(wwwTexture.error)){
 			byte[] photoBytes = wwwTexture.texture.EncodeToPNG();
 			File.WriteAllBytes(localSocial.twitterProfilePhotoPath,photoBytes);
 			UIMsgBox.instance.CloseMessage();
