@@ -144,6 +144,10 @@ public class MapPanelScript : MonoBehaviour, UIMsgListener
 
         if (mapID != Global.TOTAL_ACTIVATED_STAGE)
         {
+            foreach (LevelButtonScript s in m_LevelButtons)
+            {
+                GameObject.DestroyImmediate(s.gameObject);
+            }
             m_LevelButtons.Clear();
             for (int i = 0; i < Global.BOSS_FINAL_SUB_STAGE_ID; i++)
             {
