@@ -26,7 +26,12 @@ public class MaterialChanger : MonoBehaviour {
 				newY += speed * Time.deltaTime;
 			}else{
 				//转成新的贴图
+				Material usedMaterial = mRender.material;
 				mRender.material = newMaterial;
+				Destroy(usedMaterial);
+				if(oldMaterial != usedMaterial){
+					Destroy(oldMaterial);
+				}
 				//销毁脚本
 				Destroy(this);
 			}
@@ -38,7 +43,7 @@ public class MaterialChanger : MonoBehaviour {
 		mRender = gameObject.GetComponent<MeshRenderer>();
 		if(mRender != null){
 			newMaterial = mRender.material;
-			oldMaterial = Resources.Load("Materials/lineTest") as Material;
+			oldMaterial = new Material(Resources.Load("Materials/lineTest") as Material);
 		}
 		if(mRender != null ){
 			//把Texture移过去

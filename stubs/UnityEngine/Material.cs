@@ -10,7 +10,7 @@ namespace UnityEngine
 
         Material() : this(Shader.Find("Diffuse")) { }
         public Material(Shader shader) { this.shader = shader; name = shader == null ? "Default-Diffuse" : shader.name; }
-        public Material(Material source) { shader = source.shader; name = source.name + " (Instance)"; props = new Dictionary<string, object>(source.props); }
+        public Material(Material source) : this(source == null ? null : source.shader) { if (source == null) return; name = source.name + " (Instance)"; props = new Dictionary<string, object>(source.props); }
 
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
