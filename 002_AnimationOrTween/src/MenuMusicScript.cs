@@ -41,9 +41,10 @@ public class MenuMusicScript : MonoBehaviour {
             if (RealTime.time - stopStartTime <= stopIntermission) {
                 AudioSource[] audioSources = gameObject.GetComponents<AudioSource>();
                 foreach (AudioSource source in audioSources) {
-                    // This scales the current volume again each frame, so the fade compounds. At
+                    // This scales the user's music volume by a factor that falls linearly. At
                     // 0.75 s elapsed the factor is 0.5.
-                    source.volume *= 1.0f - (RealTime.time - stopStartTime) / stopIntermission;
+                    source.volume = GameApp.GetInstance().GetUserState().GetMusicVolume()
+                        * (1.0f - (RealTime.time - stopStartTime) / stopIntermission);
                 }
             } else {
                 Destroy(gameObject);
