@@ -1,6 +1,6 @@
 /*
  * Moves a meteor in world space from beginPos towards endPos with its up axis along that line. It
- * is destroyed within one unit of endPos.
+ * is destroyed within one unit of endPos or once it has passed endPos.
  */
 using UnityEngine;
 
@@ -34,7 +34,7 @@ public class MeteorScript : MonoBehaviour
 
         transform.Translate(speed * (endPos.position - beginPos.position).normalized * deltaTime, Space.World);
 
-        if ((transform.position - endPos.position).magnitude < 1)
+        if ((transform.position - endPos.position).magnitude < 1 || Vector3.Dot(endPos.position - transform.position, endPos.position - beginPos.position) <= 0)
         {
             Destroy(gameObject);
         }
