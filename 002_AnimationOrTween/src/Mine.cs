@@ -109,7 +109,10 @@ public class Mine : MonoBehaviour
                         RemotePlayer remotePlayer = gameWorld.GetRemotePlayerByUserID(userid);
 
                         if (remotePlayer != null
-                            && IsReadyForExp)
+                            && remotePlayer != owner
+                            && !remotePlayer.IsFriendForce(owner)
+                            && IsReadyForExp
+                            && !remotePlayer.GetSkills().HasSkill(SkillsType.FLY))
                         {
                             IsReadyForExp = false;
 
