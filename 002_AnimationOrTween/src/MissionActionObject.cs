@@ -82,7 +82,7 @@ public class MissionActionObject : MissionAction
                 // Crate(Clone) with three already registered becomes Crate(Clone)3.
                 mGameObject.name += currentTime;
                 GameApp.GetInstance().GetGameWorld().AddDestructible(mGameObject);
-                if(mIsTwin)
+                if(mIsTwin && null != script)
                 {
                     script.mTwinID = mTwinID;
                 }
