@@ -297,7 +297,7 @@ public class MissionDetailsHUD : GameUI
                 }
                 // Progress bars refresh on every tick, latched or not.
                 this.m_MissionProgressArray[i].fillAmount = this.mMissionArray[i].GetProgressPercentage();
-                if (this.mMissionArray[i].IsMainMission && this.mMissionArray[i].Type == MissionType.BOSS && GameApp.GetInstance().GetUserState().Boss1Type != EnemyType.NA)
+                if (this.mMissionArray[i].IsMainMission && this.mMissionArray[i].Type == MissionType.BOSS && GameApp.GetInstance().GetUserState().Boss2Type != EnemyType.NA)
                 {
                     this.m_Boss2HPSprite.fillAmount = (this.mMissionArray[i] as MissionBoss).GetBoss2ProgressPercentage();
                 }
