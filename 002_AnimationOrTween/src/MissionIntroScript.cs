@@ -68,7 +68,7 @@ public class MissionIntroScript : MonoBehaviour
 	  		}
 		}
 		
-		if (!isError)
+		if (!isError && mMissionArray[0] != null)
 		{
 			mAllStarReward = mMissionArray[0].GetRewardMithril(MissionSelectUIScript.m_Instance.m_difficultMode);
 		}
