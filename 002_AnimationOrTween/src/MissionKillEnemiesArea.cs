@@ -190,7 +190,7 @@ public class MissionKillEnemiesArea : Mission
                 TriggerAction();
             }
             
-            if (mHasNPC && NPC.Destroyed)
+            if (mHasNPC && null != NPC && NPC.Destroyed)
             {
                 mProcess = EMissionProcess.FAIL;
             }
