@@ -1089,9 +1089,10 @@ public class MissionManager
         if (mIsLevelStarted && !mMainMissionFinished && GameApp.GetInstance().GetGameWorld().State == GameState.Playing)
         {
             //Mission refresh logic
-            if (Time.time - LastRefreshTime > GetCurrentStageMission(0).mMissionRefreshInterval)
+            Mission firstMission = GetCurrentStageMission(0);
+            if (firstMission != null && Time.time - LastRefreshTime > firstMission.mMissionRefreshInterval)
             {
-                GetCurrentStageMission(0).ReFreshMissionTarget();
+                firstMission.ReFreshMissionTarget();
             }
 
 
@@ -1265,7 +1266,10 @@ public class MissionManager
                         {
                             for (int k = 0; k < Global.MISSION_SIZE; k++)
                             {
-                                userState.SetMissionStatus(i, j, k, array[i][j].MissionArray[k].IsComplete());
+                                if (array[i][j].MissionArray[k] != null)
+                                {
+                                    userState.SetMissionStatus(i, j, k, array[i][j].MissionArray[k].IsComplete());
+                                }
                             }
                         }
                     }
@@ -1464,9 +1468,9 @@ public class MissionManager
     public bool IsCurrentMissionKillingEnemy()
     {
         Mission mission = GetCurrentStageMission(0);
-        if (mission.Type == MissionType.KILL_ENEMIES_AREA
+        if (mission != null && (mission.Type == MissionType.KILL_ENEMIES_AREA
             || mission.Type == MissionType.KILL_ROUTE_ENEMY
-            || mission.Type == MissionType.KILL_SPECIAL_ENEMY)
+            || mission.Type == MissionType.KILL_SPECIAL_ENEMY))
         {
             return true;
         }
