@@ -182,6 +182,7 @@ public class MissionSelectUIScript : MonoBehaviour, UIMsgListener
 				mapPanel.transform.localRotation = PanelBackPosition.localRotation;
 			}
 			mapPanel.CancelLevelButtons();
+			mapPanel.collider.enabled = false;
 			mapPanel.m_Panel.alpha = 0.0f;
 			mapPanel.m_Panel.depth = 0;
 			
