@@ -14,6 +14,6 @@ public class MoveToScript : MonoBehaviour {
 	void Update () {
         Vector3 dir = (to.position - transform.position).normalized;
 
-        transform.Translate(dir * 5.0f * Time.deltaTime);
+        transform.Translate(dir * 5.0f * Time.deltaTime, Space.World);
 	}
 }
