@@ -96,7 +96,7 @@ public class Myth370 : Enemy
     int RangeAttackNum;
     protected override void MakeDecisionInEnemyIdle()
     {
-        if (GetAttackTimeDuration() > attackFrequency && RangeAttackNum > Myth370Parameter.ShotTimesToTeleport)
+        if (GetAttackTimeDuration() > attackFrequency && RangeAttackNum >= Myth370Parameter.ShotTimesToTeleport)
         {
             SetState(TELEPORT_STATE, true);
             SendStateChangeRequest(mConditionState);
