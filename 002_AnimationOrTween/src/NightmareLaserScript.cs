@@ -120,6 +120,7 @@ public class NightmareLaserScript : MonoBehaviour
 			
 			int mask = 1 << PhysicsLayer.WALL_AGAINST_BULLET | 1 << PhysicsLayer.FLOOR | 1 << PhysicsLayer.TRANSPARENT_WALL | 1 << PhysicsLayer.VOID_SHIELD | 1 << PhysicsLayer.ENEMY;
 			RaycastHit hitInfo;
+			hitPoint = Vector3.zero;
 			if (Physics.Raycast(ray, out hitInfo, dis, mask)) {
 				if (targetTrans == hitInfo.collider.transform) {
 					//确定命中的是锁定目标，这是有意义的
