@@ -23,7 +23,7 @@ public class NormalLevelDebug : MonoBehaviour {
 			attached = true;
 		}
 
-		if(inGameModify)
+		if(inGameModify && GameObject.Find("Player"))
 		{
 			foreach(FollowModel model in modelList)
 			{
