@@ -153,7 +153,10 @@ public class OnlineScorePage : MonoBehaviour
 			
 			foreach(Player remotePlayer in world.GetRemotePlayers())
 			{
-				Sort(remotePlayer);
+				if( mPlayerScores.ContainsKey( remotePlayer.GetChannelID() ) || (remotePlayer as RemotePlayer).GetUserState()!=null )
+				{
+					Sort(remotePlayer);
+				}
 				
 				if( !mPlayerScores.ContainsKey( remotePlayer.GetChannelID() ) && remotePlayer!=null && (remotePlayer as RemotePlayer).GetUserState()!=null)
 				{
