@@ -153,7 +153,7 @@ public class PVPResultPageUI : MonoBehaviour, UIMsgListener
 			{
 				SelfStatiticPage.OpenPage();
 				SelfStatisticButton.SetAlpha(1.0f);
-				Highlight_Self.gameObject.SetActive(false);
+				Highlight_Self.gameObject.SetActive(true);
 				
 				break;
 			}
