@@ -42,7 +42,14 @@ internal class PlayerBossIdleState : PlayerBossState
         else
         {
             AudioManager.GetInstance().StopSound(player.CurrentBossSkill.MoveAudioName);
-            player.PlayAnimation(AnimationString.ENEMY_IDLE, WrapMode.Loop);
+            if (player.mBossType == EnemyType.SLASHER)
+            {
+                player.PlayAnimation(AnimationString.SLASHER_WEAPON_IDLE, WrapMode.Loop);
+            }
+            else
+            {
+                player.PlayAnimation(AnimationString.ENEMY_IDLE, WrapMode.Loop);
+            }
         }
 
         if (player.IsLocal() && Input.GetButtonUp("Jump"))
