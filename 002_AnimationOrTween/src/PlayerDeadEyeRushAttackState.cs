@@ -77,13 +77,14 @@ public class PlayerDeadEyeRushAttackState : PlayerBossState
             {
                 {
                     player.SimpleMoveWithGravity(player.GetTransform().forward * dash.DASH_SPEED1[0]);
-                    data.MoveDistance += dash.DASH_SPEED[0] * Time.deltaTime;
+                    data.MoveDistance += dash.DASH_SPEED1[0] * Time.deltaTime;
                 }
 
                 if (data.MoveDistance >= 20f)
                 {
                     data.InnerState++;
                     Pool.sGetInstance().Deallocate(data.Vfx);
+                    data.Vfx = null;
                     player.PlayAnimation(AnimationString.BOSS_DASH03, WrapMode.ClampForever);
 
                     if (GameApp.GetInstance().GetGameMode().IsBossVSPlayer())
@@ -110,6 +111,7 @@ public class PlayerDeadEyeRushAttackState : PlayerBossState
     {
         MyData data = gameUnit.StateData[this] as MyData;
         Pool.sGetInstance().Deallocate(data.Vfx);
+        data.Vfx = null;
     }
 
     public override void ChangeInnerState(Player player, int innerState)
@@ -120,6 +122,7 @@ public class PlayerDeadEyeRushAttackState : PlayerBossState
             if (innerState == 3)
             {
                 Pool.sGetInstance().Deallocate(data.Vfx);
+                data.Vfx = null;
                 player.PlayAnimation(AnimationString.BOSS_DASH03, WrapMode.ClampForever);
                 data.InnerState = 3;
             }
