@@ -78,6 +78,7 @@ public class PlayerFrostStoneDashState : PlayerBossState
                 {
                     ++data.InnerState;
                     Pool.sGetInstance().Deallocate(data.DashSmoke2);
+                    data.DashSmoke2 = null;
                     player.PlayAnimation(AnimationString.BOSS_DASH03, WrapMode.ClampForever);
 
                     if (player.IsLocal() && GameApp.GetInstance().GetGameMode().IsBossVSPlayer())
@@ -101,6 +102,7 @@ public class PlayerFrostStoneDashState : PlayerBossState
         if (data.DashSmoke2 != null)
         {
             Pool.sGetInstance().Deallocate(data.DashSmoke2);
+            data.DashSmoke2 = null;
         }
         gameUnit.StopSound(AudioName.FROSTSTONE_DASH);
     }
@@ -117,6 +119,7 @@ public class PlayerFrostStoneDashState : PlayerBossState
             if (data.DashSmoke2 != null)
             {
                 Pool.sGetInstance().Deallocate(data.DashSmoke2);
+                data.DashSmoke2 = null;
             }
             player.PlayAnimation(AnimationString.BOSS_DASH03, WrapMode.ClampForever);
         }
