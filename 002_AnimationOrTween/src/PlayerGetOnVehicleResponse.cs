@@ -72,7 +72,7 @@ public class PlayerGetOnVehicleResponse : Response
                     // Position, facing, player state and vehicle state are forced, and boarding
                     // finishes at once. With any other sync type, only GetOn is called.
                     viceRider.SetPosition( cannon.GetPosition() );
-                    viceRider.GetTransform().LookAt( cannon.GetForward() );
+                    viceRider.GetTransform().LookAt( cannon.GetPosition() + cannon.GetForward() );
                     viceRider.SetState( Player.VEHICLE_IDLE_STATE );
                     viceRider.mVehicleState = EPlayerVehicleState.CANNON;
 
@@ -97,7 +97,7 @@ public class PlayerGetOnVehicleResponse : Response
                 vehicle.GetOn();
 
                 remotePlayer.SetPosition( vehicle.GetPosition() );
-                remotePlayer.GetTransform().LookAt( vehicle.GetForward() );
+                remotePlayer.GetTransform().LookAt( vehicle.GetPosition() + vehicle.GetForward() );
                 remotePlayer.SetState( Player.VEHICLE_IDLE_STATE );
 
                 // The types fall into a carrier group and a cannon group. Any other type logs an
