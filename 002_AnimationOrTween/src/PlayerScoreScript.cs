@@ -116,7 +116,6 @@ public class PlayerScoreScript : MonoBehaviour {
 			KillCount.text = mPlayer.VSStatistics.Kills.ToString();
             KillCount.color = mScoreColor;
 		}
-        KillCount.text = mPlayer.VSStatistics.Kills.ToString();
 		DeathCount.text = mPlayer.VSStatistics.Death.ToString();
         DeathCount.color = mScoreColor;
 		// The assist column adds plain and good assists: 2 and 1 show as 3.
