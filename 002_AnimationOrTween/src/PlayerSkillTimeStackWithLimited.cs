@@ -49,16 +49,18 @@ public class PlayerSkillTimeStackWithLimited : PlayerSpecialSkill
             // removal matches the values that were added.
             mPlayerSkill.RemoveSkills(mAdvancedSkill.GetSkills());
 
+            int index = 0;
             foreach (Skill skill in mAdvancedSkill.GetSkills())
             {
-                // A skill gains one base amount for each backup of its type.
+                // A skill gains one base amount from the backup taken from it in Init.
                 foreach (Skill nowSkill in skillsBackUp)
                 {
-                    if (skill.skillType == nowSkill.skillType)
+                    if (skill.skillType == nowSkill.skillType && object.ReferenceEquals(nowSkill, skillsBackUp[index]))
                     {
                         skill.data += nowSkill.data;
                     }
                 }
+                index++;
             }
 
             mPlayerSkill.AddSkills(mAdvancedSkill.GetSkills());
@@ -69,15 +71,17 @@ public class PlayerSkillTimeStackWithLimited : PlayerSpecialSkill
 
     public void Uninit()
     {
+        int index = 0;
         foreach (Skill skill in mAdvancedSkill.GetSkills())
         {
             foreach (Skill nowSkill in skillsBackUp)
             {
-                if (skill.skillType == nowSkill.skillType)
+                if (skill.skillType == nowSkill.skillType && object.ReferenceEquals(nowSkill, skillsBackUp[index]))
                 {
                     skill.data = nowSkill.data;
                 }
             }
+            index++;
         }
     }
 
