@@ -133,7 +133,7 @@ public class PointScript : MonoBehaviour
                         }
                         // Players who are missing a transform or not playing are marked as out
                         // even when they were never counted.
-                        if (remotePlayer.GetTransform() == null || remotePlayer.State == null || remotePlayer.InPlayingState() == false )
+                        if (remotePlayer != null && (remotePlayer.GetTransform() == null || remotePlayer.State == null || remotePlayer.InPlayingState() == false))
                         {
                             MenberNotCatchPoint(remotePlayer.GetChannelID());
                         }
