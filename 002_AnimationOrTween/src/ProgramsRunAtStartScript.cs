@@ -170,6 +170,9 @@ public class ProgramsRunAtStartScript : MonoBehaviour
 		while (!checkingad.isDone) {
 			yield return new WaitForSeconds (0.5f);
 		}
+		if (checkingad.error == null) {
+			checking = checkingad.text;
+		}
 		if (!checking.Equals("True")) {
 			string reporturl = "http://cpa.adtilt.com/on_user_action?api_key=" + apikey + "&product_id=" + productid + "&raw_udid=" + deviceid + "&odin1=" + deviceid;
 
