@@ -509,6 +509,10 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
         }
         if (GameApp.GetInstance().GetGameMode().ModePlay == Mode.CamPain)
         {
+            if (this.mNeedWaitSwVoidDrop == SwVoidDataManager.ESwVoidGetRewardState.WAITING)
+            {
+                this.InitSwVoidRewardInfo();
+            }
             int state = this.mState;
             switch (state)
             {
@@ -1099,7 +1103,6 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
         {
             if (this.mState == RESULT_STATE_FINAL || this.mState == MISSION_STATE_7)
             {
-                AudioManager.GetInstance().PlaySound(AudioName.MENU_BOTTON_OK);
                 if (!this.ShowUnlockPage())
                 {
                     bool popIsGoToStore = false;

@@ -66,6 +66,27 @@ public class J14VoidTests
     }
 
     [Fact]
+    public void AVoidRewardThatComesAfterACampaignWinHasOpenedTheResultPageIsShownThere()
+    {
+        GameWorld world = J2EnemyTests.NewBattle(() =>
+        {
+            UserState online = WebLink.Fresh();
+            WebLink.Send(new SwAccountLoginRequest(false), () => online.HasLoginOnline());
+            WebUser.Find(u => u.Id == online.GetOnlineUserId()).PendingDrops = new short[] { 205 };
+        });
+
+        world.SetGameState(GameState.GameOverUIWin);
+        ResultPageUI page = ResultPageUI.mInstance;
+        WebLink.Pump(() => world.VoidRewardData != null);
+        EngineLoop.Frames(3);
+
+        SwVoidMaterialInfo shown = page.VoidRewards.GetComponentInChildren<SwVoidMaterialInfo>();
+        Assert.NotNull(shown);
+        Assert.Equal(SwVoidDataManager.GetMaterialIconName(205), shown.Icon.spriteName);
+        Assert.Equal("1", shown.info.text);
+    }
+
+    [Fact]
     public void AVoidMadeOverTheGameServerIsTheVoidServersAndCostsItsMaterials()
     {
         int port = GameServerLink.StartServer();
