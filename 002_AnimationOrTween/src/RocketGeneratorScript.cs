@@ -10,7 +10,7 @@ public class RocketGeneratorScript : MonoBehaviour
     protected Transform A1;
     protected Transform A2;
     protected Vector3 dir;
-    protected GameObject rocketPrefab;
+    [SerializeField] protected GameObject rocketPrefab;
     protected Timer timer = new Timer();
 
     private void Start()
