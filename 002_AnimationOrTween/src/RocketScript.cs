@@ -22,7 +22,11 @@ public class RocketScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(speed * (endPos.position - beginPos.position).normalized * Time.deltaTime, Space.World);
+        Vector3 step = speed * (endPos.position - beginPos.position).normalized * Time.deltaTime;
+        if (step.magnitude >= (endPos.position - transform.position).magnitude)
+            transform.position = endPos.position;
+        else
+            transform.Translate(step, Space.World);
         transform.LookAt(endPos);
         if ((transform.position - endPos.position).magnitude < 1)
         {
