@@ -26,6 +26,11 @@ public class ScaleSpriteByLabel : MonoBehaviour
 	public int WidthOffset = 20;
 
 	/// <summary>
+	/// Shift currently applied to the sprite's local position
+	/// </summary>
+	private Vector3 mAppliedShift = Vector3.zero;
+
+	/// <summary>
 	/// 喚醒時呼叫
 	/// </summary>
 	private void Awake()
@@ -59,14 +64,18 @@ public class ScaleSpriteByLabel : MonoBehaviour
 			// 120x50 sprite.
 			TargetSprite.height = Label.height + WidthOffset;
 
-			// The shift is added to the current position rather than set, so each call moves the
-			// sprite again; Label.width / 2 is integer division, so a width of 101 shifts by 50.
+			// The previous shift is removed before the new one is applied, so repeated calls do not
+			// accumulate; Label.width / 2 is integer division, so a width of 101 shifts by 50.
+			TargetSprite.transform.localPosition -= mAppliedShift;
+			mAppliedShift = Vector3.zero;
 			if(Label.pivot == UIWidget.Pivot.Left) {
 				Vector3 vAddPos = new Vector3(Label.width / 2, 0, 0);
 				TargetSprite.transform.localPosition += vAddPos;
+				mAppliedShift = vAddPos;
 			} else if (Label.pivot == UIWidget.Pivot.Right) {
 				Vector3 vAddPos = new Vector3(Label.width / 2, 0, 0);
 				TargetSprite.transform.localPosition -= vAddPos;
+				mAppliedShift = -vAddPos;
 			}
 		}
 	}
