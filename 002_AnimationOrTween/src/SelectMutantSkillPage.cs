@@ -132,7 +132,7 @@ public class SelectMutantSkillPage : MonoBehaviour {
                     }
                     toScore = (mSelectedSelection.Skill as MutantSkill).GetScore();
 
-                    bool isScoreFit = isTempScoreLegal(toScore, fromScore);
+                    bool isScoreFit = isTempScoreLegal(toScore, fromScore) || System.Array.Exists(EquipedSkills, s => s != script && s.Skill == mSelectedSelection.Skill);
                     if (isScoreFit)
                     {
                         foreach (LoadoutSkillScript otherSkill in EquipedSkills)
@@ -237,10 +237,9 @@ public class SelectMutantSkillPage : MonoBehaviour {
                 return;
             }
 
-            if (script.isEmpty() == true)
+            if (script.isEmpty() == true && emptyScript == null)
             {
                 emptyScript = script;
-                break;
             }
         }
 
