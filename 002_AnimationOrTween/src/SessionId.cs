@@ -19,8 +19,8 @@ public class SessionId
     {
         if (obj != null)
         {
-            SessionId sid = (SessionId)obj;
-            return (_id == sid._id);
+            SessionId sid = obj as SessionId;
+            return (sid != null && _id == sid._id);
         }
         else if (this == null)
         {
