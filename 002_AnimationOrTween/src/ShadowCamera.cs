@@ -50,6 +50,11 @@ public class ShadowCamera : MonoBehaviour
         sInstance = null;
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     public static ShadowCamera GetInstance()
     {
         return sInstance;
