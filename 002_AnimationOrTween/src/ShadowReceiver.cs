@@ -84,6 +84,7 @@ public class ShadowReceiver : MonoBehaviour
             if(mat == null)
             {
                 Debug.LogError("could not find material: " + newMaterialName);
+                return;
             }
             renderer.material = mat;
             renderer.material.SetTexture("_ShadowMap", shadow_cam.targetTexture);
