@@ -520,7 +520,8 @@ public class ShopUIScript : MonoBehaviour, UIMsgListener
         else if (go == ChangeWeaponPageButton)
         {
             UnlightWeaponFilters();
-            CurrentEquipTag = -1;
+            if (CurrentEquipTag == 5)
+                CurrentEquipTag = -1;
             showWeaponType = PlayerDamageType.NORMAL;
             ClearPageEffectLine();
             pageEffectLineIndex = 1;
