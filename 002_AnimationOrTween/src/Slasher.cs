@@ -850,7 +850,7 @@ public class Slasher : EnemyBoss
 		// 오버 되는 거리로 Ray Casting
 		if (Physics.Raycast(mRay, out mRaycastHit, dashDist + SlasherParameter.DASH_OVER_DISTANCE + SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL, layerMask))
 		{
-			dashDist = (entityTransform.position + new Vector3(0, 0.5f, 0) - mRaycastHit.point).magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+			dashDist = Mathf.Max(0, (entityTransform.position + new Vector3(0, 0.5f, 0) - mRaycastHit.point).magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL);
 		}
 		else
 		{
@@ -1079,7 +1079,7 @@ public class Slasher : EnemyBoss
 						if (Physics.Raycast(mRay, out mRaycastHit, leapDist + SlasherParameter.LEAP_OVER_DISTANCE + SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL, layerMask))
 						{
 							Vector3 rayVec = (entityTransform.position + new Vector3(0, 0.5f, 0) - mRaycastHit.point);
-							leapDist = rayVec.magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+							leapDist = Mathf.Max(0, rayVec.magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL);
 						}
 						else
 						{
