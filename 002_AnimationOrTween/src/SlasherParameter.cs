@@ -30,7 +30,7 @@ public class SlasherParameter : BossParameter
 	public static float[] PROBABILITY_LEAP = {70.0f,70.0f,70.0f};
 
 	public static float[] WEAPON_PROBABILITY_SINGLE_ATTACK = {70.0f,70.0f,70.0f};
-	public static float[] WEAPON_PROBABILITY_CATCHING = {20.0f,20.0f};
+	public static float[] WEAPON_PROBABILITY_CATCHING = {20.0f,20.0f,20.0f};
 	public static float[] WEAPON_PROBABILITY_RAIN = {35.0f,35.0f,35.0f};
 	public static float[] WEAPON_PROBABILITY_WAVE = {65.0f,65.0f,65.0f};
 
