@@ -80,7 +80,7 @@ public class SlasherThornScript : BaseLaserScript {
 						// If the ray hits nothing, hit keeps its default value and its collider is
 						// null, so this check skips it.
 						if(hit.collider != null && hit.collider.gameObject != null){
-							if(hit.collider.gameObject.layer == PhysicsLayer.REMOTE_PLAYER){
+							if(hit.collider.gameObject.layer == PhysicsLayer.REMOTE_PLAYER && (hit.collider.transform.IsChildOf(remotePlayer.GetTransform()) || (remotePlayer.mVehicle != null && hit.collider.transform.IsChildOf(remotePlayer.mVehicle.GetTransform())))){
 								
 								DamageProperty damageProperty=new DamageProperty(mSlasher,Damage,PlayerDamageType);
 								damageProperty.weaponid=7;

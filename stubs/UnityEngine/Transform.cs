@@ -33,6 +33,12 @@ namespace UnityEngine
             EngineLoop.SyncTree(go);
         }
 
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; (object)t != null; t = t.par) if (t == p) return true;
+            return false;
+        }
+
         public int childCount { get { return kids.Count; } }
         public Transform GetChild(int index)
         {
