@@ -279,10 +279,11 @@ public class SplitRPG : TrackingRPG {
                         }
                     } else if ( hit.collider.gameObject.layer == PhysicsLayer.ENEMY ) {
                         // The player is also accepted when the hit collider's root object is
-                        // tagged PLAYER_ROOT, as long as it is within the forward angle.
+                        // tagged PLAYER_ROOT, as long as it is within the forward angle and not
+                        // on the shooter's side.
                         GameObject obj = Enemy.GetRootObjectByCollider( hit.collider );
                         if ( obj.tag == TagName.PLAYER_ROOT &&
-                            Vector3.Angle( player.GetTransform().forward, rPlayer.GetPosition() - player.GetPosition() ) < ForwardAngle ) {
+                            Vector3.Angle( player.GetTransform().forward, rPlayer.GetPosition() - player.GetPosition() ) < ForwardAngle && !rPlayer.IsFriendForce( player ) ) {
                             float dis = Vector3.Distance( position, rPlayer.GetPosition() );
                             if ( dis < minDistance ) {
                                 remotePlayer = rPlayer;
