@@ -81,11 +81,11 @@ public class StateAim : MonoBehaviour {
         mNeedReplayCrossTween = true;
         mPrepareToReplayCrossTween = true;
 
-        if (GameApp.GetInstance().GetGameMode().IsVSMode())
+        if (this.player != null && GameApp.GetInstance().GetGameMode().IsVSMode())
         {
             this.mAimAssistToggle = player.GetUserState().GetPVPAutoAim();
         }
-        else
+        else if (this.player != null)
         {
             this.mAimAssistToggle = player.GetUserState().GetPVEAutoAim();
         }
@@ -114,6 +114,7 @@ public class StateAim : MonoBehaviour {
             player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
             if (player != null)
             {
+                RefreshToggle();
                 ChangeWeapon(player.GetWeapon().AimSpriteString);
             }
         }
