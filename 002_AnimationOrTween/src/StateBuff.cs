@@ -71,6 +71,7 @@ public class StateBuff : MonoBehaviour
                 PlayerSkill playerSkill = localPlayerInfo.GetSkills();
                 List<AdvancedSkill> advancedSkillList = playerSkill.GetAdvancedSkills();
                 List<int> externalIdList = new List<int>();
+                bool superShieldFound = false;
                 foreach (AdvancedSkill skill in advancedSkillList)
                 {
                     externalIdList.Add(skill.GetExternalId());
@@ -95,11 +96,24 @@ public class StateBuff : MonoBehaviour
                             }
                         }
                     }
-                    if ((skill.GetOnTriggerType() == AdvancedSkill.EOnTriggerType.OPEN_SUPER_SHIELD) && !this.isSuperShieldStateShow)
+                    if (skill.GetOnTriggerType() == AdvancedSkill.EOnTriggerType.OPEN_SUPER_SHIELD)
                     {
-                        this.isSuperShieldStateShow = true;
-                        this.AddBuff(EBuffType.SUPER_SHIELD, -1, skill, null);
+                        superShieldFound = true;
+                        if (!this.isSuperShieldStateShow)
+                        {
+                            this.isSuperShieldStateShow = true;
+                            this.AddBuff(EBuffType.SUPER_SHIELD, -1, skill, null);
+                        }
                     }
+                }
+                if (!superShieldFound && this.isSuperShieldStateShow)
+                {
+                    this.isSuperShieldStateShow = false;
+                    if (this.SuperShieldObject != null)
+                    {
+                        GameObject.DestroyImmediate(SuperShieldObject);
+                    }
+                    this.grid.Reposition();
                 }
                 if (localPlayerInfo.ItemShield > 0)
                 {
