@@ -65,7 +65,7 @@ public class StateSkill : MonoBehaviour {
 	public void SetCoolDownTime(float time)
 	{
 		if (player == null) player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
-		if (player.GetSkills() != null)
+		if (player != null && player.GetSkills() != null)
 		{
 			mOriginalCoolDownTime = time;
 		}
