@@ -141,7 +141,7 @@ public class StateWeapon : MonoBehaviour {
 	void OnPress(bool pressed)
 	{
 		if (pressed) {
-			if (!player.IsInVehicleState())
+			if (player != null && !player.IsInVehicleState())
 			{
 				m_Background.spriteName = "weapon_bk1";
 				mCurrentIndex ++;
