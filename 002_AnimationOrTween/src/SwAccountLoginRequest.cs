@@ -136,9 +136,9 @@ public class SwAccountLoginRequest : SwLoginRequest
 			{
 				RoleLoginRequest r = new RoleLoginRequest(Lobby.GetInstance().GetUserName(), this.mReceiveUserId, this.mReceiveDate, (byte)userType, this.mIsRegist);
 				GameApp.GetInstance().GetNetworkManager().SendRequest(r);
-				if (MainMenuScript.mInstance != null)
+				if (LobbyScript.mInstance != null)
 				{
-					UIMsgBox.instance.ShowMessage(MainMenuScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_PVP_CONNECT"), 7);
+					UIMsgBox.instance.ShowMessage(LobbyScript.mInstance, LocalizationManager.GetInstance().GetString("LOC_PVP_CONNECT"), 7);
 				}
 				else if (MainMenu2DScript.mInstance != null)
 				{
