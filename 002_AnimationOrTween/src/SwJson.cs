@@ -33,7 +33,8 @@ public class SwJson
             }
         }
         string other = str.Substring (start, count - start);
-        array.Add (other);
+        if (count > 0)
+            array.Add (other);
         return array;
     }
     public static string ToJson<T> (IList<T> jsonObjectList)
