@@ -35,6 +35,12 @@ public class SwPvpExpIapWWWRequest : WWWRequest
 		if(NeedVerify(mReceiveErrorCode))
 			return;
 		
+		if(mReceiveErrorCode != SwErrorCode.SUCCESS)
+		{
+			UIMsgBox.instance.ShowErrorCodeMessage(mReceiveErrorCode);
+			return;
+		}
+		
 		UIMsgBox.instance.CloseMessage();
 		UIMsgBox.instance.ShowMessage(UIMsgBox.instance, LocalizationManager.GetInstance().GetString("LOC_PVP_IAP_HINT2") ,(byte)1, (byte)7);
 		GameApp.GetInstance().GetUserState().GetOnlinePlayer().SetPrestige(mReceivePrestige);

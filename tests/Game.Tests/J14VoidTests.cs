@@ -164,6 +164,23 @@ public class J14VoidTests
         Assert.Equal(1, user.GetMaterialNumber(102));
     }
 
+    [Fact]
+    public void AnExperiencePurchaseTheServerRefusesShowsTheErrorAndKeepsThePlayersPrestigeAndExperience()
+    {
+        UserState user = WebLink.Fresh();
+        WebLink.Send(new SwAccountLoginRequest(false), () => user.HasLoginOnline());
+        OnlinePlayer player = new OnlinePlayer();
+        user.SetOnlinePlayer(player);
+        player.SetPrestige(2);
+        player.SetExp(1500);
+
+        WebLink.Send(new SwPvpExpIapWWWRequest(), () => UIMsgBox.instance.IsMessageShow());
+
+        Assert.Equal(2, player.GetPrestige());
+        Assert.Equal(1500, player.GetExp());
+        Assert.Equal(LocalizationManager.GetInstance().GetErrorCodeString(SwErrorCode.VOID_UNKNOWN_ERROR), UIMsgBox.instance.m_Msg.m_Information.text);
+    }
+
     static UserState OnlineAtTheVoidMenu()
     {
         UserState user = WebLink.Fresh();
