@@ -12,6 +12,9 @@ public class SwVoidExplodeCollider : MonoBehaviour
     
     void OnTriggerEnter(Collider other)
     {
+        if (!enabled)
+            return;
+
         if (isLocal && other.gameObject.layer == PhysicsLayer.PLAYER)
             return;
         
@@ -20,12 +23,10 @@ public class SwVoidExplodeCollider : MonoBehaviour
             if (other.gameObject == mSwVoid.GetPlayer().GetObject())
                 return;
         }
-        else
-        {
-            mSwVoid.ColliderTouched(other.gameObject);
 
-            //粘住玩家之后关闭碰撞器
-            enabled = false;
-        }
+        mSwVoid.ColliderTouched(other.gameObject);
+
+        //粘住玩家之后关闭碰撞器
+        enabled = false;
     }
 }
