@@ -227,7 +227,7 @@ public class SwVoidSavedata
 			AttributeDes[i] = aDes;
 		
 			if(!isMaxLevel())
-				AttributeNextDes[i] = SwVoidDataManager.GetDescriptionOfAttribueUpgrade(attributes[i].id,(byte)(mLevel+1));
+				AttributeNextDes[i] = SwVoidDataManager.GetDescriptionOfAttribueUpgrade(GetAttributeId(i),(byte)(mLevel+1));
 		}
 	}
 	
