@@ -205,6 +205,11 @@ public class SwVoidScout : SwVoid
         }
 
         base.Destroy();
+
+        if (rushVFX != null)
+        {
+            UnityEngine.Object.Destroy(rushVFX);
+        }
     }
 
     public override void ActiveSkill()
