@@ -217,7 +217,7 @@ public class SwVoidSoldier : SwVoid
             diff.y = 0;
         }
 
-        if (diff.magnitude > 10f)
+        if (diff.magnitude > 10f && mPlayerSwVoidTransform != null)
         {
             Vector3 playerDistance = mPlayerSwVoidTransform.position - GetTransform().position;
 
@@ -246,7 +246,7 @@ public class SwVoidSoldier : SwVoid
         tempAnimationTime += deltaTime;
         if (tempAnimationTime >= mAttackAnimationTime)
         {
-            if (this.attackTarget.InPlayingState())
+            if (this.attackTarget != null && this.attackTarget.InPlayingState())
             {
                 if (isLocal == true)
                 {
