@@ -23,7 +23,7 @@ public class SwVoidSpawnRequest : Request {
         swVoidAttributeId = new byte[2] { swVoidToSpawn.GetAttributeId(0), swVoidToSpawn.GetAttributeId(1) };
         swVoidAttributeValue = new short[2] { swVoidToSpawn.GetAttributeValue(0), swVoidToSpawn.GetAttributeValue(1) };
 
-        swVoidPassiveSkillId = new short[2] { (byte)swVoidToSpawn.GetPassiveSkillId(0), (byte)swVoidToSpawn.GetPassiveSkillId(1) };
+        swVoidPassiveSkillId = new short[2] { swVoidToSpawn.GetPassiveSkillId(0), swVoidToSpawn.GetPassiveSkillId(1) };
 
     }
 
