@@ -24,7 +24,7 @@ public class SwingScript : MonoBehaviour {
 		mIsStay = false;
 		mDirectionFactor = 1;
 		// For (0,0,50) this yields 50 degrees per second about the unit axis (0,0,1).
-		mAngleSpeed = Quaternion.Angle(Quaternion.identity, Quaternion.Euler(rotationSpeed));
+		mAngleSpeed = rotationSpeed.magnitude;
 		if(mAngleSpeed > 0){
 			mAngleDirection = rotationSpeed / mAngleSpeed;
 		}else{
