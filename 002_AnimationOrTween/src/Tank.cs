@@ -66,8 +66,6 @@ public class ShockAttackState : EnemyState
 		public int InnerState;
 	}
 	
-	private bool vfxPlayed = false;
-	
 	public override void Start ( Enemy enemy )
 	{
 		if ( !enemy.StateData.ContainsKey ( this ) )
@@ -78,17 +76,17 @@ public class ShockAttackState : EnemyState
 		
 		enemy.PlayAnimation ( "attack_sp", WrapMode.Once );
 		enemy.StartEnemyAttack ();
-		vfxPlayed = false;
 	}
 	
 	public override void Update ( Enemy enemy, float deltaTime )
 	{
 		enemy.CheckHit2(( enemy as Tank ).ShockAttackSkill);
-		if ( enemy.AnimationPlayed ( "attack_sp", 0.42f ) && vfxPlayed == false )
+		MyData myData = this.GetData<MyData> ( enemy );
+		if ( enemy.AnimationPlayed ( "attack_sp", 0.42f ) && myData.InnerState == 0 )
 		{			
 			var original = Resources.Load ( EffectName.E7_Earthquake );
 			Object.Instantiate ( original, enemy.GetPosition () + Vector3.up * 0.1f, enemy.GetTransform ().rotation );
-			vfxPlayed = true;
+			myData.InnerState = 1;
 		}
 	}
 	
