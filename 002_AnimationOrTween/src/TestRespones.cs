@@ -18,7 +18,12 @@ class TestRespones : Response {
     public override void ReadData(byte[] data) {
         BytesBuffer buffer = new BytesBuffer(data);
         for(int i = 0; i < 5; ++i) {
-            test1 = buffer.ReadInt();            
+            int value = buffer.ReadInt();
+            if (i == 0) test1 = value;
+            else if (i == 1) test2 = value;
+            else if (i == 2) test3 = value;
+            else if (i == 3) test4 = value;
+            else test5 = value;
         }
     }
 
