@@ -16,6 +16,12 @@ public class UILocalizationX : MonoBehaviour {
 			UILabel lbl = GetComponent<UILabel>();
 			if (lbl != null)
 			{
+                if (lbl.text == key || lbl.text == value)
+                {
+                    lbl.text = key;
+                    key = string.Empty;
+                    value = string.Empty;
+                }
                 if (lbl.text != key && lbl.text != value)
                 {
                     key = lbl.text;
@@ -24,6 +30,7 @@ public class UILocalizationX : MonoBehaviour {
                     foreach (string keyVar in keySplit)
                     {
 
+                        if (keyVar.Length == 0) continue;
                         if (keyVar[0] != '#')
                         {
                             lbl.text += LocalizationManager.GetInstance().GetString(keyVar);
@@ -55,6 +62,7 @@ public class UILocalizationX : MonoBehaviour {
                 lbl.text = string.Empty;
                 foreach (string keyVar in keySplit)
                 {
+                    if (keyVar.Length == 0) continue;
 
                     if (keyVar[0] != '#')
                     {
@@ -86,6 +94,7 @@ public class UILocalizationX : MonoBehaviour {
                 lbl.text = string.Empty;
                 foreach (string keyVar in keySplit)
                 {
+                    if (keyVar.Length == 0) continue;
 
                     if (keyVar[0] != '#')
                     {
