@@ -199,6 +199,8 @@ public class UIMiniMap : MonoBehaviour
 			mSpriteDic[spriteKey].sprite.gameObject.SetActive( false );
 			
 			mSpriteDic.Remove( spriteKey );
+			
+			return true;
 		}
 		
 		return false;
