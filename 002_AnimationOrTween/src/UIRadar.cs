@@ -406,6 +406,7 @@ public class UIRadar : GameUI
 					rebirthTimer = 1;
 					bRebirthInit = true;
 					// add respawn points
+					respawnPoints.Clear();
 					GameObject[] respawns = GameObject.FindGameObjectsWithTag(TagName.RESPAWN);
 					foreach(GameObject respawn in respawns)
 					{
