@@ -264,6 +264,7 @@ public class VehicleLongSwordCannon : Cannon
         {
             rider.GetNavMeshObstacle().radius = 1;
         }
+        rider.GetObject().tag = TagName.PLAYER_ROOT;
         if (rider.IsLocal())
         {
             Ray ray = new Ray(rider.GetPosition() + new Vector3(0, 1, 0), Vector3.down);
@@ -279,6 +280,10 @@ public class VehicleLongSwordCannon : Cannon
             {
                 HUDBase.instance.m_Aim.ChangeWeapon(rider.GetWeapon().AimSpriteString);
             }
+        }
+        else
+        {
+            rider.GetObject().layer = PhysicsLayer.REMOTE_PLAYER;
         }
        
         if (rider.IsLocal())
