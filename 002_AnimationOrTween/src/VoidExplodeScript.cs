@@ -26,7 +26,7 @@ public class VoidExplodeScript : MonoBehaviour {
             {
                 return;
             }
-            transform.Translate(speed*(endPos - beginPos).normalized * deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, endPos, speed * deltaTime);
             deltaTime = 0;
             if (Vector3.Distance(transform.position, endPos) < 0.1f)
             {
