@@ -54,7 +54,7 @@ public class DeadEyeDownState : EnemyState
                 deadEye.Shadow.transform.localScale += Vector3.one * Time.deltaTime * 2f;
                 if (deadEye.Shadow.transform.localScale.x > deadEye.ShadowScale)
                 {
-                    deadEye.Shadow.transform.localScale = Vector3.one;
+                    deadEye.Shadow.transform.localScale = Vector3.one * deadEye.ShadowScale;
                 }
                 if (enemy.GetTransform().position.y <= data.Position.y)
                 {
