@@ -141,7 +141,10 @@ public class DeadEyeRoof4LaserState : EnemyState
         {
             Pool.sGetInstance().Deallocate(data.LaserObject[i]);
             Pool.sGetInstance().Deallocate(data.HintObject[i]);
-            Pool.sGetInstance().Deallocate(data.PrepareVFX[i]);
+            if (data.InnerState == 0)
+            {
+                Pool.sGetInstance().Deallocate(data.PrepareVFX[i]);
+            }
         }
     }
 }

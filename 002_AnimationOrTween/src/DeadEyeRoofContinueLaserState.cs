@@ -174,9 +174,9 @@ public class DeadEyeRoofContinueLaserState : EnemyState
         {
             Pool.sGetInstance().Deallocate(go);
         }
-        foreach (GameObject go in data.PrepareVFX)
+        for (int i = data.InnerState; i < 6; i++)
         {
-            Pool.sGetInstance().Deallocate(go);
+            Pool.sGetInstance().Deallocate(data.PrepareVFX[i]);
         }
     }
 

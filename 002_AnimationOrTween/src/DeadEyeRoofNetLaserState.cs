@@ -198,9 +198,12 @@ public class DeadEyeRoofNetLaserState : EnemyState
 			Pool.sGetInstance().Deallocate(hint);
 		}
 		
-		foreach (GameObject prepare in myData.PrepareVFX)
+		if (myData.InnerState == 0)
 		{
-			Pool.sGetInstance().Deallocate(prepare);
+			foreach (GameObject prepare in myData.PrepareVFX)
+			{
+				Pool.sGetInstance().Deallocate(prepare);
+			}
 		}
 	}
 }

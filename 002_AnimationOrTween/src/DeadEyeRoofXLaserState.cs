@@ -131,7 +131,8 @@ public class DeadEyeRoofXLaserState : EnemyState
 			Pool.sGetInstance().Deallocate(myData.LaserObject[i]);
 			
 			// VFX
-			Pool.sGetInstance().Deallocate(myData.PrepareVFX[i]);
+			if (myData.InnerState == 0)
+				Pool.sGetInstance().Deallocate(myData.PrepareVFX[i]);
 		}		
 	}
 }

@@ -141,7 +141,8 @@ public class DeadEyeShoulderLaserComponent : GameUnitStateComponent
 		{
 			Pool.sGetInstance().Deallocate(myData.LaserObject[i]);
 			
-			Pool.sGetInstance().Deallocate(myData.PrepareVFX[i]);
+			if (myData.InnerState <= 1)
+				Pool.sGetInstance().Deallocate(myData.PrepareVFX[i]);
 		}		
 	}
 }
