@@ -22,7 +22,7 @@ public class DeadEyeSmallLaser : BaseLaserScript
 	// Update is called once per frame
 	void Update () 
     {
-        transform.Translate(Speed * Time.deltaTime);
+        transform.Translate(Speed * Time.deltaTime, Space.World);
 	}
 
     void OnTriggerEnter(Collider other)
