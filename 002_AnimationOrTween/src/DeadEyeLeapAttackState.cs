@@ -42,7 +42,7 @@ public class DeadEyeLeapAttackState : EnemyState
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit, distance + DeadEyeParameter.LEAP_OVER_DISTANCE + DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL, mask) == true)
                 {
-                    distance = (enemy.GetPosition() + new Vector3(0f, 0.5f, 0f) - hit.point).magnitude - DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+                    distance = Mathf.Max(0f, (enemy.GetPosition() + new Vector3(0f, 0.5f, 0f) - hit.point).magnitude - DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL);
                 }
                 else
                 {

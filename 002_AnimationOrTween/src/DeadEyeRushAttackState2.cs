@@ -68,7 +68,7 @@ public class DeadEyeRushAttackState2 : EnemyState
 	            if (UnityEngine.Physics.Raycast(ray, out raycastHit, dst + dashAttackSkill.DASH_OVER_DISTANCE + DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL, mask))
 				{
 					UnityEngine.Vector3 v = enemy.GetPosition() + new UnityEngine.Vector3(0, 0.5f, 0) - raycastHit.point;
-					dst = v.magnitude - DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+					dst = Mathf.Max(0f, v.magnitude - DeadEyeParameter.MINIMUM_DISTANCE_BEFORE_WALL);
 				}
 				else
 				{

@@ -47,7 +47,7 @@ public abstract class EnemyState : GameUnitState
 
         if (Physics.Raycast(ray, out hitInfo, distance + dashParam.DASH_OVER_DISTANCE + wallDistance, layerMask))
         {
-            distance = (enemy.GetPosition() + new Vector3(0f, 0.5f, 0f) - hitInfo.point).magnitude - wallDistance;
+            distance = Mathf.Max(0f, (enemy.GetPosition() + new Vector3(0f, 0.5f, 0f) - hitInfo.point).magnitude - wallDistance);
         }
         else
         {

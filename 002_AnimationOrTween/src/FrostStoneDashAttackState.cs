@@ -67,7 +67,7 @@ public class FrostStoneDashAttackState:EnemyState
                 if (Physics.Raycast(checkRay, out info, distance + parameter.DASH_OVER_DISTANCE + FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL, mask))
                 {
                     Vector3 vec = enemy.GetPosition() + new Vector3(0, 0.5f, 0) - info.point;
-                    distance = vec.magnitude - FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+                    distance = Mathf.Max(0f, vec.magnitude - FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL);
                 }
 				else
 				{

@@ -61,8 +61,8 @@ public class FrostStoneDashMoveState : EnemyState
 				RaycastHit info = new RaycastHit();
 				if (Physics.Raycast(checkRay, out info, distance + FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL, mask))
 				{
-					distance = (enemy.GetPosition()+new Vector3(0,0.5f,0)-info.point).magnitude
-						-FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+					distance = Mathf.Max(0f, (enemy.GetPosition()+new Vector3(0,0.5f,0)-info.point).magnitude
+						-FrostStoneParameter.MINIMUM_DISTANCE_BEFORE_WALL);
 				}
 
                 data.DashTarget = enemy.GetPosition() + direction * distance;

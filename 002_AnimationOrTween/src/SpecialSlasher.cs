@@ -314,7 +314,7 @@ public class SpecialSlasher: EnemySpecial
 						int layermask = 1 << PhysicsLayer.WALL_AGAINST_PALYER;
 						if (Physics.Raycast (mRay, out mRaycastHit, distance + SlasherParameter.LEAP_OVER_DISTANCE + SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL, layermask)) {
 							Vector3 delta = entityTransform.position + new Vector3 (0, 0.5f, 0) - mRaycastHit.point;
-							distance = delta.magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL;
+							distance = Mathf.Max(0, delta.magnitude - SlasherParameter.MINIMUM_DISTANCE_BEFORE_WALL);
 						} else {
 							distance = distance + SlasherParameter.LEAP_OVER_DISTANCE;
 						}
