@@ -159,7 +159,8 @@ public class DominationModeLogic : VsModeLogic
 
         for (int i = 0; i < PointCount; ++i)
         {
-            GameObject pointObject = gameObject.transform.FindChild("Cube" + (i + 1).ToString()).gameObject;
+            Transform pointTransform = (gameObject != null) ? gameObject.transform.FindChild("Cube" + (i + 1).ToString()) : null;
+            GameObject pointObject = (pointTransform != null) ? pointTransform.gameObject : null;
 
             if (pointObject != null)
             {
