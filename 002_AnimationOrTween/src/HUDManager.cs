@@ -115,6 +115,7 @@ public class HUDManager : HUDBase
 
     public void LoadHUD(HUDType type)
     {
+        mType = type;
         switch (type)
         {
             case HUDType.Battle:
