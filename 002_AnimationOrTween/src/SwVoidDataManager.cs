@@ -540,8 +540,8 @@ public class SwVoidDataManager {
 		SortPassiveSkill();
 		short[] aPassiveSkill = new short[2];
 
-		aPassiveSkill[0] = (byte)sortedPassiveSkill[0][UnityEngine.Random.Range(0, sortedPassiveSkill[0].Length)];
-		aPassiveSkill[1] = (byte)sortedPassiveSkill[1][UnityEngine.Random.Range(0, sortedPassiveSkill[1].Length)];
+		aPassiveSkill[0] = sortedPassiveSkill[0][UnityEngine.Random.Range(0, sortedPassiveSkill[0].Length)];
+		aPassiveSkill[1] = sortedPassiveSkill[1][UnityEngine.Random.Range(0, sortedPassiveSkill[1].Length)];
 
 		newSwVoid.SetPassiveSkill(aPassiveSkill);
 	}
