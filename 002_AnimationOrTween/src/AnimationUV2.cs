@@ -1,4 +1,0 @@
-public partial class AnimationUV2
-{
-    public float speed;
-}
