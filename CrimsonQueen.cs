@@ -21,7 +21,7 @@ public class CrimsonQueen : EnemyBoss
 
             MeleeAttackSkill1 = new CreatureMeleeAttackSkill();
             MeleeAttackSkill1.CheckTime = CrimsonQueenParameter.MELEE_ATTACK_CHECK_TIME1;
-            MeleeAttackSkill1.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 1);
+            MeleeAttackSkill1.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.MELEE_ATTACK01);
             MeleeAttackSkill1.Colliders = new Collider[2];
             MeleeAttackSkill1.Colliders[0] = leftHandCollider;
             MeleeAttackSkill1.Colliders[1] = rightHandCollider;
@@ -29,14 +29,14 @@ public class CrimsonQueen : EnemyBoss
 
             MeleeAttackSkill2 = new CreatureMeleeAttackSkill();
             MeleeAttackSkill2.CheckTime = CrimsonQueenParameter.MELEE_ATTACK_CHECK_TIME2;
-            MeleeAttackSkill2.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 2);
+            MeleeAttackSkill2.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.MELEE_ATTACK02);
             MeleeAttackSkill2.Colliders = new Collider[1];
             MeleeAttackSkill2.Colliders[0] = tailCollider;
             MeleeAttackSkill2.KnockDownSpeed = CrimsonQueenParameter.MELEE_ATTACK_KNOCK_SPEED2;
 
             DashAttackSkill = new CreatureMeleeAttackSkill();
             DashAttackSkill.CheckTime = new Vector2(0f, 1f);
-            DashAttackSkill.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 7);
+            DashAttackSkill.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.DASH);
             DashAttackSkill.HitRadius = CrimsonQueenParameter.DASH_ATTACK.DASH_HIT_RADIUS;
             DashAttackSkill.KnockDownSpeed = CrimsonQueenParameter.DASH_ATTACK.DASH_KNOCK_SPEED;
         }

@@ -185,7 +185,7 @@ public class CrimsonQueenExplosionSpawnState : EnemyState
 			CrimsonQueenBomb bomb = obj.GetComponent<CrimsonQueenBomb>();
 			data.BombList.Add(bomb);
 			bomb.Reset();
-			bomb.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 6);
+			bomb.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.EXPLOSION_SPAWN);
 			bomb.Attacker = enemy;
 			bomb.KnockSpeed = CrimsonQueenParameter.EXPLOSION_SPAWN_BOMB_KNOCK_SPEED;
 

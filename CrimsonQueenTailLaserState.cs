@@ -59,7 +59,7 @@ public class CrimsonQueenTailLaserState : EnemyState
 				data.StartTime = Time.time;
 				data.Laser = Pool.sGetInstance().Allocate("SW2_Effect/B5_laser");
 				LaserScript laser = GameWorld.GetComponent<LaserScript>(data.Laser);
-				laser.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 3);
+				laser.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.TAIL_LASER);
 				laser.Attacker = enemy;
 				laser.KnockSpeed = CrimsonQueenParameter.TAIL_LASER_KNOCK_SPEED;
 

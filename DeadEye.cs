@@ -19,14 +19,14 @@ public class DeadEye : EnemyBoss
 			//init melee attack skill
 			MeleeAttackSkill = new CreatureMeleeAttackSkill();
 			MeleeAttackSkill.CheckTime = DeadEyeParameter.MELEE_ATTACK_CHECK_TIME1;
-			MeleeAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), 1);
+			MeleeAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.MELEE_ATTACK01);
 			MeleeAttackSkill.Colliders = new Collider[1];
 			MeleeAttackSkill.Colliders[0] = leftArm;
 			MeleeAttackSkill.KnockDownSpeed = DeadEyeParameter.MELEE_ATTACK_KNOCK_SPEED1;
 			
 			MeleeAttackSkill1 = new CreatureMeleeAttackSkill();
 			MeleeAttackSkill1.CheckTime = DeadEyeParameter.MELEE_ATTACK_CHECK_TIME2;
-			MeleeAttackSkill1.SetDamageInfo(DeadEyeParameter.GetInstance(), 2);
+			MeleeAttackSkill1.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.MELEE_ATTACK02);
 			MeleeAttackSkill1.Colliders = new Collider[2];
 			MeleeAttackSkill1.Colliders[0] = leftArm;
 			MeleeAttackSkill1.Colliders[1] = rightArm;
@@ -36,7 +36,7 @@ public class DeadEye : EnemyBoss
 			//init leap attack skill
 			LeapAttackSkill = new CreatureMeleeAttackSkill();
 			LeapAttackSkill.CheckTime = DeadEyeParameter.LEAP_ATTACK_CHECK_TIME;
-			LeapAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), 8);
+			LeapAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.LEAP_ATTACK);
 			LeapAttackSkill.HitRadius = DeadEyeParameter.LEAP_CHECK_RADIUS;
 			LeapAttackSkill.Radius = DeadEyeParameter.LEAP_SECTOR_RADIUS;
 			LeapAttackSkill.Angle = DeadEyeParameter.LEAP_SECTOR_ANGLE;
@@ -45,7 +45,7 @@ public class DeadEye : EnemyBoss
 			//DashAttack1Skill
 			DashAttackSkill = new CreatureMeleeAttackSkill();
 			DashAttackSkill.CheckTime = new Vector2(0f, 1f);
-			DashAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), 7);
+			DashAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.DASH);
 			DashAttackSkill.HitRadius = DeadEyeParameter.DASH_ATTACK.DASH_HIT_RADIUS;
 			DashAttackSkill.Radius = DeadEyeParameter.DASH_ATTACK.DASH_SECTOR_RADIUS;
 			DashAttackSkill.Angle = DeadEyeParameter.DASH_ATTACK.DASH_SECTOR_ANGLE;
@@ -53,7 +53,7 @@ public class DeadEye : EnemyBoss
 			//down attack skill
 			DownAttackSkill = new CreatureMeleeAttackSkill();
 			DownAttackSkill.CheckTime = new Vector2(0f, 1f);
-			DownAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), 13);
+			DownAttackSkill.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.DOWN_ATTACK);
 			DownAttackSkill.HitRadius = DeadEyeParameter.DEAD_EYE_DOWN_ATTACK_HIT_RADIUS;
 			DownAttackSkill.Radius = 0f;
 			DownAttackSkill.KnockDownSpeed = DeadEyeParameter.DEAD_EYE_DOWN_ATTACK_KNOCK_DOWN_SPEED;

@@ -40,7 +40,7 @@ public class DeadEye4LaserComponent : GameUnitStateComponent
             DeadEyeSmallLaser script = laser.GetComponent<DeadEyeSmallLaser>();
             script.Attacker = gameUnit;
             script.Speed = script.transform.forward * DeadEyeParameter.DEAD_EYE_4_RAY_SPEED;
-            script.SetDamageInfo(DeadEyeParameter.GetInstance(), 4);
+            script.SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType._4_RAY);
             script.Reset();
             if (isModifyRadius)
             {

@@ -31,7 +31,7 @@ public class DeadEyeBornState : EnemyState
             {
                 data.LaserObject[i].AddComponent<LaserScript>();
             }
-            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 3);
+            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.X_RAY);
             data.LaserObject[i].GetComponent<LaserScript>().Attacker = enemy;
             data.LaserObject[i].SetActive(false);
             data.PrepareVFX[i] = Pool.sGetInstance().Allocate("SW2_Effect/B2_Laser_Charge_small");

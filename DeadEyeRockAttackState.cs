@@ -52,7 +52,7 @@ public class DeadEyeRockAttackState : EnemyState
                     das.ActivateTime = DeadEyeParameter.ROCK_ATTACK_TIME[i] - DeadEyeParameter.ShowShadowTime;
                     das.Reset();
                     LaserScript[] laser = ro.GetComponentsInChildren<LaserScript>(true);
-                    laser[0].SetDamageInfo(DeadEyeParameter.GetInstance(), 6);
+                    laser[0].SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.ROCK_ATTACK);
                     laser[0].Attacker = enemy;
 
                     GameObject shadow = ((Component)laser[0]).gameObject;

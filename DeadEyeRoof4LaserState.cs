@@ -50,7 +50,7 @@ public class DeadEyeRoof4LaserState : EnemyState
             {
                 data.LaserObject[i].AddComponent<LaserScript>();
             }
-            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 10);
+            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.ROOF_4_RAY);
             data.LaserObject[i].GetComponent<LaserScript>().Attacker = enemy;
 
             data.LaserObject[i].SetActive(false);

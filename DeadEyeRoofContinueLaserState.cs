@@ -58,7 +58,7 @@ public class DeadEyeRoofContinueLaserState : EnemyState
             {
                 data.LaserObject[i].AddComponent<LaserScript>();
             }
-            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 11);
+            data.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.CONTINUE_RAY);
             data.LaserObject[i].GetComponent<LaserScript>().Attacker = enemy;
             data.LaserObject[i].SetActive(false);
             data.HintObject[i].SetActive(false);

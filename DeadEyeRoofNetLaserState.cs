@@ -164,7 +164,7 @@ public class DeadEyeRoofNetLaserState : EnemyState
 					myData.HintObject[i].SetActive(false);
 					var groundLaser = Pool.sAllocate("SW2_Effect/B2_Roof_Range04_Groundout", myData.HintObject[i].transform.position);
 					groundLaser.transform.forward = myData.HintObject[i].transform.forward;
-					groundLaser.GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 12);
+					groundLaser.GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.NET_RAY);
 					groundLaser.GetComponent<LaserScript>().Attacker = enemy;
 				}
 				

@@ -46,7 +46,7 @@ public class DeadEyeRoofXLaserState : EnemyState
 				myData.LaserObject[i].AddComponent<LaserScript>();
 			}
 			
-			myData.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 9);
+			myData.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.ROOF_X_RAY);
 			myData.LaserObject[i].GetComponent<LaserScript>().Attacker = enemy;
 			myData.LaserObject[i].SetActive(false);
 			

@@ -44,7 +44,7 @@ public class DeadEyeShoulderLaserComponent : GameUnitStateComponent
 				myData.LaserObject[i].AddComponent<LaserScript>();
 			}
 			
-			myData.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), 5);
+			myData.LaserObject[i].GetComponent<LaserScript>().SetDamageInfo(DeadEyeParameter.GetInstance(), (int)DeadEyeParameter.EDamageType.SHOULDER_RAY);
 			myData.LaserObject[i].GetComponent<LaserScript>().Attacker = gameUnit;
 			myData.LaserObject[i].SetActive(false);
 			

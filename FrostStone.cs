@@ -85,31 +85,31 @@ public class FrostStone : EnemyBoss
             Collider rightArm = go.transform.FindChild(BoneName.FROSTSTONE_RIGHT_ARM).gameObject.collider;
             MeleeAttackSkill1 = new CreatureMeleeAttackSkill();
             MeleeAttackSkill1.CheckTime = FrostStoneParameter.MELEE_ATTACK_CHECK_TIME1;
-            MeleeAttackSkill1.SetDamageInfo(FrostStoneParameter.GetInstance(), 1);
+            MeleeAttackSkill1.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.MELEE_ATTACK01);
             MeleeAttackSkill1.Colliders = new Collider[1] { head };
             MeleeAttackSkill1.KnockDownSpeed = FrostStoneParameter.MELEE_ATTACK_KNOCK_SPEED1;
 
             MeleeAttackSkill2 = new CreatureMeleeAttackSkill();
             MeleeAttackSkill2.CheckTime = FrostStoneParameter.MELEE_ATTACK_CHECK_TIME2;
-            MeleeAttackSkill2.SetDamageInfo(FrostStoneParameter.GetInstance(), 2);
+            MeleeAttackSkill2.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.MELEE_ATTACK02);
             MeleeAttackSkill2.Colliders = new Collider[2] { rightHand, rightArm };
             MeleeAttackSkill2.KnockDownSpeed = FrostStoneParameter.MELEE_ATTACK_KNOCK_SPEED2;
 
             DashAttackSkill = new CreatureMeleeAttackSkill();
             DashAttackSkill.CheckTime = new Vector2(0, 1);
-            DashAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), 7);
+            DashAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.DASH);
             DashAttackSkill.HitRadius = FrostStoneParameter.DASH_ATTACK.DASH_HIT_RADIUS;
             DashAttackSkill.KnockDownSpeed = FrostStoneParameter.DASH_ATTACK.DASH_KNOCK_SPEED;
 
             RandomDashAttackSkill = new CreatureMeleeAttackSkill();
             RandomDashAttackSkill.CheckTime = new Vector2(0, 1);
-            RandomDashAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), 7);
+            RandomDashAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.DASH);
             RandomDashAttackSkill.HitRadius = FrostStoneParameter.DASH_ATTACK.DASH_HIT_RADIUS;
             RandomDashAttackSkill.KnockDownSpeed = FrostStoneParameter.DASH_ATTACK.DASH_KNOCK_SPEED;
 
             JumpAttackSkill = new CreatureMeleeAttackSkill();
             JumpAttackSkill.CheckTime = new Vector2(0, 1);
-            JumpAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), 9);
+            JumpAttackSkill.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.JUMP_ATTACK);
             JumpAttackSkill.HitRadius = FrostStoneParameter.JUMP_ATTACK_HIT_RADIUS;
             JumpAttackSkill.Radius=0;
             JumpAttackSkill.KnockDownSpeed = FrostStoneParameter.JUMP_ATTACK_KNOCK_SPEED;

@@ -93,7 +93,7 @@ public class FrostStoneDashAttackState:EnemyState
 				GameObject iceGround = Pool.sAllocate("SW2_Effect/B3_IceGround",enemy.GetPosition()+new Vector3(0,0.4f,0));
 				FrostStoneIceGroundScript iceGround2 = iceGround.GetComponent<FrostStoneIceGroundScript>();
                 iceGround2.Duration = 5f;
-				iceGround2.SetDamageInfo(FrostStoneParameter.GetInstance(),8);
+				iceGround2.SetDamageInfo(FrostStoneParameter.GetInstance(),(int)FrostStoneParameter.EDamageType.ICE_GROUND);
 				iceGround2.Attacker = enemy;
 				iceGround2.Reset();
 			}
@@ -116,7 +116,7 @@ public class FrostStoneDashAttackState:EnemyState
 				GameObject iceGround = Pool.sAllocate("SW2_Effect/B3_IceGround",enemy.GetPosition()+new Vector3(0,0.4f,0));
 				FrostStoneIceGroundScript iceGround2 = iceGround.GetComponent<FrostStoneIceGroundScript>();
 				iceGround2.Duration = 5f;
-				iceGround2.SetDamageInfo(FrostStoneParameter.GetInstance(),8);
+				iceGround2.SetDamageInfo(FrostStoneParameter.GetInstance(),(int)FrostStoneParameter.EDamageType.ICE_GROUND);
 				iceGround2.Attacker = enemy;
 				iceGround2.Reset();
 			}

@@ -79,7 +79,7 @@ public class FrostStoneIceSpikeState : EnemyState
                 GameApp.GetInstance().GetGameWorld().AddDestructible(iceSpike);
                 FrostStoneIceSpikeScript iceSpike2 = iceSpike.GetComponentInChildren<FrostStoneIceSpikeScript>();
                 iceSpike2.Duration = FrostStoneParameter.ICE_SPIKE_DURATION;
-                iceSpike2.SetDamageInfo(FrostStoneParameter.GetInstance(), 5);
+                iceSpike2.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.ICE_SPIKE);
                 iceSpike2.SetDamageInfo2(FrostStoneParameter.GetInstance(), 6);
                 iceSpike2.VFXSound = AudioName.FROSTSTONE_SPIKE_END;
                 iceSpike2.Attacker = enemy;

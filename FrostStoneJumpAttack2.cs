@@ -102,7 +102,7 @@ public class FrostStoneJumpAttack2 : EnemyState
 			}
 			script.Speed = direction2;
 			script.Gravity = -gravity;
-			script.SetDamageInfo(FrostStoneParameter.GetInstance(),3);
+			script.SetDamageInfo(FrostStoneParameter.GetInstance(),(int)FrostStoneParameter.EDamageType.SMALL_SNOW_BALL);
 			script.Vfx = "SW2_Effect/B3_Snowball01_hit";
             script.VfxDuration = 2f;
             script.Attacker = gameUnit;

@@ -189,7 +189,7 @@ public class Funnel : GameUnit
 
         mLaser = Pool.sGetInstance().Allocate("SW2_Effect/B5_Range02_Laser");
         LaserScript laserScript = GameWorld.GetComponent<LaserScript>(mLaser);
-        laserScript.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 4);
+        laserScript.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.FUNNEL_LASER);
         laserScript.Attacker = this;
         laserScript.KnockSpeed = CrimsonQueenParameter.FUNNEL_LASER_KNOCK_SPEED;
         mLaser.transform.LookAt(mLaser.transform.position + Vector3.down);
@@ -321,7 +321,7 @@ public class Funnel : GameUnit
             GameObject tmp = Pool.sGetInstance().Allocate("SW2_Effect/B5_Small_Laser", GetPosition(), (mQueen.GetTarget().GetPosition() - GetPosition() + Vector3.up));
             FunnelSmallLaser laser = tmp.GetComponent<FunnelSmallLaser>();
             laser.Reset();
-            laser.SetDamageInfo(CrimsonQueenParameter.GetInstance(), 8);
+            laser.SetDamageInfo(CrimsonQueenParameter.GetInstance(), (int)CrimsonQueenParameter.EDamageType.FUNNEL_LASER_ATTACK);
             laser.Speed = CrimsonQueenParameter.ASSIST_FUNNEL_LASER_SPEED;
             laser.Attacker = mQueen;
         }

@@ -57,7 +57,7 @@ public class PlayerCerberlisk3FireBallState : PlayerBossState
                 GameObject ball = Pool.sAllocate("SW2_Effect/B4_fireball", data.FireTransform.position, dir[i]);
                 ParaHitCheckScript fireballScript = GameWorld.GetComponent<ParaHitCheckScript>(ball);
                 fireballScript.Speed = CerberliskParameter.THREE_FIRE_BALL_SPEED * dir[i];
-                fireballScript.SetDamageInfo(CerberliskParameter.GetInstance(), 4);
+                fireballScript.SetDamageInfo(CerberliskParameter.GetInstance(), (int)CerberliskParameter.EDamageType.FIRE_BALL);
                 fireballScript.Attacker = gameUnit;
                 fireballScript.Reset();
             }

@@ -50,7 +50,7 @@ public class PlayerCerberliskBigFireBallState : PlayerBossState
             GameObject fireball = Pool.sAllocate("SW2_Effect/B4_bigfireball", data.FireTransform.position, dir);
             CerberliskBigFireBallScript fireballScript = GameWorld.GetComponent<CerberliskBigFireBallScript>(fireball);
             fireballScript.Speed = dir.normalized * CerberliskParameter.BIG_FIRE_BALL_SPEED;
-            fireballScript.SetDamageInfo(CerberliskParameter.GetInstance(), 5);
+            fireballScript.SetDamageInfo(CerberliskParameter.GetInstance(), (int)CerberliskParameter.EDamageType.BIG_FIRE_BALL);
             fireballScript.ExplodeRadius = CerberliskParameter.BIG_FIRE_BALL_EXPLODE_RADIUS;
             fireballScript.Vfx = "SW2_Effect/B4_bigfireballhit";
             fireballScript.VfxSound = AudioName.FROSTSTONE_SNOWBALL2_END;

@@ -68,7 +68,7 @@ public class PlayerFrostStoneBigSnowBallState : PlayerBossState
             }
             frostStoneBigSnowBallScript.Speed = speed;
             frostStoneBigSnowBallScript.Gravity = -devSpeed;
-            frostStoneBigSnowBallScript.SetDamageInfo(FrostStoneParameter.GetInstance(), 4);
+            frostStoneBigSnowBallScript.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.BIG_SNOW_BALL);
             frostStoneBigSnowBallScript.ExplodeRadius = FrostStoneParameter.BIG_SNOW_BALL_EXPLODE_RADIUS;
             frostStoneBigSnowBallScript.Vfx = "SW2_Effect/B3_Snowball02_hit";
             frostStoneBigSnowBallScript.VfxSound = AudioName.FROSTSTONE_SNOWBALL2_END;

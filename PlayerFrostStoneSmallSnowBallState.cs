@@ -103,7 +103,7 @@ public class PlayerFrostStoneSmallSnowBallState : PlayerBossState
                 }
                 script.Speed = speed;
                 script.Gravity = -acceleration;
-                script.SetDamageInfo(FrostStoneParameter.GetInstance(), 3);
+                script.SetDamageInfo(FrostStoneParameter.GetInstance(), (int)FrostStoneParameter.EDamageType.SMALL_SNOW_BALL);
                 script.Vfx = "SW2_Effect/B3_Snowball01_hit";
                 script.VfxSound = AudioName.FROSTSTONE_SNOWBALL;
                 script.VfxDuration = 2;

@@ -110,20 +110,20 @@ public class Slasher : EnemyBoss
 			
 			WeaponMeleeAttackSkill1 = new CreatureMeleeAttackSkill();
 			WeaponMeleeAttackSkill1.CheckTime = new Vector2(0.46f, 0.7f);
-			WeaponMeleeAttackSkill1.SetDamageInfo(SlasherParameter.GetInstance(), 3);
+			WeaponMeleeAttackSkill1.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_ATTACK01);
 			WeaponMeleeAttackSkill1.Radius = SlasherParameter.WEAPON_ATTACK01_RADIUS;
 			WeaponMeleeAttackSkill1.Angle = SlasherParameter.WEAPON_ATTACK01_ANGLE;
 			WeaponMeleeAttackSkill1.KnockDownSpeed = SlasherParameter.MELEE_ATTACK01_KNOCK_SPEED;
 			
 			WeaponMeleeAttackSkill2 = new CreatureMeleeAttackSkill();
 			WeaponMeleeAttackSkill2.CheckTime = new Vector2(0.24f, 0.7f);
-			WeaponMeleeAttackSkill2.SetDamageInfo(SlasherParameter.GetInstance(), 4);
+			WeaponMeleeAttackSkill2.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_ATTACK02);
 			WeaponMeleeAttackSkill2.Radius = SlasherParameter.WEAPON_ATTACK02_RADIUS;
 			WeaponMeleeAttackSkill2.Angle = SlasherParameter.WEAPON_ATTACK02_ANGLE;
 			WeaponMeleeAttackSkill2.KnockDownSpeed = SlasherParameter.WEAPON_ATTACK02_KNOCK_SPEED;
 			
 			WeaponDashSkill = new CreatureMeleeAttackSkill();
-			WeaponDashSkill.SetDamageInfo(SlasherParameter.GetInstance(), 6);
+			WeaponDashSkill.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_DASH);
 			WeaponDashSkill.HitRadius = SlasherParameter.WEAPON_DASH_CHECK_RADIUS;
 			WeaponDashSkill.Radius = SlasherParameter.WEAPON_DASH_SECTOR_RADIUS;
 			WeaponDashSkill.Angle = SlasherParameter.WEAPON_DASH_SECTOR_ANGLE;
@@ -780,7 +780,7 @@ public class Slasher : EnemyBoss
 			SlasherWaveRootScript waveRoot = waveObject.GetComponent<SlasherWaveRootScript>();
 			if (waveRoot != null)
 			{
-				waveRoot.SetDamageInfo(SlasherParameter.GetInstance(), 10);
+				waveRoot.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WAVE_DIRECT);
 				waveRoot.KnockSpeed = SlasherParameter.WAVE_LIGHT_KNOCK_SPEED;
 				waveRoot.Attacker = this;
 			}
@@ -998,7 +998,7 @@ public class Slasher : EnemyBoss
 		
 		SlasherThornScript thornSc = throne.GetComponent<SlasherThornScript>();
 		thornSc.Speed = throne.transform.forward * speed.magnitude;
-		thornSc.SetDamageInfo(SlasherParameter.GetInstance(), 7);
+		thornSc.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.RAIN_EXPLODE);
 		thornSc.ExplodeRadius = SlasherParameter.RAIN_EXPLODE_RADIUS;
 		thornSc.ExplosionTime = SlasherParameter.RAIN_EXPLODE_TIME;
 		thornSc.SetSlasher(this);
@@ -1760,7 +1760,7 @@ public class Slasher : EnemyBoss
 			{
 				Vector3 target = (mTargetPosition + Vector3.up - stick.transform.position).normalized;
 				
-				stickSc.SetDamageInfo(SlasherParameter.GetInstance(), 13);
+				stickSc.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_DROP);
 				stickSc.Attacker = this;
 				stickSc.KnockSpeed = SlasherParameter.WEAPON_DROP_KNOCK_SPEED;
 				stickSc.MoveSpeed = target * SlasherParameter.WEAPON_DROP_MOVE_SPEED;
@@ -1820,7 +1820,7 @@ public class Slasher : EnemyBoss
 			SlasherWaveRootScript waveRoot = waveObject.GetComponent<SlasherWaveRootScript>();
 			if (waveRoot != null)
 			{
-				waveRoot.SetDamageInfo(SlasherParameter.GetInstance(), 10);
+				waveRoot.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WAVE_DIRECT);
 				waveRoot.KnockSpeed = SlasherParameter.WAVE_LIGHT_KNOCK_SPEED;
 				waveRoot.Attacker = this;
 			}
@@ -1856,7 +1856,7 @@ public class Slasher : EnemyBoss
 			bladeSc.SpeedValue = SlasherParameter.WEAPON_BLADE_SPEED;
 			bladeSc.Speed = throne[i].transform.forward * (float)SlasherParameter.WEAPON_BLADE_SPEED;
 			
-			bladeSc.SetDamageInfo(SlasherParameter.GetInstance(), 12);
+			bladeSc.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_BLADE);
 			bladeSc.Attacker = this;
 		}
 	}

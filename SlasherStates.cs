@@ -148,7 +148,7 @@ public class PlayerSlasherWeaponBladeState : PlayerBossState
 				SlasherBladeScript bladeScript = blade[i].GetComponent<SlasherBladeScript>();
 				bladeScript.SpeedValue = SlasherParameter.WEAPON_BLADE_SPEED;
 				bladeScript.Speed = blade[i].transform.forward * SlasherParameter.WEAPON_BLADE_SPEED;
-				bladeScript.SetDamageInfo(SlasherParameter.GetInstance(), 12);
+				bladeScript.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WEAPON_BLADE);
 				bladeScript.Attacker = gameUnit;
 			}
 		}
@@ -364,7 +364,7 @@ public class PlayerSlasherWeaponRangeState : PlayerBossState
 
 		SlasherThornScript script = thorn.GetComponent<SlasherThornScript>();
 		script.Speed = thorn.transform.forward * v.magnitude;
-		script.SetDamageInfo(SlasherParameter.GetInstance(), 7);
+		script.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.RAIN_EXPLODE);
 		script.ExplodeRadius = SlasherParameter.RAIN_EXPLODE_RADIUS;
 		script.ExplosionTime = SlasherParameter.RAIN_EXPLODE_TIME;
 		script.SetSlasher(player);
@@ -412,7 +412,7 @@ public class PlayerSlasherWeaponWaveState : PlayerBossState
 			SlasherWaveRootScript waveScript = wave.GetComponent<SlasherWaveRootScript>();
 			if (null != waveScript)
 			{
-				waveScript.SetDamageInfo(SlasherParameter.GetInstance(), 10);
+				waveScript.SetDamageInfo(SlasherParameter.GetInstance(), (int)SlasherParameter.EDamageType.WAVE_DIRECT);
 				waveScript.KnockSpeed = SlasherParameter.WAVE_LIGHT_KNOCK_SPEED;
 				waveScript.Attacker = gameUnit;
 			}

@@ -437,7 +437,7 @@ public class SpecialSlasher: EnemySpecial
 		SlasherBladeScript bulletScript = bullet.GetComponent<SlasherBladeScript>();
 		bulletScript.SpeedValue = SlasherParameter.WEAPON_BLADE_SPEED;
 		bulletScript.Speed = bullet.transform.forward * (float)SlasherParameter.WEAPON_BLADE_SPEED;
-		bulletScript.SetDamageInfo(SlasherParameter.GetInstance(),12);
+		bulletScript.SetDamageInfo(SlasherParameter.GetInstance(),(int)SlasherParameter.EDamageType.WEAPON_BLADE);
 		bulletScript.Attacker = this;
 	}
 
@@ -553,7 +553,7 @@ public class SpecialSlasher: EnemySpecial
 
 		SlasherThornScript bulletScript = bullet.GetComponent<SlasherThornScript>();
 		bulletScript.Speed = bullet.transform.forward * speed.magnitude;
-		bulletScript.SetDamageInfo(SlasherParameter.GetInstance(),7);
+		bulletScript.SetDamageInfo(SlasherParameter.GetInstance(),(int)SlasherParameter.EDamageType.RAIN_EXPLODE);
 		bulletScript.ExplodeRadius = SlasherParameter.RAIN_EXPLODE_RADIUS;
 		bulletScript.ExplosionTime = SlasherParameter.RAIN_EXPLODE_TIME;
 		bulletScript.SetSlasher(this);

@@ -250,7 +250,7 @@ public class RoomTests
 
         CerberliskBigFireBallScript fireball = new GameObject("B4_bigfireball").AddComponent<CerberliskBigFireBallScript>();
         fireball.transform.position = new Vector3(0, 1, 5);
-        fireball.SetDamageInfo(CerberliskParameter.GetInstance(), 5);
+        fireball.SetDamageInfo(CerberliskParameter.GetInstance(), (int)CerberliskParameter.EDamageType.BIG_FIRE_BALL);
         fireball.ExplodeRadius = CerberliskParameter.BIG_FIRE_BALL_EXPLODE_RADIUS;
         fireball.Attacker = world.GetLocalPlayer();
         fireball.Reset();
