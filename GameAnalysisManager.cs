@@ -297,9 +297,9 @@ public class GameAnalysisManager
             {
                 if (userState.Boss1Type == EnemyType.NA)
                 {
-                    byte selectedNetIndex2 = GameApp.GetInstance().GetUserState().GetSelectedNetIndex();
+                    byte selectedNetIndex = GameApp.GetInstance().GetUserState().GetSelectedNetIndex();
                     int bossDifficulty = (int)userState.GetSelectedDifficultMode();
-                    return this.OnlineBossInfo[bossDifficulty, (int)selectedNetIndex2];
+                    return this.OnlineBossInfo[bossDifficulty, (int)selectedNetIndex];
                 }
                 if (userState.Boss1Type == EnemyType.SLASHER)
                 {
@@ -363,9 +363,9 @@ public class GameAnalysisManager
             {
                 if (userState.Boss1Type == EnemyType.NA)
                 {
-                    byte selectedNetIndex2 = GameApp.GetInstance().GetUserState().GetSelectedNetIndex();
+                    byte selectedNetIndex = GameApp.GetInstance().GetUserState().GetSelectedNetIndex();
                     int bossDifficulty = (int)userState.GetSelectedDifficultMode();
-                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 + bossDifficulty * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE + (int)selectedNetIndex2 * Global.TOTAL_SUB_STAGE + Global.TOTAL_SUB_STAGE - 1;
+                    recordId = Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE * 2 + bossDifficulty * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE + (int)selectedNetIndex * Global.TOTAL_SUB_STAGE + Global.TOTAL_SUB_STAGE - 1;
                 }
                 else if (userState.Boss1Type == EnemyType.SLASHER)
                 {
@@ -380,18 +380,18 @@ public class GameAnalysisManager
             }
         }
         this.PVERecord[0] = recordId;
-        int[] array = this.DecodePVEID(this.PVERecord[0]);
+        int[] pveIdParts = this.DecodePVEID(this.PVERecord[0]);
     }
     public int[] DecodePVEID(int ID)
     {
-        int[] array = new int[4];
-        array[0] = ID / (2 * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE);
-        ID -= array[0] * 2 * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE;
-        array[1] = ID / (Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE);
-        ID -= array[1] * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE;
-        array[2] = ID / Global.TOTAL_SUB_STAGE;
-        array[3] = ID - array[2] * Global.TOTAL_SUB_STAGE;
-        return array;
+        int[] idParts = new int[4];
+        idParts[0] = ID / (2 * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE);
+        ID -= idParts[0] * 2 * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE;
+        idParts[1] = ID / (Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE);
+        ID -= idParts[1] * Global.TOTAL_STAGE * Global.TOTAL_SUB_STAGE;
+        idParts[2] = ID / Global.TOTAL_SUB_STAGE;
+        idParts[3] = ID - idParts[2] * Global.TOTAL_SUB_STAGE;
+        return idParts;
     }
     public int[] GetItemBuyNum()
     {
@@ -419,18 +419,18 @@ public class GameAnalysisManager
         }
         return this.PackageBuyNum[index];
     }
-    public void AddADCashAnalysis(int num)
+    public void AddADCashAnalysis(int cash)
     {
-        goldInfo.ADGold += num;
+        goldInfo.ADGold += cash;
         if (GameApp.GetInstance().IsConnectedToServer())
         {
             SyncCashRequest request = new SyncCashRequest();
             GameApp.GetInstance().GetNetworkManager().SendRequest(request);
         }
     }
-    public void AddADMithrilAnalysis(int num)
+    public void AddADMithrilAnalysis(int mithril)
     {
-        mithrilInfo.ADMithril += num;
+        mithrilInfo.ADMithril += mithril;
         if (GameApp.GetInstance().IsConnectedToServer())
         {
             SyncMithrilRequest request = new SyncMithrilRequest();
@@ -444,10 +444,10 @@ public class GameAnalysisManager
         {
             for (int j = 0; j < Global.TOTAL_SUB_STAGE; j++)
             {
-                PVEStageAnalysisInfo pVEInfo = GetPVEInfo(i, j, EDifficultMode.NORMAL);
-                total += pVEInfo.mithrilCollect;
-                PVEStageAnalysisInfo pVEInfo2 = GetPVEInfo(i, j, EDifficultMode.HEROIC);
-                total += pVEInfo2.mithrilCollect;
+                PVEStageAnalysisInfo normalPVEInfo = GetPVEInfo(i, j, EDifficultMode.NORMAL);
+                total += normalPVEInfo.mithrilCollect;
+                PVEStageAnalysisInfo heroicPVEInfo = GetPVEInfo(i, j, EDifficultMode.HEROIC);
+                total += heroicPVEInfo.mithrilCollect;
             }
         }
 

@@ -19,18 +19,18 @@ public class MissionProtection : Mission
 		this.mIdList = new List<byte>();
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
 				this.mSurvivalTime = dataTable.GetInt(row, 1);
 				this.TimeLimitation = this.mSurvivalTime;
-				int int2 = dataTable.GetInt(row, 2);
-				for (int j = 0; j < int2; j++)
+				int idCount = dataTable.GetInt(row, 2);
+				for (int j = 0; j < idCount; j++)
 				{
-					byte b = (byte)dataTable.GetInt(row, 3 + j);
-					if (!this.mIdList.Contains(b))
+					byte itemId = (byte)dataTable.GetInt(row, 3 + j);
+					if (!this.mIdList.Contains(itemId))
 					{
-						this.mIdList.Add(b);
+						this.mIdList.Add(itemId);
 					}
 				}
 				break;
@@ -44,49 +44,49 @@ public class MissionProtection : Mission
 		this.mProcess = EMissionProcess.NORMAL;
 		this.mStartTime = Time.time;
 		this.mProtectedItemList = new List<ProtectedItem>();
-		Dictionary<byte, GameObject> dictionary = new Dictionary<byte, GameObject>();
-		GameObject[] array = GameObject.FindGameObjectsWithTag(TagName.MISSION_PROTECTED_ITEM);
-		for (int i = 0; i < array.Length; i++)
+		Dictionary<byte, GameObject> itemsById = new Dictionary<byte, GameObject>();
+		GameObject[] protectedObjects = GameObject.FindGameObjectsWithTag(TagName.MISSION_PROTECTED_ITEM);
+		for (int i = 0; i < protectedObjects.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			int num = 0;
-			string text = gameObject.name.Replace(MissionNamePrefix.PROTECTED_TIME, string.Empty);
-			if (int.TryParse(text, out num))
+			GameObject gameObject = protectedObjects[i];
+			int itemId = 0;
+			string idText = gameObject.name.Replace(MissionNamePrefix.PROTECTED_TIME, string.Empty);
+			if (int.TryParse(idText, out itemId))
 			{
-				if (!dictionary.ContainsKey((byte)num))
+				if (!itemsById.ContainsKey((byte)itemId))
 				{
-					dictionary.Add((byte)num, gameObject);
+					itemsById.Add((byte)itemId, gameObject);
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("Duplicated Destination ID = " + num);
+					UnityEngine.Debug.LogError("Duplicated Destination ID = " + itemId);
 				}
 			}
 			else
 			{
-				UnityEngine.Debug.LogError("Failed to parse id. p = " + text);
+				UnityEngine.Debug.LogError("Failed to parse id. p = " + idText);
 			}
 		}
 		for (int j = 0; j < this.mIdList.Count; j++)
 		{
 			byte key = this.mIdList[j];
-			if (dictionary.ContainsKey(key))
+			if (itemsById.ContainsKey(key))
 			{
-				MissionManager.SetMissionGameObjectState(dictionary[key], true);
-				MissionProtectionScript component = dictionary[key].GetComponent<MissionProtectionScript>();
-				if (null != component)
+				MissionManager.SetMissionGameObjectState(itemsById[key], true);
+				MissionProtectionScript protectionScript = itemsById[key].GetComponent<MissionProtectionScript>();
+				if (null != protectionScript)
 				{
 					ProtectedItem protectedItem = new ProtectedItem();
 					protectedItem.OwnerMission = this;
-					protectedItem.Name = dictionary[key].name;
+					protectedItem.Name = itemsById[key].name;
 					protectedItem.Speed = 0f;
 					protectedItem.SpeedValues = new List<float>();
 					protectedItem.CanMove = false;
-					protectedItem.MaxHp = component.MaxHP;
+					protectedItem.MaxHp = protectionScript.MaxHP;
 					protectedItem.PathPoints = new List<GameObject>();
-					protectedItem.PrefabName = "Mission/Protected/" + component.Prefab;
-					protectedItem.SpawnPosition = dictionary[key].transform.position;
-					protectedItem.spawnRotation = dictionary[key].transform.rotation;
+					protectedItem.PrefabName = "Mission/Protected/" + protectionScript.Prefab;
+					protectedItem.SpawnPosition = itemsById[key].transform.position;
+					protectedItem.spawnRotation = itemsById[key].transform.rotation;
 					protectedItem.Init();
 					GameApp.GetInstance().GetGameWorld().AddProtectedItem(protectedItem);
 					this.mProtectedItemList.Add(protectedItem);
@@ -94,7 +94,7 @@ public class MissionProtection : Mission
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("Failed to find MissionProtectionScript in " + dictionary[key].name);
+					UnityEngine.Debug.LogError("Failed to find MissionProtectionScript in " + itemsById[key].name);
 				}
 			}
 			else

@@ -302,10 +302,10 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                     gameObject.transform.localPosition = Vector3.zero;
                     gameObject.transform.localRotation = Quaternion.identity;
                     gameObject.transform.localScale = Vector3.one;
-                    SwVoidMaterialInfo component = gameObject.GetComponent<SwVoidMaterialInfo>();
-                    component.info.text = allowLevel[current].ToString();
-                    component.Icon.spriteName = SwVoidDataManager.GetMaterialIconName(current);
-                    component.Rarity.spriteName = SwVoidDataManager.GetMaterialRarityName(current);
+                    SwVoidMaterialInfo materialInfo = gameObject.GetComponent<SwVoidMaterialInfo>();
+                    materialInfo.info.text = allowLevel[current].ToString();
+                    materialInfo.Icon.spriteName = SwVoidDataManager.GetMaterialIconName(current);
+                    materialInfo.Rarity.spriteName = SwVoidDataManager.GetMaterialRarityName(current);
                 }
                 this.VoidRewards.Reposition();
                 mNeedWaitSwVoidDrop = SwVoidDataManager.ESwVoidGetRewardState.GOT;
@@ -330,12 +330,12 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                     voidGetStringWaitingCount++;
                 }
             }
-            string text = string.Empty;
+            string waitingDots = string.Empty;
             for (int j = 0; j < voidGetStringWaitingCount; j++)
             {
-                text += ".";
+                waitingDots += ".";
             }
-            this.VoidGetString.text = text;
+            this.VoidGetString.text = waitingDots;
         }
     }
 
@@ -410,11 +410,11 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                 gameObject.transform.localPosition = Vector3.zero;
                 gameObject.transform.localRotation = Quaternion.identity;
                 gameObject.transform.localScale = Vector3.one;
-                TweenTransform component = gameObject.GetComponent<TweenTransform>();
-                component.to = this.KillInfoPositions[i];
-                component.delay = (float)i * 0.15f;
-                EnemyKillInfoScript component2 = gameObject.GetComponent<EnemyKillInfoScript>();
-                component2.Init(killEnemyInfo);
+                TweenTransform tweenTransform = gameObject.GetComponent<TweenTransform>();
+                tweenTransform.to = this.KillInfoPositions[i];
+                tweenTransform.delay = (float)i * 0.15f;
+                EnemyKillInfoScript killInfoScript = gameObject.GetComponent<EnemyKillInfoScript>();
+                killInfoScript.Init(killEnemyInfo);
             }
         }
         this.SetMissionDescription();
@@ -447,7 +447,7 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
     public void SetMissionDescription()
     {
         List<int> firstCompleteSubMissionIdList = MissionManager.GetInstance().GetFirstCompleteSubMissionIdList();
-        bool flag = true;
+        bool allStarsNew = true;
         for (int i = 0; i < this.mMissionArray.Length; i++)
         {
             if (i >= Global.MISSION_SIZE)
@@ -457,7 +457,7 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
             this.mMissionArray[i] = MissionManager.GetInstance().GetCurrentStageMission(i);
             if (this.mMissionArray[i] == null)
             {
-                flag = false;
+                allStarsNew = false;
                 UnityEngine.Debug.LogError("Mission is NULL, mission id = " + (i + 1));
             }
             else
@@ -479,15 +479,15 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                 }
                 else if (GameApp.GetInstance().GetGameWorld().State == GameState.GameOverUIWin && this.mMissionArray[i].IsComplete() && isGetReward)
                 {
-                    flag = false;
+                    allStarsNew = false;
                 }
                 else
                 {
-                    flag = false;
+                    allStarsNew = false;
                 }
             }
         }
-        if (flag)
+        if (allStarsNew)
         {
             this.TreasureIcon.spriteName = "box_open";
             this.TreasureIcon.MakePixelPerfect();
@@ -950,18 +950,18 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
             {
                 CheckWinPackagePush();
                 UserState userState = GameApp.GetInstance().GetUserState();
-                int num = userState.GetSelectedStageIndex();
-                if (num < Global.TOTAL_STAGE)
+                int stageIndex = userState.GetSelectedStageIndex();
+                if (stageIndex < Global.TOTAL_STAGE)
                 {
                     int subStageId = userState.GetSelectedSubStageIndex();
                     EDifficultMode selectedDifficultMode = userState.GetSelectedDifficultMode();
                     if (subStageId == Global.BOSS_FINAL_SUB_STAGE_ID)
                     {
-                        this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, num, Global.BOSS_SUB_STAGE_ID, true);
+                        this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, stageIndex, Global.BOSS_SUB_STAGE_ID, true);
                     }
                     else
                     {
-                        this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, num, subStageId, true);
+                        this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, stageIndex, subStageId, true);
                     }
                     stageInfo.playTime++;
                     stageInfo.passTime++;
@@ -969,45 +969,45 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
 
                     if (selectedDifficultMode == EDifficultMode.NORMAL)
                     {
-                        this.mUserState.Achievement.CheckAchievement_Mission(num);
+                        this.mUserState.Achievement.CheckAchievement_Mission(stageIndex);
                     }
                     else if (selectedDifficultMode == EDifficultMode.HEROIC)
                     {
-                        this.mUserState.Achievement.CheckAchievement_HeroMission(num);
+                        this.mUserState.Achievement.CheckAchievement_HeroMission(stageIndex);
                     }
-                    bool flag = false;
+                    bool stageCompleted = false;
                     subStageId++;
                     if (subStageId == Global.TOTAL_SUB_STAGE)
                     {
-                        int num2 = (num + 1) % Global.TOTAL_ACTIVATED_STAGE;
-                        Debug.Log("nextStage = " + num2);
-                        if (num + 1 < Global.TOTAL_ACTIVATED_STAGE)
+                        int nextStage = (stageIndex + 1) % Global.TOTAL_ACTIVATED_STAGE;
+                        Debug.Log("nextStage = " + nextStage);
+                        if (stageIndex + 1 < Global.TOTAL_ACTIVATED_STAGE)
                         {
-                            num++;
+                            stageIndex++;
                             subStageId = 1;
                         }
                         else
                         {
                             subStageId = Global.BOSS_SUB_STAGE_ID;
                         }
-                        flag = true;
+                        stageCompleted = true;
                     }
-                    if (num > userState.GetUnlockedStageId())
+                    if (stageIndex > userState.GetUnlockedStageId())
                     {
-                        userState.SetUnlockedStageId((byte)num);
+                        userState.SetUnlockedStageId((byte)stageIndex);
                         userState.SetUnlockedSubStageId((byte)subStageId);
                     }
-                    else if (num == userState.GetUnlockedStageId() && subStageId > userState.GetUnlockedSubStageId())
+                    else if (stageIndex == userState.GetUnlockedStageId() && subStageId > userState.GetUnlockedSubStageId())
                     {
                         userState.SetUnlockedSubStageId((byte)subStageId);
                     }
-                    if (num - 1 == Global.IRREGULAR_STAGE_ID)
+                    if (stageIndex - 1 == Global.IRREGULAR_STAGE_ID)
                     {
-                        if (flag)
+                        if (stageCompleted)
                         {
                             if (selectedDifficultMode == EDifficultMode.NORMAL)
                             {
-                                num = 0;
+                                stageIndex = 0;
                                 subStageId = 1;
                                 selectedDifficultMode = EDifficultMode.HEROIC;
                             }
@@ -1020,12 +1020,12 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                             if (userState.GetUnlockedDifficultMode() == EDifficultMode.NORMAL)
                             {
                                 userState.SetUnlockedDifficultMode(selectedDifficultMode);
-                                userState.SetUnlockedStageId((byte)num);
+                                userState.SetUnlockedStageId((byte)stageIndex);
                                 userState.SetUnlockedSubStageId((byte)subStageId);
                             }
                         }
                     }
-                    userState.SetSelectedStageIndex((byte)num);
+                    userState.SetSelectedStageIndex((byte)stageIndex);
                     userState.SetSelectedSubStageIndex((byte)subStageId);
                     userState.UnlockEquipsByLevel();
                 }
@@ -1043,15 +1043,15 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
             if (GameApp.GetInstance().GetGameMode().IsSingle())
             {
                 UserState userState2 = GameApp.GetInstance().GetUserState();
-                int num3 = userState2.GetSelectedSubStageIndex();
-                int num4 = userState2.GetSelectedStageIndex();
+                int subStageIndex = userState2.GetSelectedSubStageIndex();
+                int stageIndex = userState2.GetSelectedStageIndex();
                 EDifficultMode selectedDifficultMode2 = userState2.GetSelectedDifficultMode();
-                if (num3 == Global.BOSS_FINAL_SUB_STAGE_ID)
+                if (subStageIndex == Global.BOSS_FINAL_SUB_STAGE_ID)
                 {
-                    num3 = Global.BOSS_SUB_STAGE_ID;
+                    subStageIndex = Global.BOSS_SUB_STAGE_ID;
                     userState2.SetSelectedSubStageIndex((byte)Global.BOSS_SUB_STAGE_ID);
                 }
-                this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode2, num4, num3, false);
+                this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode2, stageIndex, subStageIndex, false);
                 stageInfo.playTime++;
                 mUserState.AnalysisManager.SetCurrentPlayRecord();
             }
@@ -1149,16 +1149,16 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
                 UserState userState = GameApp.GetInstance().GetUserState();
                 if (GameApp.GetInstance().GetGameMode().IsSingle())
                 {
-                    int num = userState.GetSelectedSubStageIndex();
-                    int num2 = userState.GetSelectedStageIndex();
+                    int subStageIndex = userState.GetSelectedSubStageIndex();
+                    int stageIndex = userState.GetSelectedStageIndex();
                     EDifficultMode selectedDifficultMode = userState.GetSelectedDifficultMode();
-                    if (num == Global.BOSS_FINAL_SUB_STAGE_ID)
+                    if (subStageIndex == Global.BOSS_FINAL_SUB_STAGE_ID)
                     {
-                        num = Global.BOSS_SUB_STAGE_ID;
+                        subStageIndex = Global.BOSS_SUB_STAGE_ID;
                         userState.SetSelectedSubStageIndex((byte)Global.BOSS_SUB_STAGE_ID);
                         GameApp.GetInstance().GetGameMode().ModePlay = Mode.PRE_BOSS;
                     }
-                    this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, num2, num, false);
+                    this.mUserState.Achievement.AddMissionPlayed(selectedDifficultMode, stageIndex, subStageIndex, false);
                     stageInfo.playTime++;
                     mUserState.AnalysisManager.SetCurrentPlayRecord();
                 }
@@ -1212,12 +1212,12 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
     public void CheckMissionStarComplete()
     {
         this.mStarCount++;
-        bool flag = true;
+        bool allStarsCollected = true;
         if (this.mStarCount < 5)
         {
-            flag = false;
+            allStarsCollected = false;
         }
-        if (flag)
+        if (allStarsCollected)
         {
             this.m_FirstTimeChestOpen = true;
         }
@@ -1228,35 +1228,35 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
         if (this.mRewardShowIndex < this.RewardInitPosition.Length)
         {
             TweenTransform tweenTransform = null;
-            int num = 0;
-            int num2 = state;
-            switch (num2)
+            int cash = 0;
+            int rewardState = state;
+            switch (rewardState)
             {
                 case RESULT_STATE_BOSS:
                     tweenTransform = this.BossRewardObj;
-                    num = this.mPlayer.GetBossCash();
-                    UpdateTotalMoneyRewardEffect(num, 0);
+                    cash = this.mPlayer.GetBossCash();
+                    UpdateTotalMoneyRewardEffect(cash, 0);
                     mUserState.AddMithril(this.mPlayer.GetBossMithril());
                     stageInfo.mithrilCollect += this.mPlayer.GetBossMithril();
-                    this.BossReward.text = num.ToString();
+                    this.BossReward.text = cash.ToString();
                     break;
                 case RESULT_STATE_ELIMINATE:
                     tweenTransform = this.KillRewardObj;
-                    num = this.mPlayer.GetMonsterCash();
-                    UpdateTotalMoneyRewardEffect(num, 0);
-                    this.KillReward.text = num.ToString();
+                    cash = this.mPlayer.GetMonsterCash();
+                    UpdateTotalMoneyRewardEffect(cash, 0);
+                    this.KillReward.text = cash.ToString();
                     break;
                 case RESULT_STATE_PICKUP_COMBO:
                     tweenTransform = this.PickupComboRewardObj;
-                    num = this.mPlayer.GetPickupCash() + this.mPlayer.GetBonusCash();
-                    UpdateTotalMoneyRewardEffect(num, 0);
-                    this.PickupComboReward.text = num.ToString();
+                    cash = this.mPlayer.GetPickupCash() + this.mPlayer.GetBonusCash();
+                    UpdateTotalMoneyRewardEffect(cash, 0);
+                    this.PickupComboReward.text = cash.ToString();
                     break;
                 case RESULT_STATE_EQUIP:
                     tweenTransform = this.EquipRewardObj;
-                    num = (int)((float)(this.mPlayer.GetBossCash() + this.mPlayer.GetMonsterCash() + this.mPlayer.GetPickupCash() + this.mPlayer.GetBonusCash()) * this.mPlayer.GetSkills().GetSkill(SkillsType.MONEY_BOOTH));
-                    UpdateTotalMoneyRewardEffect(num, 0);
-                    this.EquipReward.text = num.ToString();
+                    cash = (int)((float)(this.mPlayer.GetBossCash() + this.mPlayer.GetMonsterCash() + this.mPlayer.GetPickupCash() + this.mPlayer.GetBonusCash()) * this.mPlayer.GetSkills().GetSkill(SkillsType.MONEY_BOOTH));
+                    UpdateTotalMoneyRewardEffect(cash, 0);
+                    this.EquipReward.text = cash.ToString();
                     break;
                 case RESULT_STATE_FRIEND:
                     tweenTransform = this.FriendRewardObj;
@@ -1283,14 +1283,14 @@ public class ResultPageUI : MonoBehaviour, UIMsgListener
             UserState userState = GameApp.GetInstance().GetUserState();
             if (userState.GetSelectedDifficultMode() == userState.GetUnlockedDifficultMode() && userState.GetSelectedStageIndex() == userState.GetUnlockedStageId(userState.GetSelectedDifficultMode()) && userState.GetSelectedSubStageIndex() >= userState.GetUnlockedSubStageId(userState.GetSelectedDifficultMode()))
             {
-                int num = userState.GetSelectedStageIndex();
-                if (num < Global.TOTAL_STAGE)
+                int stageIndex = userState.GetSelectedStageIndex();
+                if (stageIndex < Global.TOTAL_STAGE)
                 {
-                    int num2 = userState.GetSelectedSubStageIndex();
-                    if (num2 == Global.BOSS_FINAL_SUB_STAGE_ID)
+                    int subStageIndex = userState.GetSelectedSubStageIndex();
+                    if (subStageIndex == Global.BOSS_FINAL_SUB_STAGE_ID)
                     {
                         EDifficultMode selectedDifficultMode = userState.GetSelectedDifficultMode();
-                        this.UnlockPage.OpenByStageClear(selectedDifficultMode, (byte)num, (byte)num2);
+                        this.UnlockPage.OpenByStageClear(selectedDifficultMode, (byte)stageIndex, (byte)subStageIndex);
                         return true;
                     }
                 }
