@@ -205,16 +205,16 @@ public class MissionKillEnemiesArea : Mission
         {
             return 1.0f;
         }
-        int num = 0;
+        int targetAmount = 0;
         if (mAreaList.Count ==  0)
         {
-            num = mTargetAmount[0];
+            targetAmount = mTargetAmount[0];
         }
         else
         {
-            num = mTargetAmount[mArrived];
+            targetAmount = mTargetAmount[mArrived];
         }
-        return (float)(GetKilledCount() - mRecentKillTotalAmount) / (float)num; 
+        return (float)(GetKilledCount() - mRecentKillTotalAmount) / (float)targetAmount; 
     }
 
     public override string GetProgressText()
@@ -223,16 +223,16 @@ public class MissionKillEnemiesArea : Mission
         {
             return LocalizationManager.GetInstance().GetString("LOC_MISSOION_SPECIAL_BOSS");
         }
-        int num = 0;
+        int targetAmount = 0;
         if (mAreaList.Count == 0)
         {
-             num = mTargetAmount[0];
+             targetAmount = mTargetAmount[0];
         }
         else
         {
-             num = mTargetAmount[mArrived];
+             targetAmount = mTargetAmount[mArrived];
         }
-        return SummaryText + " [e4ce00](" + (GetKilledCount() - mRecentKillTotalAmount) + " / " + num + ")[-]";
+        return SummaryText + " [e4ce00](" + (GetKilledCount() - mRecentKillTotalAmount) + " / " + targetAmount + ")[-]";
     }
 
     private int GetKilledCount()

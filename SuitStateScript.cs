@@ -89,9 +89,9 @@ public class SuitStateScript : MonoBehaviour {
 
         foreach (var suit in Suits)
         {
-            TweenColor component = suit.GetComponent<TweenColor>();
-            component.Reset();
-            component.enabled = false;
+            TweenColor tweenColor = suit.GetComponent<TweenColor>();
+            tweenColor.Reset();
+            tweenColor.enabled = false;
         }
 
         mHighlightIndex = index;
@@ -105,9 +105,9 @@ public class SuitStateScript : MonoBehaviour {
             Highlight.gameObject.SetActive(true);
             Highlight.transform.localPosition = Suits[mHighlightIndex].transform.localPosition;
 
-            TweenColor component = Suits[mHighlightIndex].GetComponent<TweenColor>();
-            component.Reset();
-            component.enabled = true;
+            TweenColor tweenColor = Suits[mHighlightIndex].GetComponent<TweenColor>();
+            tweenColor.Reset();
+            tweenColor.enabled = true;
         }
 
         if (hasSuitBonus())

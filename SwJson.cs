@@ -7,35 +7,35 @@ public class SwJson
     public SwJson ()
     {
     }
-    public static List<string> ToJsonArray (string str)
+    public static List<string> ToJsonArray (string json)
     {
-        List<string> array = new List<string> ();
-        int count = str.Length;
+        List<string> elements = new List<string> ();
+        int count = json.Length;
         count = count - 2;
         count = Mathf.Clamp (count, 0, count);
-        str = str.Substring (1, count);
+        json = json.Substring (1, count);
         int start = 0;
         for (int i=0; i<count; i++) 
         {
-            if (str.Substring (i, 1).Equals (",")) 
+            if (json.Substring (i, 1).Equals (",")) 
             {
                 if (start == i) 
                 {
-                    array.Add ("0");
+                    elements.Add ("0");
                     start = i + 1;
                 } 
                 else 
                 {
-                    string temp = str.Substring (start, i - start);
-                    array.Add (temp);
+                    string temp = json.Substring (start, i - start);
+                    elements.Add (temp);
                     start = 1 + i;
                 }
             }
         }
-        string other = str.Substring (start, count - start);
+        string other = json.Substring (start, count - start);
         if (count > 0)
-            array.Add (other);
-        return array;
+            elements.Add (other);
+        return elements;
     }
     public static string ToJson<T> (IList<T> jsonObjectList)
     {
