@@ -134,11 +134,11 @@ public class AndroidPluginScript
 		}
 	}
 	
-	public static void ShowTapjoyDialog(int num)
+	public static void ShowTapjoyDialog(int mithrilCount)
 	{
 		if(!IsPC())
 		{
-			CurrentActivity.getInstance().JavaObject.Call("ShowTapjoyDialog",num);
+			CurrentActivity.getInstance().JavaObject.Call("ShowTapjoyDialog",mithrilCount);
 		}
 		else
 		{
@@ -147,11 +147,11 @@ public class AndroidPluginScript
 	}
 	
 	//NativeX
-	public static void ShowNativeXDialog(int num)
+	public static void ShowNativeXDialog(int mithrilCount)
 	{
 		if(!IsPC())
 		{
-			CurrentActivity.getInstance().JavaObject.Call("ShowNativeXDialog",num);
+			CurrentActivity.getInstance().JavaObject.Call("ShowNativeXDialog",mithrilCount);
 		}
 		else
 		{

@@ -31,13 +31,13 @@ public class CerberliskPushState : EnemyState
 				cerberlisk.PlaySoundLoop(AudioName.CERBERLISK_PUSH);
 			}
 			Player localPlayer = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
-			Vector3 vector = enemy.GetTransform().InverseTransformDirection(localPlayer.GetPosition() - enemy.GetPosition());
-			float sqrMagnitude = vector.sqrMagnitude;
-			if (sqrMagnitude <= CerberliskParameter.PUSH_RADIUS_SQR && vector.z > 0f && Mathf.Abs(vector.x / vector.z) < Mathf.Tan(0.017453292f * CerberliskParameter.PUSH_ANGLE / 2f))
+			Vector3 playerOffset = enemy.GetTransform().InverseTransformDirection(localPlayer.GetPosition() - enemy.GetPosition());
+			float sqrMagnitude = playerOffset.sqrMagnitude;
+			if (sqrMagnitude <= CerberliskParameter.PUSH_RADIUS_SQR && playerOffset.z > 0f && Mathf.Abs(playerOffset.x / playerOffset.z) < Mathf.Tan(0.017453292f * CerberliskParameter.PUSH_ANGLE / 2f))
 			{
-				Vector3 vector2 = localPlayer.GetPosition() - cerberlisk.mSkill.LeftHeadTransform.position;
-				vector2.y = 0f;
-				localPlayer.MoveDelta(vector2.normalized * Time.deltaTime * cerberlisk.GetPushSpeed());
+				Vector3 pushDirection = localPlayer.GetPosition() - cerberlisk.mSkill.LeftHeadTransform.position;
+				pushDirection.y = 0f;
+				localPlayer.MoveDelta(pushDirection.normalized * Time.deltaTime * cerberlisk.GetPushSpeed());
 			}
 		}
 	}

@@ -151,8 +151,8 @@ public class GameAnalysisRec104
 
         var PackageBuyNum = mManager.GetPackageBuyNum();
         bb.AddByte((byte)PackageBuyNum.Count);
-        foreach (int num in PackageBuyNum)
-            bb.AddInt(num);
+        foreach (int buyCount in PackageBuyNum)
+            bb.AddInt(buyCount);
 
         bb.AddInt(mManager.mithrilInfo.DailyBonusMithril);
         bb.AddInt(mManager.mithrilInfo.DailyTaskMithril);
@@ -313,8 +313,8 @@ public class GameAnalysisRec104
             mithrilBuyNum[i_index] = bb.ReadString();
 
         var PackageBuyNum = mManager.GetPackageBuyNum();
-        byte num = bb.ReadByte();
-        for (int i_index=0; i_index < num; i_index++)
+        byte packageCount = bb.ReadByte();
+        for (int i_index=0; i_index < packageCount; i_index++)
         {
             int value = bb.ReadInt();
             PackageBuyNum.Add(value);

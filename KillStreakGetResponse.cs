@@ -14,9 +14,9 @@ public class KillStreakGetResponse : Response
     public override void ReadData(byte[] data)
     {
         BytesBuffer bytesBuffer = new BytesBuffer(data);
-        byte num = bytesBuffer.ReadByte();
-        this.mIdArray = new int[(int)num];
-        for (int index = 0; index < (int)num; ++index)
+        byte idCount = bytesBuffer.ReadByte();
+        this.mIdArray = new int[(int)idCount];
+        for (int index = 0; index < (int)idCount; ++index)
             this.mIdArray[index] = bytesBuffer.ReadInt();
     }
 

@@ -45,10 +45,10 @@ public class MissionEnemiesAreaScript : MonoBehaviour
                     this.NPC.StayInEnemiesArea = ((this.NPC.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance) ? true : false;
                 }
 
-                Player gameObject1 = gameWorld.GetLocalPlayer();
-                if (null != gameObject1 && (null != gameObject1.GetTransform()))
+                Player localPlayer = gameWorld.GetLocalPlayer();
+                if (null != localPlayer && (null != localPlayer.GetTransform()))
                 {
-                    gameObject1.StayInEnemiesArea = ((gameObject1.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance) ? true : false;
+                    localPlayer.StayInEnemiesArea = ((localPlayer.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance) ? true : false;
                 }
             }
         }
