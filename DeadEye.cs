@@ -587,8 +587,8 @@ public class DeadEye : EnemyBoss
 
     public override void CoopCastSkill()
     {
-        int num = Random.Range(1, 4);
-        SetState("CoopSkill" + num);
+        int skillIndex = Random.Range(1, 4);
+        SetState("CoopSkill" + skillIndex);
     }
     public override void StartCatching()
     {

@@ -125,14 +125,14 @@ public class DoublePistol : Weapon
     {
         // The renderers of both pistols are merged so that gunRenderers covers the two hands, not
         // just the right gun.
-        var queue = gun.GetComponentsInChildren<Renderer>();
-        var queue1 = gunL.GetComponentsInChildren<Renderer>();
+        var rightRenderers = gun.GetComponentsInChildren<Renderer>();
+        var leftRenderers = gunL.GetComponentsInChildren<Renderer>();
 
-        var r = new System.Collections.Generic.List<Renderer>();
-        r.AddRange(queue);
-        r.AddRange(queue1);
+        var renderers = new System.Collections.Generic.List<Renderer>();
+        renderers.AddRange(rightRenderers);
+        renderers.AddRange(leftRenderers);
 
-        gunRenderers = r.ToArray();
+        gunRenderers = renderers.ToArray();
     }
 
     protected override void CreateGun()

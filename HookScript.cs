@@ -201,10 +201,10 @@ public class HookScript : MonoBehaviour
 
             // A projectile bullet is created only to run its area explosion at the hook's position
             // with the damage built above.
-            BulletProjectile b = BulletScript.CreateBullet(BulletType.Projectile, owner) as BulletProjectile;
-            if (b != null)
+            BulletProjectile bullet = BulletScript.CreateBullet(BulletType.Projectile, owner) as BulletProjectile;
+            if (bullet != null)
             {
-                b.ExplosionDetect(p, null, false, 80, penetratingTargets, transform.position, life, false, true);
+                bullet.ExplosionDetect(p, null, false, 80, penetratingTargets, transform.position, life, false, true);
             }
 
             PlayExplodeAnimation();

@@ -40,8 +40,8 @@ public class MissionActionObject : MissionAction
             string name = MissionNamePrefix.ACTION_OBJECT + mTransformId.ToString();
             bool bFound = false;
 
-            GameObject[] list = GameObject.FindGameObjectsWithTag(TagName.MISSION_ACTION_OBJECT);
-            foreach (GameObject go in list)
+            GameObject[] actionObjects = GameObject.FindGameObjectsWithTag(TagName.MISSION_ACTION_OBJECT);
+            foreach (GameObject go in actionObjects)
             {
                 if (name == go.name)
                 {

@@ -145,11 +145,11 @@ class PlayerFireRocketResponse : Response
             }
         }
 
-        GameObject obj = world.GetEffectPool(type).CreateObject(pos, dir, Quaternion.identity);
+        GameObject projectileObject = world.GetEffectPool(type).CreateObject(pos, dir, Quaternion.identity);
         // Scale is reset to one on every spawn from the pool.
-        obj.transform.localScale = Vector3.one;
+        projectileObject.transform.localScale = Vector3.one;
 
-        ProjectileScript script = obj.GetComponent<ProjectileScript>();
+        ProjectileScript script = projectileObject.GetComponent<ProjectileScript>();
         script.enabled = true;
         script.dir = dir;
         // Remote projectiles get a fixed life and damage of 10 and are marked as not local.

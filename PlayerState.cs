@@ -291,8 +291,8 @@ public class VehicleAttackState : PlayerState
                         AnimationState leftState =player.GetObject().animation[ player.mVehicle.GetNamePrefex() + "_" + AnimationString.VEHICLE_SHOOT + "_" + AnimationString.DIRECTION_LEFT];
                         AnimationState rightState =player.GetObject().animation[player.mVehicle.GetNamePrefex() + "_" + AnimationString.VEHICLE_SHOOT + "_" + AnimationString.DIRECTION_RIGHT];
                         
-                        Quaternion quareternion = player.mVehicle.GetRotationTransform().localRotation;
-                        Vector3 eulerAngles = quareternion.eulerAngles;
+                        Quaternion turretRotation = player.mVehicle.GetRotationTransform().localRotation;
+                        Vector3 eulerAngles = turretRotation.eulerAngles;
                         
                         // Maps the turret's local yaw around 180 degrees to a signed lean. For
                         // example, y = 215 gives 0.5, y = 250 gives 1 and y = 110 gives -1.

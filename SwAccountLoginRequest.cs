@@ -164,8 +164,8 @@ public class SwAccountLoginRequest : SwLoginRequest
 		else if (this.mReceiveErrorCode == SwErrorCode.LOGIN_PASSWORD_INCORRECT)
 		{
 			UIMsgBox.instance.CloseMessage();
-			GameObject gameObject = Resources.Load("UI/Menu/OptionUI/Prefab/NewPasswordUI") as GameObject;
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject, new Vector3(0f, 1500f, 0f), Quaternion.identity);
+			GameObject newPasswordUIPrefab = Resources.Load("UI/Menu/OptionUI/Prefab/NewPasswordUI") as GameObject;
+			GameObject newPasswordUI = (GameObject)UnityEngine.Object.Instantiate(newPasswordUIPrefab, new Vector3(0f, 1500f, 0f), Quaternion.identity);
 		}
 		else if (MainMenuScript.mInstance != null)
 		{
