@@ -15,9 +15,9 @@ public class CrimsonQueenBaseFunnelLaserState : EnemyState
 		if (enemy.GetTarget() != null)
 		{
 			position = enemy.GetTarget().GetPosition();
-			Vector3 vector = enemy.GetPosition() - position;
-			vector.y = 0f;
-			if (vector.sqrMagnitude > laserRadius * laserRadius)
+			Vector3 targetOffset = enemy.GetPosition() - position;
+			targetOffset.y = 0f;
+			if (targetOffset.sqrMagnitude > laserRadius * laserRadius)
 			{
 				Vector3 onUnitSphere = UnityEngine.Random.onUnitSphere;
 				onUnitSphere.y = 0f;
@@ -30,40 +30,40 @@ public class CrimsonQueenBaseFunnelLaserState : EnemyState
 			onUnitSphere2.y = 0f;
 			position = enemy.GetPosition() + onUnitSphere2 * laserRadius * 0.8f;
 		}
-		float num = float.MaxValue;
-		int num2 = -1;
+		float nearestSqrDistance = float.MaxValue;
+		int nearestIndex = -1;
 		for (int i = 0; i < data.Funnels.Count; i++)
 		{
-			Vector3 vector2 = data.Funnels[i].GetPosition() - position;
-			float sqrMagnitude = vector2.sqrMagnitude;
-			if (sqrMagnitude < num)
+			Vector3 funnelOffset = data.Funnels[i].GetPosition() - position;
+			float sqrMagnitude = funnelOffset.sqrMagnitude;
+			if (sqrMagnitude < nearestSqrDistance)
 			{
-				num2 = i;
-				num = sqrMagnitude;
+				nearestIndex = i;
+				nearestSqrDistance = sqrMagnitude;
 			}
 		}
-		Funnel funnel = data.Funnels[num2];
-		Vector3 vector3 = position - data.Funnels[num2].GetPosition();
-		vector3.y = 0f;
-		Vector3 vector4 = enemy.GetPosition() - data.Funnels[num2].GetPosition();
-		vector4.y = 0f;
-		Vector3 normalized = vector3.normalized;
-		Vector3 vector5 = Vector3.Cross(normalized, vector4);
-		float magnitude = vector5.magnitude;
-		float num3 = Mathf.Sqrt(laserRadius * laserRadius - magnitude * magnitude);
+		Funnel funnel = data.Funnels[nearestIndex];
+		Vector3 funnelToTarget = position - data.Funnels[nearestIndex].GetPosition();
+		funnelToTarget.y = 0f;
+		Vector3 funnelToEnemy = enemy.GetPosition() - data.Funnels[nearestIndex].GetPosition();
+		funnelToEnemy.y = 0f;
+		Vector3 normalized = funnelToTarget.normalized;
+		Vector3 cross = Vector3.Cross(normalized, funnelToEnemy);
+		float magnitude = cross.magnitude;
+		float laserLength = Mathf.Sqrt(laserRadius * laserRadius - magnitude * magnitude);
 		if (data.AttackNum > 0)
 		{
-			num3 *= 2f;
+			laserLength *= 2f;
 		}
-		Vector3 position2 = enemy.GetPosition();
-		position2.y = data.Funnels[num2].GetPosition().y;
-		Vector3 end = funnel.GetPosition() + normalized * num3 - position2;
-		float num4 = 360f / (float)data.Funnels.Count;
+		Vector3 enemyPosition = enemy.GetPosition();
+		enemyPosition.y = data.Funnels[nearestIndex].GetPosition().y;
+		Vector3 end = funnel.GetPosition() + normalized * laserLength - enemyPosition;
+		float angleStep = 360f / (float)data.Funnels.Count;
 		for (int j = 0; j < data.Funnels.Count; j++)
 		{
-			Vector3 vector6 = Quaternion.Euler(0f, num4 * (float)j, 0f) * end;
-			int index = (num2 + j) % data.Funnels.Count;
-			data.EndPositions[index] = position2 + vector6;
+			Vector3 rotatedEnd = Quaternion.Euler(0f, angleStep * (float)j, 0f) * end;
+			int index = (nearestIndex + j) % data.Funnels.Count;
+			data.EndPositions[index] = enemyPosition + rotatedEnd;
 		}
 		data.AttackNum++;
 		if (GameApp.GetInstance().GetGameMode().IsMultiPlayer() && enemy.IsMasterPlayer)
@@ -72,11 +72,11 @@ public class CrimsonQueenBaseFunnelLaserState : EnemyState
 			enemyStateDataRequest.Data.AddByte((byte)data.InnerState);
 			enemyStateDataRequest.Data.AddByte((byte)data.AttackNum);
 			enemyStateDataRequest.Data.AddByte((byte)data.EndPositions.Count);
-			foreach (Vector3 vector7 in data.EndPositions)
+			foreach (Vector3 endPosition in data.EndPositions)
 			{
-				enemyStateDataRequest.Data.AddShort((short)(vector7.x * 10f));
-				enemyStateDataRequest.Data.AddShort((short)(vector7.y * 10f));
-				enemyStateDataRequest.Data.AddShort((short)(vector7.z * 10f));
+				enemyStateDataRequest.Data.AddShort((short)(endPosition.x * 10f));
+				enemyStateDataRequest.Data.AddShort((short)(endPosition.y * 10f));
+				enemyStateDataRequest.Data.AddShort((short)(endPosition.z * 10f));
 			}
 			GameApp.GetInstance().GetNetworkManager().SendRequest(enemyStateDataRequest);
 		}
@@ -84,11 +84,11 @@ public class CrimsonQueenBaseFunnelLaserState : EnemyState
 
 	public void CalculateDirectionSimple(Enemy enemy, CrimsonQueenBaseFunnelLaserState.MyData data, float radius)
 	{
-		Vector3 vector = enemy.GetTransform().forward * radius;
-		float num = 360f / (float)data.Funnels.Count;
+		Vector3 offset = enemy.GetTransform().forward * radius;
+		float angleStep = 360f / (float)data.Funnels.Count;
 		for (int i = 0; i < data.Funnels.Count; i++)
 		{
-			Vector3 point = Quaternion.Euler(0f, num * (float)i, 0f) * vector;
+			Vector3 point = Quaternion.Euler(0f, angleStep * (float)i, 0f) * offset;
 			point.y = 0f;
 			data.EndPositions[i] = data.Funnels[i].GetPosition() + point;
 		}

@@ -40,20 +40,20 @@ public class CrimsonQueenBornState : CrimsonQueenBaseFunnelLaserState
 			if (enemy.IsAnimationPlayed(CrimsonQueenParameter.FUNNEL_LASER_BEE_SPAWN_TIME))
 			{
 				CrimsonQueen crimsonQueen = enemy as CrimsonQueen;
-				int num = CrimsonQueenParameter.FUNNEL_LASER_NUM[crimsonQueen.GetMindStateInt()];
-				data.Funnels = crimsonQueen.GetFunnels(num);
+				int funnelCount = CrimsonQueenParameter.FUNNEL_LASER_NUM[crimsonQueen.GetMindStateInt()];
+				data.Funnels = crimsonQueen.GetFunnels(funnelCount);
 				data.EndPositions.Clear();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < funnelCount; i++)
 				{
 					data.EndPositions.Add(Vector3.zero);
 				}
-				float num2 = 360f / (float)num;
+				float angleStep = 360f / (float)funnelCount;
 				Vector3 forward = enemy.GetTransform().forward;
 				foreach (Funnel funnel in data.Funnels)
 				{
 					funnel.SetActive(true);
 					funnel.SetPosition(enemy.GetPosition() + new Vector3(0f, 4f, 0f));
-					forward = Quaternion.Euler(0f, num2, 0f) * forward;
+					forward = Quaternion.Euler(0f, angleStep, 0f) * forward;
 					funnel.GetTransform().LookAt(funnel.GetPosition() + forward);
 					funnel.PlaySpawnAnimation();
 				}
@@ -62,23 +62,23 @@ public class CrimsonQueenBornState : CrimsonQueenBaseFunnelLaserState
 		}
 		else if (data.InnerState == 1)
 		{
-			bool flag = true;
-			foreach (Funnel funnel2 in data.Funnels)
+			bool allSpawned = true;
+			foreach (Funnel funnel in data.Funnels)
 			{
-				if (funnel2.CurrentAnimTime < 1f)
+				if (funnel.CurrentAnimTime < 1f)
 				{
-					flag = false;
+					allSpawned = false;
 					break;
 				}
 			}
-			if (flag && enemy.IsMasterPlayer)
+			if (allSpawned && enemy.IsMasterPlayer)
 			{
 				data.InnerState++;
-				foreach (Funnel funnel3 in data.Funnels)
+				foreach (Funnel funnel in data.Funnels)
 				{
-					funnel3.SpawnFinishPosition = funnel3.GetPosition();
-					funnel3.SpawnFinishRotation = funnel3.GetTransform().eulerAngles;
-					funnel3.ShowLaser();
+					funnel.SpawnFinishPosition = funnel.GetPosition();
+					funnel.SpawnFinishRotation = funnel.GetTransform().eulerAngles;
+					funnel.ShowLaser();
 				}
 				this.CalculateDirectionSimple(enemy, data, CrimsonQueenParameter.BORN_FUNNEL_LASER_RADIUS);
 				enemy.PlaySoundLoop(AudioName.CRIMSONQUEEN_LASER_BEE);
@@ -88,39 +88,39 @@ public class CrimsonQueenBornState : CrimsonQueenBaseFunnelLaserState
 		{
 			data.MoveSpeed += CrimsonQueenParameter.FUNNEL_LASER_MOVE_ACC * Time.deltaTime;
 			float maxDistanceDelta = data.MoveSpeed * Time.deltaTime;
-			bool flag2 = true;
+			bool allArrived = true;
 			for (int j = 0; j < data.Funnels.Count; j++)
 			{
-				Funnel funnel4 = data.Funnels[j];
+				Funnel funnel = data.Funnels[j];
 				Vector3 end = data.EndPositions[j];
-				funnel4.GetTransform().position = Vector3.MoveTowards(funnel4.GetPosition(), end, maxDistanceDelta);
-				if (flag2 && Vector3.SqrMagnitude(funnel4.GetPosition() - end) > 0.5f)
+				funnel.GetTransform().position = Vector3.MoveTowards(funnel.GetPosition(), end, maxDistanceDelta);
+				if (allArrived && Vector3.SqrMagnitude(funnel.GetPosition() - end) > 0.5f)
 				{
-					flag2 = false;
+					allArrived = false;
 				}
 			}
-			if (flag2)
+			if (allArrived)
 			{
 				data.InnerState++;
 			}
 		}
 		else if (data.InnerState == 3)
 		{
-			bool flag3 = true;
-			foreach (Funnel funnel5 in data.Funnels)
+			bool allReturned = true;
+			foreach (Funnel funnel in data.Funnels)
 			{
-				if (!funnel5.MoveToSpawnPosition())
+				if (!funnel.MoveToSpawnPosition())
 				{
-					flag3 = false;
+					allReturned = false;
 				}
 			}
-			if (flag3)
+			if (allReturned)
 			{
 				data.InnerState++;
-				foreach (Funnel funnel6 in data.Funnels)
+				foreach (Funnel funnel in data.Funnels)
 				{
-					funnel6.PlayBackAnimation();
-					funnel6.HideLaser();
+					funnel.PlayBackAnimation();
+					funnel.HideLaser();
 				}
 				enemy.StopSound(AudioName.CRIMSONQUEEN_LASER_BEE);
 				data.BeeFlyBackStartTime = Time.time;
@@ -128,21 +128,21 @@ public class CrimsonQueenBornState : CrimsonQueenBaseFunnelLaserState
 		}
 		else if (data.InnerState == 4)
 		{
-			bool flag4 = true;
-			foreach (Funnel funnel7 in data.Funnels)
+			bool allFlownBack = true;
+			foreach (Funnel funnel in data.Funnels)
 			{
-				if (funnel7.CurrentAnimTime < 1f)
+				if (funnel.CurrentAnimTime < 1f)
 				{
-					flag4 = false;
+					allFlownBack = false;
 					break;
 				}
 			}
-			if (flag4)
+			if (allFlownBack)
 			{
 				data.InnerState++;
-				foreach (Funnel funnel8 in data.Funnels)
+				foreach (Funnel funnel in data.Funnels)
 				{
-					funnel8.SetActive(false);
+					funnel.SetActive(false);
 				}
 			}
 		}

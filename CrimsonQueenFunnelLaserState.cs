@@ -74,16 +74,16 @@ public class CrimsonQueenFunnelLaserState : CrimsonQueenBaseFunnelLaserState
 			{
 				// 生成Bee，设置为激光模式
 				CrimsonQueen cq = enemy as CrimsonQueen;
-				int num = CrimsonQueenParameter.FUNNEL_LASER_NUM[cq.GetMindStateInt()];
-				data.Funnels = cq.GetFunnels(num);
+				int funnelCount = CrimsonQueenParameter.FUNNEL_LASER_NUM[cq.GetMindStateInt()];
+				data.Funnels = cq.GetFunnels(funnelCount);
 				data.EndPositions.Clear();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < funnelCount; i++)
 				{
 					data.EndPositions.Add(Vector3.zero);
 				}
 
 				// 每个Bee依次发射
-				float angle = 360f / num;
+				float angle = 360f / funnelCount;
 				Vector3 schedule = enemy.GetTransform().forward;
 				foreach (Funnel funnel in data.Funnels)
 				{
@@ -245,21 +245,21 @@ public class CrimsonQueenFunnelLaserState : CrimsonQueenBaseFunnelLaserState
 		MyData data = GetData<MyData>(gameUnit);
 
 		byte call = buffer.ReadByte();
-		byte num1 = buffer.ReadByte();
-		byte num2 = buffer.ReadByte();
+		byte attackNum = buffer.ReadByte();
+		byte endPositionCount = buffer.ReadByte();
 
 		CrimsonQueen cq = gameUnit as CrimsonQueen;
 
 		if (data.InnerState == 0) 
 		{
-			int num = CrimsonQueenParameter.FUNNEL_LASER_NUM[cq.GetMindStateInt()];
+			int funnelCount = CrimsonQueenParameter.FUNNEL_LASER_NUM[cq.GetMindStateInt()];
 			
 			// 生成Bee，设置为激光模式
-			data.Funnels = cq.GetFunnels(num);
+			data.Funnels = cq.GetFunnels(funnelCount);
 			data.EndPositions.Clear();
 			
 			// 每个Bee依次发射
-			float angle = 360f / num;
+			float angle = 360f / funnelCount;
 			Vector3 schedule = cq.GetTransform().forward;
 			foreach (Funnel funnel in data.Funnels)
 			{
@@ -273,10 +273,10 @@ public class CrimsonQueenFunnelLaserState : CrimsonQueenBaseFunnelLaserState
 		if (call == 2)
 		{
 			data.InnerState = 2;
-			data.AttackNum = num1;
+			data.AttackNum = attackNum;
 			data.MoveSpeed = CrimsonQueenParameter.FUNNEL_LASER_MOVE_SPEED;
 
-			if (num1 == 1) 
+			if (attackNum == 1) 
 			{
 				foreach (Funnel funnel in data.Funnels)
 				{
@@ -289,7 +289,7 @@ public class CrimsonQueenFunnelLaserState : CrimsonQueenBaseFunnelLaserState
 			}
 			
 			data.EndPositions.Clear();
-			for (int i = 0; i < num2; i++) 
+			for (int i = 0; i < endPositionCount; i++) 
 			{
 				float x = buffer.ReadShort() / 10f;
 				float y = buffer.ReadShort() / 10f;
