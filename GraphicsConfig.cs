@@ -71,48 +71,48 @@ public class GraphicsConfig : MonoBehaviour
             m_MeshList = gp;
             if (m_MeshList != null)
             {
-                foreach (GraphicsParameter gp1 in m_MeshList)
+                foreach (GraphicsParameter meshParam in m_MeshList)
                 {
                     // Entries whose mesh name matched no scene object have a null meshObj and are
                     // skipped here.
-                    if (gp1.meshObj != null)
+                    if (meshParam.meshObj != null)
                     {
                         // Each branch reuses an existing receiver component and adds one only if
                         // none exists, so running this again does not stack components.
-                        if (gp1.improveType == EImproveType.Apply_Shadow_Only)
+                        if (meshParam.improveType == EImproveType.Apply_Shadow_Only)
                         {
-                            ShadowReceiver sr = gp1.meshObj.GetComponent<ShadowReceiver>();
+                            ShadowReceiver sr = meshParam.meshObj.GetComponent<ShadowReceiver>();
                             if (sr == null)
                             {
-                                sr = gp1.meshObj.AddComponent<ShadowReceiver>();
+                                sr = meshParam.meshObj.AddComponent<ShadowReceiver>();
                             }
                             sr.ChangeTexture();
                         }
-                        else if (gp1.improveType == EImproveType.Apply_Shadow_POM)
+                        else if (meshParam.improveType == EImproveType.Apply_Shadow_POM)
                         {
-                            POMShadowReceiver pom = gp1.meshObj.GetComponent<POMShadowReceiver>();
+                            POMShadowReceiver pom = meshParam.meshObj.GetComponent<POMShadowReceiver>();
                             if (pom == null)
                             {
-                                pom = gp1.meshObj.AddComponent<POMShadowReceiver>();
+                                pom = meshParam.meshObj.AddComponent<POMShadowReceiver>();
                             }
                             // The maps and light direction are assigned before ChangeTexture is
                             // called. A map is null when its file name is empty or the load fails.
-                            pom.normalMap = LoadTexture(gp1.normalMapFile);
-                            pom.heightMap = LoadTexture(gp1.heightMapFile);
-                            pom.lightDir = gp1.lightDir;
+                            pom.normalMap = LoadTexture(meshParam.normalMapFile);
+                            pom.heightMap = LoadTexture(meshParam.heightMapFile);
+                            pom.lightDir = meshParam.lightDir;
                             pom.ChangeTexture();
                         }
-                        else if (gp1.improveType == EImproveType.Apply_Shadow_POM_Material)
+                        else if (meshParam.improveType == EImproveType.Apply_Shadow_POM_Material)
                         {
-                            POMShadowReceiver pom = gp1.meshObj.GetComponent<POMShadowReceiver>();
+                            POMShadowReceiver pom = meshParam.meshObj.GetComponent<POMShadowReceiver>();
                             if (pom == null)
                             {
-                                pom = gp1.meshObj.AddComponent<POMShadowReceiver>();
+                                pom = meshParam.meshObj.AddComponent<POMShadowReceiver>();
                             }
-                            pom.lightDir = gp1.lightDir;
+                            pom.lightDir = meshParam.lightDir;
                             // This variant loads no textures: it passes the normal-map file name
                             // to ChangeMaterial, and heightMapFile is not used.
-                            pom.ChangeMaterial(gp1.normalMapFile);
+                            pom.ChangeMaterial(meshParam.normalMapFile);
                         }
                         else
                         {
@@ -132,7 +132,7 @@ public class GraphicsConfig : MonoBehaviour
 		{
 			if (mainCamera != null)
 			{
-				GameObject g = null;
+				GameObject cameraPrefab = null;
 				if(GameApp.GetInstance().GetGameMode().IsVSMode())
 				{
 					int index = GameApp.GetInstance().GetUserState().GetSelectedStageIndexGeneral();
@@ -141,22 +141,22 @@ public class GraphicsConfig : MonoBehaviour
 					if(index == 99)
 						index = 3;
 					Debug.Log("GetSelectedStageIndexGeneral = "+index);
-					g = Resources.Load("Graphics/Camera_" + index) as GameObject;
+					cameraPrefab = Resources.Load("Graphics/Camera_" + index) as GameObject;
 				}
 				else 
 				{
 					// Outside VS mode the index is shifted by one, so stage index 0 loads
 					// "Graphics/Camera_1".
 					int index = GameApp.GetInstance().GetUserState().GetSelectedStageIndexGeneral() + 1;
-					g = Resources.Load("Graphics/Camera_" + index) as GameObject;
+					cameraPrefab = Resources.Load("Graphics/Camera_" + index) as GameObject;
 				}
 				
 				// If the prefab for that index does not exist, the main camera's effects are left
 				// as they are.
-				if (g != null)
+				if (cameraPrefab != null)
 				{
-					ApplyImageEffects(g);
-					g = null;
+					ApplyImageEffects(cameraPrefab);
+					cameraPrefab = null;
 				}
 			}
 		}

@@ -61,9 +61,9 @@ public class OnlinePlayer
 		return null;
 	}
 
-    public void SetOnlineCustomizeArray(OnlineCustomizeData[] array)
+    public void SetOnlineCustomizeArray(OnlineCustomizeData[] customizeDataArray)
     {
-        mCustomizeDataArray = array;
+        mCustomizeDataArray = customizeDataArray;
     }
 	
 	public void SetOnlineCustomizeArray( int id, OnlineCustomizeData data )

@@ -76,14 +76,14 @@ public class SwAccountUdidCheckRequest : SwLoginRequest
 			else
 			{
 				UIMsgBox.instance.CloseMessage();
-				GameObject original = Resources.Load("UI/Menu/OptionUI/Prefab/QuickRegisterUI") as GameObject;
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, new Vector3(0f, 1500f, 0f), Quaternion.identity);
-				QuickRegisterScript component = gameObject.GetComponent<QuickRegisterScript>();
-				if (null != component)
+				GameObject quickRegisterPrefab = Resources.Load("UI/Menu/OptionUI/Prefab/QuickRegisterUI") as GameObject;
+				GameObject quickRegisterUI = (GameObject)UnityEngine.Object.Instantiate(quickRegisterPrefab, new Vector3(0f, 1500f, 0f), Quaternion.identity);
+				QuickRegisterScript quickRegister = quickRegisterUI.GetComponent<QuickRegisterScript>();
+				if (null != quickRegister)
 				{
-					component.HasGuestAccount = this.mHasGuestAccount;
-					component.UserId = this.mReceiveUserId;
-					component.IsFromOption = this.mIsFromOption;
+					quickRegister.HasGuestAccount = this.mHasGuestAccount;
+					quickRegister.UserId = this.mReceiveUserId;
+					quickRegister.IsFromOption = this.mIsFromOption;
 				}
 				TutorialManager.GetInstance().Trigger(TutorialTriggerType.REGISTER_TUTORIAL);
 			}
