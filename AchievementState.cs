@@ -114,14 +114,14 @@ public class AchievementState
 		SetCounterMax(EAchievementType.REGISTER, 1);
 	}
 
-	public void CheckAchievement_Mission(int num)
+	public void CheckAchievement_Mission(int stageIndex)
 	{
-		SetCounterMax(EAchievementType.MISSION, num + 1);
+		SetCounterMax(EAchievementType.MISSION, stageIndex + 1);
 	}
 
-	public void CheckAchievement_HeroMission(int num)
+	public void CheckAchievement_HeroMission(int stageIndex)
 	{
-		SetCounterMax(EAchievementType.HERO_MISSION, num + 1);
+		SetCounterMax(EAchievementType.HERO_MISSION, stageIndex + 1);
 	}
 
 	public void AddTotalCash(int cash)

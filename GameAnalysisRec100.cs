@@ -145,8 +145,8 @@ public class GameAnalysisRec100
 
         var PackageBuyNum = mManager.GetPackageBuyNum();
         bb.AddByte((byte)PackageBuyNum.Count);
-        foreach (int num in PackageBuyNum)
-            bb.AddInt(num);
+        foreach (int buyNum in PackageBuyNum)
+            bb.AddInt(buyNum);
 
         bb.AddInt(mManager.mithrilInfo.DailyBonusMithril);
         bb.AddInt(mManager.mithrilInfo.DailyTaskMithril);
@@ -305,8 +305,8 @@ public class GameAnalysisRec100
             mithrilBuyNum[i_index] = bb.ReadInt();
 
         var PackageBuyNum = mManager.GetPackageBuyNum();
-        byte num = bb.ReadByte();
-        for (int i_index=0; i_index < num; i_index++)
+        byte packageCount = bb.ReadByte();
+        for (int i_index=0; i_index < packageCount; i_index++)
         {
             int value = bb.ReadInt();
             PackageBuyNum.Add(value);
