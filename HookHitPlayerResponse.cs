@@ -39,11 +39,11 @@ public class HookHitPlayerResponse : Response
                 player = (Player)gameWorld.GetRemotePlayerByUserID(this.playerId);
             if (player != null)
             {
-                HookForceScript component = player.GetObject().AddComponent<HookForceScript>();
+                HookForceScript hookForce = player.GetObject().AddComponent<HookForceScript>();
                 // Each short is in tenths of a unit, so a wire value of 25 becomes 2.5f and -7
                 // becomes -0.7f.
                 Vector3 force = new Vector3((float)this.x / 10f, (float)this.y / 10f, (float)this.z / 10f);
-                component.Init(force, player);
+                hookForce.Init(force, player);
             }
         }
     }

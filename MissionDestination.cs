@@ -22,11 +22,11 @@ public class MissionDestination : Mission
         mIdList = new List<byte>();
         for (int row = 0; row < tb.Count; ++row)
         {
-            int j = tb.GetInt(row, 0);
-            if (j == ID)
+            int rowId = tb.GetInt(row, 0);
+            if (rowId == ID)
             {
-                int num = tb.GetInt(row, 1);
-                for (int k = 0; k < num; ++k)
+                int idCount = tb.GetInt(row, 1);
+                for (int k = 0; k < idCount; ++k)
                 {
                     byte id = (byte)tb.GetInt(row, 2 + k);
                     if (!mIdList.Contains(id))
@@ -46,7 +46,7 @@ public class MissionDestination : Mission
         mTotalNumber = 0;
         mArrivedNumber = 0;
 
-        Dictionary<byte, GameObject> dic = new Dictionary<byte, GameObject>();
+        Dictionary<byte, GameObject> pointsById = new Dictionary<byte, GameObject>();
         GameObject[] missionPointList = GameObject.FindGameObjectsWithTag(TagName.MISSION_DESTINATION);
         GameObject lastPointGameObject = null;
         mScriptList = new List<MissionDestinationCheckScript>();
@@ -57,9 +57,9 @@ public class MissionDestination : Mission
             if (int.TryParse(goName, out id))
             {
                 MissionManager.SetMissionGameObjectState(go, false);
-                if (!dic.ContainsKey((byte)id))
+                if (!pointsById.ContainsKey((byte)id))
                 {
-                    dic.Add((byte)id, go);
+                    pointsById.Add((byte)id, go);
                 }
                 else
                 {
@@ -75,35 +75,35 @@ public class MissionDestination : Mission
         for (int i = 0; i < mIdList.Count; ++i)
         {
             byte id = mIdList[i];
-            if (dic.ContainsKey(id))
+            if (pointsById.ContainsKey(id))
             {
-                MissionDestinationCheckScript ms = dic[id].GetComponent<MissionDestinationCheckScript>();
-                ms.Id = mTotalNumber;
-                ms.SetMissionDestination(this);
+                MissionDestinationCheckScript pointScript = pointsById[id].GetComponent<MissionDestinationCheckScript>();
+                pointScript.Id = mTotalNumber;
+                pointScript.SetMissionDestination(this);
 
                 mTotalNumber++;
 
                 if (null == lastPointGameObject)
                 {
-                    MissionManager.SetMissionGameObjectState(dic[id], true);
-                    AddRadarPoint(ms);
-                    mCurrentPointScript = ms;
+                    MissionManager.SetMissionGameObjectState(pointsById[id], true);
+                    AddRadarPoint(pointScript);
+                    mCurrentPointScript = pointScript;
                 }
                 else
                 {
                     MissionDestinationCheckScript lastPointScript = lastPointGameObject.GetComponent<MissionDestinationCheckScript>();
                     if (null != lastPointScript)
                     {
-                        lastPointScript.Next = dic[id];
+                        lastPointScript.Next = pointsById[id];
                     }
                 }
 
                 if (i == mIdList.Count - 1)
                 {
-                    mLastPointScript = ms;
+                    mLastPointScript = pointScript;
                 }
 
-                lastPointGameObject = dic[mIdList[i]];
+                lastPointGameObject = pointsById[mIdList[i]];
             }
             else
             {

@@ -51,10 +51,10 @@ public class MissionDestinationCheckScript : MonoBehaviour
             GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
             if (null != gameWorld)
             {
-                Player gameObject1 = gameWorld.GetLocalPlayer();
-                if (null != gameObject1 && gameObject1.InPlayingState() && null != gameObject1.GetTransform())
+                Player localPlayer = gameWorld.GetLocalPlayer();
+                if (null != localPlayer && localPlayer.InPlayingState() && null != localPlayer.GetTransform())
                 {
-                    if ((gameObject1.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
+                    if ((localPlayer.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
                     {
                         if (this.mStay)
                         {
@@ -82,11 +82,11 @@ public class MissionDestinationCheckScript : MonoBehaviour
                             {
                                 MissionManager.SetMissionGameObjectState(this.Next, true);
                                 this.Next.SetActive(true);
-                                MissionDestinationCheckScript obj = this.Next.GetComponent<MissionDestinationCheckScript>();
-                                if (null != obj)
+                                MissionDestinationCheckScript nextPointScript = this.Next.GetComponent<MissionDestinationCheckScript>();
+                                if (null != nextPointScript)
                                 {
-                                    this.mMissionDestination.AddRadarPoint(obj);
-                                    this.mMissionDestination.mCurrentPointScript = obj;
+                                    this.mMissionDestination.AddRadarPoint(nextPointScript);
+                                    this.mMissionDestination.mCurrentPointScript = nextPointScript;
                                 }
                                 this.mMissionDestination.RemoveRadarPoint(this);
                             }

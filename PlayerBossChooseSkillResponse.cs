@@ -15,10 +15,10 @@ public class PlayerBossChooseSkillResponse : Response
     public override void ReadData(byte[] data)
     {
         BytesBuffer bytesBuffer = new BytesBuffer(data);
-        byte num = bytesBuffer.ReadByte();
+        byte skillCount = bytesBuffer.ReadByte();
         // Ids beyond the fourth are left unread, and slots past the count keep their prior
         // content, which is zero in a new instance.
-        for (int index = 0; index < (int)num && index < this.bossSkillIdsOnline.Length; ++index)
+        for (int index = 0; index < (int)skillCount && index < this.bossSkillIdsOnline.Length; ++index)
             this.bossSkillIdsOnline[index] = bytesBuffer.ReadByte();
     }
 
