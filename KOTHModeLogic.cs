@@ -79,11 +79,11 @@ public class KOTHModeLogic : VsModeLogic
 
     void FindMainPoint()
     {
-        GameObject gameObject = GameObject.Find("__KingOfTheHill");
+        GameObject hillObject = GameObject.Find("__KingOfTheHill");
 
         // The trigger child is named Cube and the marker child is named Point, under the same root
         // used by the three-point mode.
-        Transform pointTransform = (gameObject != null) ? gameObject.transform.FindChild("Cube") : null;
+        Transform pointTransform = (hillObject != null) ? hillObject.transform.FindChild("Cube") : null;
         GameObject pointObject = (pointTransform != null) ? pointTransform.gameObject : null;
 
         if (mMainPoint != null && findSuccess)
@@ -98,7 +98,7 @@ public class KOTHModeLogic : VsModeLogic
             mMainPoint.enabled = true;
             mMainPoint.SetModeLogic(this);
 
-            (gameObject.transform.FindChild("Point").gameObject).renderer.enabled = true;
+            (hillObject.transform.FindChild("Point").gameObject).renderer.enabled = true;
             GameApp.GetInstance().GetGameWorld().AddRadarPoint(TagName.PVP_DOMINATION_POINT, "Point0", mMainPoint.transform);
         }
         else

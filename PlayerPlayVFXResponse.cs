@@ -34,10 +34,10 @@ public class PlayerPlayVFXResponse : Response
 		{
 			return;
 		}
-		Player playerByUserID = gameWorld.GetPlayerByUserID(this.playerID);
-		if (playerByUserID != null)
+		Player player = gameWorld.GetPlayerByUserID(this.playerID);
+		if (player != null)
 		{
-			AdvancedSkill advancedSkill = playerByUserID.GetSkills().GetAdvancedSkill((int)this.skillID);
+			AdvancedSkill advancedSkill = player.GetSkills().GetAdvancedSkill((int)this.skillID);
 			if (advancedSkill != null)
 			{
 				if (advancedSkill.GetOnTriggerType() == AdvancedSkill.EOnTriggerType.OPEN_SUPER_SHIELD)
@@ -58,11 +58,11 @@ public class PlayerPlayVFXResponse : Response
 			}
 			if (this.playOrDestroy)
 			{
-				gameWorld.PlayVFXOnPlayer(playerByUserID, (int)this.skillID);
+				gameWorld.PlayVFXOnPlayer(player, (int)this.skillID);
 			}
 			else
 			{
-				gameWorld.StopVFXOnPlayer(playerByUserID, (int)this.skillID);
+				gameWorld.StopVFXOnPlayer(player, (int)this.skillID);
 			}
 		}
 		else
