@@ -44,10 +44,10 @@ public class MissionPowerScript : MonoBehaviour
             GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
             if (null != gameWorld)
             {
-                Player gameObject1 = gameWorld.GetLocalPlayer();
-                if (null != gameObject1 && null != gameObject1.GetTransform())
+                Player localPlayer = gameWorld.GetLocalPlayer();
+                if (null != localPlayer && null != localPlayer.GetTransform())
                 {
-                    if ((gameObject1.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
+                    if ((localPlayer.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
                     {
                         if (this.mStay)
                         {
@@ -62,7 +62,7 @@ public class MissionPowerScript : MonoBehaviour
                         }
                         if (this.mStayTime > this.Time)
                         {
-                            gameObject1.isPowerful = true;
+                            localPlayer.isPowerful = true;
                             this.mMission.AddMissionDestructiblePoint();
                             gameWorld.RemoveRadarPointByKey(RadarPointKeyName.POWER_CHARGER);
                             MissionDetailsHUD.m_Instance.SetProgressBarActive(false);

@@ -9,14 +9,14 @@ public class MissionStateRec100
 
     public void SaveData (BytesBuffer bb)
     {
-        MissionStateGroup[][] array = mState.GetMissionStatusArray();
-        bb.AddByte((byte)array.Length);
-        if (array.Length > 0)
+        MissionStateGroup[][] missionStatus = mState.GetMissionStatusArray();
+        bb.AddByte((byte)missionStatus.Length);
+        if (missionStatus.Length > 0)
         {
-            bb.AddByte((byte)array[0].Length);
-            if (array[0].Length > 0)
+            bb.AddByte((byte)missionStatus[0].Length);
+            if (missionStatus[0].Length > 0)
             {
-                bb.AddByte((byte)array[0][0].Length);
+                bb.AddByte((byte)missionStatus[0][0].Length);
             }
             else
             {
@@ -28,13 +28,13 @@ public class MissionStateRec100
             bb.AddByte(0);
             bb.AddByte(0);
         }
-        for (int i=0; i<array.Length; i++)
+        for (int i=0; i<missionStatus.Length; i++)
         {
-            for (int j=0; j<array[0].Length; j++)
+            for (int j=0; j<missionStatus[0].Length; j++)
             {
-                for (int k=0; k<array[0][0].Length; k++)
+                for (int k=0; k<missionStatus[0][0].Length; k++)
                 {
-                    bb.AddBool(array[i][j][k]);
+                    bb.AddBool(missionStatus[i][j][k]);
                 }
             }
         }
@@ -44,14 +44,14 @@ public class MissionStateRec100
 
     public void LoadData(BytesBuffer bb)
     {
-        MissionStateGroup[][] array = new MissionStateGroup[Global.TOTAL_STAGE][];
+        MissionStateGroup[][] missionStatus = new MissionStateGroup[Global.TOTAL_STAGE][];
         for (int i=0; i<Global.TOTAL_STAGE; i++)
         {
-            array[i] = new MissionStateGroup[Global.TOTAL_SUB_STAGE];
+            missionStatus[i] = new MissionStateGroup[Global.TOTAL_SUB_STAGE];
             for (int j=0; j<Global.TOTAL_SUB_STAGE; j++)
             {
-                array[i][j] = new MissionStateGroup();
-                array[i][j].StatusArray = new bool[Global.MISSION_SIZE];
+                missionStatus[i][j] = new MissionStateGroup();
+                missionStatus[i][j].StatusArray = new bool[Global.MISSION_SIZE];
             }
         }
         byte array1Size = bb.ReadByte();
@@ -63,12 +63,12 @@ public class MissionStateRec100
             {
                 for (int k=0; k<array3Size; k++)
                 {
-                    array[i][j][k] = bb.ReadBool();
+                    missionStatus[i][j][k] = bb.ReadBool();
                 }
             }
         }
         mState.SetUnlockedStageId(bb.ReadByte());
         mState.SetUnlockedSubStageId(bb.ReadByte());
-        mState.SetMissionStatusArray(array);
+        mState.SetMissionStatusArray(missionStatus);
     }
 }

@@ -14,8 +14,8 @@ public class TimeUtil
 	public static DateTime ConvertServerTicksToLocalTime(long serverTicks)
 	{
 		DateTime time = new DateTime(1970, 1, 1,  8, 0, 0, new System.Globalization.CultureInfo("en-US", false).Calendar);
-		long num = time.Ticks;
+		long epochTicks = time.Ticks;
 		
-		return new DateTime(serverTicks*10000 + num);
+		return new DateTime(serverTicks*10000 + epochTicks);
 	}
 }
