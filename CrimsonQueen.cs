@@ -441,7 +441,7 @@ public class CrimsonQueen : EnemyBoss
         }
 	}
 	
-	public List<Funnel> GetFunnels(int num)
+	public List<Funnel> GetFunnels(int count)
 	{
 		int n = 0;
 		List<Funnel> funnels = new List<Funnel>();
@@ -454,7 +454,7 @@ public class CrimsonQueen : EnemyBoss
 				++n;
 			}
 			
-			if (n >= num)
+			if (n >= count)
 			{
 				break;
 			}
@@ -463,7 +463,7 @@ public class CrimsonQueen : EnemyBoss
 		return funnels;
 	}
 
-    public void SpawnRPG(int num)
+    public void SpawnRPG(int rpgCount)
     {
 		if (mTarget == null)
 		{
@@ -471,7 +471,7 @@ public class CrimsonQueen : EnemyBoss
 		}
 		
 		int startOffsetIDA = mRPGList.Count+10;
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < rpgCount; ++i)
         {   
             GameObject tmpGO = Pool.sGetInstance().Allocate("Enemy/L1/Boss/Weapon/TrackingRPG");
 
@@ -502,7 +502,7 @@ public class CrimsonQueen : EnemyBoss
 			&& GameApp.GetInstance().GetGameMode().IsMultiPlayer())
         {
             FunnelRequest request = new FunnelRequest(0, EFunnelActionType.ESpawnTrackingRPG);
-            request.Data.AddByte((byte)num);
+            request.Data.AddByte((byte)rpgCount);
 			request.Data.AddByte((byte)startOffsetIDA);
             request.Data.AddInt((GameApp.GetInstance().GetUserState().GetSelectedDifficultMode() != EDifficultMode.HEROIC) ? CrimsonQueenParameter.TRACKING_RPG_HP : CrimsonQueenParameter.TRACKING_RPG_HP_HERO);
             GameApp.GetInstance().GetNetworkManager().SendRequest(request);

@@ -435,8 +435,8 @@ public class MapPanelScript : MonoBehaviour, UIMsgListener
             }
             else if (GameApp.GetInstance().GetUserState().HasLoginOnline())
             {
-                GameObject obj = Resources.Load("UI/Menu/FriendUI/Prefab/FriendUI") as GameObject;
-                GameObject friendUIObj = GameObject.Instantiate(obj) as GameObject;
+                GameObject friendUIPrefab = Resources.Load("UI/Menu/FriendUI/Prefab/FriendUI") as GameObject;
+                GameObject friendUIObj = GameObject.Instantiate(friendUIPrefab) as GameObject;
                 friendUIObj.transform.localPosition = new Vector3(0, -1000, 0);
                 FriendUI friendUI = friendUIObj.GetComponent<FriendUI>();
                 friendUI.SetForOfflineSummon();

@@ -68,8 +68,8 @@ public class MissionActionCamera : MissionAction
             string name = MissionNamePrefix.ACTION_CAMERA + mAlterCameraId.ToString();
             Debug.Log("cameraName = " + name);
             bool bFound = false;
-            GameObject[] list = GameObject.FindGameObjectsWithTag(TagName.MISSION_ACTION_CAMERA);
-            foreach (GameObject c in list)
+            GameObject[] cameraObjects = GameObject.FindGameObjectsWithTag(TagName.MISSION_ACTION_CAMERA);
+            foreach (GameObject c in cameraObjects)
             {
                 Debug.Log("c.name = " + c.name);
                 

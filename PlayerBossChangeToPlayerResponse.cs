@@ -37,9 +37,9 @@ public class PlayerBossChangeToPlayerResponse : Response
             localPlayer.IsBoss = false;
             if (localPlayer.inputController != null)
                 localPlayer.inputController.ResetSensitivity(localPlayer.GetUserState().TouchInputSensitivity, false);
-            ThirdPersonStandardCameraScript component = ((Component)Camera.mainCamera).GetComponent<ThirdPersonStandardCameraScript>();
-            if ((UnityEngine.Object)null != (UnityEngine.Object)component)
-                component.ResetAngleV();
+            ThirdPersonStandardCameraScript cameraScript = ((Component)Camera.mainCamera).GetComponent<ThirdPersonStandardCameraScript>();
+            if ((UnityEngine.Object)null != (UnityEngine.Object)cameraScript)
+                cameraScript.ResetAngleV();
             localPlayer.ReSpawnAtPointVS((int)localPlayer.GetSeatID());
             if (GameApp.GetInstance().GetGameMode().IsVSMode())
                 localPlayer.CreatePlayerSign();
