@@ -486,7 +486,7 @@ public class MissionManager
 
         int stageId = 0;
         int subStageId = 0;
-        int missionId1 = 0;
+        int missionIndex = 0;
 
         // The loop runs for the normal table's row count and reads the heroic table at the same
         // row indices.
@@ -512,7 +512,7 @@ public class MissionManager
                 int missionID = gdt.GetInt(i, 0);
                 stageId = (missionID / 100) - 1;
                 subStageId = (missionID % 100) / 10;
-                missionId1 = (missionID % 10) - 1;
+                missionIndex = (missionID % 10) - 1;
 
                 string typeString = gdt.GetString(i, 1);
                 MissionType missionType = MissionType.NONE;
@@ -650,7 +650,7 @@ public class MissionManager
                         mission.LoadConfig(i);
                         // Completion flag comes from the saved state for this difficulty, so
                         // progress survives a reload.
-                        if (userState.GetMissionStatus(stageId, subStageId, missionId1, (EDifficultMode)useHeroic))
+                        if (userState.GetMissionStatus(stageId, subStageId, missionIndex, (EDifficultMode)useHeroic))
                         {
                             mission.SetComplete();
                         }
@@ -661,14 +661,14 @@ public class MissionManager
                         // Rebuilds the three-digit id from the split parts: stage 1, subStage 1,
                         // mission 2 gives 2*100 + 10 + 2 + 1 = 213, the key used by the action
                         // table.
-                        int missionIDInActions = (stageId + 1) * 100 + subStageId * 10 + missionId1 + 1;
+                        int missionIDInActions = (stageId + 1) * 100 + subStageId * 10 + missionIndex + 1;
                         // A mission with no rows in the action table gets no actions attached.
                         if (actionList.ContainsKey(missionIDInActions))
                         {
                             mission.AddMissionActions(actionList[missionIDInActions]);
                         }
                         // AddMission drops missions whose indices are past the grid size.
-                        AddMission(stageId, subStageId, missionId1, mission, (EDifficultMode)useHeroic);
+                        AddMission(stageId, subStageId, missionIndex, mission, (EDifficultMode)useHeroic);
                     }
                     else
                     {
@@ -893,18 +893,18 @@ public class MissionManager
 		
         // Selects the grid for the chosen difficulty; any value other than HEROIC uses the normal
         // grid.
-        MissionGroup[][] array = mNormalMissionArray;
+        MissionGroup[][] missionGrid = mNormalMissionArray;
 
         if (diff == EDifficultMode.HEROIC)
         {
-            array = mHeroicMissionArray;
+            missionGrid = mHeroicMissionArray;
         }
 
         // The range check avoids indexing past the grid when a mode's sub-stage id exceeds its
         // size.
-        if (stage < array.Length && subStage < array[stage].Length)
+        if (stage < missionGrid.Length && subStage < missionGrid[stage].Length)
         {
-            Mission[] missionArray = array[stage][subStage].MissionArray;
+            Mission[] missionArray = missionGrid[stage][subStage].MissionArray;
 
             foreach (Mission mission in missionArray)
             {
@@ -1009,16 +1009,16 @@ public class MissionManager
             }
         }
 
-        MissionGroup[][] array = mNormalMissionArray;
+        MissionGroup[][] missionGrid = mNormalMissionArray;
 
         if (diff == EDifficultMode.HEROIC)
         {
-            array = mHeroicMissionArray;
+            missionGrid = mHeroicMissionArray;
         }
 
-        if (stage < array.Length && subStage < array[stage].Length)
+        if (stage < missionGrid.Length && subStage < missionGrid[stage].Length)
         {
-            Mission[] missionArray = array[stage][subStage].MissionArray;
+            Mission[] missionArray = missionGrid[stage][subStage].MissionArray;
 
             for (int i = 0; i < missionArray.Length; i++)
             {
@@ -1173,19 +1173,19 @@ public class MissionManager
 
             Player player = GameApp.GetInstance().GetGameWorld().GetLocalPlayer();
 
-            MissionGroup[][] array = mNormalMissionArray;
+            MissionGroup[][] missionGrid = mNormalMissionArray;
 
             if (diff == EDifficultMode.HEROIC)
             {
-                array = mHeroicMissionArray;
+                missionGrid = mHeroicMissionArray;
             }
 
-            if (stage < array.Length && subStage < array[stage].Length)
+            if (stage < missionGrid.Length && subStage < missionGrid[stage].Length)
             {
                 // Stays NORMAL when no main mission is found; with several main missions, the last
                 // one checked decides the outcome.
                 EMissionProcess mainMissionProcess = EMissionProcess.NORMAL;               
-                Mission[] missionArray = array[stage][subStage].MissionArray;
+                Mission[] missionArray = missionGrid[stage][subStage].MissionArray;
                 List<int> halfMissions = new List<int>();
 
                 for (int i = 0; i < missionArray.Length; i++)
@@ -1213,7 +1213,7 @@ public class MissionManager
                             missionArray[i].SetComplete();
                             if(missionArray[i].Type == MissionType.BOSS)
                             {
-                                array[stage][subStage - 1][i].SetComplete();
+                                missionGrid[stage][subStage - 1][i].SetComplete();
                                 
                             }
                         }
@@ -1266,9 +1266,9 @@ public class MissionManager
                         {
                             for (int k = 0; k < Global.MISSION_SIZE; k++)
                             {
-                                if (array[i][j].MissionArray[k] != null)
+                                if (missionGrid[i][j].MissionArray[k] != null)
                                 {
-                                    userState.SetMissionStatus(i, j, k, array[i][j].MissionArray[k].IsComplete());
+                                    userState.SetMissionStatus(i, j, k, missionGrid[i][j].MissionArray[k].IsComplete());
                                 }
                             }
                         }
@@ -1310,21 +1310,21 @@ public class MissionManager
     /// MonoBehaviour found on the object is enabled or disabled, and the object itself is switched
     /// last. Grandchildren keep their own active flags.
     /// </summary>
-    public static void SetMissionGameObjectState(GameObject obj, bool isActive)
+    public static void SetMissionGameObjectState(GameObject missionObject, bool isActive)
     {
-        int childCount = obj.transform.childCount;
+        int childCount = missionObject.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            obj.transform.GetChild(i).gameObject.SetActive(isActive);
+            missionObject.transform.GetChild(i).gameObject.SetActive(isActive);
         }
 
-        MonoBehaviour mb = obj.GetComponent<MonoBehaviour>();
+        MonoBehaviour mb = missionObject.GetComponent<MonoBehaviour>();
         if (null != mb)
         {
             mb.enabled = isActive;
         }
 
-        obj.SetActive(isActive);
+        missionObject.SetActive(isActive);
     }
 
     /// <summary>

@@ -488,15 +488,15 @@ public class UserState
 
 	public List<Item> GetFlaskItemList()
 	{
-		List<Item> list = new List<Item>();
+		List<Item> flaskItems = new List<Item>();
 		foreach (Item item in GetItems().Values)
 		{
 			if (item.GetItemType() == Item.ItemType.Flask && item.GetCount() > 0)
 			{
-				list.Add(item);
+				flaskItems.Add(item);
 			}
 		}
-		return list;
+		return flaskItems;
 	}
 
 	public OnlineCustomizeData GetCurrentCustomize()
@@ -633,16 +633,16 @@ public class UserState
 
 	public List<Weapon> GetBattleWeapons()
 	{
-		List<Weapon> list = new List<Weapon>();
+		List<Weapon> battleWeapons = new List<Weapon>();
 		for (int i = 0; i < GetBattleWeaponIDs().Length; i++)
 		{
 			Weapon weapon = GetWeaponInBag(i);
 			if (weapon != null)
 			{
-				list.Add(weapon);
+				battleWeapons.Add(weapon);
 			}
 		}
-		return list;
+		return battleWeapons;
 	}
 
 	public Weapon GetWeaponInBag(int bagIndex)
@@ -685,16 +685,16 @@ public class UserState
 
 	public int GetNullItemNum()
 	{
-		int num = 0;
+		int nullItemCount = 0;
 		foreach (short id in GetBattleItemIDs())
 		{
 			Item item = GetItemById(id);
 			if (id == 0 || item == null || item.GetCount() == 0)
 			{
-				num++;
+				nullItemCount++;
 			}
 		}
-		return num;
+		return nullItemCount;
 	}
 
 	public bool IsThereNullItem()
@@ -719,15 +719,15 @@ public class UserState
 
 	public List<Weapon> GetWeaponListForUnLock()
 	{
-		List<Weapon> list = new List<Weapon>();
+		List<Weapon> weaponsForUnlock = new List<Weapon>();
 		foreach (Weapon weapon in GetWeapons().Values)
 		{
 			if (weapon.Level == Weapon.UNLOCKED_LEVEL)
 			{
-				list.Add(weapon);
+				weaponsForUnlock.Add(weapon);
 			}
 		}
-		return list;
+		return weaponsForUnlock;
 	}
 
 	public bool HaveWeaponToUpgrade()
