@@ -221,18 +221,18 @@ internal class ReStartGameResponse : Response
 	
 		if( GameApp.GetInstance ().GetGameMode ().IsVSMode ())
 		{
-			string spawningTag1 = ObjectNamePrefix.PLAYER_SPAWN_POINT + player.GetSeatID ().ToString ();
+			string spawnPointName = ObjectNamePrefix.PLAYER_SPAWN_POINT + player.GetSeatID ().ToString ();
 			// Team modes look for the TEAM_SPAWN_POINT prefix instead of PLAYER_SPAWN_POINT.
 			if (GameApp.GetInstance().GetGameMode().IsTeamMode())
 			{
-				spawningTag1 = ObjectNamePrefix.TEAM_SPAWN_POINT + player.GetSeatID().ToString();	
+				spawnPointName = ObjectNamePrefix.TEAM_SPAWN_POINT + player.GetSeatID().ToString();	
 			}
 		
 			GameObject[] rspPoints = GameObject.FindGameObjectsWithTag (TagName.RESPAWN);
 			
 			for(byte i = 0; i < rspPoints.Length ; i++)
 			{
-				if(spawningTag1 == rspPoints[i].name)
+				if(spawnPointName == rspPoints[i].name)
 				{
 					seatID = i;
 					break;
