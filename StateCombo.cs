@@ -39,25 +39,25 @@ public class StateCombo : MonoBehaviour
 
                 if (combo >= 2 && prevCombo != combo)
                 {
-                    GameObject obj0 = (GameObject)GameObject.Instantiate(m_Number.gameObject, m_Number.transform.position, m_Number.transform.rotation);
-                    obj0.transform.parent = transform;
-                    obj0.transform.localScale = Vector3.one;
+                    GameObject numberCopy = (GameObject)GameObject.Instantiate(m_Number.gameObject, m_Number.transform.position, m_Number.transform.rotation);
+                    numberCopy.transform.parent = transform;
+                    numberCopy.transform.localScale = Vector3.one;
 
-                    TweenScale.Begin(obj0, effectTime, comboZoom * Vector3.one);
-                    TweenAlpha.Begin(obj0, effectTime, 0f);
+                    TweenScale.Begin(numberCopy, effectTime, comboZoom * Vector3.one);
+                    TweenAlpha.Begin(numberCopy, effectTime, 0f);
 
-                    obj0.AddComponent<AutoDestroyScript>();
-                    obj0.GetComponent<AutoDestroyScript>().life = effectTime;
+                    numberCopy.AddComponent<AutoDestroyScript>();
+                    numberCopy.GetComponent<AutoDestroyScript>().life = effectTime;
 
-                    GameObject obj1 = (GameObject)GameObject.Instantiate(m_ComboSprite.gameObject, m_ComboSprite.transform.position, m_ComboSprite.transform.rotation);
-                    obj1.transform.parent = transform;
-                    obj1.transform.localScale = Vector3.one;
+                    GameObject comboSpriteCopy = (GameObject)GameObject.Instantiate(m_ComboSprite.gameObject, m_ComboSprite.transform.position, m_ComboSprite.transform.rotation);
+                    comboSpriteCopy.transform.parent = transform;
+                    comboSpriteCopy.transform.localScale = Vector3.one;
 
-                    TweenScale.Begin(obj1, effectTime, comboZoom * Vector3.one);
-                    TweenAlpha.Begin(obj1, effectTime, 0f);
+                    TweenScale.Begin(comboSpriteCopy, effectTime, comboZoom * Vector3.one);
+                    TweenAlpha.Begin(comboSpriteCopy, effectTime, 0f);
 
-                    obj1.AddComponent<AutoDestroyScript>();
-                    obj1.GetComponent<AutoDestroyScript>().life = effectTime;
+                    comboSpriteCopy.AddComponent<AutoDestroyScript>();
+                    comboSpriteCopy.GetComponent<AutoDestroyScript>().life = effectTime;
                 }
 
                 prevCombo = combo;

@@ -28,15 +28,15 @@ public class UIInfoBoxContent : MonoBehaviour
         }
     }
 
-	public void SetInfo(string str1, string str2)
+	public void SetInfo(string label1Text, string label2Text)
 	{
-        SetInfo(str1, str2,string.Empty);
+        SetInfo(label1Text, label2Text,string.Empty);
 	}
 
-    public void SetInfo(string str1, string str2, string iconString)
+    public void SetInfo(string label1Text, string label2Text, string iconString)
     {
-        mUILabel1.text = str1;
-        mUILabel2.text = str2;
+        mUILabel1.text = label1Text;
+        mUILabel2.text = label2Text;
         // With no weapon icon assigned, only the labels change.
         if (mWeaponIcon != null)
         {
