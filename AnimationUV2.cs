@@ -16,23 +16,23 @@ public partial class AnimationUV2 : MonoBehaviour
 
     public virtual void Update()
     {
-        float num = renderer.material.mainTextureOffset.x + (speed * Time.deltaTime);
+        float offsetX = renderer.material.mainTextureOffset.x + (speed * Time.deltaTime);
         Vector2 mainTextureOffset = renderer.material.mainTextureOffset;
-        mainTextureOffset.x = num;
+        mainTextureOffset.x = offsetX;
         renderer.material.mainTextureOffset = mainTextureOffset;
         if (renderer.material.mainTextureOffset.x > 1)
         {
-            int num2 = 0;
-            Vector2 mainTextureOffset2 = renderer.material.mainTextureOffset;
-            mainTextureOffset2.x = num2;
-            renderer.material.mainTextureOffset = mainTextureOffset2;
+            int wrappedX = 0;
+            Vector2 wrappedOffset = renderer.material.mainTextureOffset;
+            wrappedOffset.x = wrappedX;
+            renderer.material.mainTextureOffset = wrappedOffset;
         }
         if (renderer.material.mainTextureOffset.x < 0)
         {
-            int num3 = 1;
-            Vector2 mainTextureOffset3 = renderer.material.mainTextureOffset;
-            mainTextureOffset3.x = num3;
-            renderer.material.mainTextureOffset = mainTextureOffset3;
+            int wrappedX = 1;
+            Vector2 wrappedOffset = renderer.material.mainTextureOffset;
+            wrappedOffset.x = wrappedX;
+            renderer.material.mainTextureOffset = wrappedOffset;
         }
     }
 

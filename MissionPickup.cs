@@ -14,19 +14,19 @@ public class MissionPickup : Mission
 		this.mTargetAmount = 0;
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
 				this.mTargetAmount = dataTable.GetInt(row, 1);
-				string @string = dataTable.GetString(row, 2);
+				string lootTypeName = dataTable.GetString(row, 2);
 				this.mType = LootType.NONE;
-				if (Enum.IsDefined(typeof(LootType), @string))
+				if (Enum.IsDefined(typeof(LootType), lootTypeName))
 				{
-					this.mType = (LootType)((int)Enum.Parse(typeof(LootType), @string, true));
+					this.mType = (LootType)((int)Enum.Parse(typeof(LootType), lootTypeName, true));
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("Invalid Pickup Type: " + @string);
+					UnityEngine.Debug.LogError("Invalid Pickup Type: " + lootTypeName);
 				}
 				break;
 			}
@@ -68,7 +68,7 @@ public class MissionPickup : Mission
 
 	public override float GetProgressPercentage()
 	{
-		int num = 0;
+		int pickedAmount = 0;
 		GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
 		if (gameWorld != null)
 		{
@@ -77,14 +77,14 @@ public class MissionPickup : Mission
 			{
 				if (this.mType == LootType.MONEY)
 				{
-					num = (int)((float)localPlayer.GetPickupCash() * (1f + localPlayer.GetSkills().GetSkill(SkillsType.MONEY_BOOTH)));
+					pickedAmount = (int)((float)localPlayer.GetPickupCash() * (1f + localPlayer.GetSkills().GetSkill(SkillsType.MONEY_BOOTH)));
 				}
 				else
 				{
-					num = localPlayer.GetPickNum(this.mType);
+					pickedAmount = localPlayer.GetPickNum(this.mType);
 				}
 			}
 		}
-		return (float)num / (float)this.mTargetAmount;
+		return (float)pickedAmount / (float)this.mTargetAmount;
 	}
 }
