@@ -68,8 +68,8 @@ public class DeadEyeShoulderLaserComponent : GameUnitStateComponent
 			myData.HasShownVFX = true;
 			
 			// Show VFX
-			GameObject obj = (GameObject)UnityEngine.Resources.Load("SW2_Effect/B2_Range03_Laserdust");
-			UnityEngine.Object.Instantiate(obj, gameUnit.GetPosition(), gameUnit.GetTransform().rotation);
+			GameObject laserDustPrefab = (GameObject)UnityEngine.Resources.Load("SW2_Effect/B2_Range03_Laserdust");
+			UnityEngine.Object.Instantiate(laserDustPrefab, gameUnit.GetPosition(), gameUnit.GetTransform().rotation);
 		}
 		
 		if (myData.InnerState == 0)

@@ -35,14 +35,14 @@ public class MeteorGeneratoerScript : MonoBehaviour
     {
         if(timer.Ready())
         {
-            GameObject obj = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            MeteorScript script = obj.GetComponent<MeteorScript>();
+            GameObject meteorAB = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            MeteorScript script = meteorAB.GetComponent<MeteorScript>();
             script.beginPos = A;
             script.endPos = B;
             script.speed = 300;
 
-            GameObject obj1 = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            script = obj1.GetComponent<MeteorScript>();
+            GameObject meteorDC = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            script = meteorDC.GetComponent<MeteorScript>();
             script.beginPos = D;
             script.endPos = C;
             script.speed = 300;
@@ -57,8 +57,8 @@ public class MeteorGeneratoerScript : MonoBehaviour
         // Clearing the flag makes it fire only once.
         if (Time.time - lastTime > 0.5f && enableSecondShot)
         {
-            GameObject obj = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            MeteorScript script = obj.GetComponent<MeteorScript>();
+            GameObject meteorBA = Instantiate(meteorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            MeteorScript script = meteorBA.GetComponent<MeteorScript>();
             script.beginPos = B;
             script.endPos = A;
             script.speed = 300;

@@ -200,10 +200,10 @@ public class MissionEnemyBaseScript : MonoBehaviour
                 GameWorld gameWorld = GameApp.GetInstance().GetGameWorld();
                 if (null != gameWorld)
                 {
-                    Player gameObject1 = gameWorld.GetLocalPlayer();
-                    if (null != gameObject1 && gameObject1.InPlayingState() && null != gameObject1.GetTransform())
+                    Player localPlayer = gameWorld.GetLocalPlayer();
+                    if (null != localPlayer && localPlayer.InPlayingState() && null != localPlayer.GetTransform())
                     {
-                        if ((gameObject1.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
+                        if ((localPlayer.GetTransform().position - this.gameObject.transform.position).sqrMagnitude < this.Distance * this.Distance)
                         {
                             if (this.mStay)
                             {
