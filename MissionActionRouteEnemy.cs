@@ -46,9 +46,9 @@ public class MissionActionRouteEnemy : MissionAction
 
     public override void LevelStart()
     {
-        GameObject[] list = GameObject.FindGameObjectsWithTag(TagName.ACTION_ENEMY_ROUTE);
+        GameObject[] routeObjects = GameObject.FindGameObjectsWithTag(TagName.ACTION_ENEMY_ROUTE);
         string name = MissionNamePrefix.ACTION_ROUTEENEMY + startPoint;
-        foreach(GameObject go in list)
+        foreach(GameObject go in routeObjects)
         {
             if(go.name == name)
             {

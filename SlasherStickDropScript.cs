@@ -56,12 +56,12 @@ public class SlasherStickDropScript : BaseLaserScript {
 			if(player != null){
 				player.OnHit(new DamageProperty(Attacker,Damage,PlayerDamageType));
 				
-				Vector3 a, b;
-				a = new Vector3(player.GetTransform().forward.x, 0, player.GetTransform().forward.z);
-				b = new Vector3(MoveSpeed.x, 0, MoveSpeed.z);
+				Vector3 flatFacing, flatTravel;
+				flatFacing = new Vector3(player.GetTransform().forward.x, 0, player.GetTransform().forward.z);
+				flatTravel = new Vector3(MoveSpeed.x, 0, MoveSpeed.z);
 				// Vector3.Angle returns 0 to 180 degrees between the player's flat facing and the
 				// stick's flat travel.
-				float angle = Vector3.Angle(a,b);
+				float angle = Vector3.Angle(flatFacing,flatTravel);
 				
 				float knockSpeed = KnockSpeed;
 				// Above 90 degrees the stick is coming toward the player's front, so the knock

@@ -244,10 +244,10 @@ public class TempPlayerSkill
 
         for (int i = 0; i < armorSet.Length; i++)
         {
-            Armor tmp = userState.GetArmor(i, status[i]);
-            if (tmp != null)
+            Armor armor = userState.GetArmor(i, status[i]);
+            if (armor != null)
             {
-                armorSet[i] = tmp.SetElement;
+                armorSet[i] = armor.SetElement;
             }
             if (first != status[i])
             {
