@@ -152,14 +152,14 @@ public class DominationModeLogic : VsModeLogic
     {
         // Points are children of this object, named Cube1..Cube3 for the trigger and
         // Point1..Point3 for the marker, with numbers one higher than the zero-based ids.
-        GameObject kingOfTheHill = GameObject.Find("__KingOfTheHill");
+        GameObject hillObject = GameObject.Find("__KingOfTheHill");
 
         if (mPoints[0] != null && findSuccess)
             return;
 
         for (int i = 0; i < PointCount; ++i)
         {
-            Transform pointTransform = (kingOfTheHill != null) ? kingOfTheHill.transform.FindChild("Cube" + (i + 1).ToString()) : null;
+            Transform pointTransform = (hillObject != null) ? hillObject.transform.FindChild("Cube" + (i + 1).ToString()) : null;
             GameObject pointObject = (pointTransform != null) ? pointTransform.gameObject : null;
 
             if (pointObject != null)
@@ -173,7 +173,7 @@ public class DominationModeLogic : VsModeLogic
                 // The id lets the point tell this logic which slot its capture requests refer to.
                 mPoints[i].Id = (byte)i;
 
-                (kingOfTheHill.transform.FindChild("Point" + (i + 1).ToString()).gameObject).renderer.enabled = true;
+                (hillObject.transform.FindChild("Point" + (i + 1).ToString()).gameObject).renderer.enabled = true;
                 // The radar entries are named from zero, so Cube1 appears as Point0.
                 GameApp.GetInstance().GetGameWorld().AddRadarPoint(TagName.PVP_DOMINATION_POINT, "Point" + i, mPoints[i].transform);
             }
