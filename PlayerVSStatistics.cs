@@ -50,7 +50,7 @@ public class PlayerVSStatistics
 	};
 	protected static int[] ExpDataList = null;
 	public static float EXP_RATE = 1.0f;
-	private static int[] mStatisticParameters = { (int)100, (int)10 };
+	private static int[] mStatisticParameters = { 100, 10 };
 	public enum StatisticType
 	{
 		Kill,
