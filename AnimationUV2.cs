@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 [Serializable]
-public partial class AnimationUV2 : MonoBehaviour
+public class AnimationUV2 : MonoBehaviour
 {
     public float speed;
 
