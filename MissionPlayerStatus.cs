@@ -24,18 +24,18 @@ public class MissionPlayerStatus : Mission
 		this.mTargetAmount = 0;
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
-				string @string = dataTable.GetString(row, 1);
+				string statusTypeName = dataTable.GetString(row, 1);
 				this.mType = MissionPlayerStatusType.NO_MISSION;
-				if (Enum.IsDefined(typeof(MissionPlayerStatusType), @string))
+				if (Enum.IsDefined(typeof(MissionPlayerStatusType), statusTypeName))
 				{
-					this.mType = (MissionPlayerStatusType)((int)Enum.Parse(typeof(MissionPlayerStatusType), @string, true));
+					this.mType = (MissionPlayerStatusType)((int)Enum.Parse(typeof(MissionPlayerStatusType), statusTypeName, true));
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("Invalid Player Status Type: " + @string);
+					UnityEngine.Debug.LogError("Invalid Player Status Type: " + statusTypeName);
 				}
 				this.mTargetAmount = dataTable.GetInt(row, 2);
 				this.mNeedLarger = dataTable.GetBoolean(row, 3);

@@ -13,8 +13,8 @@ public class MissionPreBoss : Mission
 		this.mTargetAmount = 0;
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
 				this.mTargetAmount = dataTable.GetInt(row, 1);
 				break;

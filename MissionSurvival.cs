@@ -12,8 +12,8 @@ public class MissionSurvival : Mission
 		GameDataTable dataTable = base.GetDataTable();
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
 				this.mSurvivalTime = dataTable.GetInt(row, 1);
 				this.TimeLimitation = this.mSurvivalTime;

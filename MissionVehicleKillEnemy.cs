@@ -14,18 +14,18 @@ public class MissionVehicleKillEnemy : Mission
 		this.mTargetAmount = 0;
 		for (int row = 0; row < dataTable.Count; row++)
 		{
-			int @int = dataTable.GetInt(row, 0);
-			if (@int == this.ID)
+			int missionId = dataTable.GetInt(row, 0);
+			if (missionId == this.ID)
 			{
 				this.mTargetAmount = dataTable.GetInt(row, 1);
-				string @string = dataTable.GetString(row, 2);
-				if (Enum.IsDefined(typeof(EVehicleType), @string))
+				string vehicleTypeName = dataTable.GetString(row, 2);
+				if (Enum.IsDefined(typeof(EVehicleType), vehicleTypeName))
 				{
-					this.mType = (EVehicleType)((int)Enum.Parse(typeof(EVehicleType), @string, true));
+					this.mType = (EVehicleType)((int)Enum.Parse(typeof(EVehicleType), vehicleTypeName, true));
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("Invalid Mission Weapon Type: " + @string);
+					UnityEngine.Debug.LogError("Invalid Mission Weapon Type: " + vehicleTypeName);
 				}
 				break;
 			}
