@@ -22,16 +22,14 @@ public class AnimationUV2 : MonoBehaviour
         renderer.material.mainTextureOffset = mainTextureOffset;
         if (renderer.material.mainTextureOffset.x > 1)
         {
-            int wrappedX = 0;
             Vector2 wrappedOffset = renderer.material.mainTextureOffset;
-            wrappedOffset.x = wrappedX;
+            wrappedOffset.x = 0;
             renderer.material.mainTextureOffset = wrappedOffset;
         }
         if (renderer.material.mainTextureOffset.x < 0)
         {
-            int wrappedX = 1;
             Vector2 wrappedOffset = renderer.material.mainTextureOffset;
-            wrappedOffset.x = wrappedX;
+            wrappedOffset.x = 1;
             renderer.material.mainTextureOffset = wrappedOffset;
         }
     }
