@@ -53,12 +53,10 @@ public class PlayerSkillTimeStackWithLimited : PlayerSpecialSkill
             foreach (Skill skill in mAdvancedSkill.GetSkills())
             {
                 // A skill gains one base amount from the backup taken from it in Init.
-                foreach (Skill nowSkill in skillsBackUp)
+                Skill nowSkill = skillsBackUp[index];
+                if (skill.skillType == nowSkill.skillType)
                 {
-                    if (skill.skillType == nowSkill.skillType && object.ReferenceEquals(nowSkill, skillsBackUp[index]))
-                    {
-                        skill.data += nowSkill.data;
-                    }
+                    skill.data += nowSkill.data;
                 }
                 index++;
             }
@@ -74,12 +72,10 @@ public class PlayerSkillTimeStackWithLimited : PlayerSpecialSkill
         int index = 0;
         foreach (Skill skill in mAdvancedSkill.GetSkills())
         {
-            foreach (Skill nowSkill in skillsBackUp)
+            Skill nowSkill = skillsBackUp[index];
+            if (skill.skillType == nowSkill.skillType)
             {
-                if (skill.skillType == nowSkill.skillType && object.ReferenceEquals(nowSkill, skillsBackUp[index]))
-                {
-                    skill.data = nowSkill.data;
-                }
+                skill.data = nowSkill.data;
             }
             index++;
         }
