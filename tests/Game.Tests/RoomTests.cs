@@ -245,6 +245,7 @@ public class RoomTests
         NetworkManager alice;
         GameWorld world = VersusBattle(port, out alice, Mode.GIANT_BETRAYAL);
         RemotePlayer target = world.GetRemotePlayers()[0];
+        EnemyTests.RunUntil(() => target.InPlayingState(), 600, 5);
         world.GetLocalPlayer().RefreshAvatar(EnemyType.CERBERLISK);
         target.SetPosition(new Vector3(0, 0, 5));
 
