@@ -85,12 +85,12 @@ public class GameUIManager : MonoBehaviour
 			GameUIStatus nextStatus = mNextStatusList[i];
 			GameUIBundle nextGameUIBundle = mNextGameUIBundleList[i];
 			GameUIListener nextGameUIListener = mNextGameUIListenerList[i];
-			if (mNextStatusList[0] != GameUIStatus.None)
+			if (nextStatus != GameUIStatus.None)
 			{
 				GameUI uiExsit = GetUI(mUiList, nextStatus);
 				
 				// 只允许创建在当前最上层的界面
-				if (mUiList.Count < 1 || !mUiList[mUiList.Count - 1].Equals(uiExsit))
+				if (mUiList.Count < 1 || !mUiList[mUiList.Count - 1].Equals(uiExsit) || !uiExsit.gameObject.activeSelf)
 				{
 					if (uiExsit == null)
 					{

@@ -38,6 +38,28 @@ public class HudFrameworkTests
     }
 
     [Fact]
+    public void AScreenQueuedAfterANoneRequestLoadsAndAHiddenTopScreenComesBackWhenLoadedAgain()
+    {
+        SaveTests.FreshUser();
+        GameUIManager manager = new GameObject("GameUIManager").AddComponent<GameUIManager>();
+        GameUIBundle bundle = new GameUIBundle();
+        bundle.Add(UIStoryDialog.BUNDLE_KEY_STORY_DIALOG, UserStateUI.GetInstance().StoryDialogManager.LoadDialog("1-1"));
+        manager.LoadUI(GameUIStatus.None);
+        manager.LoadUI(GameUIStatus.StoryDialog, bundle);
+        EngineLoop.Frames(1);
+        GameUI dialog = manager.GetGameUI(GameUIStatus.StoryDialog);
+        Assert.NotNull(dialog);
+
+        manager.HideUI(GameUIStatus.StoryDialog);
+        EngineLoop.Frames(1);
+        Assert.False(dialog.gameObject.activeSelf);
+        manager.LoadUI(GameUIStatus.StoryDialog, bundle);
+        EngineLoop.Frames(1);
+        Assert.True(dialog.gameObject.activeSelf);
+        Assert.Same(dialog, manager.GetGameUI(GameUIStatus.StoryDialog));
+    }
+
+    [Fact]
     public void InfoSetOnTheUserStateHudReachesTheMatchingBoxOfTheInfoPanel()
     {
         EngineLoop.Reset();
