@@ -851,8 +851,8 @@ public class MainMenuScript : MonoBehaviour,UIMsgListener
                         userLanguage = EUserLanguage.CHINESE_SIMPLIFIED;
                         break;
                 }
-                LocalizationManager.GetInstance().currentLanguage = userLanguage;
             }
+            LocalizationManager.GetInstance().currentLanguage = userLanguage;
         }
         else
         {

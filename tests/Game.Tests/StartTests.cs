@@ -54,6 +54,23 @@ public class StartTests
     }
 
     [Fact]
+    public void AnIPhoneStartShowsTheLanguageTheUserSaved()
+    {
+        string dir = NewSaveDir();
+        NewRun(dir);
+        StartToMainMenu();
+        GameApp.GetInstance().GetUserState().SetUserLanguage(EUserLanguage.FRENCH);
+        SceneBuilder.Quit();
+
+        NewRun(dir);
+        EngineLoop.Settings["platform"] = "IPhonePlayer";
+        LocalizationManager.GetInstance().currentLanguage = EUserLanguage.ENGLISH;
+        StartToMainMenu();
+
+        Assert.Equal(EUserLanguage.FRENCH, LocalizationManager.GetInstance().currentLanguage);
+    }
+
+    [Fact]
     public void ADamagedSaveFailsToLoadAndTheStartBeginsAFreshUserState()
     {
         string dir = NewSaveDir();
