@@ -1,11 +1,11 @@
 using UnityEngine;
 public class NormalDebug : MonoBehaviour {
 
-	GameObject head;
-	GameObject body;
-	GameObject foot;
-	GameObject hand;
-	GameObject jian;
+	public GameObject head;
+	public GameObject body;
+	public GameObject foot;
+	public GameObject hand;
+	public GameObject jian;
 
 	public Light light;
 	UILabel lightPower;

@@ -44,6 +44,26 @@ public class DebugToolTests
     }
 
     [Fact]
+    public void TheShaderButtonsSwitchEveryPartOfTheModelAndRaiseItsShine()
+    {
+        StorePage.FreshSave();
+        NormalDebug debug = new GameObject("NormalDebug").AddComponent<NormalDebug>();
+        GameObject[] parts = { debug.head = new GameObject("head"), debug.body = new GameObject("body"), debug.foot = new GameObject("foot"), debug.hand = new GameObject("hand"), debug.jian = new GameObject("jian") };
+        foreach (GameObject part in parts) part.AddComponent<SkinnedMeshRenderer>();
+        debug.body.GetComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
+        NormalDebugButton button = new GameObject("NormalDebugButton").AddComponent<NormalDebugButton>();
+        button.normalShaderDebug = debug;
+
+        Placeholders.Click(button.gameObject);
+        foreach (GameObject part in parts) Assert.Equal("Mobile/Bumped Diffuse", part.GetComponent<SkinnedMeshRenderer>().material.shader.name);
+        Assert.Equal("Mobile/Bumped Diffuse", debug.body.GetComponent<SkinnedMeshRenderer>().materials[1].shader.name);
+
+        button.functionType = NormalDebugButton.ENormalShaderFunctionType.ADD_SHINING;
+        Placeholders.Click(button.gameObject);
+        Assert.Equal(0.01f, debug.hand.GetComponent<SkinnedMeshRenderer>().material.GetFloat("_Shininess"), 4);
+    }
+
+    [Fact]
     public void TheDebugOverlayFillsItsLabelsOnlyWhenTheDebugUIIsOn()
     {
         StorePage.FreshSave();
