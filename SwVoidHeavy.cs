@@ -70,7 +70,7 @@ public class SwVoidHeavy : SwVoid
 		if (IsHighLevel()) 
 		{
 			mDamageType = (PlayerDamageType)SwVoidDataManager.GetSwVoidParameterInt(mType, mLevel, SwVoidDataManager.ESwVoidActiveSkillColumn.VALUE1);
-			explodeDamage = SwVoidDataManager.GetSwVoidParameterInt(mType, mLevel, SwVoidDataManager.ESwVoidActiveSkillColumn.VALUE1) * mPlayer.MaxHp/100;
+			explodeDamage = SwVoidDataManager.GetSwVoidParameterInt(mType, mLevel, SwVoidDataManager.ESwVoidActiveSkillColumn.VALUE6) * mPlayer.MaxHp/100;
 		}
 		damageToDefend = SwVoidDataManager.GetSwVoidParameterInt(mType, mLevel, SwVoidDataManager.ESwVoidActiveSkillColumn.VALUE2) * mPlayer.MaxHp/100;
 

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -132,11 +133,23 @@ public class VoidTests
         Assert.True(heal.gameObject.activeSelf);
     }
 
-    static SwVoid ReadyInBattle(ESwVoidType type)
+    [Fact]
+    public void AHighLevelHeavyVoidsShieldSetsItsExplosionFromTheSheetsShareOfThePlayersHp()
+    {
+        SwVoid swVoid = ReadyInBattle(ESwVoidType.HEAVY, SwVoidParameter.HIGH_LEVEL);
+
+        Placeholders.Click(HUDBase.instance.m_SkillHUDManager.m_SkillList[0].gameObject);
+
+        Assert.Same(SwVoidHeavy.SHIELD_STATE, swVoid.GetState());
+        int share = SwVoidDataManager.GetSwVoidParameterInt(ESwVoidType.HEAVY, (byte)SwVoidParameter.HIGH_LEVEL, SwVoidDataManager.ESwVoidActiveSkillColumn.VALUE6);
+        Assert.Equal(share * swVoid.GetPlayer().MaxHp / 100, typeof(SwVoidHeavy).GetField("explodeDamage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(swVoid));
+    }
+
+    static SwVoid ReadyInBattle(ESwVoidType type, int level = 1)
     {
         CampaignTests.NewSave();
         UserState user = GameApp.GetInstance().GetUserState();
-        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, type = (byte)type, level = 1, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
+        user.swVoidList[3] = new SwVoidSavedata(new SwVoidResponseData { id = 3, type = (byte)type, level = (byte)level, skillIdArray = new short[2], attributeArray = new SwVoidAttribute[0] });
         user.SwVoidIdInUsing = 3;
         SwVoid swVoid = CampaignTests.StartFirstMission().GetLocalPlayer().mSwVoid;
         EnemyTests.RunUntil(() => HUDBase.instance != null && swVoid.IsReadyForActiveSkill());
